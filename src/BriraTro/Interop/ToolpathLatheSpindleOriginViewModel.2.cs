@@ -1,0 +1,40 @@
+using System.Runtime.ExceptionServices;
+using QuameFen.Controls;
+using ManagedUI.Interop;
+using MCCoreBase.Interop;
+using MCCoreBase.Interop.Planes;
+namespace BriraTro.Interop
+{
+	public partial class ToolpathLatheSpindleOriginViewModel : wd
+	{
+		public class EditableWorkOffsetMethodViewModel : WorkOffsetMethodViewModel
+		{
+			private bool m_IsDisposed;
+			
+			/// <summary>
+			/// Same pattern as the outer view model: the base Dispose always runs, and the flag is
+			/// informational only.
+			/// </summary>
+			[HandleProcessCorruptedStateExceptions]
+			protected override void Dispose (bool disposing)
+			{
+				if (disposing) {
+					try {					
+						if (!m_IsDisposed) {
+							m_IsDisposed = true;
+						}
+					}
+					finally {
+						base.Dispose (true);
+					}
+				} else {
+					try {
+					}
+					finally {
+						base.Dispose (false);
+					}
+				}
+			}
+		}
+	}
+}

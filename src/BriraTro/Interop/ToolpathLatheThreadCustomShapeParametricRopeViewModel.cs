@@ -1,0 +1,171 @@
+using ManagedUI.Interop;
+
+namespace BriraTro.Interop
+{
+    /// <summary>
+    /// Rope shape view model exposing five editable values; the native model and observer are owned
+    /// by ParametricRopeViewModelBase and released by its Dispose.
+    /// </summary>
+    public class ToolpathLatheThreadCustomShapeParametricRopeViewModel : ParametricRopeViewModelBase
+    {
+        private bool m_IsDisposed = false;
+
+        private EditableDoubleViewModel m_TopRadius = null;
+        private EditableDoubleViewModel m_BottomRadius = null;
+        private EditableDoubleViewModel m_DepthOfThread = null;
+        private EditableDoubleViewModel m_FlatTopWidth = null;
+        private EditableDoubleViewModel m_FlatBottomWidth = null;
+
+        /// <summary>
+        /// Only flags this instance; the editable values are released by the base class through the
+        /// registered property destroyers.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            try
+            {
+                if (disposing && !m_IsDisposed)
+                {
+                    m_IsDisposed = true;
+                }
+            }
+            finally
+            {
+                // In finally so the base class still releases the native model even if the flag
+                // step throws.
+                base.Dispose(disposing);
+            }
+        }
+
+        #region PUBLIC PROPERTIES
+
+        public EditableDoubleViewModel TopRadius
+        {
+            get { return m_TopRadius; }
+            private set
+            {
+                if (value != null)
+                {
+                    // Every non-null assignment adds another destroyer, so assigning twice
+                    // registers twice; disposal then sets the property to null more than once,
+                    // which is harmless because the second call finds no change.
+                    this.RegisterPropertyDestroyer(nix => TopRadius = nix);
+                }
+                EditableDoubleViewModel s = m_TopRadius;
+                EditableDoubleViewModel w = value;
+                // Reference comparison: assigning the same instance again raises no notification
+                // and does not dispose it.
+                if (s != w)
+                {
+                    EditableDoubleViewModel disposable = s;
+                    m_TopRadius = value;
+                    // Bindings are told about the new value before the old one is disposed, so
+                    // nothing reads a disposed value through the property.
+                    RaisePropertyChanged("TopRadius");
+                    if (disposable != null)
+                    {
+                        disposable.Dispose();
+                    }
+                }
+            }
+        }
+
+        public EditableDoubleViewModel BottomRadius
+        {
+            get { return m_BottomRadius; }
+            private set
+            {
+                if (value != null)
+                {
+                    this.RegisterPropertyDestroyer(nix => BottomRadius = nix);
+                }
+                EditableDoubleViewModel s = m_BottomRadius;
+                EditableDoubleViewModel w = value;
+                if (s != w)
+                {
+                    EditableDoubleViewModel disposable = s;
+                    m_BottomRadius = value;
+                    RaisePropertyChanged("BottomRadius");
+                    if (disposable != null)
+                    {
+                        disposable.Dispose();
+                    }
+                }
+            }
+        }
+
+        public EditableDoubleViewModel DepthOfThread
+        {
+            get { return m_DepthOfThread; }
+            private set
+            {
+                if (value != null)
+                {
+                    this.RegisterPropertyDestroyer(nix => DepthOfThread = nix);
+                }
+                EditableDoubleViewModel s = m_DepthOfThread;
+                EditableDoubleViewModel w = value;
+                if (s != w)
+                {
+                    EditableDoubleViewModel disposable = s;
+                    m_DepthOfThread = value;
+                    RaisePropertyChanged("DepthOfThread");
+                    if (disposable != null)
+                    {
+                        disposable.Dispose();
+                    }
+                }
+            }
+        }
+
+        public EditableDoubleViewModel FlatTopWidth
+        {
+            get { return m_FlatTopWidth; }
+            private set
+            {
+                if (value != null)
+                {
+                    this.RegisterPropertyDestroyer(nix => FlatTopWidth = nix);
+                }
+                EditableDoubleViewModel s = m_FlatTopWidth;
+                EditableDoubleViewModel w = value;
+                if (s != w)
+                {
+                    EditableDoubleViewModel disposable = s;
+                    m_FlatTopWidth = value;
+                    RaisePropertyChanged("FlatTopWidth");
+                    if (disposable != null)
+                    {
+                        disposable.Dispose();
+                    }
+                }
+            }
+        }
+
+        public EditableDoubleViewModel FlatBottomWidth
+        {
+            get { return m_FlatBottomWidth; }
+            private set
+            {
+                if (value != null)
+                {
+                    this.RegisterPropertyDestroyer(nix => FlatBottomWidth = nix);
+                }
+                EditableDoubleViewModel s = m_FlatBottomWidth;
+                EditableDoubleViewModel w = value;
+                if (s != w)
+                {
+                    EditableDoubleViewModel disposable = s;
+                    m_FlatBottomWidth = value;
+                    RaisePropertyChanged("FlatBottomWidth");
+                    if (disposable != null)
+                    {
+                        disposable.Dispose();
+                    }
+                }
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,188 @@
+using global::System;
+using global::System.Collections.Generic;
+using global::System.Text;
+using global::System.Windows.Input;
+using ManagedUI.Interop;
+
+namespace BriraTro.Interop
+{
+	public class ToolpathLatheThreadOvercutViewModel : OvercutViewModelBase
+	{
+		public enum OvercutUnit
+		{
+			Units,
+			Revolutions
+		}
+
+		public class EditableOvercutUnitViewModel : AssignableValueViewModel3
+		{
+			[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+			protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+			{
+				if (A_0)
+				{
+					try
+					{
+						bool flag = !this.m_IsDisposed;
+						if (flag)
+						{
+							this.m_IsDisposed = true;
+						}
+					}
+					finally
+					{
+						base.Dispose(true);
+					}
+				}
+				else
+				{
+					try
+					{
+					}
+					finally
+					{
+						base.Dispose(false);
+					}
+				}
+			}
+
+			private bool m_IsDisposed;
+		}
+
+		public EditableDoubleViewModel Overcut
+		{
+			get
+			{
+				return this.m_Overcut;
+			}
+			private set
+			{
+				bool flag = value != null;
+				if (flag)
+				{
+					this.RegisterPropertyDestroyer(new Action<EditableDoubleViewModel>(overcut => this.Overcut = overcut));
+				}
+				EditableDoubleViewModel overcutOld = this.m_Overcut;
+				bool flag2 = overcutOld != value;
+				if (flag2)
+				{
+					EditableDoubleViewModel obj = overcutOld;
+					this.m_Overcut = value;
+					base.RaisePropertyChanged("Overcut");
+					bool flag3 = obj != null;
+					if (flag3)
+					{
+						obj.Dispose();
+					}
+				}
+				GC.KeepAlive(this);
+			}
+		}
+
+		public ToolpathLatheThreadOvercutViewModel.EditableOvercutUnitViewModel DefineOvercutBy
+		{
+			get
+			{
+				return this.m_DefineOvercutBy;
+			}
+			private set
+			{
+				bool flag = value != null;
+				if (flag)
+				{
+					this.RegisterOvercutUnitDestroyer(new Action<ToolpathLatheThreadOvercutViewModel.EditableOvercutUnitViewModel>(unit => this.DefineOvercutBy = unit));
+				}
+				ToolpathLatheThreadOvercutViewModel.EditableOvercutUnitViewModel defineOvercutBy = this.m_DefineOvercutBy;
+				bool flag2 = defineOvercutBy != value;
+				if (flag2)
+				{
+					ToolpathLatheThreadOvercutViewModel.EditableOvercutUnitViewModel obj = defineOvercutBy;
+					this.m_DefineOvercutBy = value;
+					base.RaisePropertyChanged("DefineOvercutBy");
+					bool flag3 = obj != null;
+					if (flag3)
+					{
+						obj.Dispose();
+					}
+				}
+				GC.KeepAlive(this);
+			}
+		}
+
+		public IEnumerable<ToolpathLatheThreadOvercutViewModel.OvercutUnit> OvercutUnits
+		{
+			get
+			{
+				return this.m_OvercutUnits;
+			}
+			private set
+			{
+				bool flag = this.m_OvercutUnits != value;
+				if (flag)
+				{
+					this.m_OvercutUnits = value;
+					base.RaisePropertyChanged("OvercutUnits");
+				}
+			}
+		}
+
+		public bool IsMetric
+		{
+			[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+			get
+			{
+				return this.m_IsMetric;
+			}
+			[param: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+			private set
+			{
+				bool flag = this.m_IsMetric != value;
+				if (flag)
+				{
+					this.m_IsMetric = value;
+					base.RaisePropertyChanged("IsMetric");
+				}
+			}
+		}
+
+		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+		protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		{
+			if (A_0)
+			{
+				try
+				{
+					bool flag = !this.m_IsDisposed;
+					if (flag)
+					{
+						this.m_IsDisposed = true;
+					}
+				}
+				finally
+				{
+					base.Dispose(true);
+				}
+			}
+			else
+			{
+				try
+				{
+				}
+				finally
+				{
+					base.Dispose(false);
+				}
+			}
+		}
+
+		private bool m_IsDisposed;
+
+		private EditableDoubleViewModel m_Overcut;
+
+		private ToolpathLatheThreadOvercutViewModel.EditableOvercutUnitViewModel m_DefineOvercutBy;
+
+		private IEnumerable<ToolpathLatheThreadOvercutViewModel.OvercutUnit> m_OvercutUnits;
+
+		private bool m_IsMetric;
+	}
+}

@@ -1,0 +1,175 @@
+using global::System;
+using global::System.Collections.Generic;
+using global::System.Text;
+using global::System.Windows.Input;
+using global::ManagedUI.Interop;
+
+namespace BriraTro.Interop
+{
+	public class ToolpathLatheThreadParametersViewModel : ThreadParametersViewModelBase
+	{
+		public EditableDoubleViewModel StartPosition
+		{
+			get
+			{
+				return this.m_StartPosition;
+			}
+			private set
+			{
+				bool flag = value != null;
+				if (flag)
+				{
+					base.RegisterPropertyDestroyer(new Action<EditableDoubleViewModel>(position => this.StartPosition = position));
+				}
+				EditableDoubleViewModel startPosition = this.m_StartPosition;
+				bool flag2 = startPosition != value;
+				if (flag2)
+				{
+					EditableDoubleViewModel obj = startPosition;
+					this.m_StartPosition = value;
+					base.RaisePropertyChanged("StartPosition");
+					bool flag3 = obj != null;
+					if (flag3)
+					{
+						obj.Dispose();
+					}
+				}
+				GC.KeepAlive(this);
+			}
+		}
+
+		public EditableDoubleViewModel EndPosition
+		{
+			get
+			{
+				return this.m_EndPosition;
+			}
+			private set
+			{
+				bool flag = value != null;
+				if (flag)
+				{
+					base.RegisterPropertyDestroyer(new Action<EditableDoubleViewModel>(position => this.EndPosition = position));
+				}
+				EditableDoubleViewModel endPosition = this.m_EndPosition;
+				bool flag2 = endPosition != value;
+				if (flag2)
+				{
+					EditableDoubleViewModel obj = endPosition;
+					this.m_EndPosition = value;
+					base.RaisePropertyChanged("EndPosition");
+					bool flag3 = obj != null;
+					if (flag3)
+					{
+						obj.Dispose();
+					}
+				}
+				GC.KeepAlive(this);
+			}
+		}
+
+		[global::System.ComponentModel.DisplayName("SelectStartPosition")]
+		public global::System.Windows.Input.ICommand SelectStartPositionCommand
+		{
+			get
+			{
+				return this.m_SelectStartPositionCommand;
+			}
+			private set
+			{
+				bool flag = value != null;
+				if (flag)
+				{
+					base.RegisterCommandDestroyer(new Action<ICommand>(command => this.SelectStartPositionCommand = command));
+				}
+				ICommand selectStartPositionCommand = this.m_SelectStartPositionCommand;
+				bool flag2 = selectStartPositionCommand != value;
+				if (flag2)
+				{
+					ICommand obj = selectStartPositionCommand;
+					this.m_SelectStartPositionCommand = value;
+					base.RaisePropertyChanged("SelectStartPositionCommand");
+					IDisposable disposable = obj as IDisposable;
+					bool flag3 = disposable != null;
+					if (flag3)
+					{
+						disposable.Dispose();
+					}
+				}
+				GC.KeepAlive(this);
+			}
+		}
+
+		[global::System.ComponentModel.DisplayName("SelectEndPosition")]
+		public global::System.Windows.Input.ICommand SelectEndPositionCommand
+		{
+			get
+			{
+				return this.m_SelectEndPositionCommand;
+			}
+			private set
+			{
+				bool flag = value != null;
+				if (flag)
+				{
+					base.RegisterCommandDestroyer(new Action<ICommand>(command => this.SelectEndPositionCommand = command));
+				}
+				ICommand selectEndPositionCommand = this.m_SelectEndPositionCommand;
+				bool flag2 = selectEndPositionCommand != value;
+				if (flag2)
+				{
+					ICommand obj = selectEndPositionCommand;
+					this.m_SelectEndPositionCommand = value;
+					base.RaisePropertyChanged("SelectEndPositionCommand");
+					IDisposable disposable = obj as IDisposable;
+					bool flag3 = disposable != null;
+					if (flag3)
+					{
+						disposable.Dispose();
+					}
+				}
+				GC.KeepAlive(this);
+			}
+		}
+
+		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+		protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		{
+			if (A_0)
+			{
+				try
+				{
+					bool flag = !this.m_IsDisposed;
+					if (flag)
+					{
+						this.m_IsDisposed = true;
+					}
+				}
+				finally
+				{
+					base.Dispose(true);
+				}
+			}
+			else
+			{
+				try
+				{
+				}
+				finally
+				{
+					base.Dispose(false);
+				}
+			}
+		}
+
+		private bool m_IsDisposed;
+
+		private ICommand m_SelectStartPositionCommand;
+
+		private ICommand m_SelectEndPositionCommand;
+
+		private EditableDoubleViewModel m_StartPosition;
+
+		private EditableDoubleViewModel m_EndPosition;
+	}
+}

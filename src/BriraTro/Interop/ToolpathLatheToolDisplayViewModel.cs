@@ -1,0 +1,203 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Windows.Input;
+using ManagedUI.Interop;
+
+namespace BriraTro.Interop
+{
+	public partial class ToolpathLatheToolDisplayViewModel : NativeViewModelBase3
+	{
+		private bool m_IsDisposed;
+
+		private ICommand m_EnumGenerateDisplayByCommand;
+
+		private ICommand m_EnumDisplayToolByCommand;
+
+		private EditableDoubleViewModel m_Delay;
+
+		private EditableDoubleViewModel m_StepSize;
+
+		public enum GenerationMode
+		{
+			Run,
+			Step
+		}
+
+		public enum ToolDisplayMethod
+		{
+			Endpoints,
+			Interpolate
+		}
+
+		[global::System.ComponentModel.DisplayNameAttribute("EnumGenerateDisplayBy")]
+		public ICommand EnumGenerateDisplayByCommand
+		{
+			get
+			{
+				return m_EnumGenerateDisplayByCommand;
+			}
+			private set
+			{
+				if (value != null)
+				{
+					// Registering the destroyer lets the base release this command by passing null
+					// back through this setter on dispose.
+					RegisterCommandDestroyer(command => EnumGenerateDisplayByCommand = command);
+				}
+				// The old command is disposed only after the new one is stored and the change
+				// raised, so bindings never see a disposed command.
+				ICommand val = m_EnumGenerateDisplayByCommand;
+				if (val != value)
+				{
+					ICommand val2 = val;
+					m_EnumGenerateDisplayByCommand = value;
+					RaisePropertyChanged("EnumGenerateDisplayByCommand");
+					IDisposable disposable = val2 as IDisposable;
+					if (disposable != null)
+					{
+						disposable.Dispose();
+					}
+				}
+				// Keeps this instance reachable until the setter ends, so a finalizer cannot
+				// release native state mid-call.
+				GC.KeepAlive(this);
+			}
+		}
+
+		[global::System.ComponentModel.DisplayNameAttribute("EnumDisplayToolBy")]
+		public ICommand EnumDisplayToolByCommand
+		{
+			get
+			{
+				return m_EnumDisplayToolByCommand;
+			}
+			private set
+			{
+				if (value != null)
+				{
+					RegisterCommandDestroyer(command => EnumDisplayToolByCommand = command);
+				}
+				ICommand val = m_EnumDisplayToolByCommand;
+				if (val != value)
+				{
+					ICommand val2 = val;
+					m_EnumDisplayToolByCommand = value;
+					RaisePropertyChanged("EnumDisplayToolByCommand");
+					IDisposable disposable = val2 as IDisposable;
+					if (disposable != null)
+					{
+						disposable.Dispose();
+					}
+				}
+				GC.KeepAlive(this);
+			}
+		}
+
+		public EditableDoubleViewModel Delay
+		{
+			get
+			{
+				return m_Delay;
+			}
+			private set
+			{
+				if (value != null)
+				{
+					// Registered on each non-null set; on dispose the base calls this setter with
+					// null, which disposes the current value.
+					RegisterPropertyDestroyer(viewModel => Delay = viewModel);
+				}
+				EditableDoubleViewModel val = m_Delay;
+				if (val != value)
+				{
+					EditableDoubleViewModel val2 = val;
+					m_Delay = value;
+					RaisePropertyChanged("Delay");
+					// A null old value means nothing was set before, so there is nothing to
+					// dispose.
+					if (val2 != null)
+					{
+						IDisposable val3 = val2;
+						val3.Dispose();
+					}
+				}
+				GC.KeepAlive(this);
+			}
+		}
+
+		public EditableDoubleViewModel StepSize
+		{
+			get
+			{
+				return m_StepSize;
+			}
+			private set
+			{
+				if (value != null)
+				{
+					RegisterPropertyDestroyer(viewModel => StepSize = viewModel);
+				}
+				EditableDoubleViewModel val = m_StepSize;
+				if (val != value)
+				{
+					EditableDoubleViewModel val2 = val;
+					m_StepSize = value;
+					RaisePropertyChanged("StepSize");
+					if (val2 != null)
+					{
+						IDisposable val3 = val2;
+						val3.Dispose();
+					}
+				}
+				GC.KeepAlive(this);
+			}
+		}
+
+		private void OnEnumGenerateDisplayByCommand(string value)
+		{
+			// Enum.Parse throws for a string that is not a GenerationMode member name, such as a
+			// mistyped command parameter.
+			GenerateDisplayBy = (GenerationMode)Enum.Parse(typeof(GenerationMode), value);
+			GC.KeepAlive(this);
+		}
+
+		private void OnEnumDisplayToolByCommand(string value)
+		{
+			DisplayToolBy = (ToolDisplayMethod)Enum.Parse(typeof(ToolDisplayMethod), value);
+			GC.KeepAlive(this);
+		}
+
+		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool isDisposing)
+		{
+			// Only an explicit dispose marks this instance; the finalizer path goes straight to
+			// the base without touching managed state.
+			if (isDisposing)
+			{
+				try
+				{
+					if (!m_IsDisposed)
+					{
+						m_IsDisposed = true;
+					}
+				}
+				finally
+				{
+					// In finally so the base releases native resources even if the flag update
+					// throws.
+					base.Dispose(true);
+				}
+			}
+			else
+			{
+				try
+				{
+				}
+				finally
+				{
+					base.Dispose(false);
+				}
+			}
+		}
+	}
+}

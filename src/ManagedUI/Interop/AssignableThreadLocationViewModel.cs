@@ -1,0 +1,58 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using System.Windows.Input;
+
+namespace ManagedUI.Interop
+{
+    /// <summary>Editable thread location value that can be assigned from a string.</summary>  
+    public class AssignableThreadLocationViewModel : EditableValueViewModelBase3
+    {
+        #region Members
+        /// <summary> Command declaration, implementation and accessor. </summary>  
+        [DisplayName("AssignValue")]
+        public global::System.Windows.Input.ICommand AssignValueCommand { get { return m_AssignValueCommand; } [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] private set { if (null != value) RegisterCommandDestroyer((global::System.Action<global::System.Windows.Input.ICommand>)((global::System.Action<global::System.Windows.Input.ICommand>)(value0 => AssignValueCommand = (global::System.Windows.Input.ICommand)value0))); global::System.IDisposable swap; global::System.Windows.Input.ICommand o = m_AssignValueCommand; if (!global::System.Object.ReferenceEquals(o, value)) { global::System.Windows.Input.ICommand t0 = o; m_AssignValueCommand = value; RaisePropertyChanged("AssignValueCommand"); swap = (t0 as global::System.IDisposable); if (null != swap) swap.Dispose(); } global::System.GC.KeepAlive(this); } }
+		private global::System.Windows.Input.ICommand m_AssignValueCommand;
+        #endregion
+
+
+        #region Members
+
+        /// <summary> The current thread location. </summary>  
+        public override BriraTro.Interop.ToolpathLatheThreadOrientationViewModel.ThreadLocation Value { get { return m_Value; } set { m_Value = value; } }
+		/// <summary>
+		/// This field hides the base field, so the base class's own field stays at its default of
+		/// Outer (0).
+		/// </summary>
+		private BriraTro.Interop.ToolpathLatheThreadOrientationViewModel.ThreadLocation m_Value;
+
+        #endregion
+
+        #region Member Functions
+        private void OnAssignValueCommand(String value)
+        {
+            // Enum.Parse takes names or numeric strings: "Inner" or "1" both give Inner. A null
+            // string throws ArgumentNullException, an unknown name throws ArgumentException, and a
+            // numeric string outside the defined values still parses. Parsing is case-sensitive.
+            Value = (BriraTro.Interop.ToolpathLatheThreadOrientationViewModel.ThreadLocation)Enum.Parse(BriraTro.Interop.ToolpathLatheThreadOrientationViewModel.ThreadLocation.Outer.GetType(), value);
+            GC.KeepAlive(this);
+        }
+        #endregion
+
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool isDisposing)
+        {
+            if (isDisposing)
+            {
+                    // Disposal is delegated entirely to the base chain.
+                    base.Dispose(true);
+            }
+            else
+            {
+                    base.Dispose(false);
+            }
+        }
+    }
+}

@@ -1,0 +1,77 @@
+using global::System;
+using global::System.Collections.Generic;
+using global::System.ComponentModel;
+using global::System.Text;
+using global::System.Windows.Input;
+using global::BriraTro.Interop;
+
+namespace ManagedUI.Interop
+{
+	public class AssignableValueViewModel3 : OvercutEditorBase
+	{
+		[global::System.ComponentModel.DisplayName("AssignValue")]
+		public ICommand AssignValueCommand
+		{
+			get
+			{
+				return this.m_AssignValueCommand;
+			}
+			private set
+			{
+				bool flag = value != null;
+				if (flag)
+				{
+					base.RegisterCommandDestroyer(new Action<ICommand>(command => this.AssignValueCommand = command));
+				}
+				ICommand assignValueCommand = this.m_AssignValueCommand;
+				bool flag2 = assignValueCommand != value;
+				if (flag2)
+				{
+					ICommand obj = assignValueCommand;
+					this.m_AssignValueCommand = value;
+					base.RaisePropertyChanged("AssignValueCommand");
+					IDisposable disposable = obj as IDisposable;
+					bool flag3 = disposable != null;
+					if (flag3)
+					{
+						disposable.Dispose();
+					}
+				}
+				GC.KeepAlive(this);
+			}
+		}
+
+		private void OnAssignValueCommand(string value)
+		{
+			this.Value = (ToolpathLatheThreadOvercutViewModel.OvercutUnit)Enum.Parse(typeof(ToolpathLatheThreadOvercutViewModel.OvercutUnit), value);
+			GC.KeepAlive(this);
+		}
+
+		public override ToolpathLatheThreadOvercutViewModel.OvercutUnit Value
+		{
+			get;
+			set;
+		}
+
+		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+		protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		{
+			if (A_0)
+			{
+				try
+				{
+				}
+				finally
+				{
+					base.Dispose(true);
+				}
+			}
+			else
+			{
+				base.Dispose(false);
+			}
+		}
+
+		private ICommand m_AssignValueCommand;
+	}
+}

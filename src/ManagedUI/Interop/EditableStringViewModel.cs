@@ -1,0 +1,28 @@
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace ManagedUI.Interop
+{
+    public class EditableStringViewModel : EditableStringViewModelBase
+    {
+        /// <summary>
+        /// This class holds no state of its own. Base Dispose gets the same flag on both paths.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+                base.Dispose(false);
+        }
+    }
+}

@@ -1,0 +1,77 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using System.Windows.Input;
+
+namespace ManagedUI.Interop
+{
+    /// <summary>Base view model for an editable thread location value.</summary>  
+    public abstract class EditableValueViewModelBase3 : ObservableValueViewModelBase, IDisposable
+    {
+        
+        /// <summary>Standard dispose pattern, if you inherited from this class, protecte to allow you to unregister.</summary>  
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool isDisposing)
+        {
+            // Both branches forward the same flag to the base, so this override adds no cleanup of
+            // its own.
+            if (isDisposing)
+            {
+                try
+                {
+                }
+                finally
+                {
+                    base.Dispose(true);
+                       
+                }
+            }
+            else
+            {
+                try
+                {
+                }
+                finally
+                {
+                    base.Dispose(false);
+                }
+            }
+        }
+
+        #region Members
+        /// <summary> Command declaration, implementation and accessor. </summary>  
+        [DisplayName("EnterKey")]
+        public global::System.Windows.Input.ICommand EnterKeyCommand { get { return m_EnterKeyCommand; } [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] private set { if (null != value) RegisterCommandDestroyer((global::System.Action<global::System.Windows.Input.ICommand>)((global::System.Action<global::System.Windows.Input.ICommand>)(value0 => EnterKeyCommand = (global::System.Windows.Input.ICommand)value0))); global::System.IDisposable swap; global::System.Windows.Input.ICommand o = m_EnterKeyCommand; if (!global::System.Object.ReferenceEquals(o, value)) { global::System.Windows.Input.ICommand t0 = o; m_EnterKeyCommand = value; RaisePropertyChanged("EnterKeyCommand"); swap = (t0 as global::System.IDisposable); if (null != swap) swap.Dispose(); } global::System.GC.KeepAlive(this); } }
+		/// <summary>
+		/// A replaced command is disposed by the setter if it implements IDisposable, and the view
+		/// model raises a change notification only when the reference changes.
+		/// </summary>
+		private global::System.Windows.Input.ICommand m_EnterKeyCommand;
+        #endregion
+        
+        #region Members
+        /// <summary> The current thread location. </summary>  
+        public virtual BriraTro.Interop.ToolpathLatheThreadOrientationViewModel.ThreadLocation Value { get { return m_Value; } set { m_Value = value; } }
+		/// <summary>
+		/// Value raises no change notification, so bindings do not see a change unless
+		/// RaisePropertyChanged is called separately.
+		/// </summary>
+		private BriraTro.Interop.ToolpathLatheThreadOrientationViewModel.ThreadLocation m_Value;
+        #endregion
+
+        #region Members
+        /// <summary> Attribute Accessor </summary>  
+        public bool IsEnabled { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
+        /// <summary> Attribute Accessor </summary>  
+        public bool IsHardLocked { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
+        /// <summary> Attribute Accessor </summary>  
+        public bool IsSoftLocked { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
+        /// <summary> Attribute Accessor </summary>  
+        public bool HasSyntaxError { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
+        /// <summary> Attribute Accessor </summary>  
+        public bool HasValue { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
+        #endregion
+    }
+}

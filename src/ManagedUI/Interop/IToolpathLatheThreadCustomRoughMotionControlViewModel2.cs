@@ -1,0 +1,761 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using System.Windows.Input;
+
+namespace ManagedUI.Interop
+{
+    [TypeConverter(typeof(ExpandableObjectConverter))]
+    public partial class CutDepthViewModelBase : INotifyPropertyChanged
+    , INotifyDataErrorInfo
+    , IDisposable
+  {
+    protected readonly global::NativeCutDepthModelHandle m_spNativeModel;
+
+    private readonly global::NativeCutDepthObserverHandle m_spModelObserverImpl;
+
+    private bool m_IsDisposed;
+
+    private Action<ICommand> m_CommandDestroyer;
+
+    private readonly List<Delegate> m_PropertyDestroyers;
+
+    /// <summary>
+    /// Teardown order matters: commands and property view models are detached first so their own
+    /// Dispose runs while the native model still exists, and only then is the native pointer
+    /// cleared.
+    /// </summary>
+    private void OnDestroyHelperFields()
+    {
+      if (m_CommandDestroyer != null)
+      {
+        // Passing null runs every registered command setter, which disposes each old command and
+        // raises PropertyChanged with null.
+        m_CommandDestroyer(null);
+        m_CommandDestroyer = null;
+      }
+
+      List<Delegate>.Enumerator enumerator = m_PropertyDestroyers.GetEnumerator();
+      if (enumerator.MoveNext())
+      {
+        do
+        {
+          Delegate current = enumerator.Current;
+          object[] array = new object[1];
+          object[] array2 = array;
+          array2[0] = null;
+          // Each destroyer is a typed Action, so DynamicInvoke with a single null argument sets
+          // the matching property to null and disposes its previous view model.
+          current.DynamicInvoke(array2);
+        }
+        while (enumerator.MoveNext());
+      }
+
+      // Must come after the destroyers above, which may still reach the native model while they
+      // dispose.
+      m_spNativeModel.reset();
+      if (!m_IsDisposed)
+      {
+        m_IsDisposed = true;
+      }
+    }
+
+    private void InitializeComponent()
+    {
+    }
+
+    private PropertyChangedEventHandler PropertyChangedDelegate;
+
+    public virtual event PropertyChangedEventHandler PropertyChanged
+    {
+      // Synchronized add and remove keep concurrent subscriptions from losing handlers in the
+      // Combine/Remove read-modify-write.
+      [MethodImpl(MethodImplOptions.Synchronized)]
+      add
+      {
+        PropertyChangedDelegate = (PropertyChangedEventHandler)Delegate.Combine(PropertyChangedDelegate, value);
+        GC.KeepAlive(this);
+      }
+      [MethodImpl(MethodImplOptions.Synchronized)]
+      remove
+      {
+        PropertyChangedDelegate = (PropertyChangedEventHandler)Delegate.Remove(PropertyChangedDelegate, value);
+        GC.KeepAlive(this);
+      }
+    }
+
+    [SpecialName]
+    protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+    {
+      // Copying to a local first means a handler removed on another thread cannot null the field
+      // between the check and the call.
+      PropertyChangedEventHandler propertyChangedEventHandler = PropertyChangedDelegate;
+      propertyChangedEventHandler?.Invoke(value0, value1);
+    }
+
+    public virtual void RaisePropertyChanged(string propertyName)
+    {
+      raise_PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+    }
+
+    private EventHandler<DataErrorsChangedEventArgs> ErrorsChangedDelegate;
+
+    public virtual bool HasErrors
+    {
+      [return: MarshalAs(UnmanagedType.U1)]
+      get;
+    }
+
+    public virtual event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged
+    {
+      [MethodImpl(MethodImplOptions.Synchronized)]
+      add
+      {
+        ErrorsChangedDelegate = (EventHandler<DataErrorsChangedEventArgs>)Delegate.Combine(ErrorsChangedDelegate, value);
+        GC.KeepAlive(this);
+      }
+      [MethodImpl(MethodImplOptions.Synchronized)]
+      remove
+      {
+        ErrorsChangedDelegate = (EventHandler<DataErrorsChangedEventArgs>)Delegate.Remove(ErrorsChangedDelegate, value);
+        GC.KeepAlive(this);
+      }
+    }
+
+    [SpecialName]
+    protected virtual void raise_ErrorsChanged(object value0, DataErrorsChangedEventArgs value1)
+    {
+      EventHandler<DataErrorsChangedEventArgs> errorsChangedEventHandler = ErrorsChangedDelegate;
+      errorsChangedEventHandler?.Invoke(value0, value1);
+    }
+
+    public void RaiseErrorsChanged(string propertyName)
+    {
+      raise_ErrorsChanged(this, new DataErrorsChangedEventArgs(propertyName));
+    }
+
+    public unsafe global::IToolpathLatheThreadCustomRoughMotionControl.IEditableCutDepthMethod* RawNativeModel
+    {
+      get
+      {
+        global::IToolpathLatheThreadCustomRoughMotionControl.IEditableCutDepthMethod* result = m_spNativeModel.GetNativeModel();
+        GC.KeepAlive(this);
+        return result;
+      }
+    }
+
+    protected void RegisterCommandDestroyer(Action<ICommand> setter)
+    {
+      // Setters accumulate into one multicast delegate, so a single null call in
+      // OnDestroyHelperFields clears every command.
+      m_CommandDestroyer = (Action<ICommand>)Delegate.Combine(m_CommandDestroyer, setter);
+      GC.KeepAlive(this);
+    }
+
+    [HandleProcessCorruptedStateExceptions]
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    {
+      if (A_0)
+      {
+        try
+        {
+          // The return still runs the finally blocks, so the observer and native handles are
+          // disposed even if destroying helper fields throws.
+          OnDestroyHelperFields();
+          return;
+        }
+        finally
+        {
+          try
+          {
+            ((IDisposable)m_spModelObserverImpl).Dispose();
+          }
+          finally
+          {
+            try
+            {
+              ((IDisposable)m_spNativeModel).Dispose();
+            }
+            finally
+            {
+            }
+          }
+        }
+      }
+    }
+
+    public void Dispose()
+    {
+      Dispose(true);
+      GC.SuppressFinalize(this);
+      GC.KeepAlive(this);
+    }
+  }
+
+  public abstract class CutDepthMethodEditorBase : CutDepthViewModelBase, IDisposable
+  {
+    private ICommand m_EnterKeyCommand;
+
+    private BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod roa;
+
+    private void InitializeIEditableCutDepthMethodComponent()
+    {
+    }
+
+    private void DestroyIEditableCutDepthMethodComponent()
+    {
+    }
+
+    [DisplayName("EnterKey")]
+    public ICommand EnterKeyCommand
+    {
+      get
+      {
+        return m_EnterKeyCommand;
+      }
+      private set
+      {
+        // A destroyer is registered on each non-null assignment, so assigning repeatedly adds
+        // duplicate entries; each of them sets the command to null again during teardown.
+        if (value != null)
+        {
+          RegisterCommandDestroyer(new Action<ICommand>(command => EnterKeyCommand = command));
+        }
+
+        ICommand enterKeyCommand = m_EnterKeyCommand;
+        // The previous command is disposed only after PropertyChanged fires, so bound controls can
+        // let go of it while it is still valid.
+        if (enterKeyCommand != value)
+        {
+          ICommand val = enterKeyCommand;
+          m_EnterKeyCommand = value;
+          RaisePropertyChanged("EnterKeyCommand");
+          if (val is IDisposable disposable)
+          {
+            disposable.Dispose();
+          }
+        }
+        GC.KeepAlive(this);
+      }
+    }
+
+    /// <summary>
+    /// Plain backing field with no change notification; the derived view model overrides it with an
+    /// auto-property.
+    /// </summary>
+    public virtual BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod Value
+    {
+      get
+      {
+        return roa;
+      }
+      set
+      {
+        roa = value;
+      }
+    }
+
+    public bool IsEnabled
+    {
+      [return: MarshalAs(UnmanagedType.U1)]
+      get;
+      [param: MarshalAs(UnmanagedType.U1)]
+      set;
+    }
+
+    public bool IsHardLocked
+    {
+      [return: MarshalAs(UnmanagedType.U1)]
+      get;
+      [param: MarshalAs(UnmanagedType.U1)]
+      set;
+    }
+
+    public bool IsSoftLocked
+    {
+      [return: MarshalAs(UnmanagedType.U1)]
+      get;
+      [param: MarshalAs(UnmanagedType.U1)]
+      set;
+    }
+
+    public bool HasSyntaxError
+    {
+      [return: MarshalAs(UnmanagedType.U1)]
+      get;
+      [param: MarshalAs(UnmanagedType.U1)]
+      set;
+    }
+
+    public bool HasValue
+    {
+      [return: MarshalAs(UnmanagedType.U1)]
+      get;
+      [param: MarshalAs(UnmanagedType.U1)]
+      set;
+    }
+
+    [HandleProcessCorruptedStateExceptions]
+    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    {
+      if (A_0)
+      {
+        try
+        {
+        }
+        finally
+        {
+          base.Dispose(true);
+        }
+      }
+      else
+      {
+        try
+        {
+        }
+        finally
+        {
+          base.Dispose(false);
+        }
+      }
+    }
+  }
+
+  public class AssignableCutDepthMethodViewModel : CutDepthMethodEditorBase
+  {
+    private ICommand m_AssignValueCommand;
+
+    private void InitializeIEditableCutDepthMethodComponent()
+    {
+    }
+
+    [DisplayName("AssignValue")]
+    public ICommand AssignValueCommand
+    {
+      get
+      {
+        return m_AssignValueCommand;
+      }
+      private set
+      {
+        if (value != null)
+        {
+          RegisterCommandDestroyer(new Action<ICommand>(command => AssignValueCommand = command));
+        }
+
+        ICommand assignValueCommand = m_AssignValueCommand;
+        if (assignValueCommand != value)
+        {
+          ICommand val = assignValueCommand;
+          m_AssignValueCommand = value;
+          RaisePropertyChanged("AssignValueCommand");
+          if (val is IDisposable disposable)
+          {
+            disposable.Dispose();
+          }
+        }
+        GC.KeepAlive(this);
+      }
+    }
+
+    public override BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod Value
+    {
+      get;
+      set;
+    }
+
+    private void OnAssignValueCommand(string value)
+    {
+      // Parses the enum's name or numeric text, for example "Depth" gives Depth (1). Unknown text
+      // makes Enum.Parse throw, and null throws ArgumentNullException.
+      Value = (BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod)Enum.Parse(((object)(BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod) BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod.Number).GetType(), value);
+      GC.KeepAlive(this);
+    }
+
+    [HandleProcessCorruptedStateExceptions]
+    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    {
+      if (A_0)
+      {
+        try
+        {
+        }
+        finally
+        {
+          base.Dispose(true);
+        }
+      }
+      else
+      {
+        try
+        {
+        }
+        finally
+        {
+          base.Dispose(false);
+        }
+      }
+    }
+  }
+}
+
+namespace BriraTro.Interop
+{
+  public class ToolpathLatheThreadCustomRoughMotionControlViewModel : 
+    ToolpathLatheCuttingPassViewModel
+  {
+    private bool m_IsDisposed;
+
+    private ICommand m_EnumCalculateStepByCommand;
+
+    private ICommand m_EnumCalculateCutDepthByCommand;
+
+    private EditableStepMethodViewModel m_CalculateStepBy;
+
+    private ManagedUI.Interop.EditableIntViewModel m_NumberOfSteps;
+
+    private ManagedUI.Interop.EditableDoubleViewModel m_PercentOfToolWidth;
+
+    private EditableCutDepthMethodViewModel m_CalculateCutDepthBy;
+
+    private ManagedUI.Interop.EditableDoubleViewModel m_MaxFirstPassStepdown;
+
+    private void DestroyHelperFields()
+    {
+      if (!m_IsDisposed)
+      {
+        m_IsDisposed = true;
+      }
+    }
+
+    private void InitializeComponent()
+    {
+    }
+
+    [DisplayName("EnumCalculateStepBy")]
+    public ICommand EnumCalculateStepByCommand
+    {
+      get
+      {
+        return m_EnumCalculateStepByCommand;
+      }
+      private set
+      {
+        if (value != null)
+        {
+          RegisterCommandDestroyer(new Action<ICommand>(command => EnumCalculateStepByCommand = command));
+        }
+
+        ICommand enumCalculateStepByCommand = m_EnumCalculateStepByCommand;
+        if (enumCalculateStepByCommand != value)
+        {
+          ICommand val = enumCalculateStepByCommand;
+          m_EnumCalculateStepByCommand = value;
+          RaisePropertyChanged("EnumCalculateStepByCommand");
+          if (val is IDisposable disposable)
+          {
+            disposable.Dispose();
+          }
+        }
+        GC.KeepAlive(this);
+      }
+    }
+
+    [DisplayName("EnumCalculateCutDepthBy")]
+    public ICommand EnumCalculateCutDepthByCommand
+    {
+      get
+      {
+        return m_EnumCalculateCutDepthByCommand;
+      }
+      private set
+      {
+        if (value != null)
+        {
+          RegisterCommandDestroyer(new Action<ICommand>(command => EnumCalculateCutDepthByCommand = command));
+        }
+
+        ICommand enumCalculateCutDepthByCommand = m_EnumCalculateCutDepthByCommand;
+        if (enumCalculateCutDepthByCommand != value)
+        {
+          ICommand val = enumCalculateCutDepthByCommand;
+          m_EnumCalculateCutDepthByCommand = value;
+          RaisePropertyChanged("EnumCalculateCutDepthByCommand");
+          if (val is IDisposable disposable)
+          {
+            disposable.Dispose();
+          }
+        }
+        GC.KeepAlive(this);
+      }
+    }
+
+    public EditableStepMethodViewModel CalculateStepBy
+    {
+      get
+      {
+        return m_CalculateStepBy;
+      }
+      private set
+      {
+        if (value != null)
+        {
+          // Registers a setter so base teardown can null this property and dispose the held view
+          // model.
+          RegisterStepMethodSetter(new Action<EditableStepMethodViewModel>(method => CalculateStepBy = method));
+        }
+
+        EditableStepMethodViewModel calculateStepBy = m_CalculateStepBy;
+        if (calculateStepBy != value)
+        {
+          EditableStepMethodViewModel editableStepMethodViewModel = calculateStepBy;
+          m_CalculateStepBy = value;
+          RaisePropertyChanged("CalculateStepBy");
+          // The old child view model is disposed after subscribers hear of the change, never
+          // before.
+          editableStepMethodViewModel?.Dispose();
+        }
+        GC.KeepAlive(this);
+      }
+    }
+
+    public ManagedUI.Interop.EditableIntViewModel NumberOfSteps
+    {
+      get
+      {
+        return m_NumberOfSteps;
+      }
+      private set
+      {
+        if (value != null)
+        {
+          RegisterIntSetter(new Action<ManagedUI.Interop.EditableIntViewModel>(steps => NumberOfSteps = steps));
+        }
+
+        ManagedUI.Interop.EditableIntViewModel numberOfSteps = m_NumberOfSteps;
+        if (numberOfSteps != value)
+        {
+          ManagedUI.Interop.EditableIntViewModel editableIntViewModel = numberOfSteps;
+          m_NumberOfSteps = value;
+          RaisePropertyChanged("NumberOfSteps");
+          editableIntViewModel?.Dispose();
+        }
+        GC.KeepAlive(this);
+      }
+    }
+
+    public ManagedUI.Interop.EditableDoubleViewModel PercentOfToolWidth
+    {
+      get
+      {
+        return m_PercentOfToolWidth;
+      }
+      private set
+      {
+        if (value != null)
+        {
+          RegisterDoubleSetter(new Action<ManagedUI.Interop.EditableDoubleViewModel>(percent => PercentOfToolWidth = percent));
+        }
+
+        ManagedUI.Interop.EditableDoubleViewModel percentOfToolWidth = m_PercentOfToolWidth;
+        if (percentOfToolWidth != value)
+        {
+          ManagedUI.Interop.EditableDoubleViewModel editableDoubleViewModel = percentOfToolWidth;
+          m_PercentOfToolWidth = value;
+          RaisePropertyChanged("PercentOfToolWidth");
+          editableDoubleViewModel?.Dispose();
+        }
+        GC.KeepAlive(this);
+      }
+    }
+
+    public EditableCutDepthMethodViewModel CalculateCutDepthBy
+    {
+      get
+      {
+        return m_CalculateCutDepthBy;
+      }
+      private set
+      {
+        if (value != null)
+        {
+          RegisterCutDepthSetter(new Action<EditableCutDepthMethodViewModel>(method => CalculateCutDepthBy = method));
+        }
+
+        EditableCutDepthMethodViewModel calculateCutDepthBy = m_CalculateCutDepthBy;
+        if (calculateCutDepthBy != value)
+        {
+          EditableCutDepthMethodViewModel editableCutDepthMethodViewModel = calculateCutDepthBy;
+          m_CalculateCutDepthBy = value;
+          RaisePropertyChanged("CalculateCutDepthBy");
+          editableCutDepthMethodViewModel?.Dispose();
+        }
+        GC.KeepAlive(this);
+      }
+    }
+
+    public ManagedUI.Interop.EditableDoubleViewModel MaxFirstPassStepdown
+    {
+      get
+      {
+        return m_MaxFirstPassStepdown;
+      }
+      private set
+      {
+        if (value != null)
+        {
+          RegisterDoubleSetter(new Action<ManagedUI.Interop.EditableDoubleViewModel>(stepdown => MaxFirstPassStepdown = stepdown));
+        }
+
+        ManagedUI.Interop.EditableDoubleViewModel maxFirstPassStepdown = m_MaxFirstPassStepdown;
+        if (maxFirstPassStepdown != value)
+        {
+          ManagedUI.Interop.EditableDoubleViewModel editableDoubleViewModel = maxFirstPassStepdown;
+          m_MaxFirstPassStepdown = value;
+          RaisePropertyChanged("MaxFirstPassStepdown");
+          editableDoubleViewModel?.Dispose();
+        }
+        GC.KeepAlive(this);
+      }
+    }
+
+    [HandleProcessCorruptedStateExceptions]
+    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    {
+      if (A_0)
+      {
+        // The return still runs base.Dispose(true) in the finally block, so base teardown always
+        // happens.
+        try
+        {
+          if (!m_IsDisposed)
+          {
+            m_IsDisposed = true;
+          }
+          return;
+        }
+        finally
+        {
+          base.Dispose(true);
+        }
+      }
+      try
+      {
+      }
+      finally
+      {
+        base.Dispose(false);
+      }
+    }
+
+    public class EditableStepMethodViewModel
+      : ManagedUI.Interop.StepMethodEditorViewModel
+    {
+      private bool m_IsDisposed;
+
+      private void DestroyHelperFields()
+      {
+        if (!m_IsDisposed)
+        {
+          m_IsDisposed = true;
+        }
+      }
+
+      private void InitializeComponent()
+      {
+      }
+
+      [HandleProcessCorruptedStateExceptions]
+      protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+      {
+        if (A_0)
+        {
+          try
+          {
+            if (!m_IsDisposed)
+            {
+              m_IsDisposed = true;
+            }
+            return;
+          }
+          finally
+          {
+            base.Dispose(true);
+          }
+        }
+        try
+        {
+        }
+        finally
+        {
+          base.Dispose(false);
+        }
+      }
+    }
+
+    public class EditableCutDepthMethodViewModel
+      : ManagedUI.Interop.AssignableCutDepthMethodViewModel
+    {
+      private bool m_IsDisposed;
+
+      private void DestroyHelperFields()
+      {
+        if (!m_IsDisposed)
+        {
+          m_IsDisposed = true;
+        }
+      }
+
+      private void InitializeComponent()
+      {
+      }
+
+      [HandleProcessCorruptedStateExceptions]
+      protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+      {
+        if (A_0)
+        {
+          try
+          {
+            if (!m_IsDisposed)
+            {
+              m_IsDisposed = true;
+            }
+            return;
+          }
+          finally
+          {
+            base.Dispose(true);
+          }
+        }
+        try
+        {
+        }
+        finally
+        {
+          base.Dispose(false);
+        }
+      }
+    }
+
+    /// <summary>
+    /// The numeric values are what Enum.Parse accepts as numeric text in OnAssignValueCommand, so
+    /// they must not be renumbered.
+    /// </summary>
+    public enum CutDepthMethod
+    {
+      Number = 0,
+      Depth = 1,
+    }
+
+    public enum StepMethod
+    {
+      Number = 0,
+      Amount = 1,
+      PercentOfTool = 2,
+    }
+  }
+}

@@ -1,0 +1,36 @@
+using global::System;
+using global::NativeLayouts;
+
+namespace ManagedUI.Interop
+{
+	public sealed partial class NativeObserverHandle2 : global::System.IDisposable
+	{
+		public unsafe void reset(NativeObserverCallbacks* ptr)
+		{
+			Module1.ResetThreadParametersObserver(this.pPtr, ptr);
+			GC.KeepAlive(this);
+		}
+
+		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+		protected void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		{
+			if (A_0)
+			{
+				this.DestroyNative();
+			}
+			else
+			{
+				this.FinalizeNative();
+			}
+		}
+
+		public void Dispose()
+		{
+			this.Dispose(true);
+			GC.SuppressFinalize(this);
+			GC.KeepAlive(this);
+		}
+
+		private unsafe NativeRecord33* pPtr;
+	}
+}

@@ -1,0 +1,125 @@
+using global::System;
+using global::System.Collections.Generic;
+using global::System.ComponentModel;
+using global::System.Text;
+using global::System.Windows.Input;
+using global::BriraTro.Interop;
+
+namespace ManagedUI.Interop
+{
+	public abstract class OvercutEditorBase : NotifyingViewModelBase3, global::System.IDisposable
+	{
+		[global::System.ComponentModel.DisplayName("EnterKey")]
+		public ICommand EnterKeyCommand
+		{
+			get
+			{
+				return this.m_EnterKeyCommand;
+			}
+			private set
+			{
+				bool flag = value != null;
+				if (flag)
+				{
+					base.RegisterCommandDestroyer(new Action<ICommand>(command => this.EnterKeyCommand = command));
+				}
+				ICommand enterKeyCommand = this.m_EnterKeyCommand;
+				bool flag2 = enterKeyCommand != value;
+				if (flag2)
+				{
+					ICommand obj = enterKeyCommand;
+					this.m_EnterKeyCommand = value;
+					base.RaisePropertyChanged("EnterKeyCommand");
+					IDisposable disposable = obj as IDisposable;
+					bool flag3 = disposable != null;
+					if (flag3)
+					{
+						disposable.Dispose();
+					}
+				}
+				GC.KeepAlive(this);
+			}
+		}
+
+		public virtual ToolpathLatheThreadOvercutViewModel.OvercutUnit Value
+		{
+			get
+			{
+				return this.m_Value;
+			}
+			set
+			{
+				this.m_Value = value;
+			}
+		}
+
+		public bool IsEnabled
+		{
+			[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+			get;
+			[param: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+			set;
+		}
+
+		public bool IsHardLocked
+		{
+			[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+			get;
+			[param: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+			set;
+		}
+
+		public bool IsSoftLocked
+		{
+			[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+			get;
+			[param: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+			set;
+		}
+
+		public bool HasSyntaxError
+		{
+			[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+			get;
+			[param: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+			set;
+		}
+
+		public bool HasValue
+		{
+			[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+			get;
+			[param: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+			set;
+		}
+
+		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+		protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		{
+			if (A_0)
+			{
+				try
+				{
+				}
+				finally
+				{
+					base.Dispose(true);
+				}
+			}
+			else
+			{
+				try
+				{
+				}
+				finally
+				{
+					base.Dispose(false);
+				}
+			}
+		}
+
+		private ICommand m_EnterKeyCommand;
+
+		private ToolpathLatheThreadOvercutViewModel.OvercutUnit m_Value;
+	}
+}

@@ -1,0 +1,79 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.ExceptionServices;
+using System.Security;
+using System.Windows.Input;
+
+namespace ManagedUI.Interop
+{
+    /// <summary>
+    /// Editor that sets the step method from a string command parameter.
+    /// </summary>
+    public class StepMethodEditorViewModel : StepMethodViewModelBase
+    {
+        ICommand m_AssignValueCommand = null;
+
+
+        [DisplayName("AssignValue")]
+        public ICommand AssignValueCommand
+        {
+            get { return m_AssignValueCommand; }
+            private set
+            {
+                if (null != value)
+                    RegisterCommandDestroyer(command => AssignValueCommand = command);
+
+                var old = m_AssignValueCommand;
+                if (old != value)
+                {
+                    m_AssignValueCommand = value;
+                    RaisePropertyChanged("AssignValueCommand");
+                    (old as IDisposable)?.Dispose();
+                }
+                GC.KeepAlive(this);
+            }
+        }
+
+
+        /// <summary>
+        /// Overrides with its own backing field, so the m_Value field in the base stays unused by
+        /// this class.
+        /// </summary>
+        public override BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.StepMethod Value { get; set; }
+
+
+        void OnAssignValueCommand(string value)
+        {
+            // Reads the member only to get the enum's Type for Enum.Parse.
+            var typeRef = BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.StepMethod.Number;
+            // Enum.Parse throws on null or an unknown name. It also accepts numeric strings,
+            // including values that are not defined members.
+            Value = (BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.StepMethod)Enum.Parse(typeRef.GetType(), value);
+            GC.KeepAlive(this);
+        }
+
+
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose(bool disposing)
+        {
+            // Nothing to release locally; command cleanup happens in the base through the
+            // registered destroyers.
+            if (disposing)
+            {
+                try
+                {
+                    
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                base.Dispose(false);
+            }
+        }
+
+    }
+}

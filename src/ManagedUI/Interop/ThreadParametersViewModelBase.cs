@@ -1,0 +1,180 @@
+using global::System;
+using global::System.Collections.Generic;
+using global::System.ComponentModel;
+using global::System.Text;
+using global::System.Windows;
+using global::System.Windows.Input;
+using BriraTro.Interop;
+
+namespace ManagedUI.Interop
+{
+	[global::System.ComponentModel.TypeConverter(typeof(global::System.ComponentModel.ExpandableObjectConverter))]
+	public partial class ThreadParametersViewModelBase : global::System.ComponentModel.INotifyPropertyChanged, global::System.ComponentModel.INotifyDataErrorInfo, global::System.IDisposable
+	{
+		public virtual event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged
+		{
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+			add
+			{
+				this.m_PropertyChangedHandler = (global::System.ComponentModel.PropertyChangedEventHandler)Delegate.Combine(this.m_PropertyChangedHandler, value);
+				GC.KeepAlive(this);
+			}
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+			remove
+			{
+				this.m_PropertyChangedHandler = (global::System.ComponentModel.PropertyChangedEventHandler)Delegate.Remove(this.m_PropertyChangedHandler, value);
+				GC.KeepAlive(this);
+			}
+		}
+
+		[global::System.Runtime.CompilerServices.SpecialName]
+		protected virtual void raise_PropertyChanged(object value0, global::System.ComponentModel.PropertyChangedEventArgs value1)
+		{
+			global::System.ComponentModel.PropertyChangedEventHandler pPropertyChanged = this.m_PropertyChangedHandler;
+			bool flag = pPropertyChanged != null;
+			if (flag)
+			{
+				pPropertyChanged(value0, value1);
+			}
+		}
+
+		public virtual void RaisePropertyChanged(string propertyName)
+		{
+			this.raise_PropertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
+		}
+
+		public unsafe global::IToolpathLatheThreadParameters* RawNativeModel
+		{
+			get
+			{
+				global::IToolpathLatheThreadParameters* result = this.m_spNativeModel.get();
+				GC.KeepAlive(this);
+				return result;
+			}
+		}
+
+		public virtual event global::System.EventHandler<global::System.ComponentModel.DataErrorsChangedEventArgs> ErrorsChanged
+		{
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+			add
+			{
+				this.m_ErrorsChangedHandler = (global::System.EventHandler<global::System.ComponentModel.DataErrorsChangedEventArgs>)Delegate.Combine(this.m_ErrorsChangedHandler, value);
+				GC.KeepAlive(this);
+			}
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+			remove
+			{
+				this.m_ErrorsChangedHandler = (global::System.EventHandler<global::System.ComponentModel.DataErrorsChangedEventArgs>)Delegate.Remove(this.m_ErrorsChangedHandler, value);
+				GC.KeepAlive(this);
+			}
+		}
+
+		[global::System.Runtime.CompilerServices.SpecialName]
+		protected virtual void raise_ErrorsChanged(object value0, global::System.ComponentModel.DataErrorsChangedEventArgs value1)
+		{
+			global::System.EventHandler<global::System.ComponentModel.DataErrorsChangedEventArgs> pErrorsChanged = this.m_ErrorsChangedHandler;
+			bool flag = pErrorsChanged != null;
+			if (flag)
+			{
+				pErrorsChanged(value0, value1);
+			}
+		}
+
+		public void RaiseErrorsChanged(string propertyName)
+		{
+			this.raise_ErrorsChanged(this, new global::System.ComponentModel.DataErrorsChangedEventArgs(propertyName));
+		}
+
+		private void Destroy()
+		{
+			bool flag = this.m_CommandDestroyer != null;
+			if (flag)
+			{
+				this.m_CommandDestroyer(null);
+				this.m_CommandDestroyer = null;
+			}
+			List<Delegate>.Enumerator enumerator = this.m_PropertyDestroyers.GetEnumerator();
+			bool flag2 = enumerator.MoveNext();
+			if (flag2)
+			{
+				do
+				{
+					Delegate @delegate = enumerator.Current;
+					@delegate.DynamicInvoke(new object[]
+					{
+						null
+					});
+				}
+				while (enumerator.MoveNext());
+			}
+			this.m_spNativeModel.reset();
+			bool flag3 = !this.m_IsDisposed;
+			if (flag3)
+			{
+				this.m_IsDisposed = true;
+			}
+		}
+
+		protected void RegisterPropertyDestroyer(global::System.Action<EditableDoubleViewModel> setter)
+		{
+			this.m_PropertyDestroyers.Add(setter);
+			GC.KeepAlive(this);
+		}
+
+		protected void RegisterCommandDestroyer(global::System.Action<ICommand> setter)
+		{
+			this.m_CommandDestroyer = (global::System.Action<ICommand>)Delegate.Combine(this.m_CommandDestroyer, setter);
+			GC.KeepAlive(this);
+		}
+
+		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		{
+			if (A_0)
+			{
+				try
+				{
+					this.Destroy();
+				}
+				finally
+				{
+					try
+					{
+						((IDisposable)this.m_spModelObserverImpl).Dispose();
+					}
+					finally
+					{
+						try
+						{
+							((IDisposable)this.m_spNativeModel).Dispose();
+						}
+						finally
+						{
+						}
+					}
+				}
+			}
+		}
+
+		public void Dispose()
+		{
+			this.Dispose(true);
+			GC.SuppressFinalize(this);
+			GC.KeepAlive(this);
+		}
+
+		protected readonly NativeParametersHandle m_spNativeModel;
+
+		private readonly NativeObserverHandle2 m_spModelObserverImpl;
+
+		private bool m_IsDisposed;
+
+		private Action<ICommand> m_CommandDestroyer;
+
+		private readonly List<Delegate> m_PropertyDestroyers;
+
+		private PropertyChangedEventHandler m_PropertyChangedHandler;
+
+		private EventHandler<DataErrorsChangedEventArgs> m_ErrorsChangedHandler;
+	}
+}

@@ -1,0 +1,157 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Input;
+using BriraTro.Interop;
+
+
+namespace ManagedUI.Interop
+{
+    /// <summary>
+    /// Shared state for a retract-method editor: an Enter-key command, the current value, and lock
+    /// and error flags for binding.
+    /// </summary>
+    public abstract class RetractMethodEditorBase : EditableRetractMethodViewModelBase, IDisposable
+    {
+        private ICommand m_EnterKeyCommand;
+        private ToolpathLatheThreadRetractMotionViewModel.RetractMethod m_Value;
+
+        [DisplayName("EnterKey")]
+        public ICommand EnterKeyCommand
+        {
+            get { return m_EnterKeyCommand; }
+            private set
+            {
+                // Registers a null-setter with the base, which uses it to clear and dispose the
+                // command when the native model is released.
+                if (value != null)
+                {
+                    RegisterCommandDestroyer(command => EnterKeyCommand = command);
+                }
+                ICommand oldCommand = m_EnterKeyCommand;
+                if (!ReferenceEquals(oldCommand, value))
+                {
+                    m_EnterKeyCommand = value;
+                    RaisePropertyChanged("EnterKeyCommand");
+                    // Only disposable commands are disposed; any other command is simply dropped.
+                    IDisposable disposable = oldCommand as IDisposable;
+                    if (disposable != null)
+                    {
+                        disposable.Dispose();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Virtual so RetractMethodEditor can replace the backing storage.
+        /// </summary>
+        public virtual ToolpathLatheThreadRetractMotionViewModel.RetractMethod Value
+        {
+            get { return m_Value; }
+            set { m_Value = value; }
+        }
+
+        public bool IsEnabled { get; set; }
+
+        public bool IsHardLocked { get; set; }
+
+        public bool IsSoftLocked { get; set; }
+
+        public bool HasSyntaxError { get; set; }
+
+        public bool HasValue { get; set; }
+
+        #region Disposable Pattern Implementation
+        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+        protected override void Dispose(bool disposing)
+        {
+            if (!disposing)
+            {
+                try
+                {
+                }
+                finally
+                {
+                    base.Dispose(false);
+                }
+                return;
+            }
+            try
+            {
+            }
+            finally
+            {
+                base.Dispose(true);
+            }
+        }
+        #endregion
+    }
+
+    /// <summary>
+    /// Adds an AssignValue command that sets the retract method from its string name.
+    /// </summary>
+    public class RetractMethodEditor : RetractMethodEditorBase
+    {
+        private ICommand m_AssignValueCommand;
+
+        [DisplayName("AssignValue")]
+        public ICommand AssignValueCommand
+        {
+            get { return m_AssignValueCommand; }
+            private set
+            {
+                if (value != null)
+                {
+                    RegisterCommandDestroyer(command => AssignValueCommand = command);
+                }
+                ICommand oldCommand = m_AssignValueCommand;
+                if (!ReferenceEquals(oldCommand, value))
+                {
+                    m_AssignValueCommand = value;
+                    RaisePropertyChanged("AssignValueCommand");
+                    IDisposable disposable = oldCommand as IDisposable;
+                    if (disposable != null)
+                    {
+                        disposable.Dispose();
+                    }
+                }
+            }
+        }
+
+        #region Disposable Pattern Implementation
+        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+        protected override void Dispose(bool disposing)
+        {
+            if (!disposing)
+            {
+                base.Dispose(false);
+                return;
+            }
+            try
+            {
+            }
+            finally
+            {
+                base.Dispose(true);
+            }
+        }
+        #endregion
+
+        #region Value
+
+        /// <summary>
+        /// This override bypasses the base m_Value field entirely.
+        /// </summary>
+        public override ToolpathLatheThreadRetractMotionViewModel.RetractMethod Value { get; set; }
+
+        /// <summary>
+        /// Throws on a null string or an unknown name. "0" yields RapidMoves and "FeedRate" yields
+        /// FeedRate.
+        /// </summary>
+        private void OnAssignValueCommand(string value)
+        {
+            Value = (ToolpathLatheThreadRetractMotionViewModel.RetractMethod)(Enum.Parse((ToolpathLatheThreadRetractMotionViewModel.RetractMethod.RapidMoves).GetType(), value));
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+public sealed partial class ModelObserverHandle2 : IDisposable
+{
+    unsafe NativeLayouts.NativeRecord16* pPtr;
+
+    [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+    protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    {
+        if (disposing)
+        {
+            ReleaseHandle();
+        }
+        else
+        {
+            FinalizeHandle();
+        }
+    }
+
+    public void Dispose()
+    {
+        Dispose(true);
+        GC.SuppressFinalize(this);
+
+        GC.KeepAlive(this);
+    }
+
+    /// <summary>
+    /// Attaches the given listener, or detaches with null; the listener must outlive this
+    /// attachment.
+    /// </summary>
+    public unsafe void reset(ManagedUI.Interop.NativeModelListener* ptr)
+    {
+        Module1.nzh(this.pPtr, ptr);
+        GC.KeepAlive(this);
+    }
+}

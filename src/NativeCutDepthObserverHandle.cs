@@ -1,0 +1,40 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+public sealed partial class NativeCutDepthObserverHandle
+  : IDisposable
+{
+  private unsafe NativeLayouts.NativeRecord14* pPtr;
+
+  public unsafe void reset(ManagedUI.Interop.NativeCutDepthValue* ptr)
+  {
+    // Points the native observer slot at the given managed value; the pointer must stay valid
+    // while the observer is attached.
+    NativeMethods.AssignCutDepthObserver(pPtr, ptr);
+    GC.KeepAlive((object)this);
+  }
+
+  [HandleProcessCorruptedStateExceptions]
+  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  {
+    // True means an explicit Dispose call; false is the finalizer path, which only releases
+    // unmanaged state.
+    if (A_0)
+    {
+      ___DisposeManaged();
+    }
+    else
+    {
+      ___DisposeUnManaged();
+    }
+  }
+
+  public void Dispose()
+  {
+    Dispose(true);
+    GC.SuppressFinalize((object)this);
+    GC.KeepAlive((object)this);
+  }
+}

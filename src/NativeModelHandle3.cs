@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using NativeLayouts;
+
+public sealed partial class NativeModelHandle3 : IDisposable
+{
+  private unsafe RawRecord51* pPtr;
+
+  /// <summary>
+  /// Same read as op_MemberSelection; both dereference pPtr and need it set.
+  /// </summary>
+  public unsafe IToolpathLatheOutput* GetPointer()
+  {
+    IToolpathLatheOutput* pointer = *(IToolpathLatheOutput**)pPtr;
+    GC.KeepAlive(this);
+    return pointer;
+  }
+
+  [SpecialName]
+  public unsafe IToolpathLatheOutput* op_MemberSelection()
+  {
+    IToolpathLatheOutput* pointer = *(IToolpathLatheOutput**)pPtr;
+    GC.KeepAlive(this);
+    return pointer;
+  }
+
+  /// <summary>
+  /// Releases the held model through ktg while keeping the record, so the pointer read afterwards
+  /// is not usable.
+  /// </summary>
+  public unsafe void reset()
+  {
+    Module1.ktg(pPtr);
+    GC.KeepAlive(this);
+  }
+
+  [HandleProcessCorruptedStateExceptions]
+  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+  {
+    if (disposing)
+      DestroyNative();
+    else
+      FinalizeNative();
+  }
+
+  public void Dispose()
+  {
+    Dispose(true);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
+  }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using NativeLayouts;
+
+public sealed partial class NativeModelHandle4 : IDisposable
+{
+  private unsafe RawRecord56* pPtr;
+
+  public unsafe IToolpathLatheStockToLeave* GetNativeStock()
+  {
+    // The first pointer-sized field of the record holds the stock interface pointer. This read
+    // requires pPtr to be non-null.
+    IToolpathLatheStockToLeave* result = *(IToolpathLatheStockToLeave**)pPtr;
+    GC.KeepAlive(this);
+    return result;
+  }
+
+  public unsafe IToolpathLatheStockToLeave* op_MemberSelection()
+  {
+    IToolpathLatheStockToLeave* result = *(IToolpathLatheStockToLeave**)pPtr;
+    GC.KeepAlive(this);
+    return result;
+  }
+
+  /// <summary>
+  /// ReleaseResources calls this before Dispose.
+  /// </summary>
+  public unsafe void reset()
+  {
+    Module1.lmd(pPtr);
+    GC.KeepAlive(this);
+  }
+
+  [HandleProcessCorruptedStateExceptions]
+  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+  {
+    bool flag = disposing;
+    if (flag)
+    {
+      qvy();
+    }
+    else
+    {
+      qvx();
+    }
+  }
+
+  public void Dispose()
+  {
+    Dispose(true);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
+  }
+}

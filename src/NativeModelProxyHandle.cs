@@ -1,0 +1,33 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using ManagedUI.Interop;
+using NativeLayouts;
+
+public sealed partial class NativeModelProxyHandle : IDisposable
+{
+  private unsafe RawRecord122* pPtr;
+
+  public unsafe void reset(NativeModelProxy* ptr)
+  {
+    // Rebinds the model proxy record in place via kvx.
+    Module1.kvx(pPtr, ptr);
+    GC.KeepAlive(this);
+  }
+
+  [HandleProcessCorruptedStateExceptions]
+  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+  {
+    if (disposing)
+      DestroyNative();
+    else
+      FinalizeNative();
+  }
+
+  public void Dispose()
+  {
+    Dispose(true);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
+  }
+}

@@ -1,0 +1,47 @@
+using global::NativeLayouts;
+
+public sealed partial class NativeMultiStartHandle : global::System.IDisposable
+{
+	public unsafe IToolpathLatheThreadMultiStart* get()
+	{
+		IToolpathLatheThreadMultiStart* result = (IToolpathLatheThreadMultiStart*)(*(long*)this.pPtr);
+		global::System.GC.KeepAlive(this);
+		return result;
+	}
+
+	[global::System.Runtime.CompilerServices.SpecialName]
+	public unsafe IToolpathLatheThreadMultiStart* op_MemberSelection()
+	{
+		IToolpathLatheThreadMultiStart* result = (IToolpathLatheThreadMultiStart*)(*(long*)this.pPtr);
+		global::System.GC.KeepAlive(this);
+		return result;
+	}
+
+	public unsafe void reset()
+	{
+		Module1.ReleaseThreadMultiStart(this.pPtr);
+		global::System.GC.KeepAlive(this);
+	}
+
+	[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+	protected void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+	{
+		if (A_0)
+		{
+			this.DestroyNative();
+		}
+		else
+		{
+			this.FinalizeNative();
+		}
+	}
+
+	public void Dispose()
+	{
+		this.Dispose(true);
+		global::System.GC.SuppressFinalize(this);
+		global::System.GC.KeepAlive(this);
+	}
+
+	private unsafe RawRecord80* pPtr;
+}

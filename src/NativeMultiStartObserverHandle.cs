@@ -1,0 +1,33 @@
+using global::NativeLayouts;
+using global::ManagedUI.Interop;
+
+public sealed partial class NativeMultiStartObserverHandle : global::System.IDisposable
+{
+	public unsafe void reset(NativeMultiStartObserverCallbacks* ptr)
+	{
+		Module1.ResetThreadMultiStartObserver(this.pPtr, ptr);
+		global::System.GC.KeepAlive(this);
+	}
+
+	[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+	protected void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+	{
+		if (A_0)
+		{
+			this.DestroyNative();
+		}
+		else
+		{
+			this.FinalizeNative();
+		}
+	}
+
+	public void Dispose()
+	{
+		this.Dispose(true);
+		global::System.GC.SuppressFinalize(this);
+		global::System.GC.KeepAlive(this);
+	}
+
+	private unsafe NativeRecord28* pPtr;
+}

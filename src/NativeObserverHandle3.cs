@@ -1,0 +1,33 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using ManagedUI.Interop;
+using NativeLayouts;
+
+public sealed partial class NativeObserverHandle3 : IDisposable
+{
+  private unsafe RawRecord121* pPtr;
+
+  public unsafe void reset(NativeObserverProxy* ptr)
+  {
+    // Rebinds the observer record in place via ktr.
+    Module1.ktr(pPtr, ptr);
+    GC.KeepAlive(this);
+  }
+
+  [HandleProcessCorruptedStateExceptions]
+  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+  {
+    if (disposing)
+      DestroyNative();
+    else
+      FinalizeNative();
+  }
+
+  public void Dispose()
+  {
+    Dispose(true);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
+  }
+}

@@ -1,0 +1,39 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using NativeLayouts;
+
+public sealed partial class NativeObserverHandle4 : IDisposable
+{
+  private unsafe NativeRecord04* pPtr;
+
+  [HandleProcessCorruptedStateExceptions]
+  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+  {
+    bool flag = disposing;
+    if (flag)
+    {
+      qwa();
+    }
+    else
+    {
+      qvz();
+    }
+  }
+
+  public void Dispose()
+  {
+    Dispose(true);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
+  }
+
+  /// <summary>
+  /// Replaces the observed pointer in the native record.
+  /// </summary>
+  public unsafe void reset(ManagedUI.Interop.ati* ptr)
+  {
+    Module1.osi(pPtr, ptr);
+    GC.KeepAlive(this);
+  }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+public sealed partial class NativeOvercutModelHandle
+  : IDisposable
+{
+  private unsafe NativeLayouts.RawRecord84* pPtr;
+
+  public unsafe IToolpathLatheThreadOvercut* GetNativeModel()
+  {
+    // Reads through the pointer slot held in pPtr; the result becomes stale after reset.
+    IToolpathLatheThreadOvercut* result = (IToolpathLatheThreadOvercut*)(*(IntPtr*)pPtr).ToPointer();
+    // Keeps this handle alive until the native read completes, so the finalizer cannot run early.
+    GC.KeepAlive((object)this);
+    return result;
+  }
+
+  [SpecialName]
+  public unsafe IToolpathLatheThreadOvercut* op_MemberSelection()
+  {
+    IToolpathLatheThreadOvercut* result = (IToolpathLatheThreadOvercut*)(*(IntPtr*)pPtr).ToPointer();
+    GC.KeepAlive((object)this);
+    return result;
+  }
+
+  public unsafe void reset()
+  {
+    // Clears the native overcut slot; pointers obtained earlier must not be used afterwards.
+    NativeMethods.ResetOvercutPointer(pPtr);
+    GC.KeepAlive((object)this);
+  }
+
+  [HandleProcessCorruptedStateExceptions]
+  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  {
+    if (A_0)
+    {
+      ___DisposeManaged();
+    }
+    else
+    {
+      ___DisposeUnManaged();
+    }
+  }
+
+  public void Dispose()
+  {
+    Dispose(true);
+    GC.SuppressFinalize((object)this);
+    GC.KeepAlive((object)this);
+  }
+}

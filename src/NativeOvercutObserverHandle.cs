@@ -1,0 +1,40 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+public sealed partial class NativeOvercutObserverHandle
+  : IDisposable
+{
+  private unsafe NativeLayouts.NativeRecord32* pPtr;
+
+  [HandleProcessCorruptedStateExceptions]
+  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  {
+    // True is explicit disposal; false is the finalizer path, which releases only the unmanaged
+    // part.
+    if (A_0)
+    {
+      ___DisposeManaged();
+    }
+    else
+    {
+      ___DisposeUnManaged();
+    }
+  }
+
+  public void Dispose()
+  {
+    Dispose(true);
+    GC.SuppressFinalize((object)this);
+    GC.KeepAlive((object)this);
+  }
+
+  public unsafe void reset(ManagedUI.Interop.NativeOvercutValue* ptr)
+  {
+    // Attaches the observer to the given value; the caller keeps that pointer valid until it is
+    // replaced or disposed.
+    NativeMethods.AssignOvercutObserver(pPtr, ptr);
+    GC.KeepAlive((object)this);
+  }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+public sealed partial class NativeOvercutUnitHandle
+  : IDisposable
+{
+  private unsafe NativeLayouts.RawRecord83* pPtr;
+
+  public unsafe IToolpathLatheThreadOvercut.IEditableOvercutUnit* GetNativeUnit()
+  {
+    // Dereferences the slot at pPtr; the returned pointer is invalid once reset clears the slot.
+    IToolpathLatheThreadOvercut.IEditableOvercutUnit* result = (IToolpathLatheThreadOvercut.IEditableOvercutUnit*)(*(IntPtr*)pPtr).ToPointer();
+    // Keeps this handle alive until the read is done, so finalization cannot free pPtr mid-call.
+    GC.KeepAlive((object)this);
+    return result;
+  }
+
+  [SpecialName]
+  public unsafe IToolpathLatheThreadOvercut.IEditableOvercutUnit* op_MemberSelection()
+  {
+    IToolpathLatheThreadOvercut.IEditableOvercutUnit* result = (IToolpathLatheThreadOvercut.IEditableOvercutUnit*)(*(IntPtr*)pPtr).ToPointer();
+    GC.KeepAlive((object)this);
+    return result;
+  }
+
+  public unsafe void reset()
+  {
+    // Clears the native unit slot; any pointer taken earlier from GetNativeUnit must be dropped.
+    NativeMethods.ResetOvercutUnitPointer(pPtr);
+    GC.KeepAlive((object)this);
+  }
+
+  [HandleProcessCorruptedStateExceptions]
+  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  {
+    // True means explicit disposal; false means the finalizer path, which frees only unmanaged
+    // state.
+    if (A_0)
+    {
+      ___DisposeManaged();
+    }
+    else
+    {
+      ___DisposeUnManaged();
+    }
+  }
+
+  public void Dispose()
+  {
+    Dispose(true);
+    GC.SuppressFinalize((object)this);
+    GC.KeepAlive((object)this);
+  }
+}

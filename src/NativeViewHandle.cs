@@ -1,0 +1,34 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using ManagedUI.Interop;
+using NativeLayouts;
+
+public sealed partial class NativeViewHandle : IDisposable
+{
+  private unsafe RawRecord116* pPtr;
+
+  public unsafe void reset(NativeViewModelProxy* ptr)
+  {
+    // Rebinds the existing native record to the new proxy; pPtr itself is never replaced here.
+    Module1.kri(pPtr, ptr);
+    GC.KeepAlive(this);
+  }
+
+  [HandleProcessCorruptedStateExceptions]
+  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+  {
+    // Managed disposal and finalization take different native paths, so disposing must pass true.
+    if (disposing)
+      DestroyNative();
+    else
+      FinalizeNative();
+  }
+
+  public void Dispose()
+  {
+    Dispose(true);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
+  }
+}

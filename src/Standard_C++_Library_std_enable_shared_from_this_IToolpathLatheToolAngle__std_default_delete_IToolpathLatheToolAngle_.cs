@@ -1,0 +1,83 @@
+using System;
+using System.Runtime.ExceptionServices;
+
+public sealed partial class NativeModelHandle : IDisposable
+{
+	private unsafe NativeLayouts.RawRecord91* pPtr;
+	
+	public unsafe global::IToolpathLatheToolAngle* @get ()
+	{
+		// pPtr points at a record whose first field holds the native interface pointer.
+		var nativeModel = *(global::IToolpathLatheToolAngle**)pPtr;
+		GC.KeepAlive (this);
+		return nativeModel;
+	}
+	
+	public unsafe global::IToolpathLatheToolAngle* op_MemberSelection ()
+	{
+		var nativeModel = *(global::IToolpathLatheToolAngle**)pPtr;
+		GC.KeepAlive (this);
+		return nativeModel;
+	}
+	
+	
+	/// <summary>
+	/// After reset, get() returns whatever the reset left in the record, so callers must not use
+	/// the earlier pointer.
+	/// </summary>
+	public unsafe void reset ()
+	{
+		Module1.mer (pPtr);
+		GC.KeepAlive (this);
+	}
+	
+	[HandleProcessCorruptedStateExceptions]
+	protected void Dispose (bool disposing)
+	{
+		// Explicit disposal and finalization take different release paths.
+		if (disposing) {
+			rfz ();
+		} else {
+			rfy ();
+		}
+	}
+	
+	
+	public void Dispose ()
+	{
+		Dispose (true);
+		GC.SuppressFinalize (this);
+		GC.KeepAlive (this);
+	}	
+}
+
+public sealed partial class NativeObserverHandle : IDisposable
+{
+	private unsafe NativeLayouts.NativeRecord39* pPtr;
+	
+	[HandleProcessCorruptedStateExceptions]
+	protected void Dispose (bool disposing)
+	{
+		if (disposing) {
+			rgb ();
+		} else {
+			rga ();
+		}
+	}
+	
+	public void Dispose ()
+	{
+		Dispose(true);
+		GC.SuppressFinalize(this);
+		GC.KeepAlive(this);
+	}
+	
+	/// <summary>
+	/// Replaces the observed target inside the native record.
+	/// </summary>
+	public unsafe void reset (ManagedUI.Interop.NativeObserverTarget* ptr)
+	{
+		Module1.oni (pPtr, ptr);
+		GC.KeepAlive (this);
+	}
+}

@@ -1,0 +1,166 @@
+using System;
+
+
+public sealed partial class NativeFeedRateUnitHandle2 : IDisposable
+{
+    /// <summary>
+    /// Points to a native record whose first field is the model interface pointer, which GetModel
+    /// reads back.
+    /// </summary>
+    private unsafe NativeLayouts.RawRecord86* pPtr;
+
+    public unsafe IToolpathLatheThreadRetractMotion.IEditableFeedRateUnit* GetModel()
+    {
+        // The first word of the record is read as the model pointer; this is only valid while the
+        // record is still allocated.
+        return *(IToolpathLatheThreadRetractMotion.IEditableFeedRateUnit**)pPtr;
+    }
+
+    /// <summary>
+    /// Same pointer as GetModel, exposed under the operator-style name.
+    /// </summary>
+    public unsafe IToolpathLatheThreadRetractMotion.IEditableFeedRateUnit* op_MemberSelection()
+    {
+        return *(IToolpathLatheThreadRetractMotion.IEditableFeedRateUnit**)pPtr;
+    }
+
+    public unsafe void reset()
+    {
+        Module1.mfi(pPtr);
+    }
+
+    #region Disposable Pattern Implementation
+    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+    protected void Dispose(bool disposing)
+    {
+        // Managed and finalizer teardown go through different native release routines.
+        if (disposing)
+        {
+            qzh();
+        }
+        else
+        {
+            qzg();
+        }
+    }
+
+    public void Dispose()
+    {
+        Dispose(true);
+        // The finalizer is suppressed because the native release has already run.
+        GC.SuppressFinalize(this);
+    }
+    #endregion
+}
+
+public sealed partial class NativeModelObserverHandle3 : IDisposable
+{
+    /// <summary>
+    /// Holds the native observer record; reset rebinds it to the given pointer.
+    /// </summary>
+    private unsafe NativeLayouts.NativeRecord34* pPtr;
+
+    public unsafe void reset(ManagedUI.Interop.aac* ptr)
+    {
+        Module1.mvh(pPtr, ptr);
+    }
+
+    #region Disposable Pattern Implementation
+    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+    protected void Dispose(bool disposing)
+    {
+        if (disposing)
+        {
+            qzj();
+        }
+        else
+        {
+            qzi();
+        }
+    }
+
+    public void Dispose()
+    {
+        Dispose(true);
+        GC.SuppressFinalize(this);
+    }
+    #endregion
+}
+
+public sealed partial class NativeParametricRopeHandle : IDisposable
+{
+    /// <summary>
+    /// Native record whose first field is the parametric-rope model pointer.
+    /// </summary>
+    private unsafe NativeLayouts.RawRecord74* pPtr;
+
+    public unsafe IToolpathLatheThreadCustomShapeParametricRope* GetModel()
+    {
+        return *(IToolpathLatheThreadCustomShapeParametricRope**)pPtr;
+    }
+
+    public unsafe IToolpathLatheThreadCustomShapeParametricRope* op_MemberSelection()
+    {
+        return *(IToolpathLatheThreadCustomShapeParametricRope**)pPtr;
+    }
+
+    public unsafe void reset()
+    {
+        Module1.mff(pPtr);
+    }
+
+    #region Disposable Pattern Implementation
+    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+    protected void Dispose(bool disposing)
+    {
+        if (disposing)
+        {
+            qzz();
+        }
+        else
+        {
+            qzy();
+        }
+    }
+
+    public void Dispose()
+    {
+        Dispose(true);
+        GC.SuppressFinalize(this);
+    }
+    #endregion
+}
+
+public sealed partial class NativeRopeObserverHandle : IDisposable
+{
+    /// <summary>
+    /// Native observer handle for the parametric-rope model.
+    /// </summary>
+    private unsafe NativeLayouts.NativeRecord22* pPtr;
+
+    #region Disposable Pattern Implementation
+    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+    protected void Dispose(bool disposing)
+    {
+        if (disposing)
+        {
+            rab();
+        }
+        else
+        {
+            raa();
+        }
+    }
+
+    public void Dispose()
+    {
+        Dispose(true);
+        GC.SuppressFinalize(this);
+    }
+    #endregion
+
+    public unsafe void reset(ManagedUI.Interop.aqr* ptr)
+    {
+        Module1.odi(pPtr, ptr);
+    }
+}
