@@ -8,6 +8,15 @@ public sealed unsafe partial class NativeToolDisplayHandle : global::System.IDis
 {
     private NativeLayouts.RawRecord93* pPtr;
 
+    public unsafe NativeToolDisplayHandle(IToolpathLatheToolDisplay* model)
+    {
+        pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord93>(model);
+    }
+
+    private unsafe void DestroyHandle() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+    private void FinalizeHandle() => DestroyHandle();
+
     public IToolpathLatheToolDisplay* GetDisplay()
     {
         // pPtr is read as a pointer to a display pointer; the result dangles once the record is
@@ -60,6 +69,15 @@ public sealed unsafe partial class NativeToolDisplayHandle : global::System.IDis
 public sealed unsafe partial class NativeModelObserverHandle4 : global::System.IDisposable
 {
     private NativeLayouts.NativeRecord41* pPtr;
+
+    public unsafe NativeModelObserverHandle4(void* model)
+    {
+        pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord41>(model);
+    }
+
+    private unsafe void DestroyHandle() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+    private void FinalizeHandle() => DestroyHandle();
 
     [HandleProcessCorruptedStateExceptions]
     protected void Dispose([MarshalAs(UnmanagedType.U1)] bool isDisposing)

@@ -9,6 +9,10 @@ public sealed partial class CollectionObserverHandle : IDisposable
 {
   private unsafe RawRecord99* pPtr;
 
+  private unsafe void DestroyNative() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+  private void FinalizeNative() => DestroyNative();
+
   [SpecialName]
   public unsafe CollectionObserverHandle op_Assign(NativeCollectionProxy* ptr)
   {

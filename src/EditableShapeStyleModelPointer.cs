@@ -8,6 +8,15 @@ public sealed unsafe partial class EditableShapeStyleModelPointer : IDisposable
 {
   RawRecord70* pPtr;
 
+  public unsafe EditableShapeStyleModelPointer(global::IToolpathLatheThreadCustomShapeParametric.IEditableShapeStyle* model)
+  {
+    pPtr = NativeRecords.NewModelRecord<RawRecord70>(model);
+  }
+
+  private unsafe void DestroyPointer() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+  private void FinalizePointer() => DestroyPointer();
+
   /// <summary>
   /// The first word at pPtr holds the shape-style interface pointer; it is dereferenced on every
   /// call, not cached.

@@ -8,6 +8,15 @@ public sealed unsafe partial class EditableShapeStyleObserverPointer : IDisposab
 {
   NativeRecord18* pPtr;
 
+  public unsafe EditableShapeStyleObserverPointer(void* model)
+  {
+    pPtr = NativeRecords.NewObserverRecord<NativeRecord18>(model);
+  }
+
+  private unsafe void DestroyPointer() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+  private void FinalizePointer() => DestroyPointer();
+
   /// <summary>
   /// This hands the observer a new native argument; the wrapper's own pointer stays the same.
   /// </summary>

@@ -7,6 +7,15 @@ public sealed partial class EditableStepMethodNativeHandle : IDisposable
 {
     unsafe NativeLayouts.RawRecord67* pPtr;
 
+    public unsafe EditableStepMethodNativeHandle(IToolpathLatheThreadCustomRoughMotionControl.IEditableStepMethod* model)
+    {
+        this.pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord67>(model);
+    }
+
+    private unsafe void ReleaseHandle() => this.pPtr = NativeRecords.FreeModelRecord(this.pPtr);
+
+    private void FinalizeHandle() => this.ReleaseHandle();
+
     public unsafe IToolpathLatheThreadCustomRoughMotionControl.IEditableStepMethod* GetStepMethod()
     {
         // Treats the record's first pointer-sized field as the step method pointer, so a 64-bit

@@ -11,6 +11,15 @@ public sealed unsafe partial class ButtressNativeHandle : IDisposable
     /// </summary>
     private NativeLayouts.RawRecord72* pPtr = null;
 
+    public unsafe ButtressNativeHandle(IToolpathLatheThreadCustomShapeParametricButtress* model)
+    {
+        pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord72>(model);
+    }
+
+    private unsafe void ReleaseOnDispose() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+    private void ReleaseOnFinalize() => ReleaseOnDispose();
+
     /// <summary>
     /// Returns the interface pointer stored in the slot; after reset it may be null.
     /// </summary>
@@ -75,6 +84,15 @@ public sealed unsafe partial class ButtressObserverHandle : IDisposable
     /// Native slot for the observer that forwards model changes to the managed side.
     /// </summary>
     private NativeLayouts.NativeRecord20* pPtr = null;
+
+    public unsafe ButtressObserverHandle(void* model)
+    {
+        pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord20>(model);
+    }
+
+    private unsafe void ReleaseOnDispose() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+    private void ReleaseOnFinalize() => ReleaseOnDispose();
 
     #region CLASS CONSTRUCTION
 

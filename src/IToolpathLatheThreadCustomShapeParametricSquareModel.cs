@@ -11,6 +11,15 @@ public sealed unsafe partial class TrapezoidalNativeHandle : IDisposable
     /// </summary>
     private NativeLayouts.RawRecord76* pPtr = null;
 
+    public unsafe TrapezoidalNativeHandle(IToolpathLatheThreadCustomShapeParametricTrapezoidal* model)
+    {
+        pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord76>(model);
+    }
+
+    private unsafe void ReleaseOnDispose() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+    private void ReleaseOnFinalize() => ReleaseOnDispose();
+
     public IToolpathLatheThreadCustomShapeParametricTrapezoidal* GetNativeModel()
     {
         IToolpathLatheThreadCustomShapeParametricTrapezoidal* nativeModel = *(IToolpathLatheThreadCustomShapeParametricTrapezoidal**)pPtr;
@@ -70,6 +79,15 @@ public sealed unsafe partial class TrapezoidalObserverHandle : IDisposable
     /// Native slot holding the trapezoidal model observer.
     /// </summary>
     private NativeLayouts.NativeRecord24* pPtr = null;
+
+    public unsafe TrapezoidalObserverHandle(void* model)
+    {
+        pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord24>(model);
+    }
+
+    private unsafe void ReleaseOnDispose() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+    private void ReleaseOnFinalize() => ReleaseOnDispose();
 
     #region CLASS CONSTRUCTION
 

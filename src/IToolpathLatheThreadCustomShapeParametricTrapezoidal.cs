@@ -10,6 +10,15 @@ public sealed unsafe partial class SquareNativeHandle : IDisposable
     /// </summary>
     private NativeLayouts.RawRecord75* pPtr = null;
 
+    public unsafe SquareNativeHandle(IToolpathLatheThreadCustomShapeParametricSquare* model)
+    {
+        pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord75>(model);
+    }
+
+    private unsafe void ReleaseOnDispose() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+    private void ReleaseOnFinalize() => ReleaseOnDispose();
+
     public IToolpathLatheThreadCustomShapeParametricSquare* GetNativeModel()
     {
         IToolpathLatheThreadCustomShapeParametricSquare* nativeModel = *(IToolpathLatheThreadCustomShapeParametricSquare**)pPtr;
@@ -69,6 +78,15 @@ public sealed unsafe partial class SquareObserverHandle : IDisposable
     /// Native slot holding the square model observer.
     /// </summary>
     private NativeLayouts.NativeRecord23* pPtr = null;
+
+    public unsafe SquareObserverHandle(void* model)
+    {
+        pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord23>(model);
+    }
+
+    private unsafe void ReleaseOnDispose() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+    private void ReleaseOnFinalize() => ReleaseOnDispose();
 
     #region CLASS CONSTRUCTION
 

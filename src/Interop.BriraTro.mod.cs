@@ -5,6 +5,15 @@ unsafe public sealed partial class NativeHandle : IDisposable
 {
 	NativeLayouts.NativeRecord38* pPtr;
 
+	public unsafe NativeHandle(void* model)
+	{
+		pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord38>(model);
+	}
+
+	private unsafe void riz() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+	private void riy() => riz();
+
 	[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
 	protected void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 	{
@@ -39,6 +48,15 @@ unsafe public sealed partial class NativeHandle : IDisposable
 unsafe public sealed partial class NativeSession : IDisposable
 {
 	NativeLayouts.NativeRecord30* pPtr;
+
+	public unsafe NativeSession(void* model)
+	{
+		pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord30>(model);
+	}
+
+	private unsafe void rjz() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+	private void rjy() => rjz();
 
 	[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
 	protected void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)

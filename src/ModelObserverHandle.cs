@@ -10,6 +10,15 @@ public sealed partial class ModelObserverHandle : IDisposable
     /// </summary>
     private unsafe RawRecord107* pPtr;
 
+    public unsafe ModelObserverHandle(void* model)
+    {
+        this.pPtr = NativeRecords.NewObserverRecord<RawRecord107>(model);
+    }
+
+    private unsafe void DestroyPointer() => this.pPtr = NativeRecords.FreeObserverRecord(this.pPtr);
+
+    private void FinalizePointer() => this.DestroyPointer();
+
     public unsafe void reset(ModelObserverTarget* ptr)
     {
         // Rebinds the observer to a new target. The exact effect of a null target is not shown

@@ -7,6 +7,15 @@ public sealed partial class ModelObserverHandle2 : IDisposable
 {
     unsafe NativeLayouts.NativeRecord16* pPtr;
 
+    public unsafe ModelObserverHandle2(void* model)
+    {
+        this.pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord16>(model);
+    }
+
+    private unsafe void ReleaseHandle() => this.pPtr = NativeRecords.FreeObserverRecord(this.pPtr);
+
+    private void FinalizeHandle() => this.ReleaseHandle();
+
     [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
     protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {

@@ -25,6 +25,15 @@ public sealed unsafe partial class NativeCustomManagerHandle : global::System.ID
     /// <summary>A pointer to the native holder.</summary>
     private NativeLayouts.RawRecord65* pPtr;
 
+    public unsafe NativeCustomManagerHandle(IToolpathLatheThreadCustomManager* model)
+    {
+        this.pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord65>(model);
+    }
+
+    private unsafe void DestroyNative() => this.pPtr = NativeRecords.FreeModelRecord(this.pPtr);
+
+    private void FinalizeNative() => this.DestroyNative();
+
     /// <summary>Resets the native pointer.</summary>
     public void reset()
     {

@@ -8,6 +8,15 @@ public sealed partial class NativeCutDepthModelHandle
 {
   private unsafe NativeLayouts.RawRecord66* pPtr;
 
+  public unsafe NativeCutDepthModelHandle(IToolpathLatheThreadCustomRoughMotionControl.IEditableCutDepthMethod* model)
+  {
+    pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord66>(model);
+  }
+
+  private unsafe void ___DisposeManaged() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+  private void ___DisposeUnManaged() => ___DisposeManaged();
+
   public unsafe IToolpathLatheThreadCustomRoughMotionControl.IEditableCutDepthMethod* GetNativeModel()
   {
     // pPtr holds the address of a native pointer slot; this reads the slot, so the result changes

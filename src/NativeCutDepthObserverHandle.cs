@@ -8,6 +8,15 @@ public sealed partial class NativeCutDepthObserverHandle
 {
   private unsafe NativeLayouts.NativeRecord14* pPtr;
 
+  public unsafe NativeCutDepthObserverHandle(void* model)
+  {
+    pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord14>(model);
+  }
+
+  private unsafe void ___DisposeManaged() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+  private void ___DisposeUnManaged() => ___DisposeManaged();
+
   public unsafe void reset(ManagedUI.Interop.NativeCutDepthValue* ptr)
   {
     // Points the native observer slot at the given managed value; the pointer must stay valid

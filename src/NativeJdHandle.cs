@@ -8,6 +8,10 @@ public sealed partial class NativeJdHandle : IDisposable
 {
   private unsafe NativeRecord46* pPtr;
 
+  private unsafe void DestroyNative() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+  private void FinalizeNative() => DestroyNative();
+
   public unsafe NativeJdHandle(NativeBlock64* block)
   {
     // A 16-byte record is allocated first and freed only if kjt throws, so a failed wrap never

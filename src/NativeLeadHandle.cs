@@ -79,4 +79,13 @@ public sealed partial class NativeLeadHandle :
 	/// Raw owned pointer to the native record.
 	/// </summary>
 	private unsafe global::NativeLayouts.RawRecord50* pPtr;
+
+	public unsafe NativeLeadHandle (global::IToolpathLatheLead* model)
+	{
+		pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord50> (model);
+	}
+
+	private unsafe void onDispose () => pPtr = NativeRecords.FreeModelRecord (pPtr);
+
+	private void onDelete () => onDispose ();
 }

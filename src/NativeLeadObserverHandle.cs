@@ -57,4 +57,13 @@ public sealed partial class NativeLeadObserverHandle :
 	/// Raw owned pointer to the native observer record.
 	/// </summary>
 	private unsafe global::NativeLayouts.RawRecord120* pPtr;
+
+	public unsafe NativeLeadObserverHandle(void* model)
+	{
+		pPtr = NativeRecords.NewObserverRecord<NativeLayouts.RawRecord120>(model);
+	}
+
+	private unsafe void onDispose() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+	private void onDelete() => onDispose();
 }

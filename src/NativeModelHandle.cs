@@ -10,6 +10,15 @@ public sealed partial class NativeModelHandle : IDisposable
     /// </summary>
     private unsafe RawRecord37* pPtr;
 
+    public unsafe NativeModelHandle(IToolpathLatheBAxisBasicMotionControl* model)
+    {
+        this.pPtr = NativeRecords.NewModelRecord<RawRecord37>(model);
+    }
+
+    private unsafe void DestroyPointer() => this.pPtr = NativeRecords.FreeModelRecord(this.pPtr);
+
+    private void FinalizePointer() => this.DestroyPointer();
+
     public unsafe IToolpathLatheBAxisBasicMotionControl* GetNativeModel()
     {
         // GetNativeModel and MemberSelection return the same value, so callers can use either.

@@ -81,4 +81,13 @@ public sealed partial class NativeModelHandle2 :
 	/// Raw pointer to a native record; this handle owns it.
 	/// </summary>
 	private unsafe global::NativeLayouts.RawRecord38* pPtr;
+
+	public unsafe NativeModelHandle2 (global::IToolpathLatheBAxisGeometryChain.IEditableCompensationDirection* model)
+	{
+		pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord38> (model);
+	}
+
+	private unsafe void onDispose () => pPtr = NativeRecords.FreeModelRecord (pPtr);
+
+	private void onDelete () => onDispose ();
 }

@@ -8,6 +8,15 @@ public sealed partial class NativeModelHandle3 : IDisposable
 {
   private unsafe RawRecord51* pPtr;
 
+  public unsafe NativeModelHandle3(IToolpathLatheOutput* model)
+  {
+    pPtr = NativeRecords.NewModelRecord<RawRecord51>(model);
+  }
+
+  private unsafe void DestroyNative() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+  private void FinalizeNative() => DestroyNative();
+
   /// <summary>
   /// Same read as op_MemberSelection; both dereference pPtr and need it set.
   /// </summary>

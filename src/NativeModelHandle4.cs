@@ -7,6 +7,15 @@ public sealed partial class NativeModelHandle4 : IDisposable
 {
   private unsafe RawRecord56* pPtr;
 
+  public unsafe NativeModelHandle4(IToolpathLatheStockToLeave* model)
+  {
+    pPtr = NativeRecords.NewModelRecord<RawRecord56>(model);
+  }
+
+  private unsafe void qvy() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+  private void qvx() => qvy();
+
   public unsafe IToolpathLatheStockToLeave* GetNativeStock()
   {
     // The first pointer-sized field of the record holds the stock interface pointer. This read

@@ -6,6 +6,15 @@ public sealed unsafe partial class NativeModelObserverHandle5 : global::System.I
     /// <summary>A pointer to the native holder.</summary>
     private NativeLayouts.NativeRecord13* pPtr;
 
+    public unsafe NativeModelObserverHandle5(void* model)
+    {
+        this.pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord13>(model);
+    }
+
+    private unsafe void DestroyNative() => this.pPtr = NativeRecords.FreeObserverRecord(this.pPtr);
+
+    private void FinalizeNative() => this.DestroyNative();
+
     /// <summary>Resets the pointer to this object (reconnects this object to a new C++ object).</summary>
     /// <param name="a_pPtr">The pointer being connected to.</param>
     public void reset(ManagedUI.Interop.NativeModelObserverCallback* a_pPtr)

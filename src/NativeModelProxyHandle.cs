@@ -8,6 +8,15 @@ public sealed partial class NativeModelProxyHandle : IDisposable
 {
   private unsafe RawRecord122* pPtr;
 
+  public unsafe NativeModelProxyHandle(void* model)
+  {
+    pPtr = NativeRecords.NewObserverRecord<RawRecord122>(model);
+  }
+
+  private unsafe void DestroyNative() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+  private void FinalizeNative() => DestroyNative();
+
   public unsafe void reset(NativeModelProxy* ptr)
   {
     // Rebinds the model proxy record in place via kvx.

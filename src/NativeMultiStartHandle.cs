@@ -44,4 +44,13 @@ public sealed partial class NativeMultiStartHandle : global::System.IDisposable
 	}
 
 	private unsafe RawRecord80* pPtr;
+
+	public unsafe NativeMultiStartHandle(IToolpathLatheThreadMultiStart* model)
+	{
+		this.pPtr = NativeRecords.NewModelRecord<RawRecord80>(model);
+	}
+
+	private unsafe void DestroyNative() => this.pPtr = NativeRecords.FreeModelRecord(this.pPtr);
+
+	private void FinalizeNative() => this.DestroyNative();
 }

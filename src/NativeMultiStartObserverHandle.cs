@@ -30,4 +30,13 @@ public sealed partial class NativeMultiStartObserverHandle : global::System.IDis
 	}
 
 	private unsafe NativeRecord28* pPtr;
+
+	public unsafe NativeMultiStartObserverHandle(void* model)
+	{
+		this.pPtr = NativeRecords.NewObserverRecord<NativeRecord28>(model);
+	}
+
+	private unsafe void DestroyNative() => this.pPtr = NativeRecords.FreeObserverRecord(this.pPtr);
+
+	private void FinalizeNative() => this.DestroyNative();
 }

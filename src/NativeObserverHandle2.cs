@@ -57,4 +57,13 @@ public sealed partial class NativeObserverHandle2 :
 	/// Raw pointer to the native observer record; this handle owns it.
 	/// </summary>
 	private unsafe global::NativeLayouts.RawRecord108* pPtr;
+
+	public unsafe NativeObserverHandle2(void* model)
+	{
+		pPtr = NativeRecords.NewObserverRecord<NativeLayouts.RawRecord108>(model);
+	}
+
+	private unsafe void onDispose() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+	private void onDelete() => onDispose();
 }

@@ -8,6 +8,15 @@ public sealed partial class NativeObserverHandle3 : IDisposable
 {
   private unsafe RawRecord121* pPtr;
 
+  public unsafe NativeObserverHandle3(void* model)
+  {
+    pPtr = NativeRecords.NewObserverRecord<RawRecord121>(model);
+  }
+
+  private unsafe void DestroyNative() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+  private void FinalizeNative() => DestroyNative();
+
   public unsafe void reset(NativeObserverProxy* ptr)
   {
     // Rebinds the observer record in place via ktr.

@@ -7,6 +7,15 @@ public sealed partial class NativeObserverHandle4 : IDisposable
 {
   private unsafe NativeRecord04* pPtr;
 
+  public unsafe NativeObserverHandle4(void* model)
+  {
+    pPtr = NativeRecords.NewObserverRecord<NativeRecord04>(model);
+  }
+
+  private unsafe void qwa() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+  private void qvz() => qwa();
+
   [HandleProcessCorruptedStateExceptions]
   protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {

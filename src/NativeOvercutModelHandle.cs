@@ -8,6 +8,15 @@ public sealed partial class NativeOvercutModelHandle
 {
   private unsafe NativeLayouts.RawRecord84* pPtr;
 
+  public unsafe NativeOvercutModelHandle(IToolpathLatheThreadOvercut* model)
+  {
+    pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord84>(model);
+  }
+
+  private unsafe void ___DisposeManaged() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+  private void ___DisposeUnManaged() => ___DisposeManaged();
+
   public unsafe IToolpathLatheThreadOvercut* GetNativeModel()
   {
     // Reads through the pointer slot held in pPtr; the result becomes stale after reset.

@@ -8,6 +8,15 @@ public sealed partial class NativeOvercutObserverHandle
 {
   private unsafe NativeLayouts.NativeRecord32* pPtr;
 
+  public unsafe NativeOvercutObserverHandle(void* model)
+  {
+    pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord32>(model);
+  }
+
+  private unsafe void ___DisposeManaged() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+  private void ___DisposeUnManaged() => ___DisposeManaged();
+
   [HandleProcessCorruptedStateExceptions]
   protected void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
   {

@@ -8,6 +8,15 @@ public sealed partial class NativeOvercutUnitHandle
 {
   private unsafe NativeLayouts.RawRecord83* pPtr;
 
+  public unsafe NativeOvercutUnitHandle(IToolpathLatheThreadOvercut.IEditableOvercutUnit* model)
+  {
+    pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord83>(model);
+  }
+
+  private unsafe void ___DisposeManaged() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+  private void ___DisposeUnManaged() => ___DisposeManaged();
+
   public unsafe IToolpathLatheThreadOvercut.IEditableOvercutUnit* GetNativeUnit()
   {
     // Dereferences the slot at pPtr; the returned pointer is invalid once reset clears the slot.

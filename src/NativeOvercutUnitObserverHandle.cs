@@ -8,6 +8,15 @@ public sealed partial class NativeOvercutUnitObserverHandle
 {
   private unsafe NativeLayouts.NativeRecord31* pPtr;
 
+  public unsafe NativeOvercutUnitObserverHandle(void* model)
+  {
+    pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord31>(model);
+  }
+
+  private unsafe void ___DisposeManaged() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+  private void ___DisposeUnManaged() => ___DisposeManaged();
+
   [HandleProcessCorruptedStateExceptions]
   protected void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
   {

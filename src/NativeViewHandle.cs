@@ -8,6 +8,15 @@ public sealed partial class NativeViewHandle : IDisposable
 {
   private unsafe RawRecord116* pPtr;
 
+  public unsafe NativeViewHandle(void* model)
+  {
+    pPtr = NativeRecords.NewObserverRecord<RawRecord116>(model);
+  }
+
+  private unsafe void DestroyNative() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+  private void FinalizeNative() => DestroyNative();
+
   public unsafe void reset(NativeViewModelProxy* ptr)
   {
     // Rebinds the existing native record to the new proxy; pPtr itself is never replaced here.

@@ -8,6 +8,15 @@ public sealed unsafe partial class ParametricNativeModelPointer : IDisposable
 {
   RawRecord71* pPtr;
 
+  public unsafe ParametricNativeModelPointer(global::IToolpathLatheThreadCustomShapeParametric* model)
+  {
+    pPtr = NativeRecords.NewModelRecord<RawRecord71>(model);
+  }
+
+  private unsafe void DestroyPointer() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+  private void FinalizePointer() => DestroyPointer();
+
   /// <summary>
   /// pPtr points at storage whose first field is the native model pointer; it is read fresh on each
   /// call, so a reset is seen at once.

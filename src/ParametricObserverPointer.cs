@@ -8,6 +8,15 @@ public sealed unsafe partial class ParametricObserverPointer : IDisposable
 {
   NativeRecord19* pPtr;
 
+  public unsafe ParametricObserverPointer(void* model)
+  {
+    pPtr = NativeRecords.NewObserverRecord<NativeRecord19>(model);
+  }
+
+  private unsafe void DestroyPointer() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+  private void FinalizePointer() => DestroyPointer();
+
   [HandleProcessCorruptedStateExceptions]
   protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {

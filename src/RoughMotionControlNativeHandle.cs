@@ -7,6 +7,15 @@ public sealed partial class RoughMotionControlNativeHandle : IDisposable
 {
     unsafe NativeLayouts.RawRecord68* pPtr;
 
+    public unsafe RoughMotionControlNativeHandle(IToolpathLatheThreadCustomRoughMotionControl* model)
+    {
+        this.pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord68>(model);
+    }
+
+    private unsafe void ReleaseHandle() => this.pPtr = NativeRecords.FreeModelRecord(this.pPtr);
+
+    private void FinalizeHandle() => this.ReleaseHandle();
+
     public unsafe IToolpathLatheThreadCustomRoughMotionControl* GetModel()
     {
         // Reads the first 8 bytes of the native record as the model pointer; this assumes a 64-bit

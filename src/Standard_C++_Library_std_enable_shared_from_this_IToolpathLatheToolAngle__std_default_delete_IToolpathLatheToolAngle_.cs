@@ -1,9 +1,18 @@
 using System;
 using System.Runtime.ExceptionServices;
 
-public sealed partial class NativeModelHandle : IDisposable
+public sealed partial class NativeToolAngleHandle : IDisposable
 {
 	private unsafe NativeLayouts.RawRecord91* pPtr;
+
+	public unsafe NativeToolAngleHandle (global::IToolpathLatheToolAngle* model)
+	{
+		pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord91> (model);
+	}
+
+	private unsafe void rfz () => pPtr = NativeRecords.FreeModelRecord (pPtr);
+
+	private void rfy () => rfz ();
 	
 	public unsafe global::IToolpathLatheToolAngle* @get ()
 	{
@@ -54,6 +63,15 @@ public sealed partial class NativeModelHandle : IDisposable
 public sealed partial class NativeObserverHandle : IDisposable
 {
 	private unsafe NativeLayouts.NativeRecord39* pPtr;
+
+	public unsafe NativeObserverHandle (void* model)
+	{
+		pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord39> (model);
+	}
+
+	private unsafe void rgb () => pPtr = NativeRecords.FreeObserverRecord (pPtr);
+
+	private void rga () => rgb ();
 	
 	[HandleProcessCorruptedStateExceptions]
 	protected void Dispose (bool disposing)

@@ -7,6 +7,15 @@ public sealed partial class StepMethodObserverHandle : IDisposable
 {
     unsafe NativeLayouts.NativeRecord15* pPtr;
 
+    public unsafe StepMethodObserverHandle(void* model)
+    {
+        this.pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord15>(model);
+    }
+
+    private unsafe void ReleaseHandle() => this.pPtr = NativeRecords.FreeObserverRecord(this.pPtr);
+
+    private void FinalizeHandle() => this.ReleaseHandle();
+
     /// <summary>
     /// Replaces the native listener for step method changes; pass null to detach.
     /// </summary>

@@ -10,6 +10,15 @@ public sealed partial class ToolAxisControlMethodHandle : IDisposable
     /// </summary>
     private unsafe RawRecord36* pPtr;
 
+    public unsafe ToolAxisControlMethodHandle(IToolpathLatheBAxisBasicMotionControl.IEditableToolAxisControlMethod* model)
+    {
+        this.pPtr = NativeRecords.NewModelRecord<RawRecord36>(model);
+    }
+
+    private unsafe void DestroyPointer() => this.pPtr = NativeRecords.FreeModelRecord(this.pPtr);
+
+    private void FinalizePointer() => this.DestroyPointer();
+
     public unsafe IToolpathLatheBAxisBasicMotionControl.IEditableToolAxisControlMethod* GetToolAxisControlMethod()
     {
         // The pointer is read fresh each time and must not be kept beyond this handle's lifetime.

@@ -10,6 +10,15 @@ public sealed partial class ToolAxisObserverHandle : IDisposable
     /// </summary>
     private unsafe RawRecord106* pPtr;
 
+    public unsafe ToolAxisObserverHandle(void* model)
+    {
+        this.pPtr = NativeRecords.NewObserverRecord<RawRecord106>(model);
+    }
+
+    private unsafe void DestroyPointer() => this.pPtr = NativeRecords.FreeObserverRecord(this.pPtr);
+
+    private void FinalizePointer() => this.DestroyPointer();
+
     public unsafe void reset(ToolAxisObserverTarget* ptr)
     {
         // Replaces the observed target through the native reset routine.

@@ -9,6 +9,15 @@ public sealed partial class NativeFeedRateUnitHandle2 : IDisposable
     /// </summary>
     private unsafe NativeLayouts.RawRecord86* pPtr;
 
+    public unsafe NativeFeedRateUnitHandle2(IToolpathLatheThreadRetractMotion.IEditableFeedRateUnit* model)
+    {
+        pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord86>(model);
+    }
+
+    private unsafe void qzh() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+    private void qzg() => qzh();
+
     public unsafe IToolpathLatheThreadRetractMotion.IEditableFeedRateUnit* GetModel()
     {
         // The first word of the record is read as the model pointer; this is only valid while the
@@ -60,6 +69,15 @@ public sealed partial class NativeModelObserverHandle3 : IDisposable
     /// </summary>
     private unsafe NativeLayouts.NativeRecord34* pPtr;
 
+    public unsafe NativeModelObserverHandle3(void* model)
+    {
+        pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord34>(model);
+    }
+
+    private unsafe void qzj() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+    private void qzi() => qzj();
+
     public unsafe void reset(ManagedUI.Interop.aac* ptr)
     {
         Module1.mvh(pPtr, ptr);
@@ -93,6 +111,15 @@ public sealed partial class NativeParametricRopeHandle : IDisposable
     /// Native record whose first field is the parametric-rope model pointer.
     /// </summary>
     private unsafe NativeLayouts.RawRecord74* pPtr;
+
+    public unsafe NativeParametricRopeHandle(IToolpathLatheThreadCustomShapeParametricRope* model)
+    {
+        pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord74>(model);
+    }
+
+    private unsafe void qzz() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+    private void qzy() => qzz();
 
     public unsafe IToolpathLatheThreadCustomShapeParametricRope* GetModel()
     {
@@ -137,6 +164,15 @@ public sealed partial class NativeRopeObserverHandle : IDisposable
     /// Native observer handle for the parametric-rope model.
     /// </summary>
     private unsafe NativeLayouts.NativeRecord22* pPtr;
+
+    public unsafe NativeRopeObserverHandle(void* model)
+    {
+        pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord22>(model);
+    }
+
+    private unsafe void rab() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+    private void raa() => rab();
 
     #region Disposable Pattern Implementation
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]

@@ -254,6 +254,15 @@ public sealed partial class EditableStartActionHandle : IDisposable
 {
     unsafe private global::NativeLayouts.RawRecord78* pPtr;
 
+    public unsafe EditableStartActionHandle(global::IToolpathLatheThreadMultiStart.IEditableStartAction* model)
+    {
+        pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord78>(model);
+    }
+
+    private unsafe void DestroyHandle() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+    private void FinalizeHandle() => DestroyHandle();
+
     /// <summary>
     /// pPtr points to storage whose first field holds the native pointer, so the pointer is read
     /// through one more level of indirection.
@@ -318,6 +327,15 @@ namespace ManagedUI.Interop
     public sealed partial class ModelObserverHandle : IDisposable
     {
         unsafe private global::NativeLayouts.NativeRecord26* pPtr;
+
+        public unsafe ModelObserverHandle(void* model)
+        {
+                pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord26>(model);
+        }
+
+        private unsafe void DestroyHandle() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+        private void FinalizeHandle() => DestroyHandle();
 
         /// <summary>
         /// This replaces the observed data pointer in the native observer.
@@ -764,6 +782,15 @@ namespace ManagedUI.Interop
     {
         unsafe private global::NativeLayouts.RawRecord79* pPtr;
 
+        public unsafe EditableStartPointHandle(global::IToolpathLatheThreadMultiStart.IEditableStartPoint* model)
+        {
+                pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord79>(model);
+        }
+
+        private unsafe void DestroyHandle() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+        private void FinalizeHandle() => DestroyHandle();
+
         /// <summary>
         /// The native pointer is stored as the first field of the record at pPtr, so it is read
         /// through one more level of indirection.
@@ -820,6 +847,15 @@ namespace ManagedUI.Interop
     public sealed partial class StartPointObserverHandle : IDisposable
     {
         unsafe private global::NativeLayouts.NativeRecord27* pPtr;
+
+        public unsafe StartPointObserverHandle(void* model)
+        {
+                pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord27>(model);
+        }
+
+        private unsafe void DestroyHandle() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+        private void FinalizeHandle() => DestroyHandle();
 
         /// <summary>
         /// This points the native observer at new start-point data.

@@ -12,6 +12,15 @@ public sealed partial class NativeFeedRateUnitHandle : IDisposable
 {
     
     private unsafe NativeLayouts.RawRecord49* pPtr;
+
+    public unsafe NativeFeedRateUnitHandle(IToolpathLatheLead.IEditableFeedRateUnit* model)
+    {
+        this.pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord49>(model);
+    }
+
+    private unsafe void DestroyNative() => this.pPtr = NativeRecords.FreeModelRecord(this.pPtr);
+
+    private void FinalizeNative() => this.DestroyNative();
     
     /// <summary>
     /// Returns the native model without passing ownership; the pointer is only valid until reset or
@@ -79,6 +88,15 @@ public sealed partial class NativeModelObserverHandle : IDisposable
 {
     
     private unsafe NativeLayouts.RawRecord119* pPtr;
+
+    public unsafe NativeModelObserverHandle(void* model)
+    {
+        this.pPtr = NativeRecords.NewObserverRecord<NativeLayouts.RawRecord119>(model);
+    }
+
+    private unsafe void DestroyNative() => this.pPtr = NativeRecords.FreeObserverRecord(this.pPtr);
+
+    private void FinalizeNative() => this.DestroyNative();
     
     /// <summary>
     /// Replaces the observer held in the record with ptr; the handle is the owner from then on.
@@ -114,6 +132,15 @@ public sealed partial class NativeBAxisManagerHandle : IDisposable
 {
     
     private unsafe NativeLayouts.RawRecord40* pPtr;
+
+    public unsafe NativeBAxisManagerHandle(IToolpathLatheBAxisManager* model)
+    {
+        this.pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord40>(model);
+    }
+
+    private unsafe void DestroyNative() => this.pPtr = NativeRecords.FreeModelRecord(this.pPtr);
+
+    private void FinalizeNative() => this.DestroyNative();
     
     /// <summary>
     /// Reads the manager interface pointer kept at the start of RawRecord40; ownership stays with
@@ -165,6 +192,15 @@ public sealed partial class NativeBAxisObserverHandle : IDisposable
 {
     
     private unsafe NativeLayouts.RawRecord110* pPtr;
+
+    public unsafe NativeBAxisObserverHandle(void* model)
+    {
+        this.pPtr = NativeRecords.NewObserverRecord<NativeLayouts.RawRecord110>(model);
+    }
+
+    private unsafe void DestroyNative() => this.pPtr = NativeRecords.FreeObserverRecord(this.pPtr);
+
+    private void FinalizeNative() => this.DestroyNative();
     
     /// <summary>
     /// Replaces the B-axis observer held in the record with ptr; the handle is the owner from then

@@ -32,5 +32,14 @@ namespace ManagedUI.Interop
 		}
 
 		private unsafe NativeRecord33* pPtr;
+
+		public unsafe NativeObserverHandle2(void* model)
+		{
+			this.pPtr = NativeRecords.NewObserverRecord<NativeRecord33>(model);
+		}
+
+		private unsafe void DestroyNative() => this.pPtr = NativeRecords.FreeObserverRecord(this.pPtr);
+
+		private void FinalizeNative() => this.DestroyNative();
 	}
 }

@@ -47,5 +47,14 @@ namespace ManagedUI.Interop
 		}
 
 		private unsafe RawRecord85* pPtr;
+
+		public unsafe NativeParametersHandle(IToolpathLatheThreadParameters* model)
+		{
+			this.pPtr = NativeRecords.NewModelRecord<RawRecord85>(model);
+		}
+
+		private unsafe void DestroyNative() => this.pPtr = NativeRecords.FreeModelRecord(this.pPtr);
+
+		private void FinalizeNative() => this.DestroyNative();
 	}
 }

@@ -14,6 +14,15 @@ public sealed partial class StockClearanceNativeHandle : IDisposable
 {
     private unsafe NativeLayouts.RawRecord55* pPtr;
 
+    public unsafe StockClearanceNativeHandle(IToolpathLatheStockClearance* model)
+    {
+        this.pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord55>(model);
+    }
+
+    private unsafe void Destroy() => this.pPtr = NativeRecords.FreeModelRecord(this.pPtr);
+
+    private void FinalizeNative() => this.Destroy();
+
     /// <summary>
     /// Dereferences the stored slot to get the current native interface pointer. The result is read
     /// on each call and is not cached, so after reset() it reflects the cleared model.
@@ -63,6 +72,15 @@ public sealed partial class StockClearanceNativeHandle : IDisposable
 public sealed partial class StockClearanceObserverHandle : IDisposable
 {
     private unsafe NativeLayouts.NativeRecord03* pPtr;
+
+    public unsafe StockClearanceObserverHandle(void* model)
+    {
+        this.pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord03>(model);
+    }
+
+    private unsafe void Destroy() => this.pPtr = NativeRecords.FreeObserverRecord(this.pPtr);
+
+    private void FinalizeNative() => this.Destroy();
 
     /// <summary>
     /// Replaces the listener the native observer forwards to. Passing a new pointer swaps it in
@@ -314,6 +332,15 @@ public sealed partial class ThreadAccelerationNativeHandle : IDisposable
 {
     private unsafe NativeLayouts.RawRecord60* pPtr;
 
+    public unsafe ThreadAccelerationNativeHandle(IToolpathLatheThreadAccelerationClearance* model)
+    {
+        this.pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord60>(model);
+    }
+
+    private unsafe void Destroy() => this.pPtr = NativeRecords.FreeModelRecord(this.pPtr);
+
+    private void FinalizeNative() => this.Destroy();
+
     public unsafe IToolpathLatheThreadAccelerationClearance* GetNativeModel()
     {
         IToolpathLatheThreadAccelerationClearance* nativeModel = *(IToolpathLatheThreadAccelerationClearance**)this.pPtr;
@@ -353,6 +380,15 @@ public sealed partial class ThreadAccelerationNativeHandle : IDisposable
 public sealed partial class ThreadAccelerationObserverHandle : IDisposable
 {
     private unsafe NativeLayouts.NativeRecord08* pPtr;
+
+    public unsafe ThreadAccelerationObserverHandle(void* model)
+    {
+        this.pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord08>(model);
+    }
+
+    private unsafe void Destroy() => this.pPtr = NativeRecords.FreeObserverRecord(this.pPtr);
+
+    private void FinalizeNative() => this.Destroy();
 
     /// <summary>
     /// Points the native observer at a new listener. The handle keeps its record until Dispose.
@@ -528,6 +564,15 @@ namespace ManagedUI.Interop
 public sealed partial class EditableClearanceMethodHandle : IDisposable
 {
     private unsafe NativeLayouts.RawRecord58* pPtr;
+
+    public unsafe EditableClearanceMethodHandle(IToolpathLatheThreadAccelerationClearance.IEditableClearanceMethod* model)
+    {
+        this.pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord58>(model);
+    }
+
+    private unsafe void Destroy() => this.pPtr = NativeRecords.FreeModelRecord(this.pPtr);
+
+    private void FinalizeNative() => this.Destroy();
 
     /// <summary>
     /// Reads the current method interface from the owned slot. This pointer is invalid after reset

@@ -13,6 +13,15 @@ public sealed partial class FeedRateTypeNativeRef : IDisposable
 {
 	private unsafe NativeLayouts.RawRecord48* pPtr;
 
+	public unsafe FeedRateTypeNativeRef(IToolpathLatheLead.IEditableFeedRateType* model)
+	{
+		this.pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord48>(model);
+	}
+
+	private unsafe void DestroyNative() => this.pPtr = NativeRecords.FreeModelRecord(this.pPtr);
+
+	private void FinalizeNative() => this.DestroyNative();
+
 	public unsafe IToolpathLatheLead.IEditableFeedRateType* GetNativeModel()
 	{
 		// pPtr points at a record whose first field holds the interface pointer; the dereference
@@ -73,6 +82,15 @@ namespace ManagedUI.Interop
 	public sealed partial class FeedRateTypeObserver : IDisposable
 	{
 		private unsafe NativeLayouts.RawRecord118* pPtr;
+
+		public unsafe FeedRateTypeObserver(void* model)
+		{
+			this.pPtr = NativeRecords.NewObserverRecord<NativeLayouts.RawRecord118>(model);
+		}
+
+		private unsafe void DestroyNative() => this.pPtr = NativeRecords.FreeObserverRecord(this.pPtr);
+
+		private void FinalizeNative() => this.DestroyNative();
 
 		/// <summary>
 		/// The native observer slot is replaced with ptr; passing null clears the observer.
@@ -465,6 +483,15 @@ public sealed partial class ContourModificationTypeNativeRef : IDisposable
 {
 	private unsafe NativeLayouts.RawRecord47* pPtr;
 
+	public unsafe ContourModificationTypeNativeRef(IToolpathLatheLead.IEditableContourModificationType* model)
+	{
+		this.pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord47>(model);
+	}
+
+	private unsafe void DestroyNative() => this.pPtr = NativeRecords.FreeModelRecord(this.pPtr);
+
+	private void FinalizeNative() => this.DestroyNative();
+
 	/// <summary>
 	/// The interface pointer is read from the start of the native record each call and is not
 	/// cached, so it tracks a reset of that record.
@@ -517,6 +544,15 @@ public sealed partial class ContourModificationTypeNativeRef : IDisposable
 public sealed partial class ContourModificationTypeObserver : IDisposable
 {
 	private unsafe NativeLayouts.RawRecord117* pPtr;
+
+	public unsafe ContourModificationTypeObserver(void* model)
+	{
+		this.pPtr = NativeRecords.NewObserverRecord<NativeLayouts.RawRecord117>(model);
+	}
+
+	private unsafe void DestroyNative() => this.pPtr = NativeRecords.FreeObserverRecord(this.pPtr);
+
+	private void FinalizeNative() => this.DestroyNative();
 
 	/// <summary>
 	/// The observer slot is swapped for ptr; ownership of ptr goes into the native record.

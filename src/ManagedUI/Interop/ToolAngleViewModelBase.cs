@@ -10,7 +10,7 @@ namespace ManagedUI.Interop
 	{
 		private PropertyChangedEventHandler m_PropertyChangedHandler;
 		private EventHandler<DataErrorsChangedEventArgs> m_ErrorsChangedHandler;
-		protected readonly global::NativeModelHandle m_spNativeModel;
+		protected readonly global::NativeToolAngleHandle m_spNativeModel;
 		private readonly global::NativeObserverHandle m_spModelObserverImpl;
 		private bool m_IsDisposed;
 		private Action<System.Windows.Input.ICommand> m_CommandDestroyer;

@@ -8,6 +8,15 @@ public sealed partial class StockUpdateHandle : IDisposable
 {
 	private unsafe NativeLayouts.RawRecord57* pPtr;
 
+	public unsafe StockUpdateHandle(IToolpathLatheStockUpdate* model)
+	{
+		pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord57>(model);
+	}
+
+	private unsafe void DestroyNative() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+	private void FinalizeNative() => DestroyNative();
+
 	public unsafe IToolpathLatheStockUpdate* GetHandle()
 	{
 		IToolpathLatheStockUpdate* handle = *(IToolpathLatheStockUpdate**)pPtr;
@@ -52,6 +61,15 @@ public sealed partial class StockUpdateHandle : IDisposable
 public sealed partial class StockUpdateObserver : IDisposable
 {
 	private unsafe NativeLayouts.NativeRecord05* pPtr;
+
+	public unsafe StockUpdateObserver(void* model)
+	{
+		pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord05>(model);
+	}
+
+	private unsafe void DestroyNative() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+	private void FinalizeNative() => DestroyNative();
 
 	[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
 	protected void Dispose([MarshalAs(UnmanagedType.U1)] bool isDisposing)

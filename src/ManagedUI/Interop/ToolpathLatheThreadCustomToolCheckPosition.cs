@@ -8,6 +8,15 @@ public sealed partial class ToolCheckPositionHandle : IDisposable
 {
 	private unsafe NativeLayouts.RawRecord77* pPtr;
 
+	public unsafe ToolCheckPositionHandle(IToolpathLatheThreadCustomToolCheckPosition* model)
+	{
+		pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord77>(model);
+	}
+
+	private unsafe void DestroyNative() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+	private void FinalizeNative() => DestroyNative();
+
 	public unsafe IToolpathLatheThreadCustomToolCheckPosition* GetHandle()
 	{
 		// pPtr points at a slot holding the interface pointer; this reads the pointer stored
@@ -59,6 +68,15 @@ public sealed partial class ToolCheckPositionHandle : IDisposable
 public sealed partial class ToolCheckPositionObserver : IDisposable
 {
 	private unsafe NativeLayouts.NativeRecord25* pPtr;
+
+	public unsafe ToolCheckPositionObserver(void* model)
+	{
+		pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord25>(model);
+	}
+
+	private unsafe void DestroyNative() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+	private void FinalizeNative() => DestroyNative();
 
 	[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
 	protected void Dispose([MarshalAs(UnmanagedType.U1)] bool isDisposing)

@@ -12,6 +12,15 @@ public sealed partial class NativeFinishMotionControlHandle : IDisposable
     // pimpl idiom -- class just holds a pointer
     private unsafe NativeLayouts.RawRecord64* pPtr;
 
+    public unsafe NativeFinishMotionControlHandle(IToolpathLatheThreadCustomFinishMotionControl* model)
+    {
+        pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord64>(model);
+    }
+
+    private unsafe void ReleaseNative() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+    private void FinalizeNative() => ReleaseNative();
+
     public unsafe IToolpathLatheThreadCustomFinishMotionControl* GetMotionControl()
     {
         // pPtr points at a native record whose first field is the interface pointer. The double
@@ -66,6 +75,15 @@ public sealed partial class NativeModelObserverHandle2 : IDisposable
     // pimpl idiom -- class just holds a pointer
     private unsafe NativeLayouts.NativeRecord12* pPtr;
 
+    public unsafe NativeModelObserverHandle2(void* model)
+    {
+        pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord12>(model);
+    }
+
+    private unsafe void ReleaseNative() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+    private void FinalizeNative() => ReleaseNative();
+
     public unsafe void reset(ManagedUI.Interop.NativeObserverTarget2* ptr)
     {
         // Points the native observer at a new managed target, or at null. The observer record
@@ -97,6 +115,15 @@ public sealed partial class NativeRetractMotionHandle : IDisposable
 {
     // pimpl idiom -- class just holds a pointer
     private unsafe NativeLayouts.RawRecord88* pPtr;
+
+    public unsafe NativeRetractMotionHandle(IToolpathLatheThreadRetractMotion* model)
+    {
+        pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord88>(model);
+    }
+
+    private unsafe void ReleaseNative() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+    private void FinalizeNative() => ReleaseNative();
 
     public unsafe IToolpathLatheThreadRetractMotion* GetRetractMotion()
     {
@@ -147,6 +174,15 @@ public sealed partial class NativeRetractObserverHandle : IDisposable
 {
     // pimpl idiom -- class just holds a pointer
     private unsafe NativeLayouts.NativeRecord36* pPtr;
+
+    public unsafe NativeRetractObserverHandle(void* model)
+    {
+        pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord36>(model);
+    }
+
+    private unsafe void ReleaseNative() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+    private void FinalizeNative() => ReleaseNative();
 
     [HandleProcessCorruptedStateExceptions]
     protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -354,6 +390,15 @@ public sealed partial class NativeEditableRetractMethodHandle : IDisposable
     // pimpl idiom -- class just holds a pointer
     private unsafe NativeLayouts.RawRecord87* pPtr;
 
+    public unsafe NativeEditableRetractMethodHandle(IToolpathLatheThreadRetractMotion.IEditableRetractMethod* model)
+    {
+        pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord87>(model);
+    }
+
+    private unsafe void ReleaseNative() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+    private void FinalizeNative() => ReleaseNative();
+
     public unsafe IToolpathLatheThreadRetractMotion.IEditableRetractMethod* GetEditableRetractMethod()
     {
         // Reads the editable retract method interface pointer from the first field of the native
@@ -402,6 +447,15 @@ public sealed partial class NativeEditableRetractObserverHandle : IDisposable
 {
     // pimpl idiom -- class just holds a pointer
     private unsafe NativeLayouts.NativeRecord35* pPtr;
+
+    public unsafe NativeEditableRetractObserverHandle(void* model)
+    {
+        pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord35>(model);
+    }
+
+    private unsafe void ReleaseNative() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+    private void FinalizeNative() => ReleaseNative();
 
     public unsafe void reset(ManagedUI.Interop.NativeEditableRetractObserverTarget* ptr)
     {

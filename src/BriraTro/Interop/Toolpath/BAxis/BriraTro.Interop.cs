@@ -505,6 +505,15 @@ public sealed partial class GeometryChainHandle : IDisposable
 {
 	private unsafe RawRecord39* pPtr;
 
+	public unsafe GeometryChainHandle(IToolpathLatheBAxisGeometryChain* model)
+	{
+		pPtr = NativeRecords.NewModelRecord<RawRecord39>(model);
+	}
+
+	private unsafe void tav() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+
+	private void tau() => tav();
+
 	public unsafe IToolpathLatheBAxisGeometryChain* GetChain()
 	{
 		// pPtr must point to a valid record whose first field is the chain pointer. Calling this
@@ -551,6 +560,15 @@ public sealed partial class GeometryChainHandle : IDisposable
 public sealed partial class ToolAxisControlHandle : IDisposable
 {
 	private unsafe RawRecord109* pPtr;
+
+	public unsafe ToolAxisControlHandle(void* model)
+	{
+		pPtr = NativeRecords.NewObserverRecord<RawRecord109>(model);
+	}
+
+	private unsafe void tax() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+
+	private void taw() => tax();
 
 	public unsafe void reset(axl* ptr)
 	{
