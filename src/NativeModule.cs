@@ -12,9 +12,9 @@ public static unsafe class NativeModule
 
     public static void ResetFeedRateUnit(RawRecord49* record) => NativeRecords.ResetModelRecord(record);
 
-    public static void ResetModelObserver(NativeRecord41* record, NativeModelObserver* observer) => NativeRecords.ResetObserverRecord(record, observer);
+    public static void ResetModelObserver(NativeRecord41* record, ManagedUI.Interop.NativeModelObserver* observer) => NativeRecords.ResetObserverRecord(record, observer);
 
-    public static void ResetModelObserver(RawRecord119* record, NativeModelObserver* observer) => NativeRecords.ResetObserverRecord(record, observer);
+    public static void ResetModelObserver(RawRecord119* record, ManagedUI.Interop.NativeModelObserver* observer) => NativeRecords.ResetObserverRecord(record, observer);
 
     public static void ResetParametricModel(RawRecord71* record) => NativeRecords.ResetModelRecord(record);
 

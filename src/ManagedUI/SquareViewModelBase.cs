@@ -28,6 +28,17 @@ namespace ManagedUI
             /// </summary>
             private readonly List<Delegate> m_PropertyDestroyers = new List<Delegate>();
 
+            public unsafe SquareViewModelBase(IToolpathLatheThreadCustomShapeParametricSquare* model)
+            {
+                m_spNativeModel = new SquareNativeHandle(model);
+                m_spModelObserverImpl = new SquareObserverHandle(model);
+                m_spModelObserverImpl.reset(NativeRecords.CreateObserver<Interop.SquareModelObserverImpl>(RaisePropertyChanged, string.Empty));
+            }
+
+            public virtual bool HasErrors { get; }
+
+            public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
             public virtual event PropertyChangedEventHandler PropertyChanged;
 
             public virtual event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;

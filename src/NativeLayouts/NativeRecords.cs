@@ -4,6 +4,8 @@ public struct NativeHandleBase { }
 
 namespace NativeLayouts
 {
+    public unsafe struct ModelRecord { public void* Pointer; }
+    public unsafe struct ObserverRecord { public IModelObserver* Observer; public ModelSubject* Subject; }
     public unsafe struct RawRecord36 { public void* Pointer; }
     public unsafe struct RawRecord37 { public void* Pointer; }
     public unsafe struct RawRecord38 { public void* Pointer; }

@@ -1,12 +1,20 @@
-// Stand-in for the host program: its native models, each starting with a ModelSubject.
+// Stand-in for the host program: its native models, each starting with a ModelSubject. Enum
+// values are kept as int.
 
 public unsafe struct IToolpathLatheBAxisAdvancedMotionControl
 {
     public ModelSubject Subject;
 
-    public struct IEditableMaxInsertDepthType
+    public struct IEditableMaxInsertDepthType : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 }
 
@@ -14,9 +22,16 @@ public unsafe struct IToolpathLatheBAxisBasicMotionControl
 {
     public ModelSubject Subject;
 
-    public struct IEditableToolAxisControlMethod
+    public struct IEditableToolAxisControlMethod : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 }
 
@@ -24,9 +39,16 @@ public unsafe struct IToolpathLatheBAxisGeometryChain
 {
     public ModelSubject Subject;
 
-    public struct IEditableCompensationDirection
+    public struct IEditableCompensationDirection : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 }
 
@@ -39,19 +61,40 @@ public unsafe struct IToolpathLatheLead
 {
     public ModelSubject Subject;
 
-    public struct IEditableContourModificationType
+    public struct IEditableContourModificationType : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 
-    public struct IEditableFeedRateType
+    public struct IEditableFeedRateType : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 
-    public struct IEditableFeedRateUnit
+    public struct IEditableFeedRateUnit : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 }
 
@@ -64,9 +107,16 @@ public unsafe struct IToolpathLatheSpindleOrigin
 {
     public ModelSubject Subject;
 
-    public struct IEditableWorkOffsetMethod
+    public struct IEditableWorkOffsetMethod : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 }
 
@@ -89,9 +139,16 @@ public unsafe struct IToolpathLatheThreadAccelerationClearance
 {
     public ModelSubject Subject;
 
-    public struct IEditableClearanceMethod
+    public struct IEditableClearanceMethod : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 }
 
@@ -99,9 +156,16 @@ public unsafe struct IToolpathLatheThreadCustomConditions
 {
     public ModelSubject Subject;
 
-    public struct IEditablePassMethod
+    public struct IEditablePassMethod : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 }
 
@@ -119,14 +183,28 @@ public unsafe struct IToolpathLatheThreadCustomRoughMotionControl
 {
     public ModelSubject Subject;
 
-    public struct IEditableCutDepthMethod
+    public struct IEditableCutDepthMethod : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 
-    public struct IEditableStepMethod
+    public struct IEditableStepMethod : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 }
 
@@ -134,9 +212,16 @@ public unsafe struct IToolpathLatheThreadCustomShapeParametric
 {
     public ModelSubject Subject;
 
-    public struct IEditableShapeStyle
+    public struct IEditableShapeStyle : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 }
 
@@ -174,14 +259,28 @@ public unsafe struct IToolpathLatheThreadMultiStart
 {
     public ModelSubject Subject;
 
-    public struct IEditableStartAction
+    public struct IEditableStartAction : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 
-    public struct IEditableStartPoint
+    public struct IEditableStartPoint : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 }
 
@@ -189,9 +288,16 @@ public unsafe struct IToolpathLatheThreadOvercut
 {
     public ModelSubject Subject;
 
-    public struct IEditableOvercutUnit
+    public struct IEditableOvercutUnit : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 }
 
@@ -204,14 +310,28 @@ public unsafe struct IToolpathLatheThreadRetractMotion
 {
     public ModelSubject Subject;
 
-    public struct IEditableFeedRateUnit
+    public struct IEditableFeedRateUnit : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 
-    public struct IEditableRetractMethod
+    public struct IEditableRetractMethod : IEditable<int>
     {
         public ModelSubject Subject;
+        private int m_Value;
+        private bool m_IsEnabled;
+        public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
+        public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
+        public bool IsHardLocked { get; set; }
+        public bool IsSoftLocked { get; set; }
+        public bool HasValue { get; set; }
     }
 }
 

@@ -15,6 +15,15 @@ namespace ManagedUI.Interop
         private Action<ICommand> m_CommandDestroyer;
         private readonly List<Delegate> m_PropertyDestroyers = new List<Delegate>();
 
+        public unsafe AdvancedNativeViewModelBase(IToolpathLatheBAxisAdvancedMotionControl.IEditableMaxInsertDepthType* model)
+        {
+            this.m_spNativeModel = new AdvancedNativeModelHandle(model);
+            this.m_spModelObserverImpl = new AdvancedModelObserverHandle(model);
+            this.m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeModelObserver>(this.RaisePropertyChanged, "Value"));
+        }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
         /// <summary>
         /// Order matters. Commands are cleared first and property children next, so each child
         /// disposes its own native state before this object's native model is reset.

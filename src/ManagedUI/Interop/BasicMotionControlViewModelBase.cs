@@ -15,10 +15,21 @@ namespace ManagedUI.Interop
         /// checking.
         /// </summary>
         protected readonly NativeModelHandle m_spNativeModel;
-        private readonly ModelObserverHandle m_spModelObserverImpl;
+        private readonly global::ModelObserverHandle m_spModelObserverImpl;
         private bool m_IsDisposed;
         private Action<ICommand> m_CommandDestroyer;
         private readonly List<Delegate> m_PropertyDestroyers = new List<Delegate>();
+
+        public unsafe BasicMotionControlViewModelBase(IToolpathLatheBAxisBasicMotionControl* model)
+        {
+            this.m_spNativeModel = new NativeModelHandle(model);
+            this.m_spModelObserverImpl = new global::ModelObserverHandle(model);
+            this.m_spModelObserverImpl.reset(NativeRecords.CreateObserver<ModelObserverTarget>(this.RaisePropertyChanged, string.Empty));
+        }
+
+        public virtual bool HasErrors { get; }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
 
         /// <summary>
         /// Runs in the same order as the advanced base: commands, then property children, then a

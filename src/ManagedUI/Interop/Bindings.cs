@@ -20,11 +20,23 @@ namespace ManagedUI.Interop
     {
         protected readonly NativeMultiStartHandle m_spNativeModel;
 
-        private readonly NativeModelObserver m_spModelObserverImpl;
+        private readonly NativeMultiStartObserverHandle m_spModelObserverImpl;
 
         private bool m_IsDisposed;
         private Action<ICommand> m_CommandDestroyer;
         private readonly List<Delegate> m_PropertyDestroyers;
+
+        public unsafe ToolpathLatheThreadMultiStartViewModelBase(global::IToolpathLatheThreadMultiStart* model)
+        {
+            m_spNativeModel = new NativeMultiStartHandle(model);
+            m_PropertyDestroyers = new List<Delegate>();
+            m_spModelObserverImpl = new NativeMultiStartObserverHandle(model);
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeMultiStartObserverCallbacks>(RaisePropertyChanged, string.Empty));
+        }
+
+        public virtual bool HasErrors { get; }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
 
         ~ToolpathLatheThreadMultiStartViewModelBase()
         {
@@ -392,6 +404,16 @@ namespace ManagedUI.Interop
         private bool m_IsDisposed;
         private Action<ICommand> m_CommandDestroyer;
         private readonly List<Delegate> m_PropertyDestroyers;
+
+        public unsafe EditableStartActionModelBase(global::IToolpathLatheThreadMultiStart.IEditableStartAction* model)
+        {
+            m_spNativeModel = new EditableStartActionHandle(model);
+            m_PropertyDestroyers = new List<Delegate>();
+            m_spModelObserverImpl = new ModelObserverHandle(model);
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeStartActionData>(RaisePropertyChanged, "Value"));
+        }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
 
         ~EditableStartActionModelBase()
         {
@@ -912,6 +934,16 @@ namespace ManagedUI.Interop
         private bool m_IsDisposed;
         private Action<ICommand> m_CommandDestroyer;
         private readonly List<Delegate> m_PropertyDestroyers;
+
+        public unsafe EditableStartPointModelBase(global::IToolpathLatheThreadMultiStart.IEditableStartPoint* model)
+        {
+            m_spNativeModel = new EditableStartPointHandle(model);
+            m_PropertyDestroyers = new List<Delegate>();
+            m_spModelObserverImpl = new StartPointObserverHandle(model);
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeStartPointData>(RaisePropertyChanged, "Value"));
+        }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
 
         ~EditableStartPointModelBase()
         {

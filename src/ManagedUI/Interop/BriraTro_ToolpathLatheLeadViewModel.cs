@@ -252,6 +252,16 @@ namespace ManagedUI.Interop
         private Action<ICommand> m_CommandDestroyer;
         
         private readonly List<Delegate> m_PropertyDestroyers;
+
+        public unsafe NativeBackedViewModel(global::IToolpathLatheLead.IEditableFeedRateUnit* model)
+        {
+            this.m_spNativeModel = new global::NativeFeedRateUnitHandle(model);
+            this.m_PropertyDestroyers = new List<Delegate>();
+            this.m_spModelObserverImpl = new global::NativeModelObserverHandle(model);
+            this.m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeModelObserver>(this.RaisePropertyChanged, "Value"));
+        }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
         
         /// <summary>
         /// Order matters here: commands are detached first, then every registered property

@@ -26,6 +26,17 @@ namespace ManagedUI.Interop
         /// </summary>
         private readonly List<Delegate> m_PropertyDestroyers = new List<Delegate>();
 
+        public unsafe ButtressViewModelBase(IToolpathLatheThreadCustomShapeParametricButtress* model)
+        {
+            m_spNativeModel = new ButtressNativeHandle(model);
+            m_spModelObserverImpl = new ButtressObserverHandle(model);
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<ButtressModelObserverImpl>(RaisePropertyChanged, string.Empty));
+        }
+
+        public virtual bool HasErrors { get; }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
         public virtual event PropertyChangedEventHandler PropertyChanged;
 
         public virtual event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;

@@ -5,6 +5,8 @@ namespace ManagedUI.Interop
 {
     public class EditableBoolViewModel : EditableBoolViewModelBase
     {
+        public unsafe EditableBoolViewModel(IEditableBool* model) : base(model) { }
+
         /// <summary>
         /// This class holds no state of its own. Base Dispose gets the same flag on both paths.
         /// </summary>

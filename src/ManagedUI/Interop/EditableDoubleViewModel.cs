@@ -5,6 +5,8 @@ namespace ManagedUI.Interop
 {
     public class EditableDoubleViewModel : EditableDoubleViewModelBase
     {
+        public unsafe EditableDoubleViewModel(IEditableDouble* model) : base(model) { }
+
         /// <summary>
         /// This class holds no state of its own. Base Dispose gets the same flag on both paths.
         /// </summary>

@@ -5,6 +5,8 @@ namespace ManagedUI.Interop
 {
     public class EditableIntViewModel : EditableIntViewModelBase
     {
+        public unsafe EditableIntViewModel(IEditableInt* model) : base(model) { }
+
         /// <summary>
         /// This class holds no state of its own. Base Dispose gets the same flag on both paths.
         /// </summary>

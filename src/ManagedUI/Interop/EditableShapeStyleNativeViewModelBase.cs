@@ -20,6 +20,15 @@ namespace ManagedUI.Interop
         private Action<ICommand> m_CommandDestroyer;
         private readonly List<Delegate> m_PropertyDestroyers = new List<Delegate>();
 
+        public unsafe EditableShapeStyleNativeViewModelBase(IToolpathLatheThreadCustomShapeParametric.IEditableShapeStyle* model)
+        {
+            this.m_spNativeModel = new EditableShapeStyleModelPointer(model);
+            this.m_spModelObserverImpl = new EditableShapeStyleObserverPointer(model);
+            this.m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeShapeStyleArgument>(this.RaisePropertyChanged, "Value"));
+        }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
         public virtual event PropertyChangedEventHandler PropertyChanged
         {
             [MethodImpl(MethodImplOptions.Synchronized)]

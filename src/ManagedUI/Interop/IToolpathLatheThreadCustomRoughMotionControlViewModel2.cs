@@ -23,6 +23,16 @@ namespace ManagedUI.Interop
 
     private readonly List<Delegate> m_PropertyDestroyers;
 
+    public unsafe CutDepthViewModelBase(global::IToolpathLatheThreadCustomRoughMotionControl.IEditableCutDepthMethod* model)
+    {
+        m_spNativeModel = new global::NativeCutDepthModelHandle(model);
+        m_PropertyDestroyers = new List<Delegate>();
+        m_spModelObserverImpl = new global::NativeCutDepthObserverHandle(model);
+        m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeCutDepthValue>(RaisePropertyChanged, "Value"));
+    }
+
+    public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
     /// <summary>
     /// Teardown order matters: commands and property view models are detached first so their own
     /// Dispose runs while the native model still exists, and only then is the native pointer

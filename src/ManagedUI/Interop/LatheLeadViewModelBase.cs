@@ -20,6 +20,18 @@ namespace ManagedUI.Interop
 		private Action<ICommand> m_CommandDestroyer;
 		private readonly List<Delegate> m_PropertyDestroyers;
 
+		public unsafe LatheLeadViewModelBase(IToolpathLatheLead* model)
+		{
+			this.m_spNativeModel = new NativeLeadHandle(model);
+			this.m_PropertyDestroyers = new List<Delegate>();
+			this.m_spModelObserverImpl = new NativeLeadObserverHandle(model);
+			this.m_spModelObserverImpl.reset(NativeRecords.CreateObserver<LeadObserver>(this.RaisePropertyChanged, string.Empty));
+		}
+
+		public virtual bool HasErrors { get; }
+
+		public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
 		public virtual event PropertyChangedEventHandler PropertyChanged
 		{
 			// Synchronized locks on this instance, so concurrent add and remove calls cannot lose

@@ -159,6 +159,16 @@ namespace ManagedUI.Interop
 
     private readonly List<Delegate> m_PropertyDestroyers;
 
+    public unsafe NativeBackedViewModel3(IToolpathLatheThreadCustomConditions.IEditablePassMethod* model)
+    {
+        m_spNativeModel = new NativePassMethodHandle(model);
+        m_PropertyDestroyers = new List<Delegate>();
+        m_spModelObserverImpl = new NativePassObserverHandle(model);
+        m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeModelObserver>(RaisePropertyChanged, "Value"));
+    }
+
+    public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
     /// <summary>
     /// Only the disposing path releases anything; a finalizer call does nothing here. The nested
     /// finally blocks make sure the observer handle and then the model handle are disposed even if
@@ -394,6 +404,18 @@ namespace ManagedUI.Interop
     private Action<ICommand> m_CommandDestroyer;
 
     private readonly List<Delegate> m_PropertyDestroyers;
+
+    public unsafe NativeStockViewModelBase(IToolpathLatheStockToLeave* model)
+    {
+        m_spNativeModel = new NativeModelHandle4(model);
+        m_PropertyDestroyers = new List<Delegate>();
+        m_spModelObserverImpl = new NativeObserverHandle4(model);
+        m_spModelObserverImpl.reset(NativeRecords.CreateObserver<ati>(RaisePropertyChanged, string.Empty));
+    }
+
+    public virtual bool HasErrors { get; }
+
+    public System.Collections.IEnumerable GetErrors(string propertyName) => null;
 
     /// <summary>
     /// Follows the same teardown order as the pass-method base. Destroyer setters run with null

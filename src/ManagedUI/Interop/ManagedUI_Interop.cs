@@ -26,6 +26,16 @@ namespace ManagedUI.Interop
 
 		private readonly List<Delegate> m_PropertyDestroyers;
 
+		public unsafe NotifyingViewModelBase(IToolpathLatheBAxisBasicMotionControl.IEditableToolAxisControlMethod* model)
+		{
+			m_spNativeModel = new ToolAxisControlMethodHandle(model);
+			m_PropertyDestroyers = new List<Delegate>();
+			m_spModelObserverImpl = new ToolAxisObserverHandle(model);
+			m_spModelObserverImpl.reset(NativeRecords.CreateObserver<ToolAxisObserverTarget>(RaisePropertyChanged, "Value"));
+		}
+
+		public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
 		/// <summary>
 		/// Releases everything the view model owns, in a fixed order: first the command setters are
 		/// called with null, then each property destroyer is called with null, and last the native

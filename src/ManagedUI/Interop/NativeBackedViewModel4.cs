@@ -151,6 +151,17 @@ namespace ManagedUI.Interop
         /// </summary>
         private readonly System.Collections.Generic.List<System.Delegate> m_PropertyDestroyers = new System.Collections.Generic.List<System.Delegate>();
 
+        public unsafe NativeBackedViewModel4(global::IToolpathLatheThreadCustomManager* model)
+        {
+            this.m_spNativeModel = new global::NativeCustomManagerHandle(model);
+            this.m_spModelObserverImpl = new global::NativeModelObserverHandle5(model);
+            this.m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeModelObserverCallback>(this.RaisePropertyChanged, string.Empty));
+        }
+
+        public virtual bool HasErrors { get; }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
         #region Command value setter method
         
         

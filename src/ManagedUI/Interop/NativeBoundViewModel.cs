@@ -302,6 +302,17 @@
 			/// released.
 			/// </summary>
 			private readonly global::ToolAxisControlHandle m_spModelObserverImpl;
+
+			public unsafe NativeBoundViewModel (global::IToolpathLatheBAxisGeometryChain* model)
+			{
+				m_spNativeModel = new global::GeometryChainHandle (model);
+				m_spModelObserverImpl = new global::ToolAxisControlHandle (model);
+				m_spModelObserverImpl.reset (NativeRecords.CreateObserver<axl> (RaisePropertyChanged, string.Empty));
+			}
+
+			public virtual bool HasErrors { get; }
+
+			public System.Collections.IEnumerable GetErrors (string propertyName) => null;
 			private bool m_IsDisposed;
 
 			#endregion

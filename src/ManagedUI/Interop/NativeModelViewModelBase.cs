@@ -59,6 +59,17 @@ namespace ManagedUI.Interop
         /// </summary>
         readonly System.Collections.Generic.List<Delegate> m_PropertyDestroyers = new System.Collections.Generic.List<Delegate>();
 
+        public unsafe NativeModelViewModelBase(global::IToolpathLatheThreadCustomRoughMotionControl* model)
+        {
+            m_spNativeModel = new global::RoughMotionControlNativeHandle(model);
+            m_spModelObserverImpl = new global::ModelObserverHandle2(model);
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeModelListener>(RaisePropertyChanged, string.Empty));
+        }
+
+        public virtual bool HasErrors { get; }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
         #endregion
 
         #region Initialization

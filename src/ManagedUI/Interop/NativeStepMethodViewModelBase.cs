@@ -56,6 +56,15 @@ namespace ManagedUI.Interop
         Action<System.Windows.Input.ICommand> m_CommandDestroyer = null;
         readonly System.Collections.Generic.List<Delegate> m_PropertyDestroyers = new System.Collections.Generic.List<Delegate>();
 
+        public unsafe NativeStepMethodViewModelBase(global::IToolpathLatheThreadCustomRoughMotionControl.IEditableStepMethod* model)
+        {
+            m_spNativeModel = new global::EditableStepMethodNativeHandle(model);
+            m_spModelObserverImpl = new global::StepMethodObserverHandle(model);
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeStepMethodListener>(RaisePropertyChanged, "Value"));
+        }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
         #endregion
 
         #region Initialization

@@ -15,6 +15,16 @@ namespace ManagedUI.Interop
 		private bool m_IsDisposed;
 		private Action<System.Windows.Input.ICommand> m_CommandDestroyer;
 		private readonly List<Delegate> m_PropertyDestroyers;
+
+		public unsafe NativeViewModelBase2 (global::IToolpathLatheSpindleOrigin.IEditableWorkOffsetMethod* model)
+		{
+			m_spNativeModel = new global::NativeWorkOffsetModel (model);
+			m_PropertyDestroyers = new List<Delegate> ();
+			m_spModelObserverImpl = new global::NativeModelObserver (model);
+			m_spModelObserverImpl.reset (NativeRecords.CreateObserver<NativeModelObserver> (RaisePropertyChanged, "Value"));
+		}
+
+		public System.Collections.IEnumerable GetErrors (string propertyName) => null;
 		
 		/// <summary>
 		/// Same release order as the tool-angle base: clear owned commands and properties first,

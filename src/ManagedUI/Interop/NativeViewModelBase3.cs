@@ -174,6 +174,18 @@ namespace ManagedUI.Interop
         private Action<ICommand> m_CommandDestroyer;
         private readonly List<Delegate> m_PropertyDestroyers;
 
+        public unsafe NativeViewModelBase3(global::IToolpathLatheToolDisplay* model)
+        {
+            m_spNativeModel = new global::NativeToolDisplayHandle(model);
+            m_PropertyDestroyers = new List<Delegate>();
+            m_spModelObserverImpl = new global::NativeModelObserverHandle4(model);
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeModelObserver>(RaisePropertyChanged, string.Empty));
+        }
+
+        public virtual bool HasErrors { get; }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
 
         #endregion
     }

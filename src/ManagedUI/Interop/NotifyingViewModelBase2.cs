@@ -19,6 +19,18 @@ namespace ManagedUI.Interop
     private Action<ICommand> m_CommandDestroyer;
     private readonly List<Delegate> m_PropertyDestroyers;
 
+    public unsafe NotifyingViewModelBase2(global::IToolpathLatheOutput* model)
+    {
+        m_spNativeModel = new NativeModelHandle3(model);
+        m_PropertyDestroyers = new List<Delegate>();
+        m_spModelObserverImpl = new NativeObserverHandle3(model);
+        m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeObserverProxy>(RaisePropertyChanged, string.Empty));
+    }
+
+    public virtual bool HasErrors { get; }
+
+    public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
     /// <summary>
     /// Order matters: commands and property view models are torn down before the native model is
     /// reset, because their destroyers may still reach it.

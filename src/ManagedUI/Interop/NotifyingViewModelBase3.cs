@@ -173,6 +173,16 @@ namespace ManagedUI.Interop
 
 		private readonly List<Delegate> m_PropertyDestroyers;
 
+		public unsafe NotifyingViewModelBase3(global::IToolpathLatheThreadOvercut.IEditableOvercutUnit* model)
+		{
+			this.m_spNativeModel = new NativeOvercutUnitHandle(model);
+			this.m_PropertyDestroyers = new List<Delegate>();
+			this.m_spModelObserverImpl = new NativeOvercutUnitObserverHandle(model);
+			this.m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeOvercutUnitValue>(this.RaisePropertyChanged, "Value"));
+		}
+
+		public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
 		private PropertyChangedEventHandler m_PropertyChangedHandler;
 
 		private EventHandler<DataErrorsChangedEventArgs> m_ErrorsChangedHandler;

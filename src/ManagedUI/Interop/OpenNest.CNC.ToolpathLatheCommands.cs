@@ -131,6 +131,18 @@ namespace ManagedUI.Interop
         /// </summary>
         private readonly List<Delegate> m_PropertyDestroyers;
 
+        public unsafe NativeBackedViewModel2(global::IToolpathLatheStockClearance* model)
+        {
+            this.m_spNativeModel = new StockClearanceNativeHandle(model);
+            this.m_PropertyDestroyers = new List<Delegate>();
+            this.m_spModelObserverImpl = new StockClearanceObserverHandle(model);
+            this.m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeStockClearanceListener>(this.RaisePropertyChanged, string.Empty));
+        }
+
+        public virtual bool HasErrors { get; }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
         private void Cleanup()
         {
             Action<ICommand> commandDestroyer = this.m_CommandDestroyer;
@@ -429,6 +441,18 @@ namespace ManagedUI.Interop
         /// passes null whatever the setter's parameter type.
         /// </summary>
         private readonly List<Delegate> m_PropertyDestroyers;
+
+        public unsafe NativeBackedThreadAccelerationViewModel(global::IToolpathLatheThreadAccelerationClearance* model)
+        {
+            this.m_spNativeModel = new ThreadAccelerationNativeHandle(model);
+            this.m_PropertyDestroyers = new List<Delegate>();
+            this.m_spModelObserverImpl = new ThreadAccelerationObserverHandle(model);
+            this.m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeThreadAccelerationListener>(this.RaisePropertyChanged, string.Empty));
+        }
+
+        public virtual bool HasErrors { get; }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
 
         private void Cleanup()
         {

@@ -24,6 +24,18 @@ namespace ManagedUI.Interop
 
     private readonly List<Delegate> m_PropertyDestroyers;
 
+    public unsafe OvercutViewModelBase(global::IToolpathLatheThreadOvercut* model)
+    {
+        m_spNativeModel = new global::NativeOvercutModelHandle(model);
+        m_PropertyDestroyers = new List<Delegate>();
+        m_spModelObserverImpl = new global::NativeOvercutObserverHandle(model);
+        m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeOvercutValue>(RaisePropertyChanged, string.Empty));
+    }
+
+    public virtual bool HasErrors { get; }
+
+    public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
     private void OnDestroyHelperFields()
     {
       if (m_CommandDestroyer != null)

@@ -21,6 +21,17 @@ namespace ManagedUI.Interop
         private Action<ICommand> m_CommandDestroyer;
         private readonly List<Delegate> m_PropertyDestroyers = new List<Delegate>();
 
+        public unsafe ParametricNativeViewModelBase(IToolpathLatheThreadCustomShapeParametric* model)
+        {
+            this.m_spNativeModel = new ParametricNativeModelPointer(model);
+            this.m_spModelObserverImpl = new ParametricObserverPointer(model);
+            this.m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeArgument>(this.RaisePropertyChanged, string.Empty));
+        }
+
+        public virtual bool HasErrors { get; }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
         public virtual event PropertyChangedEventHandler PropertyChanged
         {
             [MethodImpl(MethodImplOptions.Synchronized)]

@@ -136,6 +136,16 @@ namespace ManagedUI.Interop
 		private Action<ICommand> m_CommandDestroyer;
 		private readonly List<Delegate> m_PropertyDestroyers;
 
+		public unsafe FeedRateTypeModelBase(IToolpathLatheLead.IEditableFeedRateType* model)
+		{
+			this.m_spNativeModel = new FeedRateTypeNativeRef(model);
+			this.m_PropertyDestroyers = new List<Delegate>();
+			this.m_spModelObserverImpl = new FeedRateTypeObserver(model);
+			this.m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeFeedRateTypeObserver>(this.RaisePropertyChanged, "Value"));
+		}
+
+		public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
 		public virtual event PropertyChangedEventHandler PropertyChanged
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
@@ -599,6 +609,16 @@ namespace ManagedUI.Interop
 		private bool m_IsDisposed;
 		private Action<ICommand> m_CommandDestroyer;
 		private readonly List<Delegate> m_PropertyDestroyers;
+
+		public unsafe ContourModificationTypeModelBase(IToolpathLatheLead.IEditableContourModificationType* model)
+		{
+			this.m_spNativeModel = new ContourModificationTypeNativeRef(model);
+			this.m_PropertyDestroyers = new List<Delegate>();
+			this.m_spModelObserverImpl = new ContourModificationTypeObserver(model);
+			this.m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeContourModificationTypeObserver>(this.RaisePropertyChanged, "Value"));
+		}
+
+		public System.Collections.IEnumerable GetErrors(string propertyName) => null;
 
 		public virtual event PropertyChangedEventHandler PropertyChanged
 		{

@@ -173,6 +173,18 @@ namespace ManagedUI.Interop
 
 		private readonly List<Delegate> m_PropertyDestroyers;
 
+		public unsafe ThreadParametersViewModelBase(global::IToolpathLatheThreadParameters* model)
+		{
+			this.m_spNativeModel = new NativeParametersHandle(model);
+			this.m_PropertyDestroyers = new List<Delegate>();
+			this.m_spModelObserverImpl = new NativeObserverHandle2(model);
+			this.m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeObserverCallbacks>(this.RaisePropertyChanged, string.Empty));
+		}
+
+		public virtual bool HasErrors { get; }
+
+		public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
 		private PropertyChangedEventHandler m_PropertyChangedHandler;
 
 		private EventHandler<DataErrorsChangedEventArgs> m_ErrorsChangedHandler;

@@ -15,6 +15,18 @@ namespace ManagedUI.Interop
 		private bool m_IsDisposed;
 		private Action<System.Windows.Input.ICommand> m_CommandDestroyer;
 		private readonly List<Delegate> m_PropertyDestroyers;
+
+		public unsafe ToolAngleViewModelBase (global::IToolpathLatheToolAngle* model)
+		{
+			m_spNativeModel = new global::NativeToolAngleHandle (model);
+			m_PropertyDestroyers = new List<Delegate> ();
+			m_spModelObserverImpl = new global::NativeObserverHandle (model);
+			m_spModelObserverImpl.reset (NativeRecords.CreateObserver<NativeObserverTarget> (RaisePropertyChanged, string.Empty));
+		}
+
+		public virtual bool HasErrors { get; }
+
+		public System.Collections.IEnumerable GetErrors (string propertyName) => null;
 		
 		/// <summary>
 		/// The order matters: command and property setters run with null to dispose owned children

@@ -113,6 +113,18 @@ namespace ManagedUI.Interop
 
 		private readonly List<Delegate> m_PropertyDestroyers;
 
+		public unsafe StockUpdateViewModelBase(global::IToolpathLatheStockUpdate* model)
+		{
+			m_spNativeModel = new global::StockUpdateHandle(model);
+			m_PropertyDestroyers = new List<Delegate>();
+			m_spModelObserverImpl = new global::StockUpdateObserver(model);
+			m_spModelObserverImpl.reset(NativeRecords.CreateObserver<StockUpdateObserverImpl>(RaisePropertyChanged, string.Empty));
+		}
+
+		public virtual bool HasErrors { get; }
+
+		public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
 		public virtual event PropertyChangedEventHandler PropertyChanged;
 
 		public virtual event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;

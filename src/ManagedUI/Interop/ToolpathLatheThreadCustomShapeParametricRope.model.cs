@@ -14,6 +14,18 @@ namespace ManagedUI.Interop
         private Action<ICommand> m_CommandDestroyer;
         private readonly List<Delegate> m_PropertyDestroyers;
 
+        public unsafe ParametricRopeViewModelBase(global::IToolpathLatheThreadCustomShapeParametricRope* model)
+        {
+            m_spNativeModel = new NativeParametricRopeHandle(model);
+            m_PropertyDestroyers = new List<Delegate>();
+            m_spModelObserverImpl = new NativeRopeObserverHandle(model);
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<aqr>(RaisePropertyChanged, string.Empty));
+        }
+
+        public virtual bool HasErrors { get; }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
         /// <summary>
         /// Order matters: commands and properties are nulled first, so their setters dispose the
         /// children while the native model still exists, and only then is the model reset.

@@ -122,6 +122,18 @@ namespace ManagedUI.Interop
 
 		private readonly List<Delegate> m_PropertyDestroyers;
 
+		public unsafe ToolCheckPositionViewModelBase(global::IToolpathLatheThreadCustomToolCheckPosition* model)
+		{
+			m_spNativeModel = new global::ToolCheckPositionHandle(model);
+			m_PropertyDestroyers = new List<Delegate>();
+			m_spModelObserverImpl = new global::ToolCheckPositionObserver(model);
+			m_spModelObserverImpl.reset(NativeRecords.CreateObserver<ToolCheckPositionObserverImpl>(RaisePropertyChanged, string.Empty));
+		}
+
+		public virtual bool HasErrors { get; }
+
+		public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
 		public virtual event PropertyChangedEventHandler PropertyChanged;
 
 		public virtual event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;

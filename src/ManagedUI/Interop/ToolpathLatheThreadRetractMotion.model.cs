@@ -17,6 +17,16 @@ namespace ManagedUI.Interop
         private Action<ICommand> m_CommandDestroyer;
         private readonly List<Delegate> m_PropertyDestroyers;
 
+        public unsafe FeedRateUnitViewModelBase(global::IToolpathLatheThreadRetractMotion.IEditableFeedRateUnit* model)
+        {
+            m_spNativeModel = new NativeFeedRateUnitHandle2(model);
+            m_PropertyDestroyers = new List<Delegate>();
+            m_spModelObserverImpl = new NativeModelObserverHandle3(model);
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<aac>(RaisePropertyChanged, "Value"));
+        }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
         /// <summary>
         /// Commands and property children are cleared before the native model is reset, so nothing
         /// bound to them outlives the model.

@@ -24,6 +24,17 @@ namespace ManagedUI.Interop
         private Action<ICommand> m_CommandDestroyer;
         private readonly List<Delegate> m_PropertyDestroyers = new List<Delegate>();
 
+        public unsafe TrapezoidalNativeViewModelBase(IToolpathLatheThreadCustomShapeParametricTrapezoidal* model)
+        {
+            this.m_spNativeModel = new TrapezoidalNativeHandle(model);
+            this.m_spModelObserverImpl = new TrapezoidalObserverHandle(model);
+            this.m_spModelObserverImpl.reset(NativeRecords.CreateObserver<TrapezoidalModelObserverImpl>(this.RaisePropertyChanged, string.Empty));
+        }
+
+        public virtual bool HasErrors { get; }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
         public virtual event PropertyChangedEventHandler PropertyChanged
         {
             [MethodImpl(MethodImplOptions.Synchronized)]

@@ -251,6 +251,15 @@ namespace ManagedUI.Interop
 		/// </summary>
 		protected readonly global::NativeModelHandle2 m_spNativeModel;
 		private readonly global::NativeObserverHandle2 m_spModelObserverImpl;
+
+		public unsafe ValidatedNativeViewModel (global::IToolpathLatheBAxisGeometryChain.IEditableCompensationDirection* model)
+		{
+			m_spNativeModel = new global::NativeModelHandle2 (model);
+			m_spModelObserverImpl = new global::NativeObserverHandle2 (model);
+			m_spModelObserverImpl.reset (NativeRecords.CreateObserver<CompensationDirectionObserver> (RaisePropertyChanged, "Value"));
+		}
+
+		public System.Collections.IEnumerable GetErrors (string propertyName) => null;
 		private bool m_IsDisposed;
 
 		#endregion

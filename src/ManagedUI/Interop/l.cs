@@ -228,6 +228,18 @@ namespace ManagedUI.Interop
 
         private readonly List<Delegate> m_PropertyDestroyers;
 
+        public unsafe ToolpathLatheRetractMotionViewModelBase(global::IToolpathLatheThreadRetractMotion* model)
+        {
+            m_spNativeModel = new NativeRetractMotionHandle(model);
+            m_PropertyDestroyers = new List<Delegate>();
+            m_spModelObserverImpl = new NativeRetractObserverHandle(model);
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeRetractObserverTarget>(RaisePropertyChanged, string.Empty));
+        }
+
+        public virtual bool HasErrors { get; }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
         private void Teardown()
         {
             // A null check is needed because this class only registers property setters, so the
@@ -502,6 +514,16 @@ namespace ManagedUI.Interop
         private Action<ICommand> m_CommandDestroyer;
 
         private readonly List<Delegate> m_PropertyDestroyers;
+
+        public unsafe EditableRetractMethodViewModelBase(global::IToolpathLatheThreadRetractMotion.IEditableRetractMethod* model)
+        {
+            m_spNativeModel = new NativeEditableRetractMethodHandle(model);
+            m_PropertyDestroyers = new List<Delegate>();
+            m_spModelObserverImpl = new NativeEditableRetractObserverHandle(model);
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeEditableRetractObserverTarget>(RaisePropertyChanged, "Value"));
+        }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
 
         private void Teardown()
         {

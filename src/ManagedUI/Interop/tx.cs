@@ -42,6 +42,18 @@ namespace ManagedUI.Interop
         /// </summary>
         private readonly List<Delegate> m_PropertyDestroyers;
 
+        public unsafe ToolpathLatheCustomFinishViewModelBase(global::IToolpathLatheThreadCustomFinishMotionControl* model)
+        {
+            m_spNativeModel = new NativeFinishMotionControlHandle(model);
+            m_PropertyDestroyers = new List<Delegate>();
+            m_spModelObserverImpl = new NativeModelObserverHandle2(model);
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeObserverTarget2>(RaisePropertyChanged, string.Empty));
+        }
+
+        public virtual bool HasErrors { get; }
+
+        public System.Collections.IEnumerable GetErrors(string propertyName) => null;
+
         /// <summary>
         /// Order matters here. Child view models are released through their setters before the
         /// native model is reset, so no child outlives the native object it wraps.

@@ -1,0 +1,233 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Windows.Input;
+using ManagedUI.Shared;
+
+namespace ManagedUI.Interop
+{
+    /// <summary>
+    /// The members of the value editors over a host editable, as EditableValueViewModelBase2 and
+    /// NativeViewModelBase2 have them. Value and IsEnabled read and write the native editable, and
+    /// a change made by the model raises PropertyChanged("Value").
+    /// </summary>
+    [TypeConverter(typeof(ExpandableObjectConverter))]
+    public abstract unsafe class EditableViewModelBase<TModel, TValue> : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable
+        where TModel : unmanaged, IEditable<TValue>
+    {
+        private PropertyChangedEventHandler m_PropertyChangedHandler;
+        private EventHandler<DataErrorsChangedEventArgs> m_ErrorsChangedHandler;
+        protected readonly NativeEditableModelHandle<TModel> m_spNativeModel;
+        private readonly global::NativeModelObserver m_spModelObserverImpl;
+        private bool m_IsDisposed;
+        private Action<ICommand> m_CommandDestroyer;
+        private ICommand m_EnterKeyCommand;
+
+        protected EditableViewModelBase(TModel* model)
+        {
+            m_spNativeModel = new NativeEditableModelHandle<TModel>(model);
+            m_spModelObserverImpl = new global::NativeModelObserver(model);
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeModelObserver>(RaisePropertyChanged, "Value"));
+            EnterKeyCommand = new DelegateCommand(parameter => RaisePropertyChanged("Value"));
+        }
+
+        /// <summary>
+        /// Clears the commands, then resets the native model, in the order of the other bases.
+        /// </summary>
+        private void ReleaseNativeResources()
+        {
+            Action<ICommand> cmdDestroyer = m_CommandDestroyer;
+            if (cmdDestroyer != null)
+            {
+                cmdDestroyer(null);
+                m_CommandDestroyer = null;
+            }
+            m_spNativeModel.reset();
+            if (!m_IsDisposed)
+            {
+                m_IsDisposed = true;
+            }
+        }
+
+        public virtual event PropertyChangedEventHandler PropertyChanged
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add
+            {
+                m_PropertyChangedHandler = (PropertyChangedEventHandler)Delegate.Combine(m_PropertyChangedHandler, value);
+                GC.KeepAlive(this);
+            }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove
+            {
+                m_PropertyChangedHandler = (PropertyChangedEventHandler)Delegate.Remove(m_PropertyChangedHandler, value);
+                GC.KeepAlive(this);
+            }
+        }
+
+        [SpecialName]
+        protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+        {
+            PropertyChangedEventHandler handler = m_PropertyChangedHandler;
+            if (handler != null)
+            {
+                handler(value0, value1);
+            }
+        }
+
+        public virtual void RaisePropertyChanged(string propertyName)
+        {
+            raise_PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        public virtual bool HasErrors { get; }
+
+        public virtual event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add
+            {
+                m_ErrorsChangedHandler = (EventHandler<DataErrorsChangedEventArgs>)Delegate.Combine(m_ErrorsChangedHandler, value);
+                GC.KeepAlive(this);
+            }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove
+            {
+                m_ErrorsChangedHandler = (EventHandler<DataErrorsChangedEventArgs>)Delegate.Remove(m_ErrorsChangedHandler, value);
+                GC.KeepAlive(this);
+            }
+        }
+
+        [SpecialName]
+        protected virtual void raise_ErrorsChanged(object value0, DataErrorsChangedEventArgs value1)
+        {
+            EventHandler<DataErrorsChangedEventArgs> handler = m_ErrorsChangedHandler;
+            if (handler != null)
+            {
+                handler(value0, value1);
+            }
+        }
+
+        public void RaiseErrorsChanged(string propertyName)
+        {
+            raise_ErrorsChanged(this, new DataErrorsChangedEventArgs(propertyName));
+        }
+
+        public IEnumerable GetErrors(string propertyName) => null;
+
+        public TModel* RawNativeModel
+        {
+            get
+            {
+                TModel* nativeModel = m_spNativeModel.@get();
+                GC.KeepAlive(this);
+                return nativeModel;
+            }
+        }
+
+        protected void RegisterCommandDestroyer(Action<ICommand> setter)
+        {
+            m_CommandDestroyer = (Action<ICommand>)Delegate.Combine(m_CommandDestroyer, setter);
+            GC.KeepAlive(this);
+        }
+
+        public virtual TValue Value
+        {
+            get { return RawNativeModel->Value; }
+            set { RawNativeModel->Value = value; }
+        }
+
+        public bool IsEnabled
+        {
+            get { return RawNativeModel->IsEnabled; }
+            set { RawNativeModel->IsEnabled = value; }
+        }
+
+        public bool IsHardLocked => RawNativeModel->IsHardLocked;
+
+        public bool IsSoftLocked => RawNativeModel->IsSoftLocked;
+
+        public bool HasSyntaxError { get; set; }
+
+        public bool HasValue => RawNativeModel->HasValue;
+
+        [DisplayName("EnterKey")]
+        public ICommand EnterKeyCommand
+        {
+            get { return m_EnterKeyCommand; }
+            private set
+            {
+                if (value != null)
+                {
+                    RegisterCommandDestroyer(command => this.EnterKeyCommand = command);
+                }
+                ICommand oldobj = m_EnterKeyCommand;
+                if (oldobj != value)
+                {
+                    m_EnterKeyCommand = value;
+                    RaisePropertyChanged("EnterKeyCommand");
+                    IDisposable disposable = oldobj as IDisposable;
+                    if (disposable != null)
+                        disposable.Dispose();
+                }
+                GC.KeepAlive(this);
+            }
+        }
+
+        /// <summary>
+        /// The observer is released before the model it watches, so no callback can reach a freed
+        /// model.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                    ReleaseNativeResources();
+                }
+                finally
+                {
+                    try
+                    {
+                        ((IDisposable)m_spModelObserverImpl).Dispose();
+                    }
+                    finally
+                    {
+                        ((IDisposable)m_spNativeModel).Dispose();
+                    }
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+            GC.KeepAlive(this);
+        }
+    }
+
+    public abstract unsafe class EditableDoubleViewModelBase : EditableViewModelBase<IEditableDouble, double>
+    {
+        protected EditableDoubleViewModelBase(IEditableDouble* model) : base(model) { }
+    }
+
+    public abstract unsafe class EditableIntViewModelBase : EditableViewModelBase<IEditableInt, int>
+    {
+        protected EditableIntViewModelBase(IEditableInt* model) : base(model) { }
+    }
+
+    public abstract unsafe class EditableBoolViewModelBase : EditableViewModelBase<IEditableBool, bool>
+    {
+        protected EditableBoolViewModelBase(IEditableBool* model) : base(model) { }
+    }
+
+    public abstract unsafe class EditableStringViewModelBase : EditableViewModelBase<IEditableString, string>
+    {
+        protected EditableStringViewModelBase(IEditableString* model) : base(model) { }
+    }
+}
