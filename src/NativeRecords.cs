@@ -25,11 +25,18 @@ public static unsafe class NativeRecords
         return record;
     }
 
-    public static void ResetModelRecord(void* record) => *(void**)record = null;
+    /// <summary>Clears the model pointer; a record already freed by Dispose is left alone.</summary>
+    public static void ResetModelRecord(void* record)
+    {
+        if (record != null)
+            *(void**)record = null;
+    }
 
     /// <summary>Detaches the old observer from its subject, frees it, and attaches the new one.</summary>
     public static void ResetObserverRecord(void* record, void* observer)
     {
+        if (record == null)
+            return;
         IModelObserver** slot = (IModelObserver**)record;
         ModelSubject* subject = ((ModelSubject**)record)[1];
         if (*slot != null)

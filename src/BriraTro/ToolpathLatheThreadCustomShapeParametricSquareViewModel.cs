@@ -9,6 +9,12 @@ namespace BriraTro
         /// </summary>
         public class ToolpathLatheThreadCustomShapeParametricSquareViewModel : SquareViewModelBase
         {
+            public unsafe ToolpathLatheThreadCustomShapeParametricSquareViewModel(IToolpathLatheThreadCustomShapeParametricSquare* model) : base(model)
+            {
+                Width = new EditableDoubleViewModel(model->Width);
+                Height = new EditableDoubleViewModel(model->Height);
+            }
+
             /// <summary>
             /// Square shape view model with width and height; SquareViewModelBase owns the native
             /// handles.

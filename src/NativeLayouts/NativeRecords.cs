@@ -2,6 +2,9 @@
 // its first field; an observer record holds the observer and the subject it is attached to.
 public struct NativeHandleBase { }
 
+/// <summary>The host's shape category collection, as the shape category view models reach it.</summary>
+public struct NativeShapeCategoryCollection { }
+
 namespace NativeLayouts
 {
     public unsafe struct ModelRecord { public void* Pointer; }

@@ -13,6 +13,17 @@ namespace BriraTro.Interop
 {
     public partial class ToolpathLatheReferencePointViewModel : ManagedUI.Interop.NativeViewModelBase
     {
+        public unsafe ToolpathLatheReferencePointViewModel(IToolpathLatheReferencePoint* model) : base(model)
+        {
+            Diameter = new EditableDoubleViewModel(model->Diameter);
+            ZPosition = new EditableDoubleViewModel(model->ZPosition);
+            SetSetReferencePointInCommand = new ManagedUI.Shared.DelegateCommand(value => OnSetSetReferencePointInCommand((string)value));
+            SelectFromMachineCommand = new ManagedUI.Shared.DelegateCommand(value => RawNativeModel->SelectFromMachine());
+            SelectFromScreenCommand = new ManagedUI.Shared.DelegateCommand(value => RawNativeModel->SelectFromScreen());
+            SetPositionPointByCommand = new ManagedUI.Shared.DelegateCommand(value => OnSetPositionPointByCommand((string)value));
+            CopyToCommand = new ManagedUI.Shared.DelegateCommand(target => RawNativeModel->CopyTo(((ToolpathLatheReferencePointViewModel)target).RawNativeModel));
+        }
+
         /// <summary>
         /// Set once on the first disposing call; later calls leave it true, so disposal work keyed
         /// on it runs only once.
@@ -239,6 +250,26 @@ namespace BriraTro.Interop
         {
             Absolute = 0,
             Incremental = 1,
+        }
+
+        public unsafe CoordinateAxis SetReferencePointIn
+        {
+            get => (CoordinateAxis)RawNativeModel->SetReferencePointIn;
+            set
+            {
+                RawNativeModel->SetReferencePointIn = (int)value;
+                RaisePropertyChanged("SetReferencePointIn");
+            }
+        }
+
+        public unsafe ReferencePoint PositionPointBy
+        {
+            get => (ReferencePoint)RawNativeModel->PositionPointBy;
+            set
+            {
+                RawNativeModel->PositionPointBy = (int)value;
+                RaisePropertyChanged("PositionPointBy");
+            }
         }
 
         /// <summary>

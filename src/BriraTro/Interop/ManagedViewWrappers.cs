@@ -16,6 +16,19 @@ namespace BriraTro.Interop
   /// </summary>
   public class ToolpathLatheThreadCustomConditionsViewModel : ThreadConditionsViewModelBase
   {
+    public unsafe ToolpathLatheThreadCustomConditionsViewModel(IToolpathLatheThreadCustomConditions* model) : base(model)
+    {
+      ApplyConditionsTo = new EditablePassMethodViewModel(model->ApplyConditionsTo);
+      UseNumberOfRoughPasses = new EditableBoolViewModel(model->UseNumberOfRoughPasses);
+      NumberOfRoughPasses = new EditableIntViewModel(model->NumberOfRoughPasses);
+      IsInspectingEachCutDepth = new EditableBoolViewModel(model->IsInspectingEachCutDepth);
+      UseNumberOfFinishPasses = new EditableBoolViewModel(model->UseNumberOfFinishPasses);
+      NumberOfFinishPasses = new EditableIntViewModel(model->NumberOfFinishPasses);
+      IsInspectingBetweenRoughAndFinish = new EditableBoolViewModel(model->IsInspectingBetweenRoughAndFinish);
+      IsInspectingEndOfOperation = new EditableBoolViewModel(model->IsInspectingEndOfOperation);
+      EnumApplyConditionsToCommand = new ManagedUI.Shared.DelegateCommand(value => OnEnumApplyConditionsToCommand((string)value));
+    }
+
     private bool m_IsDisposed;
 
     private ICommand m_EnumApplyConditionsToCommand;
@@ -299,6 +312,8 @@ namespace BriraTro.Interop
 
     public class EditablePassMethodViewModel : AssignableEnumViewModel
     {
+      public unsafe EditablePassMethodViewModel(IToolpathLatheThreadCustomConditions.IEditablePassMethod* model) : base(model) { }
+
       private bool m_IsDisposed;
 
       [HandleProcessCorruptedStateExceptions]
@@ -343,6 +358,13 @@ namespace BriraTro.Interop
   /// </summary>
   public class ToolpathLatheStockToLeaveViewModel : NativeStockViewModelBase
   {
+    public unsafe ToolpathLatheStockToLeaveViewModel(IToolpathLatheStockToLeave* model) : base(model)
+    {
+      X = new EditableDoubleViewModel(model->X);
+      Z = new EditableDoubleViewModel(model->Z);
+      IsLocked = new EditableBoolViewModel(model->IsLocked);
+    }
+
     private bool m_IsDisposed;
 
     private EditableDoubleViewModel m_X;

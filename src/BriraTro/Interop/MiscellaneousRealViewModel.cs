@@ -1,11 +1,14 @@
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using ManagedUI.Interop;
+using MCCoreBase.Interop.Toolpath;
 
 namespace BriraTro.Interop
 {
     public class MiscellaneousRealViewModel : MiscellaneousRealViewModelBase
     {
+        public unsafe MiscellaneousRealViewModel(IEditableDouble* model) : base(model) { }
+
         private bool m_IsDisposed;
 
         void Cleanup()

@@ -11,16 +11,29 @@ namespace BriraTro.Interop
 {
     public class ToolpathCannedTextViewModel : ToolpathCannedTextViewModelBase, IDisposable
     {
+        public unsafe ToolpathCannedTextViewModel(IToolpathLatheCannedText* model)
+        {
+            m_NCLocations = (CannedTextReferenceViewModel.NCLocation[])Enum.GetValues(typeof(CannedTextReferenceViewModel.NCLocation));
+            CannedText = NewItems<CannedTextReferenceViewModel>(model->Count);
+            CannedTextOptions = NewItems<CannedTextOptionReferenceViewModel>(model->OptionCount);
+            AddCannedTextCommand = new ManagedUI.Shared.DelegateCommand(value =>
+            {
+                model->AddCannedText();
+                CannedText = NewItems<CannedTextReferenceViewModel>(model->Count);
+            });
+            RemoveCannedTextCommand = new ManagedUI.Shared.DelegateCommand(value =>
+            {
+                model->RemoveCannedText();
+                CannedText = NewItems<CannedTextReferenceViewModel>(model->Count);
+            });
+        }
+
         private ICommand addCannedTextCommand;
         private ICommand removeCannedTextCommand;
         private ReadOnlyObservableCollection<CannedTextReferenceViewModel> cannedText;
         private ICollectionView cannedTextCollectionView;
         private ReadOnlyObservableCollection<CannedTextOptionReferenceViewModel> cannedTextOptions;
         private bool m_IsDisposed;
-        /// <summary>
-        /// Exposed through a getter only and never assigned in this class, so a binding sees
-        /// whatever value it holds.
-        /// </summary>
         private IEnumerable<CannedTextReferenceViewModel.NCLocation> m_NCLocations;
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using ManagedUI.Interop;
+using MCCoreBase.Interop.Toolpath;
 
 namespace BriraTro.Interop
 {
@@ -12,6 +13,11 @@ namespace BriraTro.Interop
     /// </summary>
     public class ToolpathLatheAxisCombinationViewModel : ToolpathAxisCombinationViewModel, IDisposable
     {
+        public unsafe ToolpathLatheAxisCombinationViewModel(IToolpathLatheAxisCombination* model)
+        {
+            AxisCombinations = ManagedViewModelBase.NewItems<AxisCombinationReferenceViewModel>(model->Count);
+        }
+
         private ReadOnlyObservableCollection<AxisCombinationReferenceViewModel> axisCombinations;
         private bool m_IsDisposed;
 

@@ -7,6 +7,12 @@ namespace BriraTro.Interop
 {
     public class ToolpathLatheCommentViewModel : ToolpathLatheOperationViewModel, IDisposable
     {
+        public unsafe ToolpathLatheCommentViewModel(IToolpathLatheComment* model)
+        {
+            Comment = new EditableStringViewModel(model->Comment);
+            OutputComment = new EditableBoolViewModel(model->OutputComment);
+        }
+
         private EditableBoolViewModel outputComment;
         private EditableStringViewModel comment;
         private bool m_IsDisposed;

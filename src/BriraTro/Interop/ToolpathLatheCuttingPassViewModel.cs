@@ -13,6 +13,16 @@ namespace BriraTro.Interop
     /// </summary>
     public class ToolpathLatheCuttingPassViewModel : NativeModelViewModelBase
     {
+        protected unsafe ToolpathLatheCuttingPassViewModel(IToolpathLatheThreadCustomRoughMotionControl* model) : base(model)
+        {
+            FeedsAndSpeeds = new ToolpathLatheFeedsAndSpeedsViewModel(model->FeedsAndSpeeds);
+            Step = new EditableDoubleViewModel(model->Step);
+            NumberOfDepthCuts = new EditableIntViewModel(model->NumberOfDepthCuts);
+            CutDepth = new EditableDoubleViewModel(model->CutDepth);
+            StockToLeave = new ToolpathLatheStockToLeaveViewModel(model->StockToLeave);
+            m_CutDirections = (CutDirection[])Enum.GetValues(typeof(CutDirection));
+        }
+
         #region Fields
 
         bool m_IsDisposed = false;

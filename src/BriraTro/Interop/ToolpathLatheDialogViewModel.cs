@@ -11,6 +11,13 @@ namespace BriraTro.Interop
     /// </summary>
     public class ToolpathLatheDialogViewModel : global::ManagedUI.Interop.NativeBackedViewModel4, global::System.IDisposable
     {
+        public unsafe ToolpathLatheDialogViewModel(IToolpathLatheThreadCustomManager* model) : base(model)
+        {
+            OKCommand = new ManagedUI.Shared.DelegateCommand(value => RawNativeModel->OK());
+            CancelCommand = new ManagedUI.Shared.DelegateCommand(value => RawNativeModel->Cancel());
+            HelpCommand = new ManagedUI.Shared.DelegateCommand(value => RawNativeModel->Help());
+        }
+
         #region Payload
 
         private global::System.Windows.Input.ICommand m_OKCommand;

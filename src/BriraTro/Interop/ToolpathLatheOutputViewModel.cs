@@ -7,6 +7,12 @@ namespace BriraTro.Interop
 {
   public class ToolpathLatheOutputViewModel : NotifyingViewModelBase2
   {
+    public unsafe ToolpathLatheOutputViewModel(IToolpathLatheOutput* model) : base(model)
+    {
+      ForceToolChange = new EditableBoolViewModel(model->ForceToolChange);
+      IsBatchProcessing = new EditableBoolViewModel(model->IsBatchProcessing);
+    }
+
     private bool m_IsDisposed;
     private EditableBoolViewModel m_ForceToolChange;
     private EditableBoolViewModel m_IsBatchProcessing;

@@ -1,5 +1,4 @@
 using System.Runtime.ExceptionServices;
-using QuameFen.Controls;
 using ManagedUI.Interop;
 using MCCoreBase.Interop;
 using MCCoreBase.Interop.Planes;
@@ -9,6 +8,8 @@ namespace BriraTro.Interop
 	{
 		public class EditableWorkOffsetMethodViewModel : WorkOffsetMethodViewModel
 		{
+			public unsafe EditableWorkOffsetMethodViewModel(IToolpathLatheSpindleOrigin.IEditableWorkOffsetMethod* model) : base(model) { }
+
 			private bool m_IsDisposed;
 			
 			/// <summary>

@@ -3,7 +3,6 @@ using System.Runtime.ExceptionServices;
 using System.ComponentModel;
 using System.Collections.Specialized;
 using System.Windows.Input;
-using QuameFen.Controls;
 using ManagedUI.Interop;
 using MCCoreBase.Interop;
 using MCCoreBase.Interop.Planes;
@@ -11,6 +10,28 @@ namespace BriraTro.Interop
 {
 	public partial class ToolpathLatheSpindleOriginViewModel : wd
 	{
+		public unsafe ToolpathLatheSpindleOriginViewModel (IToolpathLatheSpindleOrigin* model) : base (model)
+		{
+			PlaneName = new EditableStringViewModel (model->PlaneName);
+			UseD = new EditableBoolViewModel (model->UseD);
+			D = new EditableDoubleViewModel (model->D);
+			Z = new EditableDoubleViewModel (model->Z);
+			AssignWorkOffsetBy = new EditableWorkOffsetMethodViewModel (model->AssignWorkOffsetBy);
+			WorkOffset = new EditableIntViewModel (model->WorkOffset);
+			PlaneReferenceViewModelBase[] planes = new PlaneReferenceViewModelBase[model->PlaneCount];
+			for (int index = 0; index < planes.Length; index++)
+				planes[index] = new PlaneReferenceViewModel ();
+			PlaneReferences = new PlaneReferenceViewModelCollection (planes);
+			((INotifyCollectionChanged)PlaneReferences).CollectionChanged += OnPlaneReferencesCollectionChanged;
+			AddPlaneCommand = new ManagedUI.Shared.DelegateCommand (value => {
+				RawNativeModel->AddPlane ();
+				PlaneReferences.Add (new PlaneReferenceViewModel ());
+			});
+			SelectOriginCommand = new ManagedUI.Shared.DelegateCommand (value => RawNativeModel->SelectOrigin ());
+			SetAssignWorkOffsetByCommand = new ManagedUI.Shared.DelegateCommand (value => OnSetAssignWorkOffsetByCommand ((string)value));
+			SetEnterDisplayDataByCommand = new ManagedUI.Shared.DelegateCommand (value => OnSetEnterDisplayDataByCommand ((string)value));
+		}
+
 		/// <summary>
 		/// Numeric values are fixed so a string or integer round trip keeps the same meaning;
 		/// renaming a member changes what Enum.Parse accepts.
@@ -29,6 +50,18 @@ namespace BriraTro.Interop
 		{
 			Diametric = 0,
 			Radial = 1
+		}
+
+		public unsafe DisplayMode EnterDisplayDataBy {
+			get { return (DisplayMode)RawNativeModel->EnterDisplayDataBy; }
+			set {
+				RawNativeModel->EnterDisplayDataBy = (int)value;
+				RaisePropertyChanged ("EnterDisplayDataBy");
+			}
+		}
+
+		public unsafe int PlaneID {
+			get { return RawNativeModel->PlaneID; }
 		}
 		
 		/// <summary>

@@ -11,6 +11,14 @@ namespace BriraTro.Interop
     /// </summary>
     public class ToolpathLatheStockUpdateViewModel : StockUpdateViewModelBase
     {
+        public unsafe ToolpathLatheStockUpdateViewModel(IToolpathLatheStockUpdate* model) : base(model)
+        {
+            IsRegenerating = new ManagedUI.Interop.EditableBoolViewModel(model->IsRegenerating);
+            IsOverridingToolClearance = new ManagedUI.Interop.EditableBoolViewModel(model->IsOverridingToolClearance);
+            RapidMoves = new ManagedUI.Interop.EditableDoubleViewModel(model->RapidMoves);
+            EntryExit = new ManagedUI.Interop.EditableDoubleViewModel(model->EntryExit);
+        }
+
         #region Fields
 
         bool m_IsDisposed = false;

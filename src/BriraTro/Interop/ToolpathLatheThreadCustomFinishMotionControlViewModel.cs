@@ -9,6 +9,8 @@ namespace BriraTro.Interop
     /// </summary>
     public class ToolpathLatheThreadCustomFinishMotionControlViewModel : ToolpathLatheFinishCutViewModel
     {
+        public unsafe ToolpathLatheThreadCustomFinishMotionControlViewModel(IToolpathLatheThreadCustomFinishMotionControl* model) : base(model) { }
+
         private bool m_IsDisposed;
 
         private void Teardown()

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Windows.Input;
 
 using ManagedUI.Interop;
+using ManagedUI.Shared;
 using MCCoreBase.Interop;
 using MCCoreBase.Interop.Toolpath;
 
@@ -12,6 +14,57 @@ namespace BriraTro.Interop
     /// </summary>
     public class ToolpathLatheThreadCustomManagerViewModel : ToolpathLatheDialogViewModel
     {
+        public unsafe ToolpathLatheThreadCustomManagerViewModel(IToolpathLatheThreadCustomManager* model) : base(model)
+        {
+            SaveDefaultsCommand = new DelegateCommand(value => RawNativeModel->SaveDefaults());
+            LoadDefaultsCommand = new DelegateCommand(value => RawNativeModel->LoadDefaults());
+            AddCategoryCommand = new DelegateCommand(value => OnAddCategoryCommand());
+            CancelAddCategoryCommand = new DelegateCommand(value => OnCancelAddCategoryCommand());
+            EditCategoryCommand = new DelegateCommand(value => OnEditCategoryCommand());
+            DeleteCategoryCommand = new DelegateCommand(value => OnDeleteCategoryCommand());
+            LaunchAddPresetCommand = new DelegateCommand(value => OnLaunchAddPresetCommand(), value => CanLaunchAddPresetCommand());
+            AddPresetCommand = new DelegateCommand(value => OnAddPresetCommand());
+            HomePosition = new ToolpathLatheHomePositionViewModel();
+            ApproachReferencePoint = new ToolpathLatheReferencePointViewModel(model->ApproachReferencePoint);
+            RetractReferencePoint = new ToolpathLatheReferencePointViewModel(model->RetractReferencePoint);
+            Output = new ToolpathLatheOutputViewModel(model->Output);
+            OperationComment = new ToolpathLatheCommentViewModel(model->OperationComment);
+            AxisCombination = new ToolpathLatheAxisCombinationViewModel(model->AxisCombination);
+            SpindleOrigin = new ToolpathLatheSpindleOriginViewModel(model->SpindleOrigin);
+            ToolAngle = new ToolpathLatheToolAngleViewModel(model->ToolAngle);
+            ToolOrientationOnMachine = new ToolpathLatheToolOrientationOnMachineViewModel();
+            CuttingDirection = new ToolpathLatheCuttingDirectionViewModel();
+            TurretIndexPosition = new ToolpathLatheTurretIndexPositionViewModel();
+            ToolSelection = new ToolpathLatheToolViewModel(model->ToolSelection);
+            ToolData = new ToolpathLatheToolDataViewModel();
+            Coolant = NewCoolant(model->Coolant);
+            CannedTextCoolant = new ToolpathCannedTextViewModel(model->CannedTextCoolant);
+            ShapeType = new ToolpathLatheThreadShapeTypeViewModel();
+            SetShapeParametricCategories(categories => ShapeCategories = categories, model->ShapeCategories);
+            ThreadOrientation = new ToolpathLatheThreadOrientationViewModel(model->ThreadOrientation);
+            CrossCenterLineCut = new EditableBoolViewModel(model->CrossCenterLineCut);
+            ParametricShape = new ToolpathLatheThreadCustomShapeParametricViewModel(model->ParametricShape);
+            ChainShape = new ToolpathLatheThreadCustomShapeChainViewModel();
+            RoughMotionControl = new ToolpathLatheThreadCustomRoughMotionControlViewModel(model->RoughMotionControl);
+            FinishMotionControl = new ToolpathLatheThreadCustomFinishMotionControlViewModel(model->FinishMotionControl);
+            AccelerationClearance = new ToolpathLatheThreadAccelerationClearanceViewModel(model->AccelerationClearance);
+            Overcut = new ToolpathLatheThreadOvercutViewModel(model->Overcut);
+            ThreadAllowance = new ToolpathLatheThreadAllowanceViewModel();
+            ThreadParameters = new ToolpathLatheThreadParametersViewModel(model->ThreadParameters);
+            MultiStart = new ToolpathLatheThreadMultiStartViewModel(model->MultiStart);
+            RetractMotion = new ToolpathLatheThreadRetractMotionViewModel(model->RetractMotion);
+            ToolCheckPosition = new ToolpathLatheThreadCustomToolCheckPositionViewModel(model->ToolCheckPosition);
+            Conditions = new ToolpathLatheThreadCustomConditionsViewModel(model->Conditions);
+            ToolInspectionComment = new ToolpathLatheCommentViewModel(model->ToolInspectionComment);
+            StockClearance = new ToolpathLatheStockClearanceViewModel(model->StockClearance);
+            StockUpdate = new ToolpathLatheStockUpdateViewModel(model->StockUpdate);
+            CannedText = new ToolpathCannedTextViewModel(model->CannedText);
+            MiscellaneousValuesOptions = new MiscellaneousValuesOptionsViewModel();
+            MiscellaneousIntegers = NewMiscellaneousIntegers(model->MiscellaneousValues);
+            MiscellaneousReals = NewMiscellaneousReals(model->MiscellaneousValues);
+            ToolDisplay = new ToolpathLatheToolDisplayViewModel(model->ToolDisplay);
+        }
+
 
         // Command related fields
         private ICommand m_SaveDefaultsCommand;
@@ -28,14 +81,14 @@ namespace BriraTro.Interop
         private ToolpathLatheReferencePointViewModel m_ApproachReferencePoint = null;
         private ToolpathLatheReferencePointViewModel m_RetractReferencePoint = null;
         private ToolpathLatheOutputViewModel m_Output = null;
-        private ToolpathCommentViewModel m_OperationComment = null;
+        private ToolpathLatheCommentViewModel m_OperationComment = null;
         private ToolpathAxisCombinationViewModel m_AxisCombination = null;
         private ToolpathLatheSpindleOriginViewModel m_SpindleOrigin = null;
         private ToolpathLatheToolAngleViewModel m_ToolAngle = null;
         private ToolpathLatheToolOrientationOnMachineViewModel m_ToolOrientationOnMachine = null;
         private ToolpathLatheCuttingDirectionViewModel m_CuttingDirection = null;
         private ToolpathLatheTurretIndexPositionViewModel m_TurretIndexPosition = null;
-        private ToolpathLatheToolSelectionViewModel m_ToolSelection = null;
+        private ToolpathLatheToolViewModel m_ToolSelection = null;
         private ToolpathLatheToolDataViewModel m_ToolData = null;
         private CoolantReferenceViewModelCollection m_Coolant = null;
         private ToolpathCannedTextViewModel m_CannedTextCoolant = null;
@@ -56,7 +109,7 @@ namespace BriraTro.Interop
         private ToolpathLatheThreadRetractMotionViewModel m_RetractMotion = null;
         private ToolpathLatheThreadCustomToolCheckPositionViewModel m_ToolCheckPosition = null;
         private ToolpathLatheThreadCustomConditionsViewModel m_Conditions = null;
-        private ToolpathCommentViewModel m_ToolInspectionComment = null;
+        private ToolpathLatheCommentViewModel m_ToolInspectionComment = null;
         private ToolpathLatheStockClearanceViewModel m_StockClearance = null;
         private ToolpathLatheStockUpdateViewModel m_StockUpdate = null;
         private ToolpathCannedTextViewModel m_CannedText = null;
@@ -70,7 +123,7 @@ namespace BriraTro.Interop
         private int m_AddPresetCategoryIndex;
         private bool m_IsAddCategoryPopupOpen;
         private string m_AddPresetName;
-        private int m_EditingCategoryIndex;
+        private int m_EditingCategoryIndex = -1;
 
         bool m_IsDisposed = false;
 
@@ -546,7 +599,7 @@ namespace BriraTro.Interop
         /// Gets or sets the OperationComment property value.
         /// The setter registers a destroyer for the assigned value.
         /// </summary>
-        public ToolpathCommentViewModel OperationComment
+        public ToolpathLatheCommentViewModel OperationComment
         {
 
             get
@@ -565,7 +618,7 @@ namespace BriraTro.Interop
 
                 if (m_OperationComment != value)
                 {
-                    ToolpathCommentViewModel previous = m_OperationComment;
+                    ToolpathLatheCommentViewModel previous = m_OperationComment;
                     m_OperationComment = value;
                     RaisePropertyChanged("OperationComment");
                     if (previous != null)
@@ -781,7 +834,7 @@ namespace BriraTro.Interop
         /// Gets or sets the ToolSelection property. 
         /// The setter registers a destroyer for the assigned value.
         /// </summary>
-        public ToolpathLatheToolSelectionViewModel ToolSelection
+        public ToolpathLatheToolViewModel ToolSelection
         {
             get
             {
@@ -798,7 +851,7 @@ namespace BriraTro.Interop
 
                 if (m_ToolSelection != value)
                 {
-                    ToolpathLatheToolSelectionViewModel previous = m_ToolSelection;
+                    ToolpathLatheToolViewModel previous = m_ToolSelection;
                     m_ToolSelection = value;
                     RaisePropertyChanged("ToolSelection");
                     if (previous != null)
@@ -912,6 +965,16 @@ namespace BriraTro.Interop
                 GC.KeepAlive(this);
             }
         }
+
+        /// <summary>
+        /// Gets a value indicating whether the machine is a mill-turn machine, from the operation.
+        /// </summary>
+        public unsafe bool IsMillTurnMachine => RawNativeModel->IsMillTurnMachine;
+
+        /// <summary>
+        /// Gets a value indicating whether the operation takes its coolant from the post.
+        /// </summary>
+        public unsafe bool IsUsingCoolantFromPost => RawNativeModel->IsUsingCoolantFromPost;
 
         /// <summary>
         /// Gets a value indicating whether the Coolant From Post is visible
@@ -1030,6 +1093,11 @@ namespace BriraTro.Interop
                 }
             }
         }
+
+        /// <summary>
+        /// Gets the index of the selected category in ShapeCategories, or -1 when none is selected.
+        /// </summary>
+        public int SelectedCategoryIndex => m_ShapeCategories.IndexOf(m_SelectedCategory);
 
         /// <summary>
         /// Gets or sets the ThreadOrientation property. 
@@ -1499,7 +1567,7 @@ namespace BriraTro.Interop
         /// Gets or sets the ToolInspectionComment property value.
         /// The setter registers a destroyer for the assigned value.
         /// </summary>
-        public ToolpathCommentViewModel ToolInspectionComment
+        public ToolpathLatheCommentViewModel ToolInspectionComment
         {
 
             get
@@ -1518,7 +1586,7 @@ namespace BriraTro.Interop
 
                 if (m_ToolInspectionComment != value)
                 {
-                    ToolpathCommentViewModel previous = m_ToolInspectionComment;
+                    ToolpathLatheCommentViewModel previous = m_ToolInspectionComment;
                     m_ToolInspectionComment = value;
                     RaisePropertyChanged("ToolInspectionComment");
                     if (previous != null)
@@ -1896,6 +1964,85 @@ namespace BriraTro.Interop
             GC.KeepAlive(this);
 
             return canDo;
+        }
+
+        /// <summary>
+        /// Handles the AddCategory command: adds a category named AddCategoryName, or renames the
+        /// one being edited, selects it and closes the popup.
+        /// </summary>
+        private unsafe void OnAddCategoryCommand()
+        {
+            IToolpathLatheThreadCustomShapeParametricCategoryCollection* categories = m_ShapeCategories.RawNativeModel;
+            int index = m_EditingCategoryIndex;
+            if (index >= 0)
+            {
+                categories->Rename(index, AddCategoryName);
+            }
+            else
+            {
+                categories->Add(AddCategoryName);
+                index = categories->Count - 1;
+            }
+            SelectedCategory = m_ShapeCategories[index];
+            OnCancelAddCategoryCommand();
+            IsAddCategoryPopupOpen = false;
+        }
+
+        /// <summary>
+        /// Handles the EditCategory command: opens the popup on the selected category's name.
+        /// </summary>
+        private void OnEditCategoryCommand()
+        {
+            m_EditingCategoryIndex = SelectedCategoryIndex;
+            AddCategoryName = m_SelectedCategory.Name;
+            IsAddCategoryPopupOpen = true;
+        }
+
+        /// <summary>
+        /// Handles the DeleteCategory command: deletes the selected category.
+        /// </summary>
+        private unsafe void OnDeleteCategoryCommand()
+        {
+            m_ShapeCategories.RawNativeModel->Remove(SelectedCategoryIndex);
+            SelectedCategory = null;
+        }
+
+        /// <summary>
+        /// Handles the AddPreset command: stores the current parametric shape as a preset named
+        /// AddPresetName in the category at AddPresetCategoryIndex.
+        /// </summary>
+        private unsafe void OnAddPresetCommand()
+        {
+            int selected = SelectedCategoryIndex;
+            m_ShapeCategories.RawNativeModel->AddPreset(AddPresetCategoryIndex, AddPresetName, m_ParametricShape.RawNativeModel);
+            SelectedCategory = selected >= 0 ? m_ShapeCategories[selected] : null;
+        }
+
+        private static unsafe CoolantReferenceViewModelCollection NewCoolant(IToolpathLatheCoolant* coolant)
+        {
+            CoolantReferenceViewModelBase[] items = new CoolantReferenceViewModelBase[coolant->Count];
+            for (int index = 0; index < items.Length; index++)
+            {
+                CoolantStateReferenceViewModel state = new CoolantStateReferenceViewModel(coolant->States[index]);
+                items[index] = new CoolantReferenceViewModel { CoolantStates = new ReadOnlyObservableCollection<CoolantStateReferenceViewModel>(new ObservableCollection<CoolantStateReferenceViewModel> { state }) };
+            }
+            return new CoolantReferenceViewModelCollection(items);
+        }
+
+        private static unsafe MiscellaneousIntegerViewModelCollection NewMiscellaneousIntegers(IToolpathLatheMiscellaneousValues* values)
+        {
+            MiscellaneousIntegerViewModelBase[] items = new MiscellaneousIntegerViewModelBase[values->IntegerCount];
+            for (int index = 0; index < items.Length; index++)
+                items[index] = new MiscellaneousIntegerViewModel(values->Integers[index]);
+            return new MiscellaneousIntegerViewModelCollection(items);
+        }
+
+        private static unsafe MiscellaneousRealViewModelCollection NewMiscellaneousReals(IToolpathLatheMiscellaneousValues* values)
+        {
+            MiscellaneousRealViewModelBase[] items = new MiscellaneousRealViewModelBase[values->RealCount];
+            for (int index = 0; index < items.Length; index++)
+                items[index] = new MiscellaneousRealViewModel(values->Reals[index]);
+            return new MiscellaneousRealViewModelCollection(items);
         }
 
         #endregion

@@ -8,6 +8,18 @@ namespace BriraTro.Interop
     /// </summary>
     public class ToolpathLatheThreadCustomShapeParametricButtressViewModel : ButtressViewModelBase
     {
+        public unsafe ToolpathLatheThreadCustomShapeParametricButtressViewModel(IToolpathLatheThreadCustomShapeParametricButtress* model) : base(model)
+        {
+            LeftAngle = new EditableDoubleViewModel(model->LeftAngle);
+            RightAngle = new EditableDoubleViewModel(model->RightAngle);
+            LeftTopRadius = new EditableDoubleViewModel(model->LeftTopRadius);
+            RightTopRadius = new EditableDoubleViewModel(model->RightTopRadius);
+            LeftBottomRadius = new EditableDoubleViewModel(model->LeftBottomRadius);
+            RightBottomRadius = new EditableDoubleViewModel(model->RightBottomRadius);
+            DepthOfThread = new EditableDoubleViewModel(model->DepthOfThread);
+            BottomWidth = new EditableDoubleViewModel(model->BottomWidth);
+        }
+
         private bool m_IsDisposed = false;
 
         private EditableDoubleViewModel m_LeftAngle = null;

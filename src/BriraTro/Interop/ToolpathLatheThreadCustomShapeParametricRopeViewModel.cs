@@ -8,6 +8,15 @@ namespace BriraTro.Interop
     /// </summary>
     public class ToolpathLatheThreadCustomShapeParametricRopeViewModel : ParametricRopeViewModelBase
     {
+        public unsafe ToolpathLatheThreadCustomShapeParametricRopeViewModel(IToolpathLatheThreadCustomShapeParametricRope* model) : base(model)
+        {
+            TopRadius = new EditableDoubleViewModel(model->TopRadius);
+            BottomRadius = new EditableDoubleViewModel(model->BottomRadius);
+            DepthOfThread = new EditableDoubleViewModel(model->DepthOfThread);
+            FlatTopWidth = new EditableDoubleViewModel(model->FlatTopWidth);
+            FlatBottomWidth = new EditableDoubleViewModel(model->FlatBottomWidth);
+        }
+
         private bool m_IsDisposed = false;
 
         private EditableDoubleViewModel m_TopRadius = null;

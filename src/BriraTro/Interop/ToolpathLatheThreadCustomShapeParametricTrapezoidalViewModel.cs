@@ -14,6 +14,15 @@ namespace BriraTro.Interop
     /// </summary>
     public class ToolpathLatheThreadCustomShapeParametricTrapezoidalViewModel : TrapezoidalNativeViewModelBase
     {
+        public unsafe ToolpathLatheThreadCustomShapeParametricTrapezoidalViewModel(IToolpathLatheThreadCustomShapeParametricTrapezoidal* model) : base(model)
+        {
+            TopRadius = new EditableDoubleViewModel(model->TopRadius);
+            BottomRadius = new EditableDoubleViewModel(model->BottomRadius);
+            DepthOfThread = new EditableDoubleViewModel(model->DepthOfThread);
+            TopWidth = new EditableDoubleViewModel(model->TopWidth);
+            BottomWidth = new EditableDoubleViewModel(model->BottomWidth);
+        }
+
         /// <summary>
         /// This flag is separate from the one in the base class, which it cannot reach.
         /// </summary>

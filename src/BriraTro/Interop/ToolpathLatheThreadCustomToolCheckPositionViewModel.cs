@@ -7,6 +7,18 @@ namespace BriraTro.Interop
 {
 	public partial class ToolpathLatheThreadCustomToolCheckPositionViewModel : ToolCheckPositionViewModelBase
 	{
+		public unsafe ToolpathLatheThreadCustomToolCheckPositionViewModel(IToolpathLatheThreadCustomToolCheckPosition* model) : base(model)
+		{
+			IsUsingReferencePoints = new EditableBoolViewModel(model->IsUsingReferencePoints);
+			D = new EditableDoubleViewModel(model->D);
+			Z = new EditableDoubleViewModel(model->Z);
+			EnumInspectToolAtCommand = new ManagedUI.Shared.DelegateCommand(value => OnEnumInspectToolAtCommand((string)value));
+			EnumDefineCoordinateInCommand = new ManagedUI.Shared.DelegateCommand(value => OnEnumDefineCoordinateInCommand((string)value));
+			EnumPositionCoordinateByCommand = new ManagedUI.Shared.DelegateCommand(value => OnEnumPositionCoordinateByCommand((string)value));
+			SelectToolCheckPositionCommand = new ManagedUI.Shared.DelegateCommand(value => RawNativeModel->SelectToolCheckPosition());
+			RaisePropertyChanged("InspectToolAt");
+		}
+
 		private bool m_IsDisposed;
 
 		private ICommand m_EnumInspectToolAtCommand;
@@ -42,6 +54,36 @@ namespace BriraTro.Interop
 		{
 			Absolute,
 			Incremental
+		}
+
+		public unsafe Position InspectToolAt
+		{
+			get { return (Position)RawNativeModel->InspectToolAt; }
+			set
+			{
+				RawNativeModel->InspectToolAt = (int)value;
+				RaisePropertyChanged("InspectToolAt");
+			}
+		}
+
+		public unsafe CoordinateAxis DefineCoordinateIn
+		{
+			get { return (CoordinateAxis)RawNativeModel->DefineCoordinateIn; }
+			set
+			{
+				RawNativeModel->DefineCoordinateIn = (int)value;
+				RaisePropertyChanged("DefineCoordinateIn");
+			}
+		}
+
+		public unsafe PositionType PositionCoordinateBy
+		{
+			get { return (PositionType)RawNativeModel->PositionCoordinateBy; }
+			set
+			{
+				RawNativeModel->PositionCoordinateBy = (int)value;
+				RaisePropertyChanged("PositionCoordinateBy");
+			}
 		}
 
 		/// <summary>

@@ -12,6 +12,17 @@ namespace BriraTro.Interop
     /// </summary>
     public class ToolpathLatheThreadMultiStartViewModel : global::ManagedUI.Interop.ToolpathLatheThreadMultiStartViewModelBase
     {
+        public unsafe ToolpathLatheThreadMultiStartViewModel(IToolpathLatheThreadMultiStart* model) : base(model)
+        {
+            NumberOfStarts = new EditableIntViewModel(model->NumberOfStarts);
+            Pitch = new EditableDoubleViewModel(model->Pitch);
+            Lead = new EditableDoubleViewModel(model->Lead);
+            BeforeNextStart = new EditableStartActionViewModel(model->BeforeNextStart);
+            SetFirstStartAt = new EditableStartPointViewModel(model->SetFirstStartAt);
+            EnumBeforeNextStartCommand = new ManagedUI.Shared.DelegateCommand(value => BeforeNextStart.Value = (StartAction)Enum.Parse(typeof(StartAction), (string)value));
+            EnumSetFirstStartAtCommand = new ManagedUI.Shared.DelegateCommand(value => SetFirstStartAt.Value = (StartPoint)Enum.Parse(typeof(StartPoint), (string)value));
+        }
+
 
     #region Constants
     /// <summary>
@@ -38,6 +49,8 @@ namespace BriraTro.Interop
     /// </summary>
     public class EditableStartActionViewModel : ManagedUI.Interop.StartActionEditor
     {
+        public unsafe EditableStartActionViewModel(IToolpathLatheThreadMultiStart.IEditableStartAction* model) : base(model) { }
+
         #region Construction and destruction
         #pragma warning disable 219
         private bool m_IsDisposed = false;
@@ -77,6 +90,8 @@ namespace BriraTro.Interop
     /// </summary>
     public class EditableStartPointViewModel : ManagedUI.Interop.StartPointEditor
     {
+        public unsafe EditableStartPointViewModel(IToolpathLatheThreadMultiStart.IEditableStartPoint* model) : base(model) { }
+
         #region Construction and destruction
         #pragma warning disable 219
         private bool m_IsDisposed = false;

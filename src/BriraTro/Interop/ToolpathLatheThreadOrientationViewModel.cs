@@ -10,6 +10,12 @@ namespace BriraTro.Interop
     /// <summary> View model for the thread orientation of a lathe toolpath. </summary>  
     public class ToolpathLatheThreadOrientationViewModel : ManagedUI.Interop.ToolpathViewModelBase
     {
+        public unsafe ToolpathLatheThreadOrientationViewModel(IToolpathLatheThreadOrientation* model) : base(model)
+        {
+            OrientThreadAt = new EditableThreadLocationViewModel(model->OrientThreadAt);
+            EnumOrientThreadAtCommand = new ManagedUI.Shared.DelegateCommand(value => OrientThreadAt.Value = (ThreadLocation)Enum.Parse(typeof(ThreadLocation), (string)value));
+        }
+
         private bool m_IsDisposed;
         private ICommand m_EnumOrientThreadAtCommand;
         private EditableThreadLocationViewModel m_OrientThreadAt;
@@ -55,6 +61,8 @@ namespace BriraTro.Interop
         /// <summary> Editable value of the thread location. </summary>  
         public class EditableThreadLocationViewModel : ManagedUI.Interop.AssignableThreadLocationViewModel
         {
+            public unsafe EditableThreadLocationViewModel(IEditableInt* model) : base(model) { }
+
             private bool m_IsDisposed;
 
             [HandleProcessCorruptedStateExceptions]

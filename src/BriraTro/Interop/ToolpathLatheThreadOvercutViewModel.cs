@@ -8,6 +8,14 @@ namespace BriraTro.Interop
 {
 	public class ToolpathLatheThreadOvercutViewModel : OvercutViewModelBase
 	{
+		public unsafe ToolpathLatheThreadOvercutViewModel(IToolpathLatheThreadOvercut* model) : base(model)
+		{
+			this.Overcut = new EditableDoubleViewModel(model->Overcut);
+			this.DefineOvercutBy = new EditableOvercutUnitViewModel(model->DefineOvercutBy);
+			this.OvercutUnits = (OvercutUnit[])Enum.GetValues(typeof(OvercutUnit));
+			this.IsMetric = model->IsMetric;
+		}
+
 		public enum OvercutUnit
 		{
 			Units,
@@ -16,6 +24,8 @@ namespace BriraTro.Interop
 
 		public class EditableOvercutUnitViewModel : AssignableValueViewModel3
 		{
+			public unsafe EditableOvercutUnitViewModel(IToolpathLatheThreadOvercut.IEditableOvercutUnit* model) : base(model) { }
+
 			[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
 			protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
 			{

@@ -8,6 +8,14 @@ namespace BriraTro.Interop
 {
 	public class ToolpathLatheThreadParametersViewModel : ThreadParametersViewModelBase
 	{
+		public unsafe ToolpathLatheThreadParametersViewModel(IToolpathLatheThreadParameters* model) : base(model)
+		{
+			this.StartPosition = new EditableDoubleViewModel(model->StartPosition);
+			this.EndPosition = new EditableDoubleViewModel(model->EndPosition);
+			this.SelectStartPositionCommand = new ManagedUI.Shared.DelegateCommand(parameter => this.RawNativeModel->SelectStartPosition());
+			this.SelectEndPositionCommand = new ManagedUI.Shared.DelegateCommand(parameter => this.RawNativeModel->SelectEndPosition());
+		}
+
 		public EditableDoubleViewModel StartPosition
 		{
 			get

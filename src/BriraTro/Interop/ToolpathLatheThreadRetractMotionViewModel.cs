@@ -9,6 +9,14 @@ namespace BriraTro.Interop
     /// </summary>
     public class ToolpathLatheThreadRetractMotionViewModel : ManagedUI.Interop.ToolpathLatheRetractMotionViewModelBase
     {
+        public unsafe ToolpathLatheThreadRetractMotionViewModel(IToolpathLatheThreadRetractMotion* model) : base(model)
+        {
+            RetractUsing = new EditableRetractMethodViewModel(model->RetractUsing);
+            FeedRate = new ManagedUI.Interop.EditableDoubleViewModel(model->FeedRate);
+            DefineFeedRateBy = new EditableFeedRateUnitViewModel(model->DefineFeedRateBy);
+            FeedRateUnits = (FeedRateUnit[])Enum.GetValues(typeof(FeedRateUnit));
+        }
+
         #region Disposable Pattern Implementation
         private bool m_IsDisposed;
 
@@ -163,6 +171,8 @@ namespace BriraTro.Interop
         /// </summary>
         public class EditableRetractMethodViewModel : ManagedUI.Interop.RetractMethodEditor
         {
+            public unsafe EditableRetractMethodViewModel(IToolpathLatheThreadRetractMotion.IEditableRetractMethod* model) : base(model) { }
+
             #region Disposable Pattern Implementation
             private bool m_IsDisposed;
 
@@ -201,6 +211,8 @@ namespace BriraTro.Interop
         /// </summary>
         public class EditableFeedRateUnitViewModel : ManagedUI.Interop.FeedRateUnitEditor
         {
+            public unsafe EditableFeedRateUnitViewModel(IToolpathLatheThreadRetractMotion.IEditableFeedRateUnit* model) : base(model) { }
+
             #region Disposable Pattern Implementation
             private bool m_IsDisposed;
 

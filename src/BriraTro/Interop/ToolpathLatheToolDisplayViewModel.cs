@@ -7,6 +7,14 @@ namespace BriraTro.Interop
 {
 	public partial class ToolpathLatheToolDisplayViewModel : NativeViewModelBase3
 	{
+		public unsafe ToolpathLatheToolDisplayViewModel(IToolpathLatheToolDisplay* model) : base(model)
+		{
+			Delay = new EditableDoubleViewModel(model->Delay);
+			StepSize = new EditableDoubleViewModel(model->StepSize);
+			EnumGenerateDisplayByCommand = new ManagedUI.Shared.DelegateCommand(value => OnEnumGenerateDisplayByCommand((string)value));
+			EnumDisplayToolByCommand = new ManagedUI.Shared.DelegateCommand(value => OnEnumDisplayToolByCommand((string)value));
+		}
+
 		private bool m_IsDisposed;
 
 		private ICommand m_EnumGenerateDisplayByCommand;
@@ -27,6 +35,26 @@ namespace BriraTro.Interop
 		{
 			Endpoints,
 			Interpolate
+		}
+
+		public unsafe GenerationMode GenerateDisplayBy
+		{
+			get { return (GenerationMode)RawNativeModel->GenerateDisplayBy; }
+			set
+			{
+				RawNativeModel->GenerateDisplayBy = (int)value;
+				RaisePropertyChanged("GenerateDisplayBy");
+			}
+		}
+
+		public unsafe ToolDisplayMethod DisplayToolBy
+		{
+			get { return (ToolDisplayMethod)RawNativeModel->DisplayToolBy; }
+			set
+			{
+				RawNativeModel->DisplayToolBy = (int)value;
+				RaisePropertyChanged("DisplayToolBy");
+			}
 		}
 
 		[global::System.ComponentModel.DisplayNameAttribute("EnumGenerateDisplayBy")]

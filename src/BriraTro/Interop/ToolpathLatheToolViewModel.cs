@@ -9,6 +9,29 @@ namespace BriraTro.Interop
 {
     public class ToolpathLatheToolViewModel : ToolpathToolViewModelBase, IDisposable
     {
+        public unsafe ToolpathLatheToolViewModel(IToolpathLatheTool* model)
+        {
+            ToolSlot = Own(new EditableIntViewModel(model->ToolSlot));
+            LatheToolReferences = NewItems<LatheToolReferenceViewModel>(model->ToolCount);
+            SelectLibraryToolCommand = new ManagedUI.Shared.DelegateCommand(value =>
+            {
+                model->SelectLibraryTool();
+                LatheToolReferences = NewItems<LatheToolReferenceViewModel>(model->ToolCount);
+            });
+            CreateNew3DToolCommand = new ManagedUI.Shared.DelegateCommand(value =>
+            {
+                model->CreateNew3DTool();
+                LatheToolReferences = NewItems<LatheToolReferenceViewModel>(model->ToolCount);
+            });
+            CreateNewToolCommand = new ManagedUI.Shared.DelegateCommand(value =>
+            {
+                model->CreateNewTool();
+                LatheToolReferences = NewItems<LatheToolReferenceViewModel>(model->ToolCount);
+            });
+            EditToolCommand = new ManagedUI.Shared.DelegateCommand(value => model->EditTool());
+            SelectInsertDefinitionCommand = new ManagedUI.Shared.DelegateCommand(value => model->SelectInsertDefinition());
+        }
+
         private ICommand m_SelectLibraryToolCommand;
         private ICommand m_CreateNew3DToolCommand;
         private ICommand m_CreateNewToolCommand;

@@ -10,6 +10,11 @@ namespace ManagedUI.Interop
     /// <summary>Editable thread location value that can be assigned from a string.</summary>  
     public class AssignableThreadLocationViewModel : EditableValueViewModelBase3
     {
+        public unsafe AssignableThreadLocationViewModel(IEditableInt* model) : base(model)
+        {
+            AssignValueCommand = new ManagedUI.Shared.DelegateCommand(value => OnAssignValueCommand((string)value));
+        }
+
         #region Members
         /// <summary> Command declaration, implementation and accessor. </summary>  
         [DisplayName("AssignValue")]
@@ -21,12 +26,7 @@ namespace ManagedUI.Interop
         #region Members
 
         /// <summary> The current thread location. </summary>  
-        public override BriraTro.Interop.ToolpathLatheThreadOrientationViewModel.ThreadLocation Value { get { return m_Value; } set { m_Value = value; } }
-		/// <summary>
-		/// This field hides the base field, so the base class's own field stays at its default of
-		/// Outer (0).
-		/// </summary>
-		private BriraTro.Interop.ToolpathLatheThreadOrientationViewModel.ThreadLocation m_Value;
+        public override unsafe BriraTro.Interop.ToolpathLatheThreadOrientationViewModel.ThreadLocation Value { get { return (BriraTro.Interop.ToolpathLatheThreadOrientationViewModel.ThreadLocation)RawNativeModel->Value; } set { RawNativeModel->Value = (int)value; } }
 
         #endregion
 

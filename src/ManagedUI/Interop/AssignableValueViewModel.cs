@@ -1,6 +1,7 @@
 namespace ManagedUI.Interop
 {
     using BriraTro.Interop.Toolpath.BAxis;
+    using ManagedUI.Shared;
     using System;
     using System.ComponentModel;
     using System.Runtime.ExceptionServices;
@@ -11,6 +12,11 @@ namespace ManagedUI.Interop
     /// </summary>
     public class AssignableValueViewModel : EditableValueViewModel
     {
+        public unsafe AssignableValueViewModel(IToolpathLatheBAxisAdvancedMotionControl.IEditableMaxInsertDepthType* model) : base(model)
+        {
+            AssignValueCommand = new DelegateCommand(value => OnAssignValueCommand((string)value));
+        }
+
         private ICommand m_AssignValueCommand;
 
         [HandleProcessCorruptedStateExceptions]
@@ -63,10 +69,6 @@ namespace ManagedUI.Interop
             }
         }
 
-        /// <summary>
-        /// This auto-property keeps its own storage. It hides the base field, so the base getter
-        /// and setter are bypassed.
-        /// </summary>
-        public override ToolpathLatheBAxisAdvancedMotionControlViewModel.MaxInsertDepthType Value { get; set; }
+        public override unsafe ToolpathLatheBAxisAdvancedMotionControlViewModel.MaxInsertDepthType Value { get => (ToolpathLatheBAxisAdvancedMotionControlViewModel.MaxInsertDepthType)RawNativeModel->Value; set => RawNativeModel->Value = (int)value; }
     }
 }

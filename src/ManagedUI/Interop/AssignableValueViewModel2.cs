@@ -16,6 +16,11 @@ namespace ManagedUI.Interop
 	public class AssignableValueViewModel2 : 
 		global::ManagedUI.Interop.EditableValueViewModelBase
 	{
+		public unsafe AssignableValueViewModel2 (IToolpathLatheBAxisGeometryChain.IEditableCompensationDirection* model) : base (model)
+		{
+			AssignValueCommand = new DelegateCommand(value => OnAssignValueCommand((string)value));
+		}
+
 		#region Properties
 
 		[DisplayName("AssignValue")]
@@ -47,11 +52,7 @@ namespace ManagedUI.Interop
 			}
 		}
 
-		/// <summary>
-		/// The override has its own storage, separate from the base field m_Value, so the base
-		/// getter never sees values set through this type.
-		/// </summary>
-		public override BriraTro.Interop.Toolpath.BAxis.ToolpathLatheBAxisGeometryChainViewModel.CompensationDirection Value { get; set; }
+		public override unsafe BriraTro.Interop.Toolpath.BAxis.ToolpathLatheBAxisGeometryChainViewModel.CompensationDirection Value { get => (BriraTro.Interop.Toolpath.BAxis.ToolpathLatheBAxisGeometryChainViewModel.CompensationDirection)RawNativeModel->Value; set => RawNativeModel->Value = (int)value; }
 
 		#endregion
 

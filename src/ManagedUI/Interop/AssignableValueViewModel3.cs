@@ -9,6 +9,11 @@ namespace ManagedUI.Interop
 {
 	public class AssignableValueViewModel3 : OvercutEditorBase
 	{
+		public unsafe AssignableValueViewModel3(IToolpathLatheThreadOvercut.IEditableOvercutUnit* model) : base(model)
+		{
+			AssignValueCommand = new global::ManagedUI.Shared.DelegateCommand(value => OnAssignValueCommand((string)value));
+		}
+
 		[global::System.ComponentModel.DisplayName("AssignValue")]
 		public ICommand AssignValueCommand
 		{
@@ -47,10 +52,10 @@ namespace ManagedUI.Interop
 			GC.KeepAlive(this);
 		}
 
-		public override ToolpathLatheThreadOvercutViewModel.OvercutUnit Value
+		public override unsafe ToolpathLatheThreadOvercutViewModel.OvercutUnit Value
 		{
-			get;
-			set;
+			get => (ToolpathLatheThreadOvercutViewModel.OvercutUnit)RawNativeModel->Value;
+			set => RawNativeModel->Value = (int)value;
 		}
 
 		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]

@@ -584,6 +584,8 @@ namespace ManagedUI.Interop
             EditableStartActionModelBase,
             IDisposable
     {
+        protected unsafe EditableStartActionViewModelBase(global::IToolpathLatheThreadMultiStart.IEditableStartAction* model) : base(model) { }
+
         private ICommand m_EnterKeyCommand;
 
         [DisplayName("EnterKey")]
@@ -707,6 +709,11 @@ namespace ManagedUI.Interop
     public class StartActionEditor :
             EditableStartActionViewModelBase
     {
+        public unsafe StartActionEditor(global::IToolpathLatheThreadMultiStart.IEditableStartAction* model) : base(model)
+        {
+            AssignValueCommand = new ManagedUI.Shared.DelegateCommand(value => OnAssignValueCommand((string)value));
+        }
+
         private ICommand m_AssignValueCommand;
 
         [DisplayName("AssignValue")]
@@ -745,17 +752,15 @@ namespace ManagedUI.Interop
         }
 
 
-        private ToolpathLatheThreadMultiStartViewModel.StartAction m_Value;
-
-        override public ToolpathLatheThreadMultiStartViewModel.StartAction Value
+        override unsafe public ToolpathLatheThreadMultiStartViewModel.StartAction Value
         {
             get
             {
-                return m_Value;
+                return (ToolpathLatheThreadMultiStartViewModel.StartAction)RawNativeModel->Value;
             }
             set
             {
-                m_Value = value;
+                RawNativeModel->Value = (int)value;
             }
         }
 
@@ -1112,6 +1117,8 @@ namespace ManagedUI.Interop
             EditableStartPointModelBase,
             IDisposable
     {
+        protected unsafe EditableStartPointViewModelBase(global::IToolpathLatheThreadMultiStart.IEditableStartPoint* model) : base(model) { }
+
         private ICommand m_EnterKeyCommand;
 
         [DisplayName("EnterKey")]
@@ -1228,6 +1235,11 @@ namespace ManagedUI.Interop
     public class StartPointEditor :
             EditableStartPointViewModelBase
     {
+        public unsafe StartPointEditor(global::IToolpathLatheThreadMultiStart.IEditableStartPoint* model) : base(model)
+        {
+            AssignValueCommand = new ManagedUI.Shared.DelegateCommand(value => OnAssignValueCommand((string)value));
+        }
+
         private ICommand m_AssignValueCommand;
 
         [DisplayName("AssignValue")]
@@ -1266,17 +1278,15 @@ namespace ManagedUI.Interop
         }
 
 
-        private ToolpathLatheThreadMultiStartViewModel.StartPoint m_Value;
-
-        override public ToolpathLatheThreadMultiStartViewModel.StartPoint Value
+        override unsafe public ToolpathLatheThreadMultiStartViewModel.StartPoint Value
         {
             get
             {
-                return m_Value;
+                return (ToolpathLatheThreadMultiStartViewModel.StartPoint)RawNativeModel->Value;
             }
             set
             {
-                m_Value = value;
+                RawNativeModel->Value = (int)value;
             }
         }
 

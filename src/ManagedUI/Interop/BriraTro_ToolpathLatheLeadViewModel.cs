@@ -450,6 +450,8 @@ namespace ManagedUI.Interop
     /// </summary>
     public abstract class EditableValueViewModel2 : NativeBackedViewModel, IDisposable
     {
+        protected unsafe EditableValueViewModel2(global::IToolpathLatheLead.IEditableFeedRateUnit* model) : base(model) { }
+
         
         private ICommand m_EnterKeyCommand;
         
@@ -566,6 +568,11 @@ namespace ManagedUI.Interop
     /// </summary>
     public class EditableEnumValueViewModel : EditableValueViewModel2
     {
+        public unsafe EditableEnumValueViewModel(global::IToolpathLatheLead.IEditableFeedRateUnit* model) : base(model)
+        {
+            AssignValueCommand = new ManagedUI.Shared.DelegateCommand(value => OnAssignValueCommand((string)value));
+        }
+
         
         private ICommand m_AssignValueCommand;
         
@@ -599,11 +606,7 @@ namespace ManagedUI.Interop
             }
         }
         
-        /// <summary>
-        /// This auto-property replaces the base backing field, so reads and writes made here never
-        /// reach m_Value in the base class.
-        /// </summary>
-        public override global::BriraTro.Interop.Toolpath.ToolpathLatheLeadViewModel.FeedRateUnit Value {get;set;}
+        public override unsafe global::BriraTro.Interop.Toolpath.ToolpathLatheLeadViewModel.FeedRateUnit Value {get => (global::BriraTro.Interop.Toolpath.ToolpathLatheLeadViewModel.FeedRateUnit)RawNativeModel->Value; set => RawNativeModel->Value = (int)value;}
         
         /// <summary>
         /// Parses the enum name passed as the command parameter; the type comes from a known
@@ -641,6 +644,22 @@ namespace BriraTro.Interop.Toolpath
     /// </summary>
     public class ToolpathLatheLeadViewModel : ManagedUI.Interop.LatheLeadViewModelBase
     {
+        public unsafe ToolpathLatheLeadViewModel(IToolpathLatheLead* model) : base(model)
+        {
+            VectorIsEnabled = new ManagedUI.Interop.EditableBoolViewModel(model->VectorIsEnabled);
+            LeadDirectionAngle = new ManagedUI.Interop.EditableDoubleViewModel(model->LeadDirectionAngle);
+            LeadLength = new ManagedUI.Interop.EditableDoubleViewModel(model->LeadLength);
+            LeadAngleResolution = new ManagedUI.Interop.EditableDoubleViewModel(model->LeadAngleResolution);
+            LeadFeedRateType = new EditableFeedRateTypeViewModel(model->LeadFeedRateType);
+            UserDefinedFeedRate = new ManagedUI.Interop.EditableDoubleViewModel(model->UserDefinedFeedRate);
+            UserDefinedFeedRateCalculationType = new EditableFeedRateUnitViewModel(model->UserDefinedFeedRateCalculationType);
+            ExtendOrShortenContourIsEnabled = new ManagedUI.Interop.EditableBoolViewModel(model->ExtendOrShortenContourIsEnabled);
+            LeadContourModificationType = new EditableContourModificationTypeViewModel(model->LeadContourModificationType);
+            ExtendOrShortenContourDistance = new ManagedUI.Interop.EditableDoubleViewModel(model->ExtendOrShortenContourDistance);
+            FeedRateUnits = (FeedRateUnit[])Enum.GetValues(typeof(FeedRateUnit));
+            IsMetric = model->IsMetric;
+        }
+
         
         private bool m_IsDisposed;
         
@@ -1022,6 +1041,8 @@ namespace BriraTro.Interop.Toolpath
         
         public class EditableFeedRateTypeViewModel : ManagedUI.Interop.FeedRateTypeViewModel
         {
+            public unsafe EditableFeedRateTypeViewModel(IToolpathLatheLead.IEditableFeedRateType* model) : base(model) { }
+
             
             private bool m_IsDisposed;
             
@@ -1051,6 +1072,8 @@ namespace BriraTro.Interop.Toolpath
         
         public class EditableContourModificationTypeViewModel : ManagedUI.Interop.ContourModificationTypeViewModel
         {
+            public unsafe EditableContourModificationTypeViewModel(IToolpathLatheLead.IEditableContourModificationType* model) : base(model) { }
+
             bool m_IsDisposed;
             
             [HandleProcessCorruptedStateExceptions]
@@ -1079,6 +1102,8 @@ namespace BriraTro.Interop.Toolpath
         
         public class EditableFeedRateUnitViewModel : ManagedUI.Interop.EditableEnumValueViewModel
         {
+            public unsafe EditableFeedRateUnitViewModel(IToolpathLatheLead.IEditableFeedRateUnit* model) : base(model) { }
+
 
             private bool m_IsDisposed;
 

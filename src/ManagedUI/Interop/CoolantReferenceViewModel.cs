@@ -2,11 +2,14 @@ using System;
 using System.Collections.ObjectModel;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
+using MCCoreBase.Interop.Toolpath;
 
 namespace ManagedUI.Interop
 {
     public class CoolantStateReferenceViewModel : EquipmentSettingReferenceViewModel, IDisposable
     {
+        public unsafe CoolantStateReferenceViewModel(IEditableInt* model) : base(model) { }
+
         /// <summary>
         /// Values follow declaration order, On = 0, Off = 1, Ignore = 2, so reordering changes
         /// them.

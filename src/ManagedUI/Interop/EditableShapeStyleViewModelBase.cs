@@ -15,6 +15,8 @@ namespace ManagedUI.Interop
     /// </summary>
     public abstract class EditableShapeStyleViewModelBase : EditableShapeStyleNativeViewModelBase, IDisposable
     {
+        protected unsafe EditableShapeStyleViewModelBase(IToolpathLatheThreadCustomShapeParametric.IEditableShapeStyle* model) : base(model) { }
+
         private ICommand m_EnterKeyCommand;
         private ToolpathLatheThreadCustomShapeParametricViewModel.ShapeStyle m_Value;
 

@@ -12,6 +12,8 @@ namespace ManagedUI.Interop
     /// </summary>
     public abstract class EditableValueViewModel : AdvancedNativeViewModelBase, IDisposable
     {
+        protected unsafe EditableValueViewModel(IToolpathLatheBAxisAdvancedMotionControl.IEditableMaxInsertDepthType* model) : base(model) { }
+
         private ICommand m_EnterKeyCommand;
         private ToolpathLatheBAxisAdvancedMotionControlViewModel.MaxInsertDepthType m_Value;
 

@@ -18,6 +18,8 @@ namespace ManagedUI.Interop
 	public abstract class EditableValueViewModelBase : 
 		global::ManagedUI.Interop.ValidatedNativeViewModel, global::System.IDisposable
 	{
+		protected unsafe EditableValueViewModelBase (IToolpathLatheBAxisGeometryChain.IEditableCompensationDirection* model) : base (model) { }
+
 		#region Properties
 
 		/// <summary>

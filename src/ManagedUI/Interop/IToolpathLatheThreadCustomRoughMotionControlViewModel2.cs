@@ -207,6 +207,8 @@ namespace ManagedUI.Interop
 
   public abstract class CutDepthMethodEditorBase : CutDepthViewModelBase, IDisposable
   {
+    protected unsafe CutDepthMethodEditorBase(IToolpathLatheThreadCustomRoughMotionControl.IEditableCutDepthMethod* model) : base(model) { }
+
     private ICommand m_EnterKeyCommand;
 
     private BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod roa;
@@ -336,6 +338,11 @@ namespace ManagedUI.Interop
 
   public class AssignableCutDepthMethodViewModel : CutDepthMethodEditorBase
   {
+    public unsafe AssignableCutDepthMethodViewModel(IToolpathLatheThreadCustomRoughMotionControl.IEditableCutDepthMethod* model) : base(model)
+    {
+      AssignValueCommand = new ManagedUI.Shared.DelegateCommand(value => OnAssignValueCommand((string)value));
+    }
+
     private ICommand m_AssignValueCommand;
 
     private void InitializeIEditableCutDepthMethodComponent()
@@ -371,10 +378,10 @@ namespace ManagedUI.Interop
       }
     }
 
-    public override BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod Value
+    public override unsafe BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod Value
     {
-      get;
-      set;
+      get => (BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod)RawNativeModel->Value;
+      set => RawNativeModel->Value = (int)value;
     }
 
     private void OnAssignValueCommand(string value)
@@ -417,6 +424,17 @@ namespace BriraTro.Interop
   public class ToolpathLatheThreadCustomRoughMotionControlViewModel : 
     ToolpathLatheCuttingPassViewModel
   {
+    public unsafe ToolpathLatheThreadCustomRoughMotionControlViewModel(IToolpathLatheThreadCustomRoughMotionControl* model) : base(model)
+    {
+      CalculateStepBy = new EditableStepMethodViewModel(model->CalculateStepBy);
+      NumberOfSteps = new ManagedUI.Interop.EditableIntViewModel(model->NumberOfSteps);
+      PercentOfToolWidth = new ManagedUI.Interop.EditableDoubleViewModel(model->PercentOfToolWidth);
+      CalculateCutDepthBy = new EditableCutDepthMethodViewModel(model->CalculateCutDepthBy);
+      MaxFirstPassStepdown = new ManagedUI.Interop.EditableDoubleViewModel(model->MaxFirstPassStepdown);
+      EnumCalculateStepByCommand = new ManagedUI.Shared.DelegateCommand(value => CalculateStepBy.Value = (StepMethod)Enum.Parse(typeof(StepMethod), (string)value));
+      EnumCalculateCutDepthByCommand = new ManagedUI.Shared.DelegateCommand(value => CalculateCutDepthBy.Value = (CutDepthMethod)Enum.Parse(typeof(CutDepthMethod), (string)value));
+    }
+
     private bool m_IsDisposed;
 
     private ICommand m_EnumCalculateStepByCommand;
@@ -664,6 +682,8 @@ namespace BriraTro.Interop
     public class EditableStepMethodViewModel
       : ManagedUI.Interop.StepMethodEditorViewModel
     {
+      public unsafe EditableStepMethodViewModel(IToolpathLatheThreadCustomRoughMotionControl.IEditableStepMethod* model) : base(model) { }
+
       private bool m_IsDisposed;
 
       private void DestroyHelperFields()
@@ -709,6 +729,8 @@ namespace BriraTro.Interop
     public class EditableCutDepthMethodViewModel
       : ManagedUI.Interop.AssignableCutDepthMethodViewModel
     {
+      public unsafe EditableCutDepthMethodViewModel(IToolpathLatheThreadCustomRoughMotionControl.IEditableCutDepthMethod* model) : base(model) { }
+
       private bool m_IsDisposed;
 
       private void DestroyHelperFields()

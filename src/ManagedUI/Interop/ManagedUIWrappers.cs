@@ -211,6 +211,8 @@ namespace ManagedUI.Interop
   /// </summary>
   public abstract class EditableViewModelBase : NativeBackedViewModel3, IDisposable
   {
+    protected unsafe EditableViewModelBase(IToolpathLatheThreadCustomConditions.IEditablePassMethod* model) : base(model) { }
+
     private ICommand m_EnterKeyCommand;
 
     private ToolpathLatheThreadCustomConditionsViewModel.PassMethod m_Value;
@@ -324,6 +326,11 @@ namespace ManagedUI.Interop
   /// </summary>
   public class AssignableEnumViewModel : EditableViewModelBase
   {
+    public unsafe AssignableEnumViewModel(IToolpathLatheThreadCustomConditions.IEditablePassMethod* model) : base(model)
+    {
+      AssignValueCommand = new ManagedUI.Shared.DelegateCommand(value => OnAssignValueCommand((string)value));
+    }
+
     private ICommand m_AssignValueCommand;
 
     [HandleProcessCorruptedStateExceptions]
@@ -371,11 +378,11 @@ namespace ManagedUI.Interop
       }
     }
 
-    public override ToolpathLatheThreadCustomConditionsViewModel.PassMethod Value
+    public override unsafe ToolpathLatheThreadCustomConditionsViewModel.PassMethod Value
     {
-      get;
+      get => (ToolpathLatheThreadCustomConditionsViewModel.PassMethod)RawNativeModel->Value;
 
-      set;
+      set => RawNativeModel->Value = (int)value;
     }
 
     private void OnAssignValueCommand(string value)

@@ -6,6 +6,7 @@ using global::System.Runtime.ExceptionServices;
 using global::System.Runtime.InteropServices;
 using global::System.Windows.Input;
 using BriraTro.Interop.Toolpath.BAxis;
+using ManagedUI.Shared;
 
 namespace ManagedUI.Interop
 {
@@ -195,6 +196,8 @@ namespace ManagedUI.Interop
 	/// </summary>
 	public abstract class ToolAxisControlViewModelBase : NotifyingViewModelBase, IDisposable
 	{
+		protected unsafe ToolAxisControlViewModelBase(IToolpathLatheBAxisBasicMotionControl.IEditableToolAxisControlMethod* model) : base(model) { }
+
 		private ICommand m_EnterKeyCommand;
 
 		private ToolpathLatheBAxisBasicMotionControlViewModel.ToolAxisControlMethod m_Value;
@@ -312,6 +315,11 @@ namespace ManagedUI.Interop
 
 	public class AssignValueViewModel : ToolAxisControlViewModelBase
 	{
+		public unsafe AssignValueViewModel(IToolpathLatheBAxisBasicMotionControl.IEditableToolAxisControlMethod* model) : base(model)
+		{
+			AssignValueCommand = new DelegateCommand(value => OnAssignValueCommand((string)value));
+		}
+
 		private ICommand m_AssignValueCommand;
 
 		[DisplayName("AssignValue")]
@@ -343,11 +351,7 @@ namespace ManagedUI.Interop
 			}
 		}
 
-		/// <summary>
-		/// This auto-property replaces the base field. It raises no PropertyChanged, so listeners
-		/// on "Value" get no notice from this setter.
-		/// </summary>
-		public override ToolpathLatheBAxisBasicMotionControlViewModel.ToolAxisControlMethod Value { get; set; }
+		public override unsafe ToolpathLatheBAxisBasicMotionControlViewModel.ToolAxisControlMethod Value { get => (ToolpathLatheBAxisBasicMotionControlViewModel.ToolAxisControlMethod)RawNativeModel->Value; set => RawNativeModel->Value = (int)value; }
 
 		private void OnAssignValueCommand(string value)
 		{

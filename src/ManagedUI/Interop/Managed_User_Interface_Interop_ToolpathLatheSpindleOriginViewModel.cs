@@ -2,7 +2,6 @@ using System;
 using System.Runtime.ExceptionServices;
 using System.ComponentModel;
 using System.Windows.Input;
-using QuameFen.Controls;
 using ManagedUI.Interop;
 using MCCoreBase.Interop;
 using MCCoreBase.Interop.Planes;
@@ -14,6 +13,8 @@ namespace ManagedUI.Interop
 	/// </summary>
 	public abstract class EditableValueViewModelBase2 : NativeViewModelBase2, IDisposable
 	{
+		protected unsafe EditableValueViewModelBase2 (IToolpathLatheSpindleOrigin.IEditableWorkOffsetMethod* model) : base (model) { }
+
 		private BriraTro.Interop.ToolpathLatheSpindleOriginViewModel.WorkOffsetMethod m_Value;
 		
 		public virtual BriraTro.Interop.ToolpathLatheSpindleOriginViewModel.WorkOffsetMethod Value {
@@ -90,14 +91,15 @@ namespace ManagedUI.Interop
 		}
 		
 	}
-	/// <summary>
-	/// Its overriding Value is backed by a separate auto-property, so the base m_Value field is
-	/// never used through this type.
-	/// </summary>
 	public class WorkOffsetMethodViewModel : EditableValueViewModelBase2
 	{
-		public override BriraTro.Interop.ToolpathLatheSpindleOriginViewModel.WorkOffsetMethod Value {
-			get; set;
+		public unsafe WorkOffsetMethodViewModel (IToolpathLatheSpindleOrigin.IEditableWorkOffsetMethod* model) : base (model)
+		{
+			AssignValueCommand = new ManagedUI.Shared.DelegateCommand (value => OnAssignValueCommand ((string)value));
+		}
+
+		public override unsafe BriraTro.Interop.ToolpathLatheSpindleOriginViewModel.WorkOffsetMethod Value {
+			get => (BriraTro.Interop.ToolpathLatheSpindleOriginViewModel.WorkOffsetMethod)RawNativeModel->Value; set => RawNativeModel->Value = (int)value;
 		}
 		
 		private void OnAssignValueCommand (System.String value)

@@ -219,7 +219,7 @@ namespace ManagedUI.Interop
         
         
         
-        protected void RegisterCommentDestroyer(Action<global::MCCoreBase.Interop.Toolpath.ToolpathCommentViewModel> setter)
+        protected void RegisterCommentDestroyer(Action<global::BriraTro.Interop.ToolpathLatheCommentViewModel> setter)
         {
             m_PropertyDestroyers.Add(setter);
             global::System.GC.KeepAlive(this);
@@ -275,7 +275,7 @@ namespace ManagedUI.Interop
         
         
         
-        protected void RegisterToolSelectionDestroyer(Action<global::BriraTro.Interop.ToolpathLatheToolSelectionViewModel> setter)
+        protected void RegisterToolSelectionDestroyer(Action<global::BriraTro.Interop.ToolpathLatheToolViewModel> setter)
         {
             m_PropertyDestroyers.Add(setter);
             global::System.GC.KeepAlive(this);
@@ -299,7 +299,7 @@ namespace ManagedUI.Interop
         
         
         
-        protected void RegisterCannedTextDestroyer(Action<global::MCCoreBase.Interop.Toolpath.ToolpathCannedTextViewModel> setter)
+        protected void RegisterCannedTextDestroyer(Action<global::BriraTro.Interop.ToolpathCannedTextViewModel> setter)
         {
             m_PropertyDestroyers.Add(setter);
             global::System.GC.KeepAlive(this);
@@ -449,7 +449,7 @@ namespace ManagedUI.Interop
         
         
         
-        protected void RegisterMiscellaneousValuesOptionsDestroyer(Action<global::MCCoreBase.Interop.Toolpath.MiscellaneousValuesOptionsViewModel> setter)
+        protected void RegisterMiscellaneousValuesOptionsDestroyer(Action<global::BriraTro.Interop.MiscellaneousValuesOptionsViewModel> setter)
         {
             m_PropertyDestroyers.Add(setter);
             global::System.GC.KeepAlive(this);

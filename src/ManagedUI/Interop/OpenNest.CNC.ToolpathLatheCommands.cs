@@ -276,6 +276,11 @@ namespace BriraTro.Interop
 {
     public class ToolpathLatheStockClearanceViewModel : ManagedUI.Interop.NativeBackedViewModel2
     {
+        public unsafe ToolpathLatheStockClearanceViewModel(global::IToolpathLatheStockClearance* model) : base(model)
+        {
+            this.StockClearance = new EditableDoubleViewModel(model->StockClearance);
+        }
+
         private bool m_IsDisposed;
         private EditableDoubleViewModel m_StockClearance;
 

@@ -9,6 +9,8 @@ namespace ManagedUI.Interop
 {
 	public abstract class OvercutEditorBase : NotifyingViewModelBase3, global::System.IDisposable
 	{
+		protected unsafe OvercutEditorBase(IToolpathLatheThreadOvercut.IEditableOvercutUnit* model) : base(model) { }
+
 		[global::System.ComponentModel.DisplayName("EnterKey")]
 		public ICommand EnterKeyCommand
 		{

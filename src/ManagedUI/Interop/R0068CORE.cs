@@ -316,6 +316,8 @@ namespace ManagedUI.Interop
 
 	public abstract class FeedRateTypeViewModelBase : FeedRateTypeModelBase, IDisposable
 	{
+		protected unsafe FeedRateTypeViewModelBase(IToolpathLatheLead.IEditableFeedRateType* model) : base(model) { }
+
 		private ICommand m_EnterKeyCommand;
 		private ToolpathLatheLeadViewModel.FeedRateType m_Value;
 
@@ -427,6 +429,11 @@ namespace ManagedUI.Interop
 
 	public class FeedRateTypeViewModel : FeedRateTypeViewModelBase
 	{
+		public unsafe FeedRateTypeViewModel(IToolpathLatheLead.IEditableFeedRateType* model) : base(model)
+		{
+			AssignValueCommand = new ManagedUI.Shared.DelegateCommand(value => OnAssignValueCommand((string)value));
+		}
+
 		private ICommand m_AssignValueCommand;
 
 		[DisplayName("AssignValue")]
@@ -457,11 +464,7 @@ namespace ManagedUI.Interop
 			}
 		}
 
-		/// <summary>
-		/// This auto-property overrides the base Value and keeps its own storage, so the m_Value
-		/// field in the base is left unused by this class.
-		/// </summary>
-		public override ToolpathLatheLeadViewModel.FeedRateType Value { get; set; }
+		public override unsafe ToolpathLatheLeadViewModel.FeedRateType Value { get => (ToolpathLatheLeadViewModel.FeedRateType)RawNativeModel->Value; set => RawNativeModel->Value = (int)value; }
 
 		/// <summary>
 		/// Enum.Parse needs the exact member name or a numeric string; anything else throws, and
@@ -779,6 +782,8 @@ namespace ManagedUI.Interop
 
 	public abstract class ContourModificationTypeViewModelBase : ContourModificationTypeModelBase, IDisposable
 	{
+		protected unsafe ContourModificationTypeViewModelBase(IToolpathLatheLead.IEditableContourModificationType* model) : base(model) { }
+
 		private ICommand m_EnterKeyCommand;
 		private ToolpathLatheLeadViewModel.ContourModificationType m_Value;
 
@@ -884,6 +889,11 @@ namespace ManagedUI.Interop
 
 	public class ContourModificationTypeViewModel : ContourModificationTypeViewModelBase
 	{
+		public unsafe ContourModificationTypeViewModel(IToolpathLatheLead.IEditableContourModificationType* model) : base(model)
+		{
+			AssignValueCommand = new ManagedUI.Shared.DelegateCommand(value => OnAssignValueCommand((string)value));
+		}
+
 		private ICommand m_AssignValueCommand;
 
 		[DisplayName("AssignValue")]
@@ -914,10 +924,7 @@ namespace ManagedUI.Interop
 			}
 		}
 
-		/// <summary>
-		/// This override has its own backing store, apart from the base m_Value.
-		/// </summary>
-		public override ToolpathLatheLeadViewModel.ContourModificationType Value { get; set; }
+		public override unsafe ToolpathLatheLeadViewModel.ContourModificationType Value { get => (ToolpathLatheLeadViewModel.ContourModificationType)RawNativeModel->Value; set => RawNativeModel->Value = (int)value; }
 
 		/// <summary>
 		/// The string must name a ContourModificationType member exactly or be a number; otherwise

@@ -11,6 +11,11 @@ namespace ManagedUI.Interop
     /// </summary>
     public class StepMethodEditorViewModel : StepMethodViewModelBase
     {
+        public unsafe StepMethodEditorViewModel(IToolpathLatheThreadCustomRoughMotionControl.IEditableStepMethod* model) : base(model)
+        {
+            AssignValueCommand = new ManagedUI.Shared.DelegateCommand(value => OnAssignValueCommand((string)value));
+        }
+
         ICommand m_AssignValueCommand = null;
 
 
@@ -35,11 +40,7 @@ namespace ManagedUI.Interop
         }
 
 
-        /// <summary>
-        /// Overrides with its own backing field, so the m_Value field in the base stays unused by
-        /// this class.
-        /// </summary>
-        public override BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.StepMethod Value { get; set; }
+        public override unsafe BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.StepMethod Value { get => (BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.StepMethod)RawNativeModel->Value; set => RawNativeModel->Value = (int)value; }
 
 
         void OnAssignValueCommand(string value)

@@ -12,6 +12,8 @@ namespace ManagedUI.Interop
     /// </summary>
     public abstract class StepMethodViewModelBase : NativeStepMethodViewModelBase, IDisposable
     {
+        protected unsafe StepMethodViewModelBase(IToolpathLatheThreadCustomRoughMotionControl.IEditableStepMethod* model) : base(model) { }
+
         ICommand m_EnterKeyCommand = null;
         BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.StepMethod m_Value;
 

@@ -12,6 +12,8 @@ namespace ManagedUI.Interop
     /// </summary>
     public abstract class FeedRateUnitEditorBase : FeedRateUnitViewModelBase, IDisposable
     {
+        protected unsafe FeedRateUnitEditorBase(global::IToolpathLatheThreadRetractMotion.IEditableFeedRateUnit* model) : base(model) { }
+
         private ICommand m_EnterKeyCommand;
         private ToolpathLatheThreadRetractMotionViewModel.FeedRateUnit m_Value;
 
@@ -95,6 +97,11 @@ namespace ManagedUI.Interop
     /// </summary>
     public class FeedRateUnitEditor : FeedRateUnitEditorBase
     {
+        public unsafe FeedRateUnitEditor(global::IToolpathLatheThreadRetractMotion.IEditableFeedRateUnit* model) : base(model)
+        {
+            AssignValueCommand = new ManagedUI.Shared.DelegateCommand(value => OnAssignValueCommand((string)value));
+        }
+
         private ICommand m_AssignValueCommand;
 
         [DisplayName("AssignValue")]
@@ -142,11 +149,7 @@ namespace ManagedUI.Interop
 
         #region Value
 
-        /// <summary>
-        /// This override hides the base field, so the base m_Value is not updated through this
-        /// type.
-        /// </summary>
-        public override ToolpathLatheThreadRetractMotionViewModel.FeedRateUnit Value { get; set; }
+        public override unsafe ToolpathLatheThreadRetractMotionViewModel.FeedRateUnit Value { get => (ToolpathLatheThreadRetractMotionViewModel.FeedRateUnit)RawNativeModel->Value; set => RawNativeModel->Value = (int)value; }
 
         /// <summary>
         /// Enum.Parse throws on a null string, and throws on a name that is neither a defined

@@ -12,6 +12,8 @@ namespace ManagedUI.Interop
     /// </summary>
     public abstract class RetractMethodEditorBase : EditableRetractMethodViewModelBase, IDisposable
     {
+        protected unsafe RetractMethodEditorBase(global::IToolpathLatheThreadRetractMotion.IEditableRetractMethod* model) : base(model) { }
+
         private ICommand m_EnterKeyCommand;
         private ToolpathLatheThreadRetractMotionViewModel.RetractMethod m_Value;
 
@@ -92,6 +94,11 @@ namespace ManagedUI.Interop
     /// </summary>
     public class RetractMethodEditor : RetractMethodEditorBase
     {
+        public unsafe RetractMethodEditor(global::IToolpathLatheThreadRetractMotion.IEditableRetractMethod* model) : base(model)
+        {
+            AssignValueCommand = new ManagedUI.Shared.DelegateCommand(value => OnAssignValueCommand((string)value));
+        }
+
         private ICommand m_AssignValueCommand;
 
         [DisplayName("AssignValue")]
@@ -139,10 +146,7 @@ namespace ManagedUI.Interop
 
         #region Value
 
-        /// <summary>
-        /// This override bypasses the base m_Value field entirely.
-        /// </summary>
-        public override ToolpathLatheThreadRetractMotionViewModel.RetractMethod Value { get; set; }
+        public override unsafe ToolpathLatheThreadRetractMotionViewModel.RetractMethod Value { get => (ToolpathLatheThreadRetractMotionViewModel.RetractMethod)RawNativeModel->Value; set => RawNativeModel->Value = (int)value; }
 
         /// <summary>
         /// Throws on a null string or an unknown name. "0" yields RapidMoves and "FeedRate" yields

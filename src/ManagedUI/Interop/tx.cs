@@ -243,6 +243,16 @@ namespace BriraTro.Interop
     /// </summary>
     public class ToolpathLatheFinishCutViewModel : ManagedUI.Interop.ToolpathLatheCustomFinishViewModelBase
     {
+        protected unsafe ToolpathLatheFinishCutViewModel(IToolpathLatheThreadCustomFinishMotionControl* model) : base(model)
+        {
+            FeedsAndSpeeds = new ToolpathLatheFeedsAndSpeedsViewModel(model->FeedsAndSpeeds);
+            Step = new ManagedUI.Interop.EditableDoubleViewModel(model->Step);
+            NumberOfDepthCuts = new ManagedUI.Interop.EditableIntViewModel(model->NumberOfDepthCuts);
+            CutDepth = new ManagedUI.Interop.EditableDoubleViewModel(model->CutDepth);
+            StockToLeave = new ToolpathLatheStockToLeaveViewModel(model->StockToLeave);
+            m_CutDirections = (CutDirection[])Enum.GetValues(typeof(CutDirection));
+        }
+
         public enum CutDirection
         {
             Positive = 0,

@@ -15,8 +15,34 @@ namespace BriraTro.Interop.Toolpath.BAxis
 	/// </summary>
 	public class ToolpathLatheBAxisBasicMotionControlViewModel : BasicMotionControlViewModelBase
 	{
+		public unsafe ToolpathLatheBAxisBasicMotionControlViewModel(IToolpathLatheBAxisBasicMotionControl* model) : base(model)
+		{
+			ToolAngle = new ToolpathLatheToolAngleViewModel(model->ToolAngle);
+			MinToolAngle = new EditableDoubleViewModel(model->MinToolAngle);
+			MaxToolAngle = new EditableDoubleViewModel(model->MaxToolAngle);
+			ToolOffsetAngle = new EditableDoubleViewModel(model->ToolOffsetAngle);
+			m_DefineToolAxisControlByValuePropertyChanged = OnDefineToolAxisControlByValuePropertyChanged;
+			DefineToolAxisControlBy = new EditableToolAxisControlMethodViewModel(model->DefineToolAxisControlBy);
+			((NotifyingViewModelBase)DefineToolAxisControlBy).PropertyChanged += m_DefineToolAxisControlByValuePropertyChanged;
+			OnDefineToolAxisControlByValuePropertyChanged(this, new PropertyChangedEventArgs("Value"));
+			ToolAxisControlEntityReferences = NewEntityReferences(model->EntityCount);
+			EditAxisControlVectorCommand = new ManagedUI.Shared.DelegateCommand(value => RawNativeModel->EditAxisControlVector());
+			ModifySelectionCommand = new ManagedUI.Shared.DelegateCommand(value =>
+			{
+				RawNativeModel->ModifySelection();
+				ToolAxisControlEntityReferences = NewEntityReferences(RawNativeModel->EntityCount);
+			});
+			ReselectAllCommand = new ManagedUI.Shared.DelegateCommand(value =>
+			{
+				RawNativeModel->ReselectAll();
+				ToolAxisControlEntityReferences = NewEntityReferences(RawNativeModel->EntityCount);
+			});
+		}
+
 		public class EditableToolAxisControlMethodViewModel : AssignValueViewModel
 		{
+			public unsafe EditableToolAxisControlMethodViewModel(IToolpathLatheBAxisBasicMotionControl.IEditableToolAxisControlMethod* model) : base(model) { }
+
 			private bool m_IsDisposed;
 
 			[HandleProcessCorruptedStateExceptions]
@@ -448,6 +474,11 @@ namespace BriraTro.Interop.Toolpath.BAxis
 				}
 				GC.KeepAlive(this);
 			}
+		}
+
+		private static EntityReferenceViewModelCollection NewEntityReferences(int count)
+		{
+			return new EntityReferenceViewModelCollection(ManagedViewModelBase.NewItems<EntityReferenceViewModel>(count));
 		}
 
 		private void OnDefineToolAxisControlByValuePropertyChanged(object sender, PropertyChangedEventArgs e)

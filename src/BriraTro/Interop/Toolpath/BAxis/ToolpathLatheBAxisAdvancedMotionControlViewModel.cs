@@ -13,6 +13,18 @@ namespace BriraTro.Interop.Toolpath.BAxis
     /// </summary>
     public class ToolpathLatheBAxisAdvancedMotionControlViewModel : ViewModelBase
     {
+        public unsafe ToolpathLatheBAxisAdvancedMotionControlViewModel(IToolpathLatheBAxisAdvancedMotionControl* model)
+        {
+            this.CutTolerance = new EditableDoubleViewModel(model->CutTolerance);
+            this.MaxDistanceBetweenPoints = new EditableDoubleViewModel(model->MaxDistanceBetweenPoints);
+            this.MaxAngleStep = new EditableDoubleViewModel(model->MaxAngleStep);
+            this.HolderClearance = new EditableDoubleViewModel(model->HolderClearance);
+            this.UserDefinedMaxInsertDepth = new EditableDoubleViewModel(model->UserDefinedMaxInsertDepth);
+            this.MaximumInsertDepthType = new EditableMaxInsertDepthTypeViewModel(model->MaximumInsertDepthType);
+            this.ManualEditInsertDepthCommand = new ManagedUI.Shared.DelegateCommand(value => model->ManualEditInsertDepth());
+            this.PreviewInsertDepthCommand = new ManagedUI.Shared.DelegateCommand(value => model->PreviewInsertDepth());
+        }
+
         private bool m_IsDisposed;
         private EditableDoubleViewModel m_CutTolerance;
         private EditableDoubleViewModel m_MaxDistanceBetweenPoints;
@@ -280,6 +292,8 @@ namespace BriraTro.Interop.Toolpath.BAxis
         // Nested Types
         public class EditableMaxInsertDepthTypeViewModel : AssignableValueViewModel
         {
+            public unsafe EditableMaxInsertDepthTypeViewModel(IToolpathLatheBAxisAdvancedMotionControl.IEditableMaxInsertDepthType* model) : base(model) { }
+
             private bool m_IsDisposed;
 
             // Methods

@@ -19,6 +19,21 @@
 		public class ToolpathLatheBAxisGeometryChainViewModel : 
 			ManagedUI.Interop.NativeBoundViewModel
 		{
+			public unsafe ToolpathLatheBAxisGeometryChainViewModel (IToolpathLatheBAxisGeometryChain* model) : base (model)
+			{
+				ChainReferences = NewChainReferences (model);
+				CompensateChainsTo = new EditableCompensationDirectionViewModel (model->CompensateChainsTo);
+				SelectedChainName = new EditableStringViewModel (model->SelectedChainName);
+				ChangeAtPointCommand = new DelegateCommand (value => RawNativeModel->ChangeAtPoint ());
+				ChainManagerCommand = new DelegateCommand (value =>
+				{
+					RawNativeModel->ChainManager ();
+					ChainReferences = NewChainReferences (RawNativeModel);
+				});
+				ChainGotFocusCommand = new DelegateCommand (value => RawNativeModel->ChainGotFocus ());
+				ChainLostFocusCommand = new DelegateCommand (value => RawNativeModel->ChainLostFocus ());
+			}
+
 			#region Enumerations
 
 			/// <summary>
@@ -40,6 +55,8 @@
 			public class EditableCompensationDirectionViewModel :
 				global::ManagedUI.Interop.AssignableValueViewModel2
 			{
+				public unsafe EditableCompensationDirectionViewModel (IToolpathLatheBAxisGeometryChain.IEditableCompensationDirection* model) : base (model) { }
+
 				#region IDisposable Impl
 
 				/// <summary>
@@ -302,6 +319,14 @@
 			#endregion
 
 			#region Command Execute and CanExecute Delegates
+
+			private static unsafe ChainReferenceViewModelCollection NewChainReferences (IToolpathLatheBAxisGeometryChain* chain)
+			{
+				string[] names = new string[chain->ChainCount];
+				for (int index = 0; index < names.Length; index++)
+					names[index] = chain->GetChainName (index);
+				return new ChainReferenceViewModelCollection (names);
+			}
 
 			#endregion
 

@@ -50,7 +50,7 @@ namespace BriraTro.Interop.Toolpath.BAxis
             }
         }
 
-        public ToolpathLatheToolSelectionViewModel ToolSelection
+        public ToolpathLatheToolViewModel ToolSelection
         {
             get { return m_ToolSelection; }
             private set
@@ -121,7 +121,7 @@ namespace BriraTro.Interop.Toolpath.BAxis
             }
         }
 
-        public ToolpathCommentViewModel OperationComment
+        public ToolpathLatheCommentViewModel OperationComment
         {
             get { return m_OperationComment; }
             private set
@@ -256,14 +256,14 @@ namespace BriraTro.Interop.Toolpath.BAxis
         private ToolpathAxisCombinationViewModel             m_AxisCombination;
         private ToolpathLatheSpindleOriginViewModel          m_SpindleOrigin;
         private ToolpathLatheToolOrientationOnMachineViewModel m_ToolOrientationOnMachine;
-        private ToolpathLatheToolSelectionViewModel          m_ToolSelection;
+        private ToolpathLatheToolViewModel          m_ToolSelection;
         private ToolpathLatheToolDataViewModel               m_ToolData;
         private ToolpathLatheFeedsAndSpeedsViewModel          m_FeedsAndSpeeds;
         private EditableIntViewModel                         m_MaxSpindleSpeed;
         private ToolpathLatheReferencePointViewModel         m_ApproachReferencePoint;
         private ToolpathLatheReferencePointViewModel         m_RetractReferencePoint;
         private ToolpathLatheOutputViewModel                 m_Output;
-        private ToolpathCommentViewModel                     m_OperationComment;
+        private ToolpathLatheCommentViewModel                     m_OperationComment;
         private ToolpathLatheBAxisGeometryChainViewModel     m_GeometryChains;
         private ToolpathLatheStockToLeaveViewModel           m_StockToLeave;
         private ToolpathLatheLeadViewModel                   m_LeadIn;
@@ -283,6 +283,64 @@ namespace BriraTro.Interop.Toolpath.BAxis
         /// </summary>
         private bool m_IsDisposed = false;
 
+        private readonly NativeBAxisManagerHandle m_spNativeModel;
+        private readonly NativeBAxisObserverHandle m_spModelObserverImpl;
+
+        public unsafe ToolpathLatheBAxisManagerViewModel(IToolpathLatheBAxisManager* model)
+        {
+            m_spNativeModel = new NativeBAxisManagerHandle(model);
+            m_spModelObserverImpl = new NativeBAxisObserverHandle(model);
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeBAxisObserver>(RaisePropertyChanged, string.Empty));
+            CuttingDirection = new ToolpathLatheCuttingDirectionViewModel();
+            AxisCombination = new ToolpathLatheAxisCombinationViewModel(model->AxisCombination);
+            SpindleOrigin = new ToolpathLatheSpindleOriginViewModel(model->SpindleOrigin);
+            ToolOrientationOnMachine = new ToolpathLatheToolOrientationOnMachineViewModel();
+            ToolSelection = new ToolpathLatheToolViewModel(model->ToolSelection);
+            ToolData = new ToolpathLatheToolDataViewModel();
+            FeedsAndSpeeds = new ToolpathLatheFeedsAndSpeedsViewModel(model->FeedsAndSpeeds);
+            MaxSpindleSpeed = new EditableIntViewModel(model->MaxSpindleSpeed);
+            ApproachReferencePoint = new ToolpathLatheReferencePointViewModel(model->ApproachReferencePoint);
+            RetractReferencePoint = new ToolpathLatheReferencePointViewModel(model->RetractReferencePoint);
+            Output = new ToolpathLatheOutputViewModel(model->Output);
+            OperationComment = new ToolpathLatheCommentViewModel(model->OperationComment);
+            GeometryChains = new ToolpathLatheBAxisGeometryChainViewModel(model->GeometryChains);
+            StockToLeave = new ToolpathLatheStockToLeaveViewModel(model->StockToLeave);
+            LeadIn = new ToolpathLatheLeadViewModel(model->LeadIn);
+            LeadOut = new ToolpathLatheLeadViewModel(model->LeadOut);
+            BasicMotionControl = new ToolpathLatheBAxisBasicMotionControlViewModel(model->BasicMotionControl);
+            AdvancedMotionControl = new ToolpathLatheBAxisAdvancedMotionControlViewModel(model->AdvancedMotionControl);
+            StockClearance = new ToolpathLatheStockClearanceViewModel(model->StockClearance);
+            BAxisStockRecognitionExpander = new ToolpathLatheBAxisStockRecognitionExpanderViewModel();
+            StockUpdate = new ToolpathLatheStockUpdateViewModel(model->StockUpdate);
+            ToolDisplay = new ToolpathLatheToolDisplayViewModel(model->ToolDisplay);
+            SaveDefaultsCommand = new ManagedUI.Shared.DelegateCommand(value => m_spNativeModel.@get()->SaveDefaults());
+            LoadDefaultsCommand = new ManagedUI.Shared.DelegateCommand(value => m_spNativeModel.@get()->LoadDefaults());
+            RegisterCommandDestroyer(command => SaveDefaultsCommand = command);
+            RegisterCommandDestroyer(command => LoadDefaultsCommand = command);
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheCuttingDirectionViewModel>(section => CuttingDirection = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathAxisCombinationViewModel>(section => AxisCombination = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheSpindleOriginViewModel>(section => SpindleOrigin = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheToolOrientationOnMachineViewModel>(section => ToolOrientationOnMachine = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheToolViewModel>(section => ToolSelection = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheToolDataViewModel>(section => ToolData = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheFeedsAndSpeedsViewModel>(section => FeedsAndSpeeds = section));
+            RegisterPropertyDestroyer(new System.Action<EditableIntViewModel>(section => MaxSpindleSpeed = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheReferencePointViewModel>(section => ApproachReferencePoint = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheReferencePointViewModel>(section => RetractReferencePoint = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheOutputViewModel>(section => Output = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheCommentViewModel>(section => OperationComment = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheBAxisGeometryChainViewModel>(section => GeometryChains = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheStockToLeaveViewModel>(section => StockToLeave = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheLeadViewModel>(section => LeadIn = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheLeadViewModel>(section => LeadOut = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheBAxisBasicMotionControlViewModel>(section => BasicMotionControl = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheBAxisAdvancedMotionControlViewModel>(section => AdvancedMotionControl = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheStockClearanceViewModel>(section => StockClearance = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheBAxisStockRecognitionExpanderViewModel>(section => BAxisStockRecognitionExpander = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheStockUpdateViewModel>(section => StockUpdate = section));
+            RegisterPropertyDestroyer(new System.Action<ToolpathLatheToolDisplayViewModel>(section => ToolDisplay = section));
+        }
+
         /// <summary>
         /// Both branches forward to the base Dispose with the same flag. Only the managed path
         /// first marks this object as disposed, so the flag is not touched when called from a
@@ -300,6 +358,9 @@ namespace BriraTro.Interop.Toolpath.BAxis
                 }
 
                 base.Dispose(disposeManagedResources);
+                m_spNativeModel.reset();
+                m_spModelObserverImpl.Dispose();
+                m_spNativeModel.Dispose();
             }
             else
             {

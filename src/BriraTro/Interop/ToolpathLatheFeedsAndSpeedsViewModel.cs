@@ -8,8 +8,17 @@ namespace BriraTro.Interop
     /// <summary>
     /// Owns its three child editors and releases them from Cleanup when disposed explicitly.
     /// </summary>
-    public class ToolpathLatheThreadFeedsAndSpeedsViewModel : ToolpathThreadFeedsAndSpeedsViewModelBase
+    public class ToolpathLatheFeedsAndSpeedsViewModel : ToolpathThreadFeedsAndSpeedsViewModelBase
     {
+        public unsafe ToolpathLatheFeedsAndSpeedsViewModel(IToolpathLatheFeedsAndSpeeds* model)
+        {
+            this.feedRate = new EditableDoubleViewModel(model->FeedRate);
+            this.defineFeedRateBy = new EditableFeedRateUnitViewModel(model->DefineFeedRateBy);
+            this.spindleSpeed = new EditableIntViewModel(model->SpindleSpeed);
+            this.m_FeedRateUnits = (FeedRateUnit[])System.Enum.GetValues(typeof(FeedRateUnit));
+            this.m_IsMetric = model->IsMetric;
+        }
+
         /// <summary>
         /// Values follow declaration order, UnitsPerRevolution = 0 and UnitsPerMinute = 1.
         /// </summary>
@@ -125,6 +134,8 @@ namespace BriraTro.Interop
         /// </summary>
         public class EditableFeedRateUnitViewModel : EditableFeedRateUnitViewModelBase
         {
+            public unsafe EditableFeedRateUnitViewModel(IEditableInt* model) : base(model) { }
+
             private bool m_IsDisposed;
 
             void Cleanup()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
@@ -9,13 +10,13 @@ using ManagedUI.Shared;
 namespace ManagedUI.Interop
 {
     /// <summary>
-    /// The members of the value editors over a host editable, as EditableValueViewModelBase2 and
-    /// NativeViewModelBase2 have them. Value and IsEnabled read and write the native editable, and
-    /// a change made by the model raises PropertyChanged("Value").
+    /// A view model over a host model, as NativeViewModelBase2 and its siblings are, for the view
+    /// models whose base the first commit names but does not hold. A change made by the model
+    /// raises PropertyChanged(changedProperty).
     /// </summary>
     [TypeConverter(typeof(ExpandableObjectConverter))]
-    public abstract unsafe class EditableViewModelBase<TModel, TValue> : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable
-        where TModel : unmanaged, IEditable<TValue>
+    public abstract unsafe class NativeBackedViewModelBase<TModel> : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable
+        where TModel : unmanaged
     {
         private PropertyChangedEventHandler m_PropertyChangedHandler;
         private EventHandler<DataErrorsChangedEventArgs> m_ErrorsChangedHandler;
@@ -23,18 +24,18 @@ namespace ManagedUI.Interop
         private readonly global::NativeModelObserver m_spModelObserverImpl;
         private bool m_IsDisposed;
         private Action<ICommand> m_CommandDestroyer;
-        private ICommand m_EnterKeyCommand;
+        private readonly List<Delegate> m_PropertyDestroyers = new List<Delegate>();
 
-        protected EditableViewModelBase(TModel* model)
+        protected NativeBackedViewModelBase(TModel* model, string changedProperty)
         {
             m_spNativeModel = new NativeEditableModelHandle<TModel>(model);
             m_spModelObserverImpl = new global::NativeModelObserver(model);
-            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeModelObserver>(RaisePropertyChanged, "Value"));
-            EnterKeyCommand = new DelegateCommand(parameter => RaisePropertyChanged("Value"));
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeModelObserver>(RaisePropertyChanged, changedProperty));
         }
 
         /// <summary>
-        /// Clears the commands, then resets the native model, in the order of the other bases.
+        /// Clears the commands, then the children, then resets the native model, in the order of
+        /// the other bases.
         /// </summary>
         private void ReleaseNativeResources()
         {
@@ -43,6 +44,10 @@ namespace ManagedUI.Interop
             {
                 cmdDestroyer(null);
                 m_CommandDestroyer = null;
+            }
+            foreach (Delegate propDestroyer in m_PropertyDestroyers)
+            {
+                propDestroyer.DynamicInvoke(new object[] { null });
             }
             m_spNativeModel.reset();
             if (!m_IsDisposed)
@@ -133,6 +138,61 @@ namespace ManagedUI.Interop
             GC.KeepAlive(this);
         }
 
+        protected void RegisterPropertyDestroyer(Delegate setter)
+        {
+            m_PropertyDestroyers.Add(setter);
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// The observer is released before the model it watches, so no callback can reach a freed
+        /// model.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                    ReleaseNativeResources();
+                }
+                finally
+                {
+                    try
+                    {
+                        ((IDisposable)m_spModelObserverImpl).Dispose();
+                    }
+                    finally
+                    {
+                        ((IDisposable)m_spNativeModel).Dispose();
+                    }
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+            GC.KeepAlive(this);
+        }
+    }
+
+    /// <summary>
+    /// The members of the value editors over a host editable, as EditableValueViewModelBase2 and
+    /// NativeViewModelBase2 have them. Value and IsEnabled read and write the native editable.
+    /// </summary>
+    public abstract unsafe class NativeEditableViewModelBase<TModel, TValue> : NativeBackedViewModelBase<TModel>
+        where TModel : unmanaged, IEditable<TValue>
+    {
+        private ICommand m_EnterKeyCommand;
+
+        protected NativeEditableViewModelBase(TModel* model) : base(model, "Value")
+        {
+            EnterKeyCommand = new DelegateCommand(parameter => RaisePropertyChanged("Value"));
+        }
+
         public virtual TValue Value
         {
             get { return RawNativeModel->Value; }
@@ -175,58 +235,24 @@ namespace ManagedUI.Interop
                 GC.KeepAlive(this);
             }
         }
-
-        /// <summary>
-        /// The observer is released before the model it watches, so no callback can reach a freed
-        /// model.
-        /// </summary>
-        [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                try
-                {
-                    ReleaseNativeResources();
-                }
-                finally
-                {
-                    try
-                    {
-                        ((IDisposable)m_spModelObserverImpl).Dispose();
-                    }
-                    finally
-                    {
-                        ((IDisposable)m_spNativeModel).Dispose();
-                    }
-                }
-            }
-        }
-
-        public void Dispose()
-        {
-            Dispose(true);
-            GC.SuppressFinalize(this);
-            GC.KeepAlive(this);
-        }
     }
 
-    public abstract unsafe class EditableDoubleViewModelBase : EditableViewModelBase<IEditableDouble, double>
+    public abstract unsafe class EditableDoubleViewModelBase : NativeEditableViewModelBase<IEditableDouble, double>
     {
         protected EditableDoubleViewModelBase(IEditableDouble* model) : base(model) { }
     }
 
-    public abstract unsafe class EditableIntViewModelBase : EditableViewModelBase<IEditableInt, int>
+    public abstract unsafe class EditableIntViewModelBase : NativeEditableViewModelBase<IEditableInt, int>
     {
         protected EditableIntViewModelBase(IEditableInt* model) : base(model) { }
     }
 
-    public abstract unsafe class EditableBoolViewModelBase : EditableViewModelBase<IEditableBool, bool>
+    public abstract unsafe class EditableBoolViewModelBase : NativeEditableViewModelBase<IEditableBool, bool>
     {
         protected EditableBoolViewModelBase(IEditableBool* model) : base(model) { }
     }
 
-    public abstract unsafe class EditableStringViewModelBase : EditableViewModelBase<IEditableString, string>
+    public abstract unsafe class EditableStringViewModelBase : NativeEditableViewModelBase<IEditableString, string>
     {
         protected EditableStringViewModelBase(IEditableString* model) : base(model) { }
     }
