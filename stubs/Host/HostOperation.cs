@@ -32,6 +32,16 @@ public sealed unsafe class HostOperation : IDisposable
 
     public (double X, double Z) PickPoint() => PickedPoints.Dequeue();
 
+    /// <summary>How many of the operation's models have an observer attached.</summary>
+    public int CountObservedModels()
+    {
+        int count = 0;
+        foreach ((IntPtr block, int size) in m_Blocks)
+            if (((ModelSubject*)block)->Observer != null)
+                count++;
+        return count;
+    }
+
     public void Close(bool ok) => DialogResult = ok;
 
     /// <summary>Copies the current values of every model into the defaults.</summary>
