@@ -1,6 +1,6 @@
-// Our native layer: the handle pair under the value editors whose handle classes are named but
-// not held by the first commit (work-offset method, max insert depth type, pass method), and under
-// the double, int, bool and string editors.
+// Our native layer: the handle pair under the work-offset method, max insert depth type and pass
+// method editors, and under the bases that have no handle pair of their own (the double, int,
+// bool and string editors among them).
 using System;
 using NativeLayouts;
 

@@ -10,9 +10,9 @@ using ManagedUI.Shared;
 namespace ManagedUI.Interop
 {
     /// <summary>
-    /// A view model over a host model, as NativeViewModelBase2 and its siblings are, for the view
-    /// models whose base the first commit names but does not hold. A change made by the model
-    /// raises PropertyChanged(changedProperty).
+    /// A view model over a host model, with the members of NativeViewModelBase2 and its siblings,
+    /// for the bases that have no handle pair of their own. A change made by the model raises
+    /// PropertyChanged(changedProperty).
     /// </summary>
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public abstract unsafe class NativeBackedViewModelBase<TModel> : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable

@@ -4,8 +4,8 @@ using MCCoreBase.Interop.Planes;
 
 namespace ManagedUI.Interop
 {
-    // The bases that the first commit names but does not hold, each over its host model and with
-    // the typed Register methods its subclass calls.
+    // Bases of pages and editors, each over its host model and with the typed Register methods its
+    // subclass calls.
 
     public abstract unsafe class ThreadConditionsViewModelBase : NativeBackedViewModelBase<IToolpathLatheThreadCustomConditions>
     {
