@@ -1,5 +1,5 @@
-// Stand-in for the host program: the values a user edits in its models. A setter of Value or
-// IsEnabled stores and notifies the model's observer.
+// Stand-in for the host program: the values a user edits in its models. Each setter stores and
+// notifies the model's observer.
 using System;
 
 public interface IEditable<T>
@@ -15,36 +15,36 @@ public struct IEditableDouble : IEditable<double>
 {
     public ModelSubject Subject;
     private double m_Value;
-    private bool m_IsEnabled;
+    private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
     public double Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
     public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-    public bool IsHardLocked { get; set; }
-    public bool IsSoftLocked { get; set; }
-    public bool HasValue { get; set; }
+    public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+    public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+    public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
 }
 
 public struct IEditableInt : IEditable<int>
 {
     public ModelSubject Subject;
     private int m_Value;
-    private bool m_IsEnabled;
+    private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
     public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
     public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-    public bool IsHardLocked { get; set; }
-    public bool IsSoftLocked { get; set; }
-    public bool HasValue { get; set; }
+    public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+    public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+    public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
 }
 
 public struct IEditableBool : IEditable<bool>
 {
     public ModelSubject Subject;
     private bool m_Value;
-    private bool m_IsEnabled;
+    private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
     public bool Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
     public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-    public bool IsHardLocked { get; set; }
-    public bool IsSoftLocked { get; set; }
-    public bool HasValue { get; set; }
+    public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+    public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+    public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
 }
 
 /// <summary>The text is kept in the model's own memory, up to 255 characters.</summary>
@@ -53,7 +53,7 @@ public unsafe struct IEditableString : IEditable<string>
     public ModelSubject Subject;
     private fixed char m_Text[255];
     private int m_Length;
-    private bool m_IsEnabled;
+    private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
 
     public string Value
     {
@@ -68,7 +68,7 @@ public unsafe struct IEditableString : IEditable<string>
     }
 
     public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-    public bool IsHardLocked { get; set; }
-    public bool IsSoftLocked { get; set; }
-    public bool HasValue { get; set; }
+    public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+    public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+    public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
 }

@@ -153,12 +153,12 @@ public unsafe struct IToolpathLatheSpindleOrigin
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 }
 
@@ -234,12 +234,12 @@ public unsafe struct IToolpathLatheThreadCustomShapeParametric
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 }
 
@@ -318,24 +318,24 @@ public unsafe struct IToolpathLatheThreadCustomRoughMotionControl
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 
     public struct IEditableStepMethod : IEditable<int>
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 }
 
@@ -357,12 +357,12 @@ public unsafe struct IToolpathLatheThreadAccelerationClearance
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 }
 
@@ -377,12 +377,12 @@ public unsafe struct IToolpathLatheThreadOvercut
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 }
 
@@ -409,24 +409,24 @@ public unsafe struct IToolpathLatheThreadMultiStart
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 
     public struct IEditableStartPoint : IEditable<int>
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 }
 
@@ -441,24 +441,24 @@ public unsafe struct IToolpathLatheThreadRetractMotion
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 
     public struct IEditableRetractMethod : IEditable<int>
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 }
 
@@ -499,12 +499,12 @@ public unsafe struct IToolpathLatheThreadCustomConditions
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 }
 
@@ -563,12 +563,12 @@ public unsafe struct IToolpathLatheBAxisGeometryChain
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 }
 
@@ -599,12 +599,12 @@ public unsafe struct IToolpathLatheBAxisBasicMotionControl
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 }
 
@@ -628,12 +628,12 @@ public unsafe struct IToolpathLatheBAxisAdvancedMotionControl
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 }
 
@@ -656,36 +656,36 @@ public unsafe struct IToolpathLatheLead
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 
     public struct IEditableFeedRateType : IEditable<int>
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 
     public struct IEditableFeedRateUnit : IEditable<int>
     {
         public ModelSubject Subject;
         private int m_Value;
-        private bool m_IsEnabled;
+        private bool m_IsEnabled, m_IsHardLocked, m_IsSoftLocked, m_HasValue;
         public int Value { get => m_Value; set { m_Value = value; Subject.Notify(); } }
         public bool IsEnabled { get => m_IsEnabled; set { m_IsEnabled = value; Subject.Notify(); } }
-        public bool IsHardLocked { get; set; }
-        public bool IsSoftLocked { get; set; }
-        public bool HasValue { get; set; }
+        public bool IsHardLocked { get => m_IsHardLocked; set { m_IsHardLocked = value; Subject.Notify(); } }
+        public bool IsSoftLocked { get => m_IsSoftLocked; set { m_IsSoftLocked = value; Subject.Notify(); } }
+        public bool HasValue { get => m_HasValue; set { m_HasValue = value; Subject.Notify(); } }
     }
 }
 

@@ -20,7 +20,6 @@ namespace BriraTro.Interop
             NumberOfDepthCuts = new EditableIntViewModel(model->NumberOfDepthCuts);
             CutDepth = new EditableDoubleViewModel(model->CutDepth);
             StockToLeave = new ToolpathLatheStockToLeaveViewModel(model->StockToLeave);
-            m_CutDirections = (CutDirection[])Enum.GetValues(typeof(CutDirection));
         }
 
         #region Fields

@@ -9,7 +9,10 @@ namespace BriraTro.Interop
     /// </summary>
     public class ToolpathLatheThreadCustomFinishMotionControlViewModel : ToolpathLatheFinishCutViewModel
     {
-        public unsafe ToolpathLatheThreadCustomFinishMotionControlViewModel(IToolpathLatheThreadCustomFinishMotionControl* model) : base(model) { }
+        public unsafe ToolpathLatheThreadCustomFinishMotionControlViewModel(IToolpathLatheThreadCustomFinishMotionControl* model) : base(model)
+        {
+            m_CutDirections = (CutDirection[])System.Enum.GetValues(typeof(CutDirection));
+        }
 
         private bool m_IsDisposed;
 

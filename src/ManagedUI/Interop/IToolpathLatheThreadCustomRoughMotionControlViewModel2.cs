@@ -431,6 +431,7 @@ namespace BriraTro.Interop
       PercentOfToolWidth = new ManagedUI.Interop.EditableDoubleViewModel(model->PercentOfToolWidth);
       CalculateCutDepthBy = new EditableCutDepthMethodViewModel(model->CalculateCutDepthBy);
       MaxFirstPassStepdown = new ManagedUI.Interop.EditableDoubleViewModel(model->MaxFirstPassStepdown);
+      m_CutDirections = (CutDirection[])Enum.GetValues(typeof(CutDirection));
       EnumCalculateStepByCommand = new ManagedUI.Shared.DelegateCommand(value => CalculateStepBy.Value = (StepMethod)Enum.Parse(typeof(StepMethod), (string)value));
       EnumCalculateCutDepthByCommand = new ManagedUI.Shared.DelegateCommand(value => CalculateCutDepthBy.Value = (CutDepthMethod)Enum.Parse(typeof(CutDepthMethod), (string)value));
     }

@@ -9,7 +9,7 @@ namespace ManagedUI.Interop
 {
 	/// <summary>
 	/// Value here is a plain field with no change notification; WorkOffsetMethodViewModel overrides
-	/// it with its own storage.
+	/// it to read and write the native editable.
 	/// </summary>
 	public abstract class EditableValueViewModelBase2 : NativeViewModelBase2, IDisposable
 	{

@@ -250,7 +250,6 @@ namespace BriraTro.Interop
             NumberOfDepthCuts = new ManagedUI.Interop.EditableIntViewModel(model->NumberOfDepthCuts);
             CutDepth = new ManagedUI.Interop.EditableDoubleViewModel(model->CutDepth);
             StockToLeave = new ToolpathLatheStockToLeaveViewModel(model->StockToLeave);
-            m_CutDirections = (CutDirection[])Enum.GetValues(typeof(CutDirection));
         }
 
         public enum CutDirection
