@@ -25,10 +25,10 @@ namespace ManagedUI.Interop
 
     public unsafe CutDepthViewModelBase(global::IToolpathLatheThreadCustomRoughMotionControl.IEditableCutDepthMethod* model)
     {
-        m_spNativeModel = new global::NativeCutDepthModelHandle(model);
-        m_PropertyDestroyers = new List<Delegate>();
-        m_spModelObserverImpl = new global::NativeCutDepthObserverHandle(model);
-        m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeCutDepthValue>(RaisePropertyChanged, "Value"));
+      m_spNativeModel = new global::NativeCutDepthModelHandle(model);
+      m_PropertyDestroyers = new List<Delegate>();
+      m_spModelObserverImpl = new global::NativeCutDepthObserverHandle(model);
+      m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeCutDepthValue>(RaisePropertyChanged, "Value"));
     }
 
     public System.Collections.IEnumerable GetErrors(string propertyName) => null;

@@ -161,10 +161,10 @@ namespace ManagedUI.Interop
 
     public unsafe NativeBackedViewModel3(IToolpathLatheThreadCustomConditions.IEditablePassMethod* model)
     {
-        m_spNativeModel = new NativePassMethodHandle(model);
-        m_PropertyDestroyers = new List<Delegate>();
-        m_spModelObserverImpl = new NativePassObserverHandle(model);
-        m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeModelObserver>(RaisePropertyChanged, "Value"));
+      m_spNativeModel = new NativePassMethodHandle(model);
+      m_PropertyDestroyers = new List<Delegate>();
+      m_spModelObserverImpl = new NativePassObserverHandle(model);
+      m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeModelObserver>(RaisePropertyChanged, "Value"));
     }
 
     public System.Collections.IEnumerable GetErrors(string propertyName) => null;
@@ -414,10 +414,10 @@ namespace ManagedUI.Interop
 
     public unsafe NativeStockViewModelBase(IToolpathLatheStockToLeave* model)
     {
-        m_spNativeModel = new NativeModelHandle4(model);
-        m_PropertyDestroyers = new List<Delegate>();
-        m_spModelObserverImpl = new NativeObserverHandle4(model);
-        m_spModelObserverImpl.reset(NativeRecords.CreateObserver<ati>(RaisePropertyChanged, string.Empty));
+      m_spNativeModel = new NativeModelHandle4(model);
+      m_PropertyDestroyers = new List<Delegate>();
+      m_spModelObserverImpl = new NativeObserverHandle4(model);
+      m_spModelObserverImpl.reset(NativeRecords.CreateObserver<ati>(RaisePropertyChanged, string.Empty));
     }
 
     public virtual bool HasErrors { get; }

@@ -21,10 +21,10 @@ namespace ManagedUI.Interop
 
     public unsafe NotifyingViewModelBase2(global::IToolpathLatheOutput* model)
     {
-        m_spNativeModel = new NativeModelHandle3(model);
-        m_PropertyDestroyers = new List<Delegate>();
-        m_spModelObserverImpl = new NativeObserverHandle3(model);
-        m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeObserverProxy>(RaisePropertyChanged, string.Empty));
+      m_spNativeModel = new NativeModelHandle3(model);
+      m_PropertyDestroyers = new List<Delegate>();
+      m_spModelObserverImpl = new NativeObserverHandle3(model);
+      m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeObserverProxy>(RaisePropertyChanged, string.Empty));
     }
 
     public virtual bool HasErrors { get; }
