@@ -27,6 +27,7 @@ public static unsafe class Program
             dialog.ParametricShape.EnumDefineShapeByCommand.Execute("Trapezoidal");
             dialog.ParametricShape.Trapezoidal.TopWidth.Value = 0.75;
             dialog.RoughMotionControl.EnumCalculateStepByCommand.Execute("Amount");
+            dialog.MiscellaneousValuesOptions.SetToPostValuesCommand.Execute(null);
             dialog.AddCategoryName = "Metric";
             dialog.AddCategoryCommand.Execute(null);
             dialog.LaunchAddPresetCommand.Execute(null);
@@ -41,7 +42,8 @@ public static unsafe class Program
             Console.WriteLine("  ToolCheckPosition: InspectToolAt={0} D.IsEnabled={1}", (ToolpathLatheThreadCustomToolCheckPositionViewModel.Position)model->ToolCheckPosition->InspectToolAt, model->ToolCheckPosition->D->IsEnabled);
             Console.WriteLine("  ParametricShape: ShapeStyle={0} Trapezoidal.TopWidth={1}", (ToolpathLatheThreadCustomShapeParametricViewModel.ShapeStyle)model->ParametricShape->ShapeStyle->Value, model->ParametricShape->Trapezoidal->TopWidth->Value);
             Console.WriteLine("  RoughMotionControl: CalculateStepBy={0}", (ToolpathLatheThreadCustomRoughMotionControlViewModel.StepMethod)model->RoughMotionControl->CalculateStepBy->Value);
-            Console.WriteLine("  ShapeCategories: {0} '{1}' with preset '{2}'", model->ShapeCategories->Count, model->ShapeCategories->GetName(0), model->ShapeCategories->GetPresetName(0, 0));
+            Console.WriteLine("  MiscellaneousValues: Integers[0]={0} Reals[0]={1}", model->MiscellaneousValues->Integers[0]->Value, model->MiscellaneousValues->Reals[0]->Value);
+            Console.WriteLine("  ShapeCategories: {0} '{1}' with preset '{2}'", model->ShapeCategories->Count, model->ShapeCategories->GetName(0), operation.ShapeCategories[0].Presets[0].Name);
             Console.WriteLine("  Dialog result: {0}", operation.DialogResult);
             dialog.LoadDefaultsCommand.Execute(null);
             Console.WriteLine("  After LoadDefaults: StartPosition={0}", model->ThreadParameters->StartPosition->Value);
@@ -54,6 +56,7 @@ public static unsafe class Program
             PrintPages("B-axis contour dialog", dialog);
 
             dialog.GeometryChains.CompensateChainsTo.AssignValueCommand.Execute("Right");
+            operation.PickedChains.Enqueue("Outer contour");
             dialog.GeometryChains.ChainManagerCommand.Execute(null);
             dialog.BasicMotionControl.DefineToolAxisControlBy.AssignValueCommand.Execute("Manual");
             dialog.AdvancedMotionControl.MaximumInsertDepthType.AssignValueCommand.Execute("UseManual");

@@ -64,15 +64,22 @@ public static unsafe class NativeRecords
         return null;
     }
 
+    /// <summary>The flags of an editable, announced after its "Value".</summary>
+    private static readonly string[] s_EditableFlags = { "IsEnabled", "HasValue", "IsHardLocked", "IsSoftLocked" };
+
     /// <summary>
-    /// An observer whose change notice raises PropertyChanged(propertyName) on the view model. The
-    /// GCHandle in its second field keeps the callback until the observer is freed.
+    /// An observer whose change notice raises PropertyChanged(propertyName) on the view model, and
+    /// for an editable ("Value") its flags too. The GCHandle in its second field keeps the callback
+    /// until the observer is freed.
     /// </summary>
     public static T* CreateObserver<T>(Action<string> raisePropertyChanged, string propertyName) where T : unmanaged
     {
         void** observer = (void**)NativeMemory.AllocZeroed((nuint)sizeof(T));
         ((IModelObserver*)observer)->ModelChanged = &OnModelChanged;
-        observer[1] = (void*)GCHandle.ToIntPtr(GCHandle.Alloc((Action)(() => raisePropertyChanged(propertyName))));
+        Action notify = () => raisePropertyChanged(propertyName);
+        if (propertyName == "Value")
+            notify += () => Array.ForEach(s_EditableFlags, raisePropertyChanged);
+        observer[1] = (void*)GCHandle.ToIntPtr(GCHandle.Alloc(notify));
         return (T*)observer;
     }
 

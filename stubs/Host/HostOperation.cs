@@ -1,5 +1,5 @@
 // Stand-in for the host program: an operation built in native memory with plain default values,
-// and the host's own data behind its actions (picked points, dialog result, defaults, chains,
+// and the host's own data behind its actions (picked points and chains, dialog result, defaults,
 // shape categories). It frees everything it built.
 using System;
 using System.Collections.Generic;
@@ -27,6 +27,8 @@ public sealed unsafe class HostOperation : IDisposable
     public (double X, double Z) MachineHome { get; set; }
     public bool? DialogResult { get; private set; }
     public int HelpRequests { get; set; }
+    /// <summary>The chains a user picks in the chain manager, in order; the example or a test queues them.</summary>
+    public Queue<string> PickedChains { get; } = new Queue<string>();
     public List<string> Chains { get; } = new List<string>();
     public List<ShapeCategory> ShapeCategories { get; } = new List<ShapeCategory>();
 
@@ -75,6 +77,14 @@ public sealed unsafe class HostOperation : IDisposable
         m_Allocations.Add((IntPtr)array);
         for (int index = 0; index < items.Length; index++)
             array[index] = items[index];
+        return array;
+    }
+
+    private T* Values<T>(params T[] values) where T : unmanaged
+    {
+        T* array = (T*)NativeMemory.Alloc((nuint)(sizeof(T) * values.Length));
+        m_Allocations.Add((IntPtr)array);
+        values.CopyTo(new Span<T>(array, values.Length));
         return array;
     }
 
@@ -312,6 +322,10 @@ public sealed unsafe class HostOperation : IDisposable
         misc->Integers = op.Pointers(op.Int(0), op.Int(0));
         misc->RealCount = 2;
         misc->Reals = op.Pointers(op.Double(0.0), op.Double(0.0));
+        misc->PostIntegers = op.Values(3, 1);
+        misc->PostReals = op.Values(0.25, 2.0);
+        misc->DefaultIntegers = op.Values(0, 0);
+        misc->DefaultReals = op.Values(0.0, 0.0);
         m->ToolDisplay = op.ToolDisplay();
         op.ThreadManager = m;
         return op;
@@ -396,29 +410,14 @@ public sealed class ShapeCategory
     public List<ShapePreset> Presets { get; } = new List<ShapePreset>();
 }
 
-/// <summary>A saved parametric shape: its name, style and every dimension.</summary>
+/// <summary>A saved parametric shape: its name and style.</summary>
 public sealed unsafe class ShapePreset
 {
     public ShapePreset(string name, IToolpathLatheThreadCustomShapeParametric* shape)
     {
         Name = name;
         Style = shape->ShapeStyle->Value;
-        IToolpathLatheThreadCustomShapeParametricButtress* b = shape->Buttress;
-        IToolpathLatheThreadCustomShapeParametricRope* r = shape->Rope;
-        IToolpathLatheThreadCustomShapeParametricSquare* s = shape->Square;
-        IToolpathLatheThreadCustomShapeParametricTrapezoidal* t = shape->Trapezoidal;
-        IEditableDouble*[] dimensions =
-        {
-            b->LeftAngle, b->RightAngle, b->LeftTopRadius, b->RightTopRadius, b->LeftBottomRadius, b->RightBottomRadius, b->DepthOfThread, b->BottomWidth,
-            r->TopRadius, r->BottomRadius, r->DepthOfThread, r->FlatTopWidth, r->FlatBottomWidth,
-            s->Width, s->Height,
-            t->TopRadius, t->BottomRadius, t->DepthOfThread, t->TopWidth, t->BottomWidth,
-        };
-        Dimensions = new double[dimensions.Length];
-        for (int index = 0; index < dimensions.Length; index++)
-            Dimensions[index] = dimensions[index]->Value;
     }
     public string Name { get; }
     public int Style { get; }
-    public double[] Dimensions { get; }
 }

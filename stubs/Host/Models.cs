@@ -212,6 +212,19 @@ public unsafe struct IToolpathLatheMiscellaneousValues
     public IEditableInt** Integers;
     public int RealCount;
     public IEditableDouble** Reals;
+    public int* PostIntegers, DefaultIntegers;
+    public double* PostReals, DefaultReals;
+    public void SetToPostValues() => CopyIn(PostIntegers, PostReals);
+    public void SetToOperationDefaults() => CopyIn(DefaultIntegers, DefaultReals);
+
+    private void CopyIn(int* integers, double* reals)
+    {
+        for (int index = 0; index < IntegerCount; index++)
+            Integers[index]->Value = integers[index];
+        for (int index = 0; index < RealCount; index++)
+            Reals[index]->Value = reals[index];
+        Subject.Notify();
+    }
 }
 
 public unsafe struct IToolpathLatheThreadOrientation
@@ -547,9 +560,9 @@ public unsafe struct IToolpathLatheBAxisGeometryChain
     public string GetChainName(int index) => HostOperation.From(Operation).Chains[index];
     public void ChainManager()
     {
-        System.Collections.Generic.List<string> chains = HostOperation.From(Operation).Chains;
-        chains.Add("Chain " + (chains.Count + 1));
-        SelectedChainName->Value = chains[chains.Count - 1];
+        HostOperation operation = HostOperation.From(Operation);
+        operation.Chains.Add(operation.PickedChains.Dequeue());
+        SelectedChainName->Value = operation.Chains[operation.Chains.Count - 1];
     }
     public void ChangeAtPoint()
     {
@@ -696,8 +709,6 @@ public unsafe struct IToolpathLatheThreadCustomShapeParametricCategoryCollection
     private System.Collections.Generic.List<ShapeCategory> Categories => HostOperation.From(Operation).ShapeCategories;
     public int Count => Categories.Count;
     public string GetName(int index) => Categories[index].Name;
-    public int GetPresetCount(int index) => Categories[index].Presets.Count;
-    public string GetPresetName(int index, int preset) => Categories[index].Presets[preset].Name;
     public void Add(string name) { Categories.Add(new ShapeCategory { Name = name }); Subject.Notify(); }
     public void Rename(int index, string name) { Categories[index].Name = name; Subject.Notify(); }
     public void Remove(int index) { Categories.RemoveAt(index); Subject.Notify(); }

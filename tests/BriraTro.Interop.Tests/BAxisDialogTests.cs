@@ -23,14 +23,52 @@ namespace BriraTro.Interop.Tests
         }
 
         [Fact]
-        public void GeometryChainsCompensateAndRunTheChainManager()
+        public void LoadDefaultsBringsBackTheSavedValues()
+        {
+            Dialog.SaveDefaultsCommand.Execute(null);
+            Dialog.AdvancedMotionControl.CutTolerance.Value = 0.5;
+            Dialog.LoadDefaultsCommand.Execute(null);
+            Assert.Equal(0.01, Dialog.AdvancedMotionControl.CutTolerance.Value);
+        }
+
+        [Fact]
+        public void GeometryChainsCompensateAndTakeTheChainPickedInTheChainManager()
         {
             Dialog.GeometryChains.CompensateChainsTo.AssignValueCommand.Execute("Right");
+            Operation.PickedChains.Enqueue("Outer contour");
             Dialog.GeometryChains.ChainManagerCommand.Execute(null);
 
             Assert.Equal((int)ToolpathLatheBAxisGeometryChainViewModel.CompensationDirection.Right, Model->GeometryChains->CompensateChainsTo->Value);
-            Assert.Equal("Chain 1", Model->GeometryChains->SelectedChainName->Value);
-            Assert.Equal(new[] { "Chain 1" }, Dialog.GeometryChains.ChainReferences);
+            Assert.Equal("Outer contour", Dialog.GeometryChains.SelectedChainName.Value);
+            Assert.Equal(new[] { "Outer contour" }, Dialog.GeometryChains.ChainReferences);
+        }
+
+        [Fact]
+        public void GeometryChainsHighlightWithFocusAndChangeAtAPickedPoint()
+        {
+            Dialog.GeometryChains.ChainGotFocusCommand.Execute(null);
+            Assert.True(Model->GeometryChains->IsHighlighted);
+            Dialog.GeometryChains.ChainLostFocusCommand.Execute(null);
+            Assert.False(Model->GeometryChains->IsHighlighted);
+
+            Operation.PickedPoints.Enqueue((3.0, -12.0));
+            Dialog.GeometryChains.ChangeAtPointCommand.Execute(null);
+            Assert.Equal(-12.0, Model->GeometryChains->ChangeAtZ);
+        }
+
+        [Fact]
+        public void BasicMotionControlSelectsEntitiesAndEditsTheAxisVector()
+        {
+            ToolpathLatheBAxisBasicMotionControlViewModel page = Dialog.BasicMotionControl;
+            page.ModifySelectionCommand.Execute(null);
+            page.ModifySelectionCommand.Execute(null);
+            Assert.Equal(Model->BasicMotionControl->EntityCount, page.ToolAxisControlEntityReferences.Count);
+            page.ReselectAllCommand.Execute(null);
+            Assert.Equal(Model->BasicMotionControl->EntityCount, page.ToolAxisControlEntityReferences.Count);
+
+            Operation.PickedPoints.Enqueue((1.0, 0.5));
+            page.EditAxisControlVectorCommand.Execute(null);
+            Assert.Equal((1.0, 0.5), (Model->BasicMotionControl->AxisVectorX, Model->BasicMotionControl->AxisVectorZ));
         }
 
         [Fact]
@@ -63,6 +101,16 @@ namespace BriraTro.Interop.Tests
 
             Assert.Equal((int)ToolpathLatheBAxisAdvancedMotionControlViewModel.MaxInsertDepthType.UseManual, Model->AdvancedMotionControl->MaximumInsertDepthType->Value);
             Assert.Equal(0.002, Model->AdvancedMotionControl->CutTolerance->Value);
+        }
+
+        [Fact]
+        public void AdvancedMotionControlEditsAndPreviewsTheInsertDepth()
+        {
+            Dialog.AdvancedMotionControl.ManualEditInsertDepthCommand.Execute(null);
+            Dialog.AdvancedMotionControl.PreviewInsertDepthCommand.Execute(null);
+
+            Assert.Equal(1, Model->AdvancedMotionControl->ManualEdits);
+            Assert.Equal(1, Model->AdvancedMotionControl->Previews);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 
 namespace BriraTro.Interop.Tests
@@ -18,7 +19,12 @@ namespace BriraTro.Interop.Tests
         public void CategoriesAndPresetsFollowTheHostCollection()
         {
             IToolpathLatheThreadCustomShapeParametricCategoryCollection* categories = Model->ShapeCategories;
+            int availabilityChanges = 0;
+            Dialog.LaunchAddPresetCommand.CanExecuteChanged += (sender, e) => availabilityChanges++;
             Assert.False(Dialog.LaunchAddPresetCommand.CanExecute(null));
+            Dialog.EditCategoryCommand.Execute(null);
+            Dialog.DeleteCategoryCommand.Execute(null);
+            Assert.False(Dialog.IsAddCategoryPopupOpen);
 
             Dialog.AddCategoryName = "Fine";
             Dialog.CancelAddCategoryCommand.Execute(null);
@@ -26,8 +32,15 @@ namespace BriraTro.Interop.Tests
 
             Dialog.AddCategoryName = "Fine";
             Dialog.AddCategoryCommand.Execute(null);
-            Assert.Equal(1, categories->Count);
-            Assert.Equal("Fine", Dialog.ShapeCategories[0].Name);
+            Assert.Equal(1, availabilityChanges);
+            Assert.True(Dialog.LaunchAddPresetCommand.CanExecute(null));
+            Dialog.AddCategoryName = "Metric";
+            Dialog.AddCategoryCommand.Execute(null);
+            Dialog.SelectedCategory = Dialog.ShapeCategories[0];
+            Dialog.SaveDefaultsCommand.Execute(null);
+            categories->Add("Acme");
+            Dialog.LoadDefaultsCommand.Execute(null);
+            Assert.Equal(0, Dialog.SelectedCategoryIndex);
             Assert.False(Dialog.IsAddCategoryPopupOpen);
 
             Dialog.EditCategoryCommand.Execute(null);
@@ -35,21 +48,46 @@ namespace BriraTro.Interop.Tests
             Assert.Equal("Fine", Dialog.AddCategoryName);
             Dialog.AddCategoryName = "Coarse";
             Dialog.AddCategoryCommand.Execute(null);
-            Assert.Equal(1, categories->Count);
+            Assert.Equal(3, categories->Count);
             Assert.Equal("Coarse", categories->GetName(0));
+            Assert.Equal("Coarse", Dialog.SelectedCategory.Name);
 
             Dialog.ParametricShape.Name.Value = "M20";
-            Assert.True(Dialog.LaunchAddPresetCommand.CanExecute(null));
             Dialog.LaunchAddPresetCommand.Execute(null);
             Assert.Equal("M20", Dialog.AddPresetName);
             Dialog.AddPresetCommand.Execute(null);
-            Assert.Equal("M20", categories->GetPresetName(0, 0));
-            Assert.Equal(new[] { "M20" }, Dialog.SelectedCategory.Presets);
+            Assert.Equal("M20", Operation.ShapeCategories[0].Presets[0].Name);
+            Assert.Same(Dialog.ShapeCategories[0], Dialog.SelectedCategory);
 
             Dialog.DeleteCategoryCommand.Execute(null);
-            Assert.Equal(0, categories->Count);
-            Assert.Empty(Dialog.ShapeCategories);
+            Dialog.DeleteCategoryCommand.Execute(null);
+            Assert.Equal(2, categories->Count);
+            Assert.Equal(new[] { "Metric", "Acme" }, new[] { Dialog.ShapeCategories[0].Name, Dialog.ShapeCategories[1].Name });
             Assert.Equal(-1, Dialog.SelectedCategoryIndex);
+        }
+
+        [Fact]
+        public void LaunchAddPresetIsAnnouncedUnavailableAfterTheLastCategoryIsDeleted()
+        {
+            Dialog.AddCategoryName = "Fine";
+            Dialog.AddCategoryCommand.Execute(null);
+            int availabilityChanges = 0;
+            Dialog.LaunchAddPresetCommand.CanExecuteChanged += (sender, e) => availabilityChanges++;
+
+            Dialog.DeleteCategoryCommand.Execute(null);
+
+            Assert.Equal(1, availabilityChanges);
+            Assert.False(Dialog.LaunchAddPresetCommand.CanExecute(null));
+        }
+
+        [Fact]
+        public void DeletePresetConfirmationRaisesIsHiddenForSessionOnlyOnChange()
+        {
+            var confirmation = new DeletePresetShapeConfirmationViewModel();
+            List<string> raised = Notices.Raised(confirmation);
+            confirmation.IsHiddenForSession = true;
+            confirmation.IsHiddenForSession = true;
+            Assert.Equal(new[] { "IsHiddenForSession" }, raised);
         }
 
         [Fact]

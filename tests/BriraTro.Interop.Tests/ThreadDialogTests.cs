@@ -46,6 +46,26 @@ namespace BriraTro.Interop.Tests
             Assert.True(Operation.DialogResult);
         }
 
+        [Fact]
+        public void HelpReachesTheHost()
+        {
+            Dialog.HelpCommand.Execute(null);
+            Assert.Equal(1, Operation.HelpRequests);
+        }
+
+        [Fact]
+        public void MiscellaneousValuesSetToThePostsAndToTheOperationsValues()
+        {
+            IToolpathLatheMiscellaneousValues* values = Model->MiscellaneousValues;
+            Dialog.MiscellaneousValuesOptions.SetToPostValuesCommand.Execute(null);
+            Assert.Equal(values->PostIntegers[0], Dialog.MiscellaneousIntegers[0].Value);
+            Assert.Equal(values->PostReals[1], Dialog.MiscellaneousReals[1].Value);
+
+            Dialog.MiscellaneousValuesOptions.SetToOperationDefaultsCommand.Execute(null);
+            Assert.Equal(values->DefaultIntegers[0], Dialog.MiscellaneousIntegers[0].Value);
+            Assert.Equal(values->DefaultReals[1], Dialog.MiscellaneousReals[1].Value);
+        }
+
         [Theory]
         [InlineData(false, true, true, false)]
         [InlineData(false, false, false, true)]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Xunit;
 using static BriraTro.Interop.ToolpathLatheThreadCustomToolCheckPositionViewModel;
 
@@ -54,8 +55,12 @@ namespace BriraTro.Interop.Tests
             Assert.False(page.D.IsEnabled);
             Assert.False(page.Z.IsEnabled);
 
+            List<string> raisedByD = Notices.Raised(page.D);
+            List<string> raisedByZ = Notices.Raised(page.Z);
             page.EnumInspectToolAtCommand.Execute("UserDefined");
             Assert.True(page.D.IsEnabled && page.Z.IsEnabled);
+            Assert.Contains("IsEnabled", raisedByD);
+            Assert.Contains("IsEnabled", raisedByZ);
 
             page.EnumDefineCoordinateInCommand.Execute("D");
             Assert.True(Model->ToolCheckPosition->D->IsEnabled);
@@ -69,6 +74,14 @@ namespace BriraTro.Interop.Tests
             Assert.False(page.D.IsEnabled);
             Assert.False(page.Z.IsEnabled);
             Assert.Equal((int)CoordinateAxis.Z, Model->ToolCheckPosition->DefineCoordinateIn);
+
+            Model->ToolCheckPosition->InspectToolAt = (int)Position.UserDefined;
+            Assert.False(page.D.IsEnabled);
+            Assert.True(page.Z.IsEnabled);
+
+            Operation.PickedPoints.Enqueue((7.0, -4.0));
+            page.SelectToolCheckPositionCommand.Execute(null);
+            Assert.Equal(-4.0, page.Z.Value);
         }
 
         [Fact]

@@ -20,11 +20,13 @@ namespace BriraTro.Interop
             {
                 model->AddCannedText();
                 CannedText = NewItems<CannedTextReferenceViewModel>(model->Count);
+                RaisePropertyChanged("CannedText");
             });
             RemoveCannedTextCommand = new ManagedUI.Shared.DelegateCommand(value =>
             {
                 model->RemoveCannedText();
                 CannedText = NewItems<CannedTextReferenceViewModel>(model->Count);
+                RaisePropertyChanged("CannedText");
             });
         }
 

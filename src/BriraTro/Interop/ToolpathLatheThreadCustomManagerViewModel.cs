@@ -41,6 +41,7 @@ namespace BriraTro.Interop
             CannedTextCoolant = new ToolpathCannedTextViewModel(model->CannedTextCoolant);
             ShapeType = new ToolpathLatheThreadShapeTypeViewModel();
             SetShapeParametricCategories(categories => ShapeCategories = categories, model->ShapeCategories);
+            ((System.Collections.Specialized.INotifyCollectionChanged)ShapeCategories).CollectionChanged += (sender, e) => (LaunchAddPresetCommand as DelegateCommand)?.RaiseCanExecuteChanged();
             ThreadOrientation = new ToolpathLatheThreadOrientationViewModel(model->ThreadOrientation);
             CrossCenterLineCut = new EditableBoolViewModel(model->CrossCenterLineCut);
             ParametricShape = new ToolpathLatheThreadCustomShapeParametricViewModel(model->ParametricShape);
@@ -59,12 +60,15 @@ namespace BriraTro.Interop
             StockClearance = new ToolpathLatheStockClearanceViewModel(model->StockClearance);
             StockUpdate = new ToolpathLatheStockUpdateViewModel(model->StockUpdate);
             CannedText = new ToolpathCannedTextViewModel(model->CannedText);
-            MiscellaneousValuesOptions = new MiscellaneousValuesOptionsViewModel();
+            MiscellaneousValuesOptions = new MiscellaneousValuesOptionsViewModel
+            {
+                SetToPostValuesCommand = new DelegateCommand(value => RawNativeModel->MiscellaneousValues->SetToPostValues()),
+                SetToOperationDefaultsCommand = new DelegateCommand(value => RawNativeModel->MiscellaneousValues->SetToOperationDefaults())
+            };
             MiscellaneousIntegers = NewMiscellaneousIntegers(model->MiscellaneousValues);
             MiscellaneousReals = NewMiscellaneousReals(model->MiscellaneousValues);
             ToolDisplay = new ToolpathLatheToolDisplayViewModel(model->ToolDisplay);
         }
-
 
         // Command related fields
         private ICommand m_SaveDefaultsCommand;
@@ -969,12 +973,24 @@ namespace BriraTro.Interop
         /// <summary>
         /// Gets a value indicating whether the machine is a mill-turn machine, from the operation.
         /// </summary>
-        public unsafe bool IsMillTurnMachine => RawNativeModel->IsMillTurnMachine;
+        public unsafe bool IsMillTurnMachine
+        {
+            get
+            {
+                return RawNativeModel->IsMillTurnMachine;
+            }
+        }
 
         /// <summary>
         /// Gets a value indicating whether the operation takes its coolant from the post.
         /// </summary>
-        public unsafe bool IsUsingCoolantFromPost => RawNativeModel->IsUsingCoolantFromPost;
+        public unsafe bool IsUsingCoolantFromPost
+        {
+            get
+            {
+                return RawNativeModel->IsUsingCoolantFromPost;
+            }
+        }
 
         /// <summary>
         /// Gets a value indicating whether the Coolant From Post is visible
@@ -1989,22 +2005,29 @@ namespace BriraTro.Interop
         }
 
         /// <summary>
-        /// Handles the EditCategory command: opens the popup on the selected category's name.
+        /// Handles the EditCategory command: opens the popup on the selected category's name, if one
+        /// is selected.
         /// </summary>
         private void OnEditCategoryCommand()
         {
-            m_EditingCategoryIndex = SelectedCategoryIndex;
-            AddCategoryName = m_SelectedCategory.Name;
-            IsAddCategoryPopupOpen = true;
+            if (SelectedCategoryIndex >= 0)
+            {
+                m_EditingCategoryIndex = SelectedCategoryIndex;
+                AddCategoryName = m_SelectedCategory.Name;
+                IsAddCategoryPopupOpen = true;
+            }
         }
 
         /// <summary>
-        /// Handles the DeleteCategory command: deletes the selected category.
+        /// Handles the DeleteCategory command: deletes the selected category, if one is selected.
         /// </summary>
         private unsafe void OnDeleteCategoryCommand()
         {
-            m_ShapeCategories.RawNativeModel->Remove(SelectedCategoryIndex);
-            SelectedCategory = null;
+            if (SelectedCategoryIndex >= 0)
+            {
+                m_ShapeCategories.RawNativeModel->Remove(SelectedCategoryIndex);
+                SelectedCategory = null;
+            }
         }
 
         /// <summary>
@@ -2013,9 +2036,7 @@ namespace BriraTro.Interop
         /// </summary>
         private unsafe void OnAddPresetCommand()
         {
-            int selected = SelectedCategoryIndex;
             m_ShapeCategories.RawNativeModel->AddPreset(AddPresetCategoryIndex, AddPresetName, m_ParametricShape.RawNativeModel);
-            SelectedCategory = selected >= 0 ? m_ShapeCategories[selected] : null;
         }
 
         private static unsafe CoolantReferenceViewModelCollection NewCoolant(IToolpathLatheCoolant* coolant)

@@ -1,22 +1,27 @@
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using ManagedUI.Interop;
 
 namespace BriraTro.Interop
 {
     /// <summary>
-    /// One shape category of the dialog: its name and the names of the presets saved in it.
+    /// One shape category of the dialog: its name, which follows the host's category.
     /// </summary>
     public class ToolpathLatheThreadCustomShapeParametricCategoryViewModel : ManagedViewModelBase
     {
-        public ToolpathLatheThreadCustomShapeParametricCategoryViewModel(string name, IList<string> presets)
+        private string m_Name;
+
+        public ToolpathLatheThreadCustomShapeParametricCategoryViewModel(string name)
         {
-            Name = name;
-            Presets = new ReadOnlyCollection<string>(presets);
+            m_Name = name;
         }
 
-        public string Name { get; }
-
-        public ReadOnlyCollection<string> Presets { get; }
+        public string Name
+        {
+            get { return m_Name; }
+            set
+            {
+                m_Name = value;
+                RaisePropertyChanged("Name");
+            }
+        }
     }
 }

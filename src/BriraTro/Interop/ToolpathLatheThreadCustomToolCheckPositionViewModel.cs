@@ -96,8 +96,9 @@ namespace BriraTro.Interop
 			System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
 			list.Add("InspectToolAt");
 			list.Add("DefineCoordinateIn");
-			// Only changes to InspectToolAt or DefineCoordinateIn affect which coordinates are
-			// editable; other names just pass through.
+			list.Add(string.Empty);
+			// Only changes to InspectToolAt or DefineCoordinateIn, or a host change that names
+			// every property, affect which coordinates are editable; other names just pass through.
 			if (list.Contains(propertyName))
 			{
 				EditableDoubleViewModel obj = m_D;

@@ -17,16 +17,19 @@ namespace BriraTro.Interop
             {
                 model->SelectLibraryTool();
                 LatheToolReferences = NewItems<LatheToolReferenceViewModel>(model->ToolCount);
+                RaisePropertyChanged("LatheToolReferences");
             });
             CreateNew3DToolCommand = new ManagedUI.Shared.DelegateCommand(value =>
             {
                 model->CreateNew3DTool();
                 LatheToolReferences = NewItems<LatheToolReferenceViewModel>(model->ToolCount);
+                RaisePropertyChanged("LatheToolReferences");
             });
             CreateNewToolCommand = new ManagedUI.Shared.DelegateCommand(value =>
             {
                 model->CreateNewTool();
                 LatheToolReferences = NewItems<LatheToolReferenceViewModel>(model->ToolCount);
+                RaisePropertyChanged("LatheToolReferences");
             });
             EditToolCommand = new ManagedUI.Shared.DelegateCommand(value => model->EditTool());
             SelectInsertDefinitionCommand = new ManagedUI.Shared.DelegateCommand(value => model->SelectInsertDefinition());

@@ -342,7 +342,7 @@ namespace ManagedUI.Interop
 
         public unsafe ModelObserverHandle(void* model)
         {
-                pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord26>(model);
+            pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord26>(model);
         }
 
         private unsafe void DestroyHandle() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
@@ -645,24 +645,24 @@ namespace ManagedUI.Interop
         }
 
 
-        public bool IsEnabled
+        public unsafe bool IsEnabled
         {
-            get;
-            set;
+            get => RawNativeModel->IsEnabled;
+            set => RawNativeModel->IsEnabled = value;
         }
 
 
-        public bool IsHardLocked
+        public unsafe bool IsHardLocked
         {
-            get;
-            set;
+            get => RawNativeModel->IsHardLocked;
+            set => RawNativeModel->IsHardLocked = value;
         }
 
 
-        public bool IsSoftLocked
+        public unsafe bool IsSoftLocked
         {
-            get;
-            set;
+            get => RawNativeModel->IsSoftLocked;
+            set => RawNativeModel->IsSoftLocked = value;
         }
 
 
@@ -673,10 +673,10 @@ namespace ManagedUI.Interop
         }
 
 
-        public bool HasValue
+        public unsafe bool HasValue
         {
-            get;
-            set;
+            get => RawNativeModel->HasValue;
+            set => RawNativeModel->HasValue = value;
         }
 
         [HandleProcessCorruptedStateExceptions]
@@ -811,7 +811,7 @@ namespace ManagedUI.Interop
 
         public unsafe EditableStartPointHandle(global::IToolpathLatheThreadMultiStart.IEditableStartPoint* model)
         {
-                pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord79>(model);
+            pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord79>(model);
         }
 
         private unsafe void DestroyHandle() => pPtr = NativeRecords.FreeModelRecord(pPtr);
@@ -877,7 +877,7 @@ namespace ManagedUI.Interop
 
         public unsafe StartPointObserverHandle(void* model)
         {
-                pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord27>(model);
+            pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord27>(model);
         }
 
         private unsafe void DestroyHandle() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
@@ -1173,24 +1173,24 @@ namespace ManagedUI.Interop
         }
 
 
-        public bool IsEnabled
+        public unsafe bool IsEnabled
         {
-            get;
-            set;
+            get => RawNativeModel->IsEnabled;
+            set => RawNativeModel->IsEnabled = value;
         }
 
 
-        public bool IsHardLocked
+        public unsafe bool IsHardLocked
         {
-            get;
-            set;
+            get => RawNativeModel->IsHardLocked;
+            set => RawNativeModel->IsHardLocked = value;
         }
 
 
-        public bool IsSoftLocked
+        public unsafe bool IsSoftLocked
         {
-            get;
-            set;
+            get => RawNativeModel->IsSoftLocked;
+            set => RawNativeModel->IsSoftLocked = value;
         }
 
 
@@ -1201,10 +1201,10 @@ namespace ManagedUI.Interop
         }
 
 
-        public bool HasValue
+        public unsafe bool HasValue
         {
-            get;
-            set;
+            get => RawNativeModel->HasValue;
+            set => RawNativeModel->HasValue = value;
         }
 
         [HandleProcessCorruptedStateExceptions]

@@ -67,13 +67,13 @@ namespace ManagedUI.Interop
         }
 
         /// <summary>
-        /// These flags are plain auto-properties with no notification or native sync.
+        /// These flags read and write the host editable.
         /// </summary>
-        public bool IsEnabled { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
-        public bool IsHardLocked { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
-        public bool IsSoftLocked { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
+        public unsafe bool IsEnabled { [return: MarshalAs(UnmanagedType.U1)] get => RawNativeModel->IsEnabled; [param: MarshalAs(UnmanagedType.U1)] set => RawNativeModel->IsEnabled = value; }
+        public unsafe bool IsHardLocked { [return: MarshalAs(UnmanagedType.U1)] get => RawNativeModel->IsHardLocked; [param: MarshalAs(UnmanagedType.U1)] set => RawNativeModel->IsHardLocked = value; }
+        public unsafe bool IsSoftLocked { [return: MarshalAs(UnmanagedType.U1)] get => RawNativeModel->IsSoftLocked; [param: MarshalAs(UnmanagedType.U1)] set => RawNativeModel->IsSoftLocked = value; }
         public bool HasSyntaxError { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
-        public bool HasValue { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
+        public unsafe bool HasValue { [return: MarshalAs(UnmanagedType.U1)] get => RawNativeModel->HasValue; [param: MarshalAs(UnmanagedType.U1)] set => RawNativeModel->HasValue = value; }
 
         [HandleProcessCorruptedStateExceptions]
         protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

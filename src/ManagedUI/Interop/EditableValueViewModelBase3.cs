@@ -65,15 +65,15 @@ namespace ManagedUI.Interop
 
         #region Members
         /// <summary> Attribute Accessor </summary>  
-        public bool IsEnabled { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
+        public unsafe bool IsEnabled { [return: MarshalAs(UnmanagedType.U1)] get => RawNativeModel->IsEnabled; [param: MarshalAs(UnmanagedType.U1)] set => RawNativeModel->IsEnabled = value; }
         /// <summary> Attribute Accessor </summary>  
-        public bool IsHardLocked { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
+        public unsafe bool IsHardLocked { [return: MarshalAs(UnmanagedType.U1)] get => RawNativeModel->IsHardLocked; [param: MarshalAs(UnmanagedType.U1)] set => RawNativeModel->IsHardLocked = value; }
         /// <summary> Attribute Accessor </summary>  
-        public bool IsSoftLocked { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
+        public unsafe bool IsSoftLocked { [return: MarshalAs(UnmanagedType.U1)] get => RawNativeModel->IsSoftLocked; [param: MarshalAs(UnmanagedType.U1)] set => RawNativeModel->IsSoftLocked = value; }
         /// <summary> Attribute Accessor </summary>  
         public bool HasSyntaxError { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
         /// <summary> Attribute Accessor </summary>  
-        public bool HasValue { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
+        public unsafe bool HasValue { [return: MarshalAs(UnmanagedType.U1)] get => RawNativeModel->HasValue; [param: MarshalAs(UnmanagedType.U1)] set => RawNativeModel->HasValue = value; }
         #endregion
     }
 }

@@ -275,31 +275,31 @@ namespace ManagedUI.Interop
       set { m_Value = value; }
     }
 
-    public bool IsEnabled
+    public unsafe bool IsEnabled
     {
       [return: MarshalAs(UnmanagedType.U1)]
-      get;
+      get => RawNativeModel->IsEnabled;
 
       [param: MarshalAs(UnmanagedType.U1)]
-      set;
+      set => RawNativeModel->IsEnabled = value;
     }
 
-    public bool IsHardLocked
+    public unsafe bool IsHardLocked
     {
       [return: MarshalAs(UnmanagedType.U1)]
-      get;
+      get => RawNativeModel->IsHardLocked;
 
       [param: MarshalAs(UnmanagedType.U1)]
-      set;
+      set => RawNativeModel->IsHardLocked = value;
     }
 
-    public bool IsSoftLocked
+    public unsafe bool IsSoftLocked
     {
       [return: MarshalAs(UnmanagedType.U1)]
-      get;
+      get => RawNativeModel->IsSoftLocked;
 
       [param: MarshalAs(UnmanagedType.U1)]
-      set;
+      set => RawNativeModel->IsSoftLocked = value;
     }
 
     public bool HasSyntaxError
@@ -311,13 +311,13 @@ namespace ManagedUI.Interop
       set;
     }
 
-    public bool HasValue
+    public unsafe bool HasValue
     {
       [return: MarshalAs(UnmanagedType.U1)]
-      get;
+      get => RawNativeModel->HasValue;
 
       [param: MarshalAs(UnmanagedType.U1)]
-      set;
+      set => RawNativeModel->HasValue = value;
     }
   }
 

@@ -24,19 +24,19 @@ namespace ManagedUI.Interop
 			set { m_Value = value; }
 		}
 		
-		public bool IsEnabled {
-			get;
-			set;
+		public unsafe bool IsEnabled {
+			get => RawNativeModel->IsEnabled;
+			set => RawNativeModel->IsEnabled = value;
 		}
 		
-		public bool IsHardLocked {
-			get;
-			set;
+		public unsafe bool IsHardLocked {
+			get => RawNativeModel->IsHardLocked;
+			set => RawNativeModel->IsHardLocked = value;
 		}
 		
-		public bool IsSoftLocked {
-			get;
-			set;
+		public unsafe bool IsSoftLocked {
+			get => RawNativeModel->IsSoftLocked;
+			set => RawNativeModel->IsSoftLocked = value;
 		}
 		
 		public bool HasSyntaxError {
@@ -44,9 +44,9 @@ namespace ManagedUI.Interop
 			set;
 		}
 		
-		public bool HasValue {
-			get;
-			set;
+		public unsafe bool HasValue {
+			get => RawNativeModel->HasValue;
+			set => RawNativeModel->HasValue = value;
 		}
 		
 		[DisplayName ("EnterKey")]

@@ -55,28 +55,28 @@ namespace ManagedUI.Interop
 			}
 		}
 
-		public bool IsEnabled
+		public unsafe bool IsEnabled
 		{
 			[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-			get;
+			get => RawNativeModel->IsEnabled;
 			[param: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-			set;
+			set => RawNativeModel->IsEnabled = value;
 		}
 
-		public bool IsHardLocked
+		public unsafe bool IsHardLocked
 		{
 			[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-			get;
+			get => RawNativeModel->IsHardLocked;
 			[param: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-			set;
+			set => RawNativeModel->IsHardLocked = value;
 		}
 
-		public bool IsSoftLocked
+		public unsafe bool IsSoftLocked
 		{
 			[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-			get;
+			get => RawNativeModel->IsSoftLocked;
 			[param: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-			set;
+			set => RawNativeModel->IsSoftLocked = value;
 		}
 
 		public bool HasSyntaxError
@@ -87,12 +87,12 @@ namespace ManagedUI.Interop
 			set;
 		}
 
-		public bool HasValue
+		public unsafe bool HasValue
 		{
 			[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-			get;
+			get => RawNativeModel->HasValue;
 			[param: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-			set;
+			set => RawNativeModel->HasValue = value;
 		}
 
 		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]

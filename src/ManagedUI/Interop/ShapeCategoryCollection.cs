@@ -5,8 +5,8 @@ using BriraTro.Interop;
 namespace ManagedUI.Interop
 {
     /// <summary>
-    /// The shape categories of the host's collection, one item per category with the names of the
-    /// presets saved in it. The items are built anew whenever the host's collection changes.
+    /// The shape categories of the host's collection, one item per category, kept in step with the
+    /// host's collection.
     /// </summary>
     public unsafe class ShapeCategoryCollection : ReadOnlyObservableCollection<ToolpathLatheThreadCustomShapeParametricCategoryViewModel>, IDisposable
     {
@@ -32,16 +32,24 @@ namespace ManagedUI.Interop
 
         public IToolpathLatheThreadCustomShapeParametricCategoryCollection* RawNativeModel => m_spWrapping.@get();
 
+        /// <summary>
+        /// Brings the items in line with the host's categories in place, so an item that stays
+        /// (and a selection that holds it) outlives the change.
+        /// </summary>
         private void Refresh()
         {
             IToolpathLatheThreadCustomShapeParametricCategoryCollection* collection = RawNativeModel;
-            RemoveItems();
+            while (m_Items.Count > collection->Count)
+            {
+                m_Items[m_Items.Count - 1].Dispose();
+                m_Items.RemoveAt(m_Items.Count - 1);
+            }
             for (int index = 0; index < collection->Count; index++)
             {
-                string[] presets = new string[collection->GetPresetCount(index)];
-                for (int preset = 0; preset < presets.Length; preset++)
-                    presets[preset] = collection->GetPresetName(index, preset);
-                m_Items.Add(new ToolpathLatheThreadCustomShapeParametricCategoryViewModel(collection->GetName(index), presets));
+                if (index < m_Items.Count)
+                    m_Items[index].Name = collection->GetName(index);
+                else
+                    m_Items.Add(new ToolpathLatheThreadCustomShapeParametricCategoryViewModel(collection->GetName(index)));
             }
         }
 

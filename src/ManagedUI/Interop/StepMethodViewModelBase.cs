@@ -50,17 +50,17 @@ namespace ManagedUI.Interop
         }
 
         /// <summary>
-        /// Plain flags with no change notification, so bindings do not refresh when they change.
+        /// The flags read and write the host editable; its observer announces their changes.
         /// </summary>
-        public bool IsEnabled { get; set; }
+        public unsafe bool IsEnabled { get => RawNativeModel->IsEnabled; set => RawNativeModel->IsEnabled = value; }
 
-        public bool IsHardLocked { get; set; }
+        public unsafe bool IsHardLocked { get => RawNativeModel->IsHardLocked; set => RawNativeModel->IsHardLocked = value; }
 
-        public bool IsSoftLocked { get; set; }
+        public unsafe bool IsSoftLocked { get => RawNativeModel->IsSoftLocked; set => RawNativeModel->IsSoftLocked = value; }
 
         public bool HasSyntaxError { get; set; }
 
-        public bool HasValue { get; set; }
+        public unsafe bool HasValue { get => RawNativeModel->HasValue; set => RawNativeModel->HasValue = value; }
 
 
         [HandleProcessCorruptedStateExceptions]

@@ -16,6 +16,13 @@ namespace ManagedUI.Interop
 	public partial class ValidatedNativeViewModel : 
 		global::System.ComponentModel.INotifyPropertyChanged, global::System.ComponentModel.INotifyDataErrorInfo, global::System.IDisposable
 	{
+		public unsafe ValidatedNativeViewModel (global::IToolpathLatheBAxisGeometryChain.IEditableCompensationDirection* model)
+		{
+			m_spNativeModel = new global::NativeModelHandle2 (model);
+			m_spModelObserverImpl = new global::NativeObserverHandle2 (model);
+			m_spModelObserverImpl.reset (NativeRecords.CreateObserver<CompensationDirectionObserver> (RaisePropertyChanged, "Value"));
+		}
+
 		#region IModelObserver Service Requirements
 
 		/// <summary>
@@ -164,6 +171,8 @@ namespace ManagedUI.Interop
 			raise_ErrorsChanged( this, new global::System.ComponentModel.DataErrorsChangedEventArgs( propertyName ) );
 		}
 
+		public System.Collections.IEnumerable GetErrors (string propertyName) => null;
+
 		#endregion
 
 		#region Native Model Access
@@ -251,15 +260,6 @@ namespace ManagedUI.Interop
 		/// </summary>
 		protected readonly global::NativeModelHandle2 m_spNativeModel;
 		private readonly global::NativeObserverHandle2 m_spModelObserverImpl;
-
-		public unsafe ValidatedNativeViewModel (global::IToolpathLatheBAxisGeometryChain.IEditableCompensationDirection* model)
-		{
-			m_spNativeModel = new global::NativeModelHandle2 (model);
-			m_spModelObserverImpl = new global::NativeObserverHandle2 (model);
-			m_spModelObserverImpl.reset (NativeRecords.CreateObserver<CompensationDirectionObserver> (RaisePropertyChanged, "Value"));
-		}
-
-		public System.Collections.IEnumerable GetErrors (string propertyName) => null;
 		private bool m_IsDisposed;
 
 		#endregion

@@ -30,6 +30,13 @@ namespace ManagedUI.Shared
             m_Execute(parameter);
         }
 
+        public void RaiseCanExecuteChanged()
+        {
+            EventHandler handler = CanExecuteChanged;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
+        }
+
         public void Dispose()
         {
             m_Execute = null;

@@ -256,14 +256,14 @@ namespace BriraTro.Interop.Toolpath.BAxis
         private ToolpathAxisCombinationViewModel             m_AxisCombination;
         private ToolpathLatheSpindleOriginViewModel          m_SpindleOrigin;
         private ToolpathLatheToolOrientationOnMachineViewModel m_ToolOrientationOnMachine;
-        private ToolpathLatheToolViewModel          m_ToolSelection;
+        private ToolpathLatheToolViewModel                   m_ToolSelection;
         private ToolpathLatheToolDataViewModel               m_ToolData;
         private ToolpathLatheFeedsAndSpeedsViewModel          m_FeedsAndSpeeds;
         private EditableIntViewModel                         m_MaxSpindleSpeed;
         private ToolpathLatheReferencePointViewModel         m_ApproachReferencePoint;
         private ToolpathLatheReferencePointViewModel         m_RetractReferencePoint;
         private ToolpathLatheOutputViewModel                 m_Output;
-        private ToolpathLatheCommentViewModel                     m_OperationComment;
+        private ToolpathLatheCommentViewModel                m_OperationComment;
         private ToolpathLatheBAxisGeometryChainViewModel     m_GeometryChains;
         private ToolpathLatheStockToLeaveViewModel           m_StockToLeave;
         private ToolpathLatheLeadViewModel                   m_LeadIn;
