@@ -53,10 +53,12 @@ namespace BriraTro.Interop.Tests
             Assert.Equal("Coarse", Dialog.SelectedCategory.Name);
 
             Dialog.ParametricShape.Name.Value = "M20";
+            Dialog.ParametricShape.EnumDefineShapeByCommand.Execute("Square");
             Dialog.LaunchAddPresetCommand.Execute(null);
             Assert.Equal("M20", Dialog.AddPresetName);
             Dialog.AddPresetCommand.Execute(null);
             Assert.Equal("M20", Operation.ShapeCategories[0].Presets[0].Name);
+            Assert.Equal((int)ToolpathLatheThreadCustomShapeParametricViewModel.ShapeStyle.Square, Operation.ShapeCategories[0].Presets[0].Style);
             Assert.Same(Dialog.ShapeCategories[0], Dialog.SelectedCategory);
 
             Dialog.DeleteCategoryCommand.Execute(null);

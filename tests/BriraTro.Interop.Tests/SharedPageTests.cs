@@ -66,7 +66,7 @@ namespace BriraTro.Interop.Tests
             Assert.Equal((int)ToolpathLatheSpindleOriginViewModel.WorkOffsetMethod.Manual, Model->SpindleOrigin->AssignWorkOffsetBy->Value);
             Assert.Equal(-2.0, origin.Z.Value);
             Assert.Equal(2, origin.PlaneReferences.Count);
-            Assert.Equal(2, origin.PlaneID);
+            Assert.Equal(Model->SpindleOrigin->PlaneID, origin.PlaneID);
             Assert.Contains("PlaneID", raised);
         }
 

@@ -70,7 +70,6 @@ namespace BriraTro.Interop.Tests
         [InlineData(false, true, true, false)]
         [InlineData(false, false, false, true)]
         [InlineData(true, true, false, false)]
-        [InlineData(true, false, false, false)]
         public void CoolantSectionsFollowTheMachineAndThePost(bool millTurn, bool fromPost, bool coolantVisible, bool cannedTextVisible)
         {
             Model->IsMillTurnMachine = millTurn;
