@@ -561,8 +561,9 @@ public unsafe struct IToolpathLatheBAxisGeometryChain
     public void ChainManager()
     {
         HostOperation operation = HostOperation.From(Operation);
-        operation.Chains.Add(operation.PickedChains.Dequeue());
-        SelectedChainName->Value = operation.Chains[operation.Chains.Count - 1];
+        string chain = operation.PickedChains.Dequeue();
+        operation.Chains.Add(chain);
+        SelectedChainName->Value = chain;
     }
     public void ChangeAtPoint()
     {

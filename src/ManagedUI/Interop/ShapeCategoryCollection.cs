@@ -39,11 +39,7 @@ namespace ManagedUI.Interop
         private void Refresh()
         {
             IToolpathLatheThreadCustomShapeParametricCategoryCollection* collection = RawNativeModel;
-            while (m_Items.Count > collection->Count)
-            {
-                m_Items[m_Items.Count - 1].Dispose();
-                m_Items.RemoveAt(m_Items.Count - 1);
-            }
+            RemoveItems(collection->Count);
             for (int index = 0; index < collection->Count; index++)
             {
                 if (index < m_Items.Count)
@@ -53,11 +49,14 @@ namespace ManagedUI.Interop
             }
         }
 
-        private void RemoveItems()
+        /// <summary>Disposes and removes the items past the first count.</summary>
+        private void RemoveItems(int count)
         {
-            foreach (ToolpathLatheThreadCustomShapeParametricCategoryViewModel item in this)
-                item.Dispose();
-            m_Items.Clear();
+            while (m_Items.Count > count)
+            {
+                m_Items[m_Items.Count - 1].Dispose();
+                m_Items.RemoveAt(m_Items.Count - 1);
+            }
         }
 
         /// <summary>
@@ -70,7 +69,7 @@ namespace ManagedUI.Interop
                 return;
             m_IsDisposed = true;
             m_spCollectionObserver.Dispose();
-            RemoveItems();
+            RemoveItems(0);
             m_spWrapping.reset();
             m_spWrapping.Dispose();
             GC.SuppressFinalize(this);
