@@ -16,7 +16,8 @@ public sealed partial class CollectionObserverHandle : IDisposable
   [SpecialName]
   public unsafe CollectionObserverHandle op_Assign(NativeCollectionProxy* ptr)
   {
-    // Same pattern as the constructor: the 16-byte record is freed only when kjs throws.
+    // Same pattern as the constructor: the 16-byte record is freed only when kjs throws; the
+    // previous record is freed once the new one is made.
     RawRecord99* record = (RawRecord99*)Module1.@new(16ul);
     RawRecord99* releaseState;
     bool ok = false;
@@ -30,6 +31,7 @@ public sealed partial class CollectionObserverHandle : IDisposable
       if (!ok)
         Module1.delete(record, 16ul);
     }
+    DestroyNative();
     pPtr = releaseState;
     GC.KeepAlive(this);
     return this;

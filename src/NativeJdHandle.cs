@@ -62,6 +62,7 @@ public sealed partial class NativeJdHandle : IDisposable
       if (!ok)
         Module1.delete(record, 16ul);
     }
+    DestroyNative();
     pPtr = releaseState;
     GC.KeepAlive(this);
     return this;

@@ -39,13 +39,15 @@ namespace BriraTro.Interop
         private IEnumerable<CannedTextReferenceViewModel.NCLocation> m_NCLocations;
 
         /// <summary>
-        /// Only the flag is set. The canned text collections, the view and the commands are not
-        /// disposed here, so whoever supplies them must release them.
+        /// The commands are disposed here. The canned text collections and the view are not, so
+        /// whoever supplies them must release them.
         /// </summary>
         void Cleanup()
         {
             if (m_IsDisposed) return;
 
+            (addCannedTextCommand as IDisposable)?.Dispose();
+            (removeCannedTextCommand as IDisposable)?.Dispose();
             m_IsDisposed = true;
         }
 

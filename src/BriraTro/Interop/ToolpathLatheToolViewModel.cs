@@ -45,13 +45,17 @@ namespace BriraTro.Interop
         private bool m_IsDisposed;
 
         /// <summary>
-        /// Only the flag is set. Commands are released only when they are replaced, and ToolSlot
-        /// and LatheToolReferences are not released here.
+        /// The commands are released through their setters; the base releases ToolSlot.
         /// </summary>
         void Cleanup()
         {
             if (m_IsDisposed) return;
 
+            SelectLibraryToolCommand = null;
+            CreateNew3DToolCommand = null;
+            CreateNewToolCommand = null;
+            EditToolCommand = null;
+            SelectInsertDefinitionCommand = null;
             m_IsDisposed = true;
         }
 
