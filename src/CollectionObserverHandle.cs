@@ -16,20 +16,20 @@ public sealed partial class CollectionObserverHandle : IDisposable
   [SpecialName]
   public unsafe CollectionObserverHandle op_Assign(NativeCollectionProxy* ptr)
   {
-    // Same pattern as the constructor: the 16-byte record is freed only when kjs throws; the
-    // previous record is freed once the new one is made.
-    RawRecord99* record = (RawRecord99*)Module1.@new(16ul);
+    // Same pattern as the constructor: the 16-byte record is freed only when
+    // SetCollectionObserverRecord throws; the previous record is freed once the new one is made.
+    RawRecord99* record = (RawRecord99*)NativeFunctions.@new(16ul);
     RawRecord99* releaseState;
     bool ok = false;
     try
     {
-      releaseState = record != null ? Module1.kjs(record, ptr) : null;
+      releaseState = record != null ? NativeFunctions.SetCollectionObserverRecord(record, ptr) : null;
       ok = true;
     }
     finally
     {
       if (!ok)
-        Module1.delete(record, 16ul);
+        NativeFunctions.delete(record, 16ul);
     }
     DestroyNative();
     pPtr = releaseState;
@@ -47,12 +47,12 @@ public sealed partial class CollectionObserverHandle : IDisposable
   }
 
   /// <summary>
-  /// Replaces the observed pointer in place through the native knu call instead of allocating a new
-  /// record.
+  /// Replaces the observed pointer in place through the native ResetCollectionObserver call
+  /// instead of allocating a new record.
   /// </summary>
   public unsafe void reset(NativeCollectionProxy* ptr)
   {
-    Module1.knu(pPtr, ptr);
+    NativeFunctions.ResetCollectionObserver(pPtr, ptr);
     GC.KeepAlive(this);
   }
 

@@ -38,7 +38,7 @@ public sealed partial class EditableStepMethodNativeHandle : IDisposable
     /// </summary>
     public unsafe void reset()
     {
-        Module1.mdx(this.pPtr);
+        NativeFunctions.ResetStepMethodModel(this.pPtr);
         GC.KeepAlive(this);
     }
 

@@ -43,7 +43,7 @@ public sealed partial class ModelObserverHandle2 : IDisposable
     /// </summary>
     public unsafe void reset(ManagedUI.Interop.NativeModelListener* ptr)
     {
-        Module1.nzh(this.pPtr, ptr);
+        NativeFunctions.ResetRoughMotionControlObserver(this.pPtr, ptr);
         GC.KeepAlive(this);
     }
 }

@@ -38,7 +38,7 @@ public sealed unsafe partial class NativeCustomManagerHandle : global::System.ID
     public void reset()
     {
         // Passes the holder to native code; the object stays reachable until that call returns.
-        Module1.mfm(this.pPtr);
+        NativeFunctions.ResetCustomManagerModel(this.pPtr);
         global::System.GC.KeepAlive(this);
     }
 

@@ -10,20 +10,20 @@ unsafe public sealed partial class NativeHandle : IDisposable
 		pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord38>(model);
 	}
 
-	private unsafe void riz() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+	private unsafe void DestroyNative() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
 
-	private void riy() => riz();
+	private void FinalizeNative() => DestroyNative();
 
 	[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
 	protected void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 	{
-		// Explicit disposal takes the riz path and returns early; only the finalization path
-		// reaches riy.
+		// Explicit disposal takes the DestroyNative path and returns early; only the finalization
+		// path reaches FinalizeNative.
 		if (disposing) {
-			riz();
+			DestroyNative();
 			return;
 		}
-		riy();
+		FinalizeNative();
 	}
 
 	public void Dispose()
@@ -37,7 +37,7 @@ unsafe public sealed partial class NativeHandle : IDisposable
 
 	public void reset(ManagedUI.Interop.NativeSourceDescriptor* ptr)
 	{
-		Module1.omi(pPtr, ptr);
+		NativeFunctions.ResetSourceDescriptorObserver(pPtr, ptr);
 		// Keeps this wrapper alive until the native reset returns, since only the raw pointer
 		// field is passed and the object itself is not otherwise referenced.
 		GC.KeepAlive(this);
@@ -54,18 +54,18 @@ unsafe public sealed partial class NativeSession : IDisposable
 		pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord30>(model);
 	}
 
-	private unsafe void rjz() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+	private unsafe void DestroyNative() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
 
-	private void rjy() => rjz();
+	private void FinalizeNative() => DestroyNative();
 
 	[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
 	protected void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 	{
 		if (disposing) {
-			rjz();
+			DestroyNative();
 			return;
 		}
-		rjy();
+		FinalizeNative();
 	}
 
 	public void Dispose()
@@ -77,7 +77,7 @@ unsafe public sealed partial class NativeSession : IDisposable
 
 	public void reset(ManagedUI.Interop.NativeTargetDescriptor* ptr)
 	{
-		Module1.oii(pPtr, ptr);
+		NativeFunctions.ResetTargetDescriptorObserver(pPtr, ptr);
 		GC.KeepAlive(this);
 	}
 

@@ -36,12 +36,12 @@ public sealed partial class NativeModelHandle3 : IDisposable
   }
 
   /// <summary>
-  /// Releases the held model through ktg while keeping the record, so the pointer read afterwards
-  /// is not usable.
+  /// Releases the held model through ResetOutputModel while keeping the record, so the pointer
+  /// read afterwards is not usable.
   /// </summary>
   public unsafe void reset()
   {
-    Module1.ktg(pPtr);
+    NativeFunctions.ResetOutputModel(pPtr);
     GC.KeepAlive(this);
   }
 

@@ -12,9 +12,9 @@ public sealed partial class NativeModelHandle4 : IDisposable
     pPtr = NativeRecords.NewModelRecord<RawRecord56>(model);
   }
 
-  private unsafe void qvy() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+  private unsafe void DestroyNative() => pPtr = NativeRecords.FreeModelRecord(pPtr);
 
-  private void qvx() => qvy();
+  private void FinalizeNative() => DestroyNative();
 
   public unsafe IToolpathLatheStockToLeave* GetNativeStock()
   {
@@ -37,7 +37,7 @@ public sealed partial class NativeModelHandle4 : IDisposable
   /// </summary>
   public unsafe void reset()
   {
-    Module1.lmd(pPtr);
+    NativeFunctions.ResetStockToLeaveModel(pPtr);
     GC.KeepAlive(this);
   }
 
@@ -47,11 +47,11 @@ public sealed partial class NativeModelHandle4 : IDisposable
     bool flag = disposing;
     if (flag)
     {
-      qvy();
+      DestroyNative();
     }
     else
     {
-      qvx();
+      FinalizeNative();
     }
   }
 

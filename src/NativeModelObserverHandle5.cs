@@ -21,7 +21,7 @@ public sealed unsafe partial class NativeModelObserverHandle5 : global::System.I
     {
         // Reconnects the native holder to the given callback; the object is kept alive until
         // native code returns.
-        Module1.mto(this.pPtr, a_pPtr);
+        NativeFunctions.ResetCustomManagerObserver(this.pPtr, a_pPtr);
         global::System.GC.KeepAlive(this);
     }
 

@@ -19,8 +19,8 @@ public sealed partial class NativeModelProxyHandle : IDisposable
 
   public unsafe void reset(NativeModelProxy* ptr)
   {
-    // Rebinds the model proxy record in place via kvx.
-    Module1.kvx(pPtr, ptr);
+    // Rebinds the model proxy record in place via ResetModelProxyObserver.
+    NativeFunctions.ResetModelProxyObserver(pPtr, ptr);
     GC.KeepAlive(this);
   }
 

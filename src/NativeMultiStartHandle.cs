@@ -19,7 +19,7 @@ public sealed partial class NativeMultiStartHandle : global::System.IDisposable
 
 	public unsafe void reset()
 	{
-		Module1.ReleaseThreadMultiStart(this.pPtr);
+		NativeFunctions.ReleaseThreadMultiStart(this.pPtr);
 		global::System.GC.KeepAlive(this);
 	}
 

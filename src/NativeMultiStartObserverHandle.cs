@@ -5,7 +5,7 @@ public sealed partial class NativeMultiStartObserverHandle : global::System.IDis
 {
 	public unsafe void reset(NativeMultiStartObserverCallbacks* ptr)
 	{
-		Module1.ResetThreadMultiStartObserver(this.pPtr, ptr);
+		NativeFunctions.ResetThreadMultiStartObserver(this.pPtr, ptr);
 		global::System.GC.KeepAlive(this);
 	}
 

@@ -19,8 +19,8 @@ public sealed partial class NativeObserverHandle3 : IDisposable
 
   public unsafe void reset(NativeObserverProxy* ptr)
   {
-    // Rebinds the observer record in place via ktr.
-    Module1.ktr(pPtr, ptr);
+    // Rebinds the observer record in place via ResetOutputObserver.
+    NativeFunctions.ResetOutputObserver(pPtr, ptr);
     GC.KeepAlive(this);
   }
 

@@ -12,9 +12,9 @@ public sealed partial class NativeObserverHandle4 : IDisposable
     pPtr = NativeRecords.NewObserverRecord<NativeRecord04>(model);
   }
 
-  private unsafe void qwa() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+  private unsafe void DestroyNative() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
 
-  private void qvz() => qwa();
+  private void FinalizeNative() => DestroyNative();
 
   [HandleProcessCorruptedStateExceptions]
   protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -22,11 +22,11 @@ public sealed partial class NativeObserverHandle4 : IDisposable
     bool flag = disposing;
     if (flag)
     {
-      qwa();
+      DestroyNative();
     }
     else
     {
-      qvz();
+      FinalizeNative();
     }
   }
 
@@ -40,9 +40,9 @@ public sealed partial class NativeObserverHandle4 : IDisposable
   /// <summary>
   /// Replaces the observed pointer in the native record.
   /// </summary>
-  public unsafe void reset(ManagedUI.Interop.ati* ptr)
+  public unsafe void reset(ManagedUI.Interop.StockToLeaveObserver* ptr)
   {
-    Module1.osi(pPtr, ptr);
+    NativeFunctions.ResetStockToLeaveObserver(pPtr, ptr);
     GC.KeepAlive(this);
   }
 }

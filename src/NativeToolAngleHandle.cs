@@ -10,9 +10,9 @@ public sealed partial class NativeToolAngleHandle : IDisposable
 		pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord91> (model);
 	}
 
-	private unsafe void rfz () => pPtr = NativeRecords.FreeModelRecord (pPtr);
+	private unsafe void DestroyNative () => pPtr = NativeRecords.FreeModelRecord (pPtr);
 
-	private void rfy () => rfz ();
+	private void FinalizeNative () => DestroyNative ();
 	
 	public unsafe global::IToolpathLatheToolAngle* @get ()
 	{
@@ -36,7 +36,7 @@ public sealed partial class NativeToolAngleHandle : IDisposable
 	/// </summary>
 	public unsafe void reset ()
 	{
-		Module1.mer (pPtr);
+		NativeFunctions.ResetToolAngleModel (pPtr);
 		GC.KeepAlive (this);
 	}
 	
@@ -45,9 +45,9 @@ public sealed partial class NativeToolAngleHandle : IDisposable
 	{
 		// Explicit disposal and finalization take different release paths.
 		if (disposing) {
-			rfz ();
+			DestroyNative ();
 		} else {
-			rfy ();
+			FinalizeNative ();
 		}
 	}
 	
@@ -69,17 +69,17 @@ public sealed partial class NativeObserverHandle : IDisposable
 		pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord39> (model);
 	}
 
-	private unsafe void rgb () => pPtr = NativeRecords.FreeObserverRecord (pPtr);
+	private unsafe void DestroyNative () => pPtr = NativeRecords.FreeObserverRecord (pPtr);
 
-	private void rga () => rgb ();
+	private void FinalizeNative () => DestroyNative ();
 	
 	[HandleProcessCorruptedStateExceptions]
 	protected void Dispose (bool disposing)
 	{
 		if (disposing) {
-			rgb ();
+			DestroyNative ();
 		} else {
-			rga ();
+			FinalizeNative ();
 		}
 	}
 	
@@ -95,7 +95,7 @@ public sealed partial class NativeObserverHandle : IDisposable
 	/// </summary>
 	public unsafe void reset (ManagedUI.Interop.NativeObserverTarget* ptr)
 	{
-		Module1.oni (pPtr, ptr);
+		NativeFunctions.ResetToolAngleObserver (pPtr, ptr);
 		GC.KeepAlive (this);
 	}
 }

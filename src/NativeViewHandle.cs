@@ -20,7 +20,7 @@ public sealed partial class NativeViewHandle : IDisposable
   public unsafe void reset(NativeViewModelProxy* ptr)
   {
     // Rebinds the existing native record to the new proxy; pPtr itself is never replaced here.
-    Module1.kri(pPtr, ptr);
+    NativeFunctions.ResetViewObserver(pPtr, ptr);
     GC.KeepAlive(this);
   }
 

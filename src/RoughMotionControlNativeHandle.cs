@@ -38,7 +38,7 @@ public sealed partial class RoughMotionControlNativeHandle : IDisposable
     /// </summary>
     public unsafe void reset()
     {
-        Module1.mdt(this.pPtr);
+        NativeFunctions.ResetRoughMotionControlModel(this.pPtr);
         GC.KeepAlive(this);
     }
 

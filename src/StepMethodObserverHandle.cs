@@ -21,7 +21,7 @@ public sealed partial class StepMethodObserverHandle : IDisposable
     /// </summary>
     public unsafe void reset(ManagedUI.Interop.NativeStepMethodListener* ptr)
     {
-        Module1.mvb(this.pPtr, ptr);
+        NativeFunctions.ResetStepMethodObserver(this.pPtr, ptr);
         GC.KeepAlive(this);
     }
 

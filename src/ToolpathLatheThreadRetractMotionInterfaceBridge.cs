@@ -14,9 +14,9 @@ public sealed partial class NativeFeedRateUnitHandle2 : IDisposable
         pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord86>(model);
     }
 
-    private unsafe void qzh() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+    private unsafe void DestroyNative() => pPtr = NativeRecords.FreeModelRecord(pPtr);
 
-    private void qzg() => qzh();
+    private void FinalizeNative() => DestroyNative();
 
     public unsafe IToolpathLatheThreadRetractMotion.IEditableFeedRateUnit* GetModel()
     {
@@ -35,7 +35,7 @@ public sealed partial class NativeFeedRateUnitHandle2 : IDisposable
 
     public unsafe void reset()
     {
-        Module1.mfi(pPtr);
+        NativeFunctions.ResetRetractFeedRateUnitModel(pPtr);
     }
 
     #region Disposable Pattern Implementation
@@ -45,11 +45,11 @@ public sealed partial class NativeFeedRateUnitHandle2 : IDisposable
         // Managed and finalizer teardown go through different native release routines.
         if (disposing)
         {
-            qzh();
+            DestroyNative();
         }
         else
         {
-            qzg();
+            FinalizeNative();
         }
     }
 
@@ -74,13 +74,13 @@ public sealed partial class NativeModelObserverHandle3 : IDisposable
         pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord34>(model);
     }
 
-    private unsafe void qzj() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+    private unsafe void DestroyNative() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
 
-    private void qzi() => qzj();
+    private void FinalizeNative() => DestroyNative();
 
-    public unsafe void reset(ManagedUI.Interop.aac* ptr)
+    public unsafe void reset(ManagedUI.Interop.RetractFeedRateUnitObserver* ptr)
     {
-        Module1.mvh(pPtr, ptr);
+        NativeFunctions.ResetRetractFeedRateUnitObserver(pPtr, ptr);
     }
 
     #region Disposable Pattern Implementation
@@ -89,11 +89,11 @@ public sealed partial class NativeModelObserverHandle3 : IDisposable
     {
         if (disposing)
         {
-            qzj();
+            DestroyNative();
         }
         else
         {
-            qzi();
+            FinalizeNative();
         }
     }
 
@@ -117,9 +117,9 @@ public sealed partial class NativeParametricRopeHandle : IDisposable
         pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord74>(model);
     }
 
-    private unsafe void qzz() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+    private unsafe void DestroyNative() => pPtr = NativeRecords.FreeModelRecord(pPtr);
 
-    private void qzy() => qzz();
+    private void FinalizeNative() => DestroyNative();
 
     public unsafe IToolpathLatheThreadCustomShapeParametricRope* GetModel()
     {
@@ -133,7 +133,7 @@ public sealed partial class NativeParametricRopeHandle : IDisposable
 
     public unsafe void reset()
     {
-        Module1.mff(pPtr);
+        NativeFunctions.ResetRopeModel(pPtr);
     }
 
     #region Disposable Pattern Implementation
@@ -142,11 +142,11 @@ public sealed partial class NativeParametricRopeHandle : IDisposable
     {
         if (disposing)
         {
-            qzz();
+            DestroyNative();
         }
         else
         {
-            qzy();
+            FinalizeNative();
         }
     }
 
@@ -170,9 +170,9 @@ public sealed partial class NativeRopeObserverHandle : IDisposable
         pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord22>(model);
     }
 
-    private unsafe void rab() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+    private unsafe void DestroyNative() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
 
-    private void raa() => rab();
+    private void FinalizeNative() => DestroyNative();
 
     #region Disposable Pattern Implementation
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
@@ -180,11 +180,11 @@ public sealed partial class NativeRopeObserverHandle : IDisposable
     {
         if (disposing)
         {
-            rab();
+            DestroyNative();
         }
         else
         {
-            raa();
+            FinalizeNative();
         }
     }
 
@@ -195,8 +195,8 @@ public sealed partial class NativeRopeObserverHandle : IDisposable
     }
     #endregion
 
-    public unsafe void reset(ManagedUI.Interop.aqr* ptr)
+    public unsafe void reset(ManagedUI.Interop.RopeModelObserverImpl* ptr)
     {
-        Module1.odi(pPtr, ptr);
+        NativeFunctions.ResetRopeObserver(pPtr, ptr);
     }
 }

@@ -14,6 +14,6 @@ namespace NativeLayouts
     /// Hands the 64-byte block to the native release routine as a handle base.
     /// </summary>
     [SpecialName]
-    public static unsafe void Destroy(NativeBlock64* block) => global::Module1.kml((global::NativeHandleBase*)block);
+    public static unsafe void Destroy(NativeBlock64* block) => global::NativeFunctions.ReleaseHandleBase((global::NativeHandleBase*)block);
   }
 }

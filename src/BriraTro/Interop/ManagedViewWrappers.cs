@@ -86,7 +86,7 @@ namespace BriraTro.Interop
         {
           // Registers a setter for disposal. On disposal it is called with null, which drops and
           // disposes the current child.
-          qtt(viewModel => ApplyConditionsTo = viewModel);
+          RegisterPassMethodDestroyer(viewModel => ApplyConditionsTo = viewModel);
         }
         bool flag2 = m_ApplyConditionsTo != value;
         if (flag2)
@@ -112,7 +112,7 @@ namespace BriraTro.Interop
         bool flag = value != null;
         if (flag)
         {
-          qtu(viewModel => UseNumberOfRoughPasses = viewModel);
+          RegisterBoolDestroyer(viewModel => UseNumberOfRoughPasses = viewModel);
         }
         bool flag2 = m_UseNumberOfRoughPasses != value;
         if (flag2)
@@ -136,7 +136,7 @@ namespace BriraTro.Interop
         bool flag = value != null;
         if (flag)
         {
-          qtv(viewModel => NumberOfRoughPasses = viewModel);
+          RegisterIntDestroyer(viewModel => NumberOfRoughPasses = viewModel);
         }
         bool flag2 = m_NumberOfRoughPasses != value;
         if (flag2)
@@ -160,7 +160,7 @@ namespace BriraTro.Interop
         bool flag = value != null;
         if (flag)
         {
-          qtu(viewModel => IsInspectingEachCutDepth = viewModel);
+          RegisterBoolDestroyer(viewModel => IsInspectingEachCutDepth = viewModel);
         }
         bool flag2 = m_IsInspectingEachCutDepth != value;
         if (flag2)
@@ -184,7 +184,7 @@ namespace BriraTro.Interop
         bool flag = value != null;
         if (flag)
         {
-          qtu(viewModel => UseNumberOfFinishPasses = viewModel);
+          RegisterBoolDestroyer(viewModel => UseNumberOfFinishPasses = viewModel);
         }
         bool flag2 = m_UseNumberOfFinishPasses != value;
         if (flag2)
@@ -208,7 +208,7 @@ namespace BriraTro.Interop
         bool flag = value != null;
         if (flag)
         {
-          qtv(viewModel => NumberOfFinishPasses = viewModel);
+          RegisterIntDestroyer(viewModel => NumberOfFinishPasses = viewModel);
         }
         bool flag2 = m_NumberOfFinishPasses != value;
         if (flag2)
@@ -232,7 +232,7 @@ namespace BriraTro.Interop
         bool flag = value != null;
         if (flag)
         {
-          qtu(viewModel => IsInspectingBetweenRoughAndFinish = viewModel);
+          RegisterBoolDestroyer(viewModel => IsInspectingBetweenRoughAndFinish = viewModel);
         }
         bool flag2 = m_IsInspectingBetweenRoughAndFinish != value;
         if (flag2)
@@ -256,7 +256,7 @@ namespace BriraTro.Interop
         bool flag = value != null;
         if (flag)
         {
-          qtu(viewModel => IsInspectingEndOfOperation = viewModel);
+          RegisterBoolDestroyer(viewModel => IsInspectingEndOfOperation = viewModel);
         }
         bool flag2 = m_IsInspectingEndOfOperation != value;
         if (flag2)

@@ -4,7 +4,7 @@ using MCCoreBase.Interop;
 using MCCoreBase.Interop.Planes;
 namespace BriraTro.Interop
 {
-	public partial class ToolpathLatheSpindleOriginViewModel : wd
+	public partial class ToolpathLatheSpindleOriginViewModel : SpindleOriginViewModelBase
 	{
 		public class EditableWorkOffsetMethodViewModel : WorkOffsetMethodViewModel
 		{

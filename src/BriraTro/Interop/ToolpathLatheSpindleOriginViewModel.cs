@@ -8,7 +8,7 @@ using MCCoreBase.Interop;
 using MCCoreBase.Interop.Planes;
 namespace BriraTro.Interop
 {
-	public partial class ToolpathLatheSpindleOriginViewModel : wd
+	public partial class ToolpathLatheSpindleOriginViewModel : SpindleOriginViewModelBase
 	{
 		public unsafe ToolpathLatheSpindleOriginViewModel (IToolpathLatheSpindleOrigin* model) : base (model)
 		{
@@ -166,7 +166,7 @@ namespace BriraTro.Interop
 			get { return m_PlaneName; }
 			private set {
 				if (value != null) {
-					rex (viewModel => this.PlaneName = viewModel); 
+					RegisterStringDestroyer (viewModel => this.PlaneName = viewModel); 
 				}
 				EditableStringViewModel disposable;
 				EditableStringViewModel commandValue = m_PlaneName;
@@ -183,14 +183,15 @@ namespace BriraTro.Interop
 		}
 		
 		/// <summary>
-		/// rey, rew, rez, rfa and rfb play the same role for their property types that rex plays
-		/// here.
+		/// RegisterBoolDestroyer, RegisterDoubleDestroyer, RegisterWorkOffsetMethodDestroyer,
+		/// RegisterIntDestroyer and RegisterPlaneReferencesDestroyer play the same role for their
+		/// property types that RegisterStringDestroyer plays here.
 		/// </summary>
 		public EditableBoolViewModel UseD {
 			get { return m_UseD; }
 			private set {
 				if (value != null) {
-					rey (viewModel => this.UseD = viewModel); 
+					RegisterBoolDestroyer (viewModel => this.UseD = viewModel); 
 				}
 				EditableBoolViewModel disposable;
 				EditableBoolViewModel commandValue = m_UseD;
@@ -209,7 +210,7 @@ namespace BriraTro.Interop
 			get { return m_D; }
 			private set {
 				if (value != null) {
-					rew (viewModel => this.D = viewModel); 
+					RegisterDoubleDestroyer (viewModel => this.D = viewModel); 
 				}
 				EditableDoubleViewModel disposable;
 				EditableDoubleViewModel commandValue = m_D;
@@ -228,7 +229,7 @@ namespace BriraTro.Interop
 			get { return m_Z; }
 			private set {
 				if (value != null) {
-					rew (viewModel => this.Z = viewModel); 
+					RegisterDoubleDestroyer (viewModel => this.Z = viewModel); 
 				}
 				EditableDoubleViewModel disposable;
 				EditableDoubleViewModel commandValue = m_Z;
@@ -247,7 +248,7 @@ namespace BriraTro.Interop
 			get { return m_AssignWorkOffsetBy; }
 			private set {
 				if (value != null) {
-					rez (viewModel => this.AssignWorkOffsetBy = viewModel); 
+					RegisterWorkOffsetMethodDestroyer (viewModel => this.AssignWorkOffsetBy = viewModel); 
 				}
 				EditableWorkOffsetMethodViewModel disposable;
 				EditableWorkOffsetMethodViewModel commandValue = m_AssignWorkOffsetBy;
@@ -266,7 +267,7 @@ namespace BriraTro.Interop
 			get { return m_WorkOffset; }
 			private set {
 				if (value != null) {
-					rfa (viewModel => this.WorkOffset = viewModel); 
+					RegisterIntDestroyer (viewModel => this.WorkOffset = viewModel); 
 				}
 				EditableIntViewModel disposable;
 				EditableIntViewModel commandValue = m_WorkOffset;
@@ -288,7 +289,7 @@ namespace BriraTro.Interop
 			get { return m_PlaneReferences; }
 			private set {
 				if (value != null) {
-					rfb (collection => this.PlaneReferences = collection); 
+					RegisterPlaneReferencesDestroyer (collection => this.PlaneReferences = collection); 
 				}
 				PlaneReferenceViewModelCollection disposable;
 				PlaneReferenceViewModelCollection commandValue = m_PlaneReferences;

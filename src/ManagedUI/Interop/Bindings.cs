@@ -306,7 +306,7 @@ public sealed partial class EditableStartActionHandle : IDisposable
     /// </summary>
     unsafe public void reset()
     {
-        Module1.mdm(pPtr);
+        NativeFunctions.ResetStartActionModel(pPtr);
 
         GC.KeepAlive(this);
     }
@@ -354,7 +354,7 @@ namespace ManagedUI.Interop
         /// </summary>
         unsafe public void reset(global::ManagedUI.Interop.NativeStartActionData* ptr)
         {
-            Module1.muy(pPtr, ptr);
+            NativeFunctions.ResetStartActionObserver(pPtr, ptr);
 
             GC.KeepAlive(this);
         }
@@ -844,7 +844,7 @@ namespace ManagedUI.Interop
         /// </summary>
         unsafe public void reset()
         {
-            Module1.mdk(pPtr);
+            NativeFunctions.ResetStartPointModel(pPtr);
 
             GC.KeepAlive(this);
         }
@@ -889,7 +889,7 @@ namespace ManagedUI.Interop
         /// </summary>
         unsafe public void reset(global::ManagedUI.Interop.NativeStartPointData* ptr)
         {
-            Module1.mux(pPtr, ptr);
+            NativeFunctions.ResetStartPointObserver(pPtr, ptr);
 
             GC.KeepAlive(this);
         }

@@ -22,7 +22,7 @@ namespace ManagedUI.Interop
             m_spNativeModel = new NativeFeedRateUnitHandle2(model);
             m_PropertyDestroyers = new List<Delegate>();
             m_spModelObserverImpl = new NativeModelObserverHandle3(model);
-            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<aac>(RaisePropertyChanged, "Value"));
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<RetractFeedRateUnitObserver>(RaisePropertyChanged, "Value"));
         }
 
         public System.Collections.IEnumerable GetErrors(string propertyName) => null;

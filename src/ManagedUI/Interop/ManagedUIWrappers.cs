@@ -417,7 +417,7 @@ namespace ManagedUI.Interop
       m_spNativeModel = new NativeModelHandle4(model);
       m_PropertyDestroyers = new List<Delegate>();
       m_spModelObserverImpl = new NativeObserverHandle4(model);
-      m_spModelObserverImpl.reset(NativeRecords.CreateObserver<ati>(RaisePropertyChanged, string.Empty));
+      m_spModelObserverImpl.reset(NativeRecords.CreateObserver<StockToLeaveObserver>(RaisePropertyChanged, string.Empty));
     }
 
     public virtual bool HasErrors { get; }

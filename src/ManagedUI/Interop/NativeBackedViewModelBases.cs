@@ -11,11 +11,11 @@ namespace ManagedUI.Interop
     {
         protected ThreadConditionsViewModelBase(IToolpathLatheThreadCustomConditions* model) : base(model, string.Empty) { }
 
-        protected void qtt(Action<ToolpathLatheThreadCustomConditionsViewModel.EditablePassMethodViewModel> setter) => RegisterPropertyDestroyer(setter);
+        protected void RegisterPassMethodDestroyer(Action<ToolpathLatheThreadCustomConditionsViewModel.EditablePassMethodViewModel> setter) => RegisterPropertyDestroyer(setter);
 
-        protected void qtu(Action<EditableBoolViewModel> setter) => RegisterPropertyDestroyer(setter);
+        protected void RegisterBoolDestroyer(Action<EditableBoolViewModel> setter) => RegisterPropertyDestroyer(setter);
 
-        protected void qtv(Action<EditableIntViewModel> setter) => RegisterPropertyDestroyer(setter);
+        protected void RegisterIntDestroyer(Action<EditableIntViewModel> setter) => RegisterPropertyDestroyer(setter);
     }
 
     public abstract unsafe class ToolpathViewModelBase : NativeBackedViewModelBase<IToolpathLatheThreadOrientation>
@@ -35,21 +35,21 @@ namespace ManagedUI.Interop
         protected void RegisterPropertyDestroyer(Action<EditableDoubleViewModel> setter) => base.RegisterPropertyDestroyer(setter);
     }
 
-    public abstract unsafe class wd : NativeBackedViewModelBase<IToolpathLatheSpindleOrigin>
+    public abstract unsafe class SpindleOriginViewModelBase : NativeBackedViewModelBase<IToolpathLatheSpindleOrigin>
     {
-        protected wd(IToolpathLatheSpindleOrigin* model) : base(model, string.Empty) { }
+        protected SpindleOriginViewModelBase(IToolpathLatheSpindleOrigin* model) : base(model, string.Empty) { }
 
-        protected void rew(Action<EditableDoubleViewModel> setter) => RegisterPropertyDestroyer(setter);
+        protected void RegisterDoubleDestroyer(Action<EditableDoubleViewModel> setter) => RegisterPropertyDestroyer(setter);
 
-        protected void rex(Action<EditableStringViewModel> setter) => RegisterPropertyDestroyer(setter);
+        protected void RegisterStringDestroyer(Action<EditableStringViewModel> setter) => RegisterPropertyDestroyer(setter);
 
-        protected void rey(Action<EditableBoolViewModel> setter) => RegisterPropertyDestroyer(setter);
+        protected void RegisterBoolDestroyer(Action<EditableBoolViewModel> setter) => RegisterPropertyDestroyer(setter);
 
-        protected void rez(Action<ToolpathLatheSpindleOriginViewModel.EditableWorkOffsetMethodViewModel> setter) => RegisterPropertyDestroyer(setter);
+        protected void RegisterWorkOffsetMethodDestroyer(Action<ToolpathLatheSpindleOriginViewModel.EditableWorkOffsetMethodViewModel> setter) => RegisterPropertyDestroyer(setter);
 
-        protected void rfa(Action<EditableIntViewModel> setter) => RegisterPropertyDestroyer(setter);
+        protected void RegisterIntDestroyer(Action<EditableIntViewModel> setter) => RegisterPropertyDestroyer(setter);
 
-        protected void rfb(Action<PlaneReferenceViewModelCollection> setter) => RegisterPropertyDestroyer(setter);
+        protected void RegisterPlaneReferencesDestroyer(Action<PlaneReferenceViewModelCollection> setter) => RegisterPropertyDestroyer(setter);
     }
 
     /// <summary>The feed-rate-unit editor of the feeds and speeds page; the unit is kept as int.</summary>

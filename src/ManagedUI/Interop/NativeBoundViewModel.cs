@@ -301,13 +301,13 @@
 			/// Disposed before m_spNativeModel, so the observer is detached before the model is
 			/// released.
 			/// </summary>
-			private readonly global::ToolAxisControlHandle m_spModelObserverImpl;
+			private readonly global::GeometryChainObserverHandle m_spModelObserverImpl;
 
 			public unsafe NativeBoundViewModel (global::IToolpathLatheBAxisGeometryChain* model)
 			{
 				m_spNativeModel = new global::GeometryChainHandle (model);
-				m_spModelObserverImpl = new global::ToolAxisControlHandle (model);
-				m_spModelObserverImpl.reset (NativeRecords.CreateObserver<axl> (RaisePropertyChanged, string.Empty));
+				m_spModelObserverImpl = new global::GeometryChainObserverHandle (model);
+				m_spModelObserverImpl.reset (NativeRecords.CreateObserver<GeometryChainObserver> (RaisePropertyChanged, string.Empty));
 			}
 
 			public virtual bool HasErrors { get; }

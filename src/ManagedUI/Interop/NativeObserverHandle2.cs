@@ -7,7 +7,7 @@ namespace ManagedUI.Interop
 	{
 		public unsafe void reset(NativeObserverCallbacks* ptr)
 		{
-			Module1.ResetThreadParametersObserver(this.pPtr, ptr);
+			NativeFunctions.ResetThreadParametersObserver(this.pPtr, ptr);
 			GC.KeepAlive(this);
 		}
 

@@ -22,7 +22,7 @@ namespace ManagedUI.Interop
 
 		public unsafe void reset()
 		{
-			Module1.ReleaseThreadParameters(this.pPtr);
+			NativeFunctions.ReleaseThreadParameters(this.pPtr);
 			GC.KeepAlive(this);
 		}
 

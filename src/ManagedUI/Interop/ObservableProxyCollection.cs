@@ -13,7 +13,7 @@ namespace ManagedUI.Interop
     private bool m_IsDisposed = false;
     public delegate ToolpathLatheFeedsAndSpeedsViewModel.FeedRateUnitValueViewModel ProxyWrapping(global::IObservableModelProxy* proxy);
     private ProxyWrapping m_ProxyWrapping;
-    private readonly NativeJdHandle m_spWrapping;
+    private readonly NativeWrappingHandle m_spWrapping;
     private readonly CollectionObserverHandle m_spCollectionObserver;
 
     private void Cleanup()
@@ -22,7 +22,7 @@ namespace ManagedUI.Interop
       m_ProxyWrapping = null;
       // The observer's native target is detached before the handle is cleared, since after
       // op_Assign(null) the old pointer can no longer be reached.
-      global::Module1.kfw(m_spCollectionObserver.op_MemberSelection());
+      global::NativeFunctions.DetachCollectionObserver(m_spCollectionObserver.op_MemberSelection());
       m_spCollectionObserver.op_Assign(null);
       // Each child view model is disposed here, after the native observer and wrapping have been
       // released, so no callback can touch an item that is already gone.

@@ -5,7 +5,7 @@ using System;
 namespace ManagedUI.Interop
 {
     public struct NativeModelObserver { public IModelObserver Observer; public IntPtr Handle; }
-    public struct axl { public IModelObserver Observer; public IntPtr Handle; }
+    public struct GeometryChainObserver { public IModelObserver Observer; public IntPtr Handle; }
     public struct NativeCollectionProxy { public IModelObserver Observer; public IntPtr Handle; }
     public struct NativeShapeStyleArgument { public IModelObserver Observer; public IntPtr Handle; }
     public struct ButtressModelObserverImpl { public IModelObserver Observer; public IntPtr Handle; }
@@ -35,7 +35,7 @@ namespace ManagedUI.Interop
     public struct NativeMultiStartObserverCallbacks { public IModelObserver Observer; public IntPtr Handle; }
     public struct CompensationDirectionObserver { public IModelObserver Observer; public IntPtr Handle; }
     public struct NativeObserverProxy { public IModelObserver Observer; public IntPtr Handle; }
-    public struct ati { public IModelObserver Observer; public IntPtr Handle; }
+    public struct StockToLeaveObserver { public IModelObserver Observer; public IntPtr Handle; }
     public struct NativeOvercutValue { public IModelObserver Observer; public IntPtr Handle; }
     public struct NativeOvercutUnitValue { public IModelObserver Observer; public IntPtr Handle; }
     public struct NativeViewModelProxy { public IModelObserver Observer; public IntPtr Handle; }
@@ -43,6 +43,6 @@ namespace ManagedUI.Interop
     public struct NativeObserverTarget { public IModelObserver Observer; public IntPtr Handle; }
     public struct NativeStepMethodListener { public IModelObserver Observer; public IntPtr Handle; }
     public struct ToolAxisObserverTarget { public IModelObserver Observer; public IntPtr Handle; }
-    public struct aac { public IModelObserver Observer; public IntPtr Handle; }
-    public struct aqr { public IModelObserver Observer; public IntPtr Handle; }
+    public struct RetractFeedRateUnitObserver { public IModelObserver Observer; public IntPtr Handle; }
+    public struct RopeModelObserverImpl { public IModelObserver Observer; public IntPtr Handle; }
 }

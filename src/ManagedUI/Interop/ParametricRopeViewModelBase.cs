@@ -19,7 +19,7 @@ namespace ManagedUI.Interop
             m_spNativeModel = new NativeParametricRopeHandle(model);
             m_PropertyDestroyers = new List<Delegate>();
             m_spModelObserverImpl = new NativeRopeObserverHandle(model);
-            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<aqr>(RaisePropertyChanged, string.Empty));
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<RopeModelObserverImpl>(RaisePropertyChanged, string.Empty));
         }
 
         public virtual bool HasErrors { get; }

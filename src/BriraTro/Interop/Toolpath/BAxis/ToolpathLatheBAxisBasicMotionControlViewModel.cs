@@ -541,9 +541,9 @@ public sealed partial class GeometryChainHandle : IDisposable
 		pPtr = NativeRecords.NewModelRecord<RawRecord39>(model);
 	}
 
-	private unsafe void tav() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+	private unsafe void DestroyNative() => pPtr = NativeRecords.FreeModelRecord(pPtr);
 
-	private void tau() => tav();
+	private void FinalizeNative() => DestroyNative();
 
 	public unsafe IToolpathLatheBAxisGeometryChain* GetChain()
 	{
@@ -564,7 +564,7 @@ public sealed partial class GeometryChainHandle : IDisposable
 
 	public unsafe void reset()
 	{
-		Module1.pgk(pPtr);
+		NativeFunctions.ResetGeometryChainModel(pPtr);
 		GC.KeepAlive(this);
 	}
 
@@ -575,10 +575,10 @@ public sealed partial class GeometryChainHandle : IDisposable
 		{
 			// The disposing and finalizing paths call different routines, so native cleanup on the
 			// finalizer path does not touch managed objects.
-			tav();
+			DestroyNative();
 			return;
 		}
-		tau();
+		FinalizeNative();
 	}
 
 	public void Dispose()
@@ -588,23 +588,23 @@ public sealed partial class GeometryChainHandle : IDisposable
 		GC.KeepAlive(this);
 	}
 }
-public sealed partial class ToolAxisControlHandle : IDisposable
+public sealed partial class GeometryChainObserverHandle : IDisposable
 {
 	private unsafe RawRecord109* pPtr;
 
-	public unsafe ToolAxisControlHandle(void* model)
+	public unsafe GeometryChainObserverHandle(void* model)
 	{
 		pPtr = NativeRecords.NewObserverRecord<RawRecord109>(model);
 	}
 
-	private unsafe void tax() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+	private unsafe void DestroyNative() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
 
-	private void taw() => tax();
+	private void FinalizeNative() => DestroyNative();
 
-	public unsafe void reset(axl* ptr)
+	public unsafe void reset(GeometryChainObserver* ptr)
 	{
 		// Replaces the held native object with ptr. The handle takes over ptr after the call.
-		Module1.phj(pPtr, ptr);
+		NativeFunctions.ResetGeometryChainObserver(pPtr, ptr);
 		GC.KeepAlive(this);
 	}
 
@@ -613,10 +613,10 @@ public sealed partial class ToolAxisControlHandle : IDisposable
 	{
 		if (disposing)
 		{
-			tax();
+			DestroyNative();
 			return;
 		}
-		taw();
+		FinalizeNative();
 	}
 
 	public void Dispose()

@@ -56,7 +56,7 @@ namespace vc.cppcli.attributes.aj {
     internal class CppInlineNamespaceAttribute : System.Attribute {
         public CppInlineNamespaceAttribute(string name) {}
     }}
-namespace b {
+namespace CrtImplementationDetails {
     using System;
     using System.Collections;
     using System.Threading;

@@ -4,7 +4,7 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using NativeLayouts;
 
-public sealed partial class NativeJdHandle : IDisposable
+public sealed partial class NativeWrappingHandle : IDisposable
 {
   private unsafe NativeRecord46* pPtr;
 
@@ -12,23 +12,23 @@ public sealed partial class NativeJdHandle : IDisposable
 
   private void FinalizeNative() => DestroyNative();
 
-  public unsafe NativeJdHandle(NativeBlock64* block)
+  public unsafe NativeWrappingHandle(NativeBlock64* block)
   {
-    // A 16-byte record is allocated first and freed only if kjt throws, so a failed wrap never
-    // leaks it.
-    NativeRecord46* record = (NativeRecord46*)Module1.@new(16ul);
+    // A 16-byte record is allocated first and freed only if SetWrappingRecord throws, so a failed
+    // wrap never leaks it.
+    NativeRecord46* record = (NativeRecord46*)NativeFunctions.@new(16ul);
     NativeRecord46* releaseState;
     bool ok = false;
     try
     {
-      // A null allocation leaves pPtr null rather than calling kjt.
-      releaseState = record != null ? Module1.kjt(record, block) : null;
+      // A null allocation leaves pPtr null rather than calling SetWrappingRecord.
+      releaseState = record != null ? NativeFunctions.SetWrappingRecord(record, block) : null;
       ok = true;
     }
     finally
     {
       if (!ok)
-        Module1.delete(record, 16ul);
+        NativeFunctions.delete(record, 16ul);
     }
     // pPtr is overwritten without releasing the previous record, so callers own any earlier state.
     pPtr = releaseState;
@@ -47,20 +47,20 @@ public sealed partial class NativeJdHandle : IDisposable
   }
 
   [SpecialName]
-  public unsafe NativeJdHandle op_Assign(NativeBlock64* ptr)
+  public unsafe NativeWrappingHandle op_Assign(NativeBlock64* ptr)
   {
-    NativeRecord46* record = (NativeRecord46*)Module1.@new(16ul);
+    NativeRecord46* record = (NativeRecord46*)NativeFunctions.@new(16ul);
     NativeRecord46* releaseState;
     bool ok = false;
     try
     {
-      releaseState = record != null ? Module1.kjt(record, ptr) : null;
+      releaseState = record != null ? NativeFunctions.SetWrappingRecord(record, ptr) : null;
       ok = true;
     }
     finally
     {
       if (!ok)
-        Module1.delete(record, 16ul);
+        NativeFunctions.delete(record, 16ul);
     }
     DestroyNative();
     pPtr = releaseState;
