@@ -22,7 +22,7 @@ public static unsafe class NativeMethods
 
     public static void ResetModelObserver(RawRecord107* record, ModelObserverTarget* observer) => NativeRecords.ResetObserverRecord(record, observer);
 
-    public static void ResetModelObserver(NativeRecord12* record, NativeObserverTarget2* observer) => NativeRecords.ResetObserverRecord(record, observer);
+    public static void ResetModelObserver(NativeRecord12* record, NativeFinishMotionObserverTarget* observer) => NativeRecords.ResetObserverRecord(record, observer);
 
     public static void ResetNativeLead(RawRecord50* record) => NativeRecords.ResetModelRecord(record);
 

@@ -66,11 +66,11 @@ public sealed unsafe partial class NativeToolDisplayHandle : global::System.IDis
 }
 
 /// <summary>Smart pointer that owns the native model observer record.</summary>  
-public sealed unsafe partial class NativeModelObserverHandle4 : global::System.IDisposable
+public sealed unsafe partial class NativeToolDisplayObserverHandle : global::System.IDisposable
 {
     private NativeLayouts.NativeRecord41* pPtr;
 
-    public unsafe NativeModelObserverHandle4(void* model)
+    public unsafe NativeToolDisplayObserverHandle(void* model)
     {
         pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord41>(model);
     }

@@ -61,7 +61,7 @@ namespace BriraTro.Interop.Tests
                 threadDialog.Dispose();
             }
 
-            AssignableValueViewModel2 compensation = Dialog.GeometryChains.CompensateChainsTo;
+            AssignableCompensationDirectionViewModel compensation = Dialog.GeometryChains.CompensateChainsTo;
             List<string> raised = Notices.Raised(compensation);
             Model->GeometryChains->CompensateChainsTo->IsEnabled = false;
             Model->GeometryChains->CompensateChainsTo->IsSoftLocked = true;
@@ -95,7 +95,7 @@ namespace BriraTro.Interop.Tests
         [Fact]
         public void EnumEditorAssignsByMemberNameAndRejectsUnknownNames()
         {
-            AssignableValueViewModel2 compensation = Dialog.GeometryChains.CompensateChainsTo;
+            AssignableCompensationDirectionViewModel compensation = Dialog.GeometryChains.CompensateChainsTo;
             compensation.AssignValueCommand.Execute("Right");
             Assert.Equal((int)ToolpathLatheBAxisGeometryChainViewModel.CompensationDirection.Right, Model->GeometryChains->CompensateChainsTo->Value);
 

@@ -9,7 +9,7 @@ namespace BriraTro.Interop
     /// Dialog view model exposing the OK, Cancel and Help commands; the base handles native
     /// ownership and teardown.
     /// </summary>
-    public class ToolpathLatheDialogViewModel : global::ManagedUI.Interop.NativeBackedViewModel4, global::System.IDisposable
+    public class ToolpathLatheDialogViewModel : global::ManagedUI.Interop.ThreadCustomManagerViewModelBase, global::System.IDisposable
     {
         public unsafe ToolpathLatheDialogViewModel(IToolpathLatheThreadCustomManager* model) : base(model)
         {

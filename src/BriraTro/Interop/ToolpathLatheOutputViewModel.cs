@@ -5,7 +5,7 @@ using ManagedUI.Interop;
 
 namespace BriraTro.Interop
 {
-  public class ToolpathLatheOutputViewModel : NotifyingViewModelBase2
+  public class ToolpathLatheOutputViewModel : OutputViewModelBase
   {
     public unsafe ToolpathLatheOutputViewModel(IToolpathLatheOutput* model) : base(model)
     {

@@ -22,7 +22,7 @@ namespace BriraTro.Interop
 			Revolutions
 		}
 
-		public class EditableOvercutUnitViewModel : AssignableValueViewModel3
+		public class EditableOvercutUnitViewModel : AssignableOvercutUnitViewModel
 		{
 			public unsafe EditableOvercutUnitViewModel(IToolpathLatheThreadOvercut.IEditableOvercutUnit* model) : base(model) { }
 

@@ -5,7 +5,7 @@ using ManagedUI.Interop;
 
 namespace BriraTro.Interop
 {
-	public partial class ToolpathLatheToolDisplayViewModel : NativeViewModelBase3
+	public partial class ToolpathLatheToolDisplayViewModel : ToolDisplayViewModelBase
 	{
 		public unsafe ToolpathLatheToolDisplayViewModel(IToolpathLatheToolDisplay* model) : base(model)
 		{

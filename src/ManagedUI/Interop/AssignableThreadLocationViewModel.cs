@@ -8,7 +8,7 @@ using System.Windows.Input;
 namespace ManagedUI.Interop
 {
     /// <summary>Editable thread location value that can be assigned from a string.</summary>  
-    public class AssignableThreadLocationViewModel : EditableValueViewModelBase3
+    public class AssignableThreadLocationViewModel : ThreadLocationViewModelBase
     {
         public unsafe AssignableThreadLocationViewModel(IEditableInt* model) : base(model)
         {

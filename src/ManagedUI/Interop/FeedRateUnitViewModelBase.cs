@@ -11,17 +11,17 @@ namespace ManagedUI.Interop
         /// <summary>
         /// The native feed-rate unit model handle, reset on release and disposed last.
         /// </summary>
-        protected readonly NativeFeedRateUnitHandle2 m_spNativeModel;
-        private readonly NativeModelObserverHandle3 m_spModelObserverImpl;
+        protected readonly NativeRetractFeedRateUnitHandle m_spNativeModel;
+        private readonly NativeRetractFeedRateUnitObserverHandle m_spModelObserverImpl;
         private bool m_IsDisposed;
         private Action<ICommand> m_CommandDestroyer;
         private readonly List<Delegate> m_PropertyDestroyers;
 
         public unsafe FeedRateUnitViewModelBase(global::IToolpathLatheThreadRetractMotion.IEditableFeedRateUnit* model)
         {
-            m_spNativeModel = new NativeFeedRateUnitHandle2(model);
+            m_spNativeModel = new NativeRetractFeedRateUnitHandle(model);
             m_PropertyDestroyers = new List<Delegate>();
-            m_spModelObserverImpl = new NativeModelObserverHandle3(model);
+            m_spModelObserverImpl = new NativeRetractFeedRateUnitObserverHandle(model);
             m_spModelObserverImpl.reset(NativeRecords.CreateObserver<RetractFeedRateUnitObserver>(RaisePropertyChanged, "Value"));
         }
 

@@ -11,7 +11,7 @@ namespace ManagedUI.Interop
   using BriraTro.Interop;
 
   [TypeConverter(typeof(ExpandableObjectConverter))]
-  public partial class NativeBackedViewModel3 : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable
+  public partial class PassMethodModelBase : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable
   {
     /// <summary>
     /// Tears down bindings before the native model is reset. Command setters registered through
@@ -159,7 +159,7 @@ namespace ManagedUI.Interop
 
     private readonly List<Delegate> m_PropertyDestroyers;
 
-    public unsafe NativeBackedViewModel3(IToolpathLatheThreadCustomConditions.IEditablePassMethod* model)
+    public unsafe PassMethodModelBase(IToolpathLatheThreadCustomConditions.IEditablePassMethod* model)
     {
       m_spNativeModel = new NativePassMethodHandle(model);
       m_PropertyDestroyers = new List<Delegate>();
@@ -209,7 +209,7 @@ namespace ManagedUI.Interop
   /// <summary>
   /// Adds an Enter-key command and editor state flags on top of the native-backed base.
   /// </summary>
-  public abstract class EditableViewModelBase : NativeBackedViewModel3, IDisposable
+  public abstract class EditableViewModelBase : PassMethodModelBase, IDisposable
   {
     protected unsafe EditableViewModelBase(IToolpathLatheThreadCustomConditions.IEditablePassMethod* model) : base(model) { }
 
@@ -402,9 +402,9 @@ namespace ManagedUI.Interop
 
     private EventHandler<DataErrorsChangedEventArgs> m_ErrorsChanged;
 
-    protected readonly NativeModelHandle4 m_spNativeModel;
+    protected readonly NativeStockToLeaveHandle m_spNativeModel;
 
-    private readonly NativeObserverHandle4 m_spModelObserverImpl;
+    private readonly NativeStockToLeaveObserverHandle m_spModelObserverImpl;
 
     private bool m_IsDisposed;
 
@@ -414,9 +414,9 @@ namespace ManagedUI.Interop
 
     public unsafe NativeStockViewModelBase(IToolpathLatheStockToLeave* model)
     {
-      m_spNativeModel = new NativeModelHandle4(model);
+      m_spNativeModel = new NativeStockToLeaveHandle(model);
       m_PropertyDestroyers = new List<Delegate>();
-      m_spModelObserverImpl = new NativeObserverHandle4(model);
+      m_spModelObserverImpl = new NativeStockToLeaveObserverHandle(model);
       m_spModelObserverImpl.reset(NativeRecords.CreateObserver<StockToLeaveObserver>(RaisePropertyChanged, string.Empty));
     }
 

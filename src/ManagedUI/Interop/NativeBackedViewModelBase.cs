@@ -10,9 +10,9 @@ using ManagedUI.Shared;
 namespace ManagedUI.Interop
 {
     /// <summary>
-    /// A view model over a host model, with the members of NativeViewModelBase2 and its siblings,
-    /// for the bases that have no handle pair of their own. A change made by the model raises
-    /// PropertyChanged(changedProperty).
+    /// A view model over a host model, with the members of WorkOffsetMethodModelBase and its
+    /// siblings, for the bases that have no handle pair of their own. A change made by the model
+    /// raises PropertyChanged(changedProperty).
     /// </summary>
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public abstract unsafe class NativeBackedViewModelBase<TModel> : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable
@@ -180,8 +180,8 @@ namespace ManagedUI.Interop
     }
 
     /// <summary>
-    /// The members of the value editors over a host editable, as EditableValueViewModelBase2 and
-    /// NativeViewModelBase2 have them. Value and IsEnabled read and write the native editable.
+    /// The members of the value editors over a host editable, as WorkOffsetMethodViewModelBase and
+    /// WorkOffsetMethodModelBase have them. Value and IsEnabled read and write the native editable.
     /// </summary>
     public abstract unsafe class NativeEditableViewModelBase<TModel, TValue> : NativeBackedViewModelBase<TModel>
         where TModel : unmanaged, IEditable<TValue>

@@ -50,7 +50,7 @@ namespace ManagedUI.Interop
         /// Owns the native model handle; it is reset and then disposed during Dispose(true).
         /// </summary>
         protected readonly global::RoughMotionControlNativeHandle m_spNativeModel;
-        readonly global::ModelObserverHandle2 m_spModelObserverImpl;
+        readonly global::RoughMotionControlObserverHandle m_spModelObserverImpl;
         bool m_IsDisposed = false;
         Action<System.Windows.Input.ICommand> m_CommandDestroyer = null;
         /// <summary>
@@ -62,7 +62,7 @@ namespace ManagedUI.Interop
         public unsafe NativeModelViewModelBase(global::IToolpathLatheThreadCustomRoughMotionControl* model)
         {
             m_spNativeModel = new global::RoughMotionControlNativeHandle(model);
-            m_spModelObserverImpl = new global::ModelObserverHandle2(model);
+            m_spModelObserverImpl = new global::RoughMotionControlObserverHandle(model);
             m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeModelListener>(RaisePropertyChanged, string.Empty));
         }
 

@@ -23,7 +23,7 @@ namespace ManagedUI.Interop
     public struct NativeContourModificationTypeObserver { public IModelObserver Observer; public IntPtr Handle; }
     public struct StockUpdateObserverImpl { public IModelObserver Observer; public IntPtr Handle; }
     public struct ToolCheckPositionObserverImpl { public IModelObserver Observer; public IntPtr Handle; }
-    public struct NativeObserverTarget2 { public IModelObserver Observer; public IntPtr Handle; }
+    public struct NativeFinishMotionObserverTarget { public IModelObserver Observer; public IntPtr Handle; }
     public struct NativeRetractObserverTarget { public IModelObserver Observer; public IntPtr Handle; }
     public struct NativeEditableRetractObserverTarget { public IModelObserver Observer; public IntPtr Handle; }
     public struct ModelObserverTarget { public IModelObserver Observer; public IntPtr Handle; }

@@ -7,7 +7,7 @@ using global::BriraTro.Interop;
 
 namespace ManagedUI.Interop
 {
-	public abstract class OvercutEditorBase : NotifyingViewModelBase3, global::System.IDisposable
+	public abstract class OvercutEditorBase : OvercutUnitModelBase, global::System.IDisposable
 	{
 		protected unsafe OvercutEditorBase(IToolpathLatheThreadOvercut.IEditableOvercutUnit* model) : base(model) { }
 

@@ -165,7 +165,7 @@ namespace ManagedUI.Interop
 
 		protected readonly NativeParametersHandle m_spNativeModel;
 
-		private readonly NativeObserverHandle2 m_spModelObserverImpl;
+		private readonly NativeParametersObserverHandle m_spModelObserverImpl;
 
 		private bool m_IsDisposed;
 
@@ -177,7 +177,7 @@ namespace ManagedUI.Interop
 		{
 			this.m_spNativeModel = new NativeParametersHandle(model);
 			this.m_PropertyDestroyers = new List<Delegate>();
-			this.m_spModelObserverImpl = new NativeObserverHandle2(model);
+			this.m_spModelObserverImpl = new NativeParametersObserverHandle(model);
 			this.m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeObserverCallbacks>(this.RaisePropertyChanged, string.Empty));
 		}
 

@@ -26,7 +26,7 @@ namespace ManagedUI.Interop
         /// </summary>
         protected readonly NativeFinishMotionControlHandle m_spNativeModel;
 
-        private readonly NativeModelObserverHandle2 m_spModelObserverImpl;
+        private readonly NativeFinishMotionControlObserverHandle m_spModelObserverImpl;
 
         private bool m_IsDisposed;
 
@@ -46,8 +46,8 @@ namespace ManagedUI.Interop
         {
             m_spNativeModel = new NativeFinishMotionControlHandle(model);
             m_PropertyDestroyers = new List<Delegate>();
-            m_spModelObserverImpl = new NativeModelObserverHandle2(model);
-            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeObserverTarget2>(RaisePropertyChanged, string.Empty));
+            m_spModelObserverImpl = new NativeFinishMotionControlObserverHandle(model);
+            m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeFinishMotionObserverTarget>(RaisePropertyChanged, string.Empty));
         }
 
         public virtual bool HasErrors { get; }

@@ -448,9 +448,9 @@ namespace ManagedUI.Interop
     /// Adds the per-value state flags and the enter-key command to the native-backed base. Value is
     /// only a plain backing field here and is not pushed to the native model.
     /// </summary>
-    public abstract class EditableValueViewModel2 : NativeBackedViewModel, IDisposable
+    public abstract class LeadFeedRateUnitViewModelBase : NativeBackedViewModel, IDisposable
     {
-        protected unsafe EditableValueViewModel2(global::IToolpathLatheLead.IEditableFeedRateUnit* model) : base(model) { }
+        protected unsafe LeadFeedRateUnitViewModelBase(global::IToolpathLatheLead.IEditableFeedRateUnit* model) : base(model) { }
 
         
         private ICommand m_EnterKeyCommand;
@@ -566,7 +566,7 @@ namespace ManagedUI.Interop
     /// <summary>
     /// Enum editor whose AssignValue command takes the member name as a string.
     /// </summary>
-    public class EditableEnumValueViewModel : EditableValueViewModel2
+    public class EditableEnumValueViewModel : LeadFeedRateUnitViewModelBase
     {
         public unsafe EditableEnumValueViewModel(global::IToolpathLatheLead.IEditableFeedRateUnit* model) : base(model)
         {

@@ -69,13 +69,13 @@ public sealed partial class NativeFinishMotionControlHandle : IDisposable
 }
 #endregion
 
-#region class NativeModelObserverHandle2
-public sealed partial class NativeModelObserverHandle2 : IDisposable
+#region class NativeFinishMotionControlObserverHandle
+public sealed partial class NativeFinishMotionControlObserverHandle : IDisposable
 {
     // pimpl idiom -- class just holds a pointer
     private unsafe NativeLayouts.NativeRecord12* pPtr;
 
-    public unsafe NativeModelObserverHandle2(void* model)
+    public unsafe NativeFinishMotionControlObserverHandle(void* model)
     {
         pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord12>(model);
     }
@@ -84,7 +84,7 @@ public sealed partial class NativeModelObserverHandle2 : IDisposable
 
     private void FinalizeNative() => ReleaseNative();
 
-    public unsafe void reset(ManagedUI.Interop.NativeObserverTarget2* ptr)
+    public unsafe void reset(ManagedUI.Interop.NativeFinishMotionObserverTarget* ptr)
     {
         // Points the native observer at a new managed target, or at null. The observer record
         // stays owned by this handle.

@@ -111,7 +111,7 @@ public sealed partial class StockClearanceObserverHandle : IDisposable
 namespace ManagedUI.Interop
 {
     [TypeConverter(typeof (ExpandableObjectConverter))]
-    public partial class NativeBackedViewModel2 : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable
+    public partial class StockClearanceViewModelBase : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable
     {
         /// <summary>
         /// The view model owns both handles. Dispose releases the observer first and then the
@@ -131,7 +131,7 @@ namespace ManagedUI.Interop
         /// </summary>
         private readonly List<Delegate> m_PropertyDestroyers;
 
-        public unsafe NativeBackedViewModel2(global::IToolpathLatheStockClearance* model)
+        public unsafe StockClearanceViewModelBase(global::IToolpathLatheStockClearance* model)
         {
             this.m_spNativeModel = new StockClearanceNativeHandle(model);
             this.m_PropertyDestroyers = new List<Delegate>();
@@ -274,7 +274,7 @@ namespace ManagedUI.Interop
 
 namespace BriraTro.Interop
 {
-    public class ToolpathLatheStockClearanceViewModel : ManagedUI.Interop.NativeBackedViewModel2
+    public class ToolpathLatheStockClearanceViewModel : ManagedUI.Interop.StockClearanceViewModelBase
     {
         public unsafe ToolpathLatheStockClearanceViewModel(global::IToolpathLatheStockClearance* model) : base(model)
         {

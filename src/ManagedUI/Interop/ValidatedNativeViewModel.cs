@@ -18,8 +18,8 @@ namespace ManagedUI.Interop
 	{
 		public unsafe ValidatedNativeViewModel (global::IToolpathLatheBAxisGeometryChain.IEditableCompensationDirection* model)
 		{
-			m_spNativeModel = new global::NativeModelHandle2 (model);
-			m_spModelObserverImpl = new global::NativeObserverHandle2 (model);
+			m_spNativeModel = new global::NativeCompensationDirectionHandle (model);
+			m_spModelObserverImpl = new global::NativeCompensationDirectionObserverHandle (model);
 			m_spModelObserverImpl.reset (NativeRecords.CreateObserver<CompensationDirectionObserver> (RaisePropertyChanged, "Value"));
 		}
 
@@ -258,8 +258,8 @@ namespace ManagedUI.Interop
 		/// <summary>
 		/// Owned here and disposed last.
 		/// </summary>
-		protected readonly global::NativeModelHandle2 m_spNativeModel;
-		private readonly global::NativeObserverHandle2 m_spModelObserverImpl;
+		protected readonly global::NativeCompensationDirectionHandle m_spNativeModel;
+		private readonly global::NativeCompensationDirectionObserverHandle m_spModelObserverImpl;
 		private bool m_IsDisposed;
 
 		#endregion

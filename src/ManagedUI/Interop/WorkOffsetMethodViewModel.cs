@@ -11,9 +11,9 @@ namespace ManagedUI.Interop
 	/// Value here is a plain field with no change notification; WorkOffsetMethodViewModel overrides
 	/// it to read and write the native editable.
 	/// </summary>
-	public abstract class EditableValueViewModelBase2 : NativeViewModelBase2, IDisposable
+	public abstract class WorkOffsetMethodViewModelBase : WorkOffsetMethodModelBase, IDisposable
 	{
-		protected unsafe EditableValueViewModelBase2 (IToolpathLatheSpindleOrigin.IEditableWorkOffsetMethod* model) : base (model) { }
+		protected unsafe WorkOffsetMethodViewModelBase (IToolpathLatheSpindleOrigin.IEditableWorkOffsetMethod* model) : base (model) { }
 
 		private BriraTro.Interop.ToolpathLatheSpindleOriginViewModel.WorkOffsetMethod m_Value;
 		
@@ -91,7 +91,7 @@ namespace ManagedUI.Interop
 		}
 		
 	}
-	public class WorkOffsetMethodViewModel : EditableValueViewModelBase2
+	public class WorkOffsetMethodViewModel : WorkOffsetMethodViewModelBase
 	{
 		public unsafe WorkOffsetMethodViewModel (IToolpathLatheSpindleOrigin.IEditableWorkOffsetMethod* model) : base (model)
 		{

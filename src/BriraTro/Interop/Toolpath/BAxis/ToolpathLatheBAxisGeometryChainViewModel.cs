@@ -53,7 +53,7 @@
 			/// Binds the compensation choice to the generic assignable-value editor.
 			/// </summary>
 			public class EditableCompensationDirectionViewModel :
-				global::ManagedUI.Interop.AssignableValueViewModel2
+				global::ManagedUI.Interop.AssignableCompensationDirectionViewModel
 			{
 				public unsafe EditableCompensationDirectionViewModel (IToolpathLatheBAxisGeometryChain.IEditableCompensationDirection* model) : base (model) { }
 

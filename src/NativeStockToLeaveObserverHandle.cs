@@ -3,11 +3,11 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using NativeLayouts;
 
-public sealed partial class NativeObserverHandle4 : IDisposable
+public sealed partial class NativeStockToLeaveObserverHandle : IDisposable
 {
   private unsafe NativeRecord04* pPtr;
 
-  public unsafe NativeObserverHandle4(void* model)
+  public unsafe NativeStockToLeaveObserverHandle(void* model)
   {
     pPtr = NativeRecords.NewObserverRecord<NativeRecord04>(model);
   }

@@ -1,7 +1,7 @@
 using System;
 
 
-public sealed partial class NativeFeedRateUnitHandle2 : IDisposable
+public sealed partial class NativeRetractFeedRateUnitHandle : IDisposable
 {
     /// <summary>
     /// Points to a native record whose first field is the model interface pointer, which GetModel
@@ -9,7 +9,7 @@ public sealed partial class NativeFeedRateUnitHandle2 : IDisposable
     /// </summary>
     private unsafe NativeLayouts.RawRecord86* pPtr;
 
-    public unsafe NativeFeedRateUnitHandle2(IToolpathLatheThreadRetractMotion.IEditableFeedRateUnit* model)
+    public unsafe NativeRetractFeedRateUnitHandle(IToolpathLatheThreadRetractMotion.IEditableFeedRateUnit* model)
     {
         pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord86>(model);
     }
@@ -62,14 +62,14 @@ public sealed partial class NativeFeedRateUnitHandle2 : IDisposable
     #endregion
 }
 
-public sealed partial class NativeModelObserverHandle3 : IDisposable
+public sealed partial class NativeRetractFeedRateUnitObserverHandle : IDisposable
 {
     /// <summary>
     /// Holds the native observer record; reset rebinds it to the given pointer.
     /// </summary>
     private unsafe NativeLayouts.NativeRecord34* pPtr;
 
-    public unsafe NativeModelObserverHandle3(void* model)
+    public unsafe NativeRetractFeedRateUnitObserverHandle(void* model)
     {
         pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord34>(model);
     }

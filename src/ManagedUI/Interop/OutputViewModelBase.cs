@@ -9,21 +9,21 @@ using System.Windows.Input;
 namespace ManagedUI.Interop
 {
   [TypeConverter(typeof(ExpandableObjectConverter))]
-  public partial class NotifyingViewModelBase2 : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable
+  public partial class OutputViewModelBase : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable
   {
     private PropertyChangedEventHandler m_PropertyChanged;
     private EventHandler<DataErrorsChangedEventArgs> m_ErrorsChanged;
-    protected readonly NativeModelHandle3 m_spNativeModel;
-    private readonly NativeObserverHandle3 m_spModelObserverImpl;
+    protected readonly NativeOutputHandle m_spNativeModel;
+    private readonly NativeOutputObserverHandle m_spModelObserverImpl;
     private bool m_IsDisposed;
     private Action<ICommand> m_CommandDestroyer;
     private readonly List<Delegate> m_PropertyDestroyers;
 
-    public unsafe NotifyingViewModelBase2(global::IToolpathLatheOutput* model)
+    public unsafe OutputViewModelBase(global::IToolpathLatheOutput* model)
     {
-      m_spNativeModel = new NativeModelHandle3(model);
+      m_spNativeModel = new NativeOutputHandle(model);
       m_PropertyDestroyers = new List<Delegate>();
-      m_spModelObserverImpl = new NativeObserverHandle3(model);
+      m_spModelObserverImpl = new NativeOutputObserverHandle(model);
       m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeObserverProxy>(RaisePropertyChanged, string.Empty));
     }
 

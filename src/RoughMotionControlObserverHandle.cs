@@ -3,11 +3,11 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-public sealed partial class ModelObserverHandle2 : IDisposable
+public sealed partial class RoughMotionControlObserverHandle : IDisposable
 {
     unsafe NativeLayouts.NativeRecord16* pPtr;
 
-    public unsafe ModelObserverHandle2(void* model)
+    public unsafe RoughMotionControlObserverHandle(void* model)
     {
         this.pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord16>(model);
     }

@@ -1,12 +1,12 @@
 using System;
 
-public sealed unsafe partial class NativeModelObserverHandle5 : global::System.IDisposable
+public sealed unsafe partial class NativeCustomManagerObserverHandle : global::System.IDisposable
 {
     #region
     /// <summary>A pointer to the native holder.</summary>
     private NativeLayouts.NativeRecord13* pPtr;
 
-    public unsafe NativeModelObserverHandle5(void* model)
+    public unsafe NativeCustomManagerObserverHandle(void* model)
     {
         this.pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord13>(model);
     }

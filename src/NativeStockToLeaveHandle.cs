@@ -3,11 +3,11 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using NativeLayouts;
 
-public sealed partial class NativeModelHandle4 : IDisposable
+public sealed partial class NativeStockToLeaveHandle : IDisposable
 {
   private unsafe RawRecord56* pPtr;
 
-  public unsafe NativeModelHandle4(IToolpathLatheStockToLeave* model)
+  public unsafe NativeStockToLeaveHandle(IToolpathLatheStockToLeave* model)
   {
     pPtr = NativeRecords.NewModelRecord<RawRecord56>(model);
   }

@@ -13,10 +13,10 @@ namespace ManagedUI.Interop
 
 	// **DO NOT MODIFY** - automatically generated code
 	[SuppressMessageAttribute("Microsoft.Design", "CA1053")]
-	public class AssignableValueViewModel2 : 
+	public class AssignableCompensationDirectionViewModel : 
 		global::ManagedUI.Interop.EditableValueViewModelBase
 	{
-		public unsafe AssignableValueViewModel2 (IToolpathLatheBAxisGeometryChain.IEditableCompensationDirection* model) : base (model)
+		public unsafe AssignableCompensationDirectionViewModel (IToolpathLatheBAxisGeometryChain.IEditableCompensationDirection* model) : base (model)
 		{
 			AssignValueCommand = new DelegateCommand(value => OnAssignValueCommand((string)value));
 		}

@@ -6,7 +6,7 @@ using System.Runtime.ExceptionServices;
 namespace ManagedUI.Interop
 {
 	[TypeConverter (typeof(ExpandableObjectConverter))]
-	public partial class NativeViewModelBase2 : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable
+	public partial class WorkOffsetMethodModelBase : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable
 	{
 		private PropertyChangedEventHandler m_PropertyChangedHandler;
 		private EventHandler<DataErrorsChangedEventArgs> m_ErrorsChangedHandler;
@@ -16,7 +16,7 @@ namespace ManagedUI.Interop
 		private Action<System.Windows.Input.ICommand> m_CommandDestroyer;
 		private readonly List<Delegate> m_PropertyDestroyers;
 
-		public unsafe NativeViewModelBase2 (global::IToolpathLatheSpindleOrigin.IEditableWorkOffsetMethod* model)
+		public unsafe WorkOffsetMethodModelBase (global::IToolpathLatheSpindleOrigin.IEditableWorkOffsetMethod* model)
 		{
 			m_spNativeModel = new global::NativeWorkOffsetModel (model);
 			m_PropertyDestroyers = new List<Delegate> ();

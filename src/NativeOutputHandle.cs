@@ -4,11 +4,11 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using NativeLayouts;
 
-public sealed partial class NativeModelHandle3 : IDisposable
+public sealed partial class NativeOutputHandle : IDisposable
 {
   private unsafe RawRecord51* pPtr;
 
-  public unsafe NativeModelHandle3(IToolpathLatheOutput* model)
+  public unsafe NativeOutputHandle(IToolpathLatheOutput* model)
   {
     pPtr = NativeRecords.NewModelRecord<RawRecord51>(model);
   }

@@ -10,7 +10,7 @@ namespace ManagedUI.Interop
 {
     /// <summary>Base view model that wraps a native model and tracks command and property destroyers.</summary>  
     [TypeConverter(typeof(ExpandableObjectConverter))]
-    public partial class NativeViewModelBase3 : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable
+    public partial class ToolDisplayViewModelBase : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable
     {
         /// <summary>Clears all registered commands and properties and resets the native model.</summary>  
         private void ReleaseDestroyers()
@@ -169,16 +169,16 @@ namespace ManagedUI.Interop
 
         #region Members
         protected readonly global::NativeToolDisplayHandle m_spNativeModel;
-        private readonly global::NativeModelObserverHandle4 m_spModelObserverImpl;
+        private readonly global::NativeToolDisplayObserverHandle m_spModelObserverImpl;
         private bool m_IsDisposed;
         private Action<ICommand> m_CommandDestroyer;
         private readonly List<Delegate> m_PropertyDestroyers;
 
-        public unsafe NativeViewModelBase3(global::IToolpathLatheToolDisplay* model)
+        public unsafe ToolDisplayViewModelBase(global::IToolpathLatheToolDisplay* model)
         {
             m_spNativeModel = new global::NativeToolDisplayHandle(model);
             m_PropertyDestroyers = new List<Delegate>();
-            m_spModelObserverImpl = new global::NativeModelObserverHandle4(model);
+            m_spModelObserverImpl = new global::NativeToolDisplayObserverHandle(model);
             m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeModelObserver>(RaisePropertyChanged, string.Empty));
         }
 

@@ -9,7 +9,7 @@ using global::BriraTro.Interop;
 namespace ManagedUI.Interop
 {
 	[global::System.ComponentModel.TypeConverter(typeof(global::System.ComponentModel.ExpandableObjectConverter))]
-	public partial class NotifyingViewModelBase3 : global::System.ComponentModel.INotifyPropertyChanged, global::System.ComponentModel.INotifyDataErrorInfo, global::System.IDisposable
+	public partial class OvercutUnitModelBase : global::System.ComponentModel.INotifyPropertyChanged, global::System.ComponentModel.INotifyDataErrorInfo, global::System.IDisposable
 	{
 		public virtual event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged
 		{
@@ -173,7 +173,7 @@ namespace ManagedUI.Interop
 
 		private readonly List<Delegate> m_PropertyDestroyers;
 
-		public unsafe NotifyingViewModelBase3(global::IToolpathLatheThreadOvercut.IEditableOvercutUnit* model)
+		public unsafe OvercutUnitModelBase(global::IToolpathLatheThreadOvercut.IEditableOvercutUnit* model)
 		{
 			this.m_spNativeModel = new NativeOvercutUnitHandle(model);
 			this.m_PropertyDestroyers = new List<Delegate>();

@@ -5,7 +5,7 @@
     using System.Runtime.ExceptionServices;
 
     [SuppressMessageAttribute("Microsoft.Design", "CA1028")]
-public sealed partial class NativeModelHandle2 : 
+public sealed partial class NativeCompensationDirectionHandle : 
 	global::System.IDisposable
 {
     /// <summary>
@@ -82,7 +82,7 @@ public sealed partial class NativeModelHandle2 :
 	/// </summary>
 	private unsafe global::NativeLayouts.RawRecord38* pPtr;
 
-	public unsafe NativeModelHandle2 (global::IToolpathLatheBAxisGeometryChain.IEditableCompensationDirection* model)
+	public unsafe NativeCompensationDirectionHandle (global::IToolpathLatheBAxisGeometryChain.IEditableCompensationDirection* model)
 	{
 		pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord38> (model);
 	}

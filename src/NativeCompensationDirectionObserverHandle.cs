@@ -4,7 +4,7 @@
     using System.Runtime.ExceptionServices;
 
     [SuppressMessageAttribute("Microsoft.Design", "CA1028")]
-public sealed partial class NativeObserverHandle2 : 
+public sealed partial class NativeCompensationDirectionObserverHandle : 
 	global::System.IDisposable
 {
 	/// <summary>
@@ -58,7 +58,7 @@ public sealed partial class NativeObserverHandle2 :
 	/// </summary>
 	private unsafe global::NativeLayouts.RawRecord108* pPtr;
 
-	public unsafe NativeObserverHandle2(void* model)
+	public unsafe NativeCompensationDirectionObserverHandle(void* model)
 	{
 		pPtr = NativeRecords.NewObserverRecord<NativeLayouts.RawRecord108>(model);
 	}

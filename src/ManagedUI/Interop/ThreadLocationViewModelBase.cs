@@ -8,9 +8,9 @@ using System.Windows.Input;
 namespace ManagedUI.Interop
 {
     /// <summary>Base view model for an editable thread location value.</summary>  
-    public abstract class EditableValueViewModelBase3 : ObservableValueViewModelBase, IDisposable
+    public abstract class ThreadLocationViewModelBase : ObservableValueViewModelBase, IDisposable
     {
-        protected unsafe EditableValueViewModelBase3(IEditableInt* model) : base(model) { }
+        protected unsafe ThreadLocationViewModelBase(IEditableInt* model) : base(model) { }
 
         
         /// <summary>Standard dispose pattern, if you inherited from this class, protecte to allow you to unregister.</summary>  

@@ -4,11 +4,11 @@ using System.Runtime.InteropServices;
 using ManagedUI.Interop;
 using NativeLayouts;
 
-public sealed partial class NativeObserverHandle3 : IDisposable
+public sealed partial class NativeOutputObserverHandle : IDisposable
 {
   private unsafe RawRecord121* pPtr;
 
-  public unsafe NativeObserverHandle3(void* model)
+  public unsafe NativeOutputObserverHandle(void* model)
   {
     pPtr = NativeRecords.NewObserverRecord<RawRecord121>(model);
   }

@@ -7,7 +7,7 @@ using System.ComponentModel;
 namespace ManagedUI.Interop
 {
     [TypeConverter(typeof(ExpandableObjectConverter))]
-    public partial class NativeBackedViewModel4 : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable
+    public partial class ThreadCustomManagerViewModelBase : INotifyPropertyChanged, INotifyDataErrorInfo, IDisposable
     {
         #region Events
         private System.ComponentModel.PropertyChangedEventHandler m_eventHandlerPropertyChanged;
@@ -142,7 +142,7 @@ namespace ManagedUI.Interop
         
         
         protected readonly global::NativeCustomManagerHandle m_spNativeModel;
-        private readonly global::NativeModelObserverHandle5 m_spModelObserverImpl;
+        private readonly global::NativeCustomManagerObserverHandle m_spModelObserverImpl;
         private System.Action<global::System.Windows.Input.ICommand> m_CommandDestroyer;
 
         /// <summary>
@@ -151,10 +151,10 @@ namespace ManagedUI.Interop
         /// </summary>
         private readonly System.Collections.Generic.List<System.Delegate> m_PropertyDestroyers = new System.Collections.Generic.List<System.Delegate>();
 
-        public unsafe NativeBackedViewModel4(global::IToolpathLatheThreadCustomManager* model)
+        public unsafe ThreadCustomManagerViewModelBase(global::IToolpathLatheThreadCustomManager* model)
         {
             this.m_spNativeModel = new global::NativeCustomManagerHandle(model);
-            this.m_spModelObserverImpl = new global::NativeModelObserverHandle5(model);
+            this.m_spModelObserverImpl = new global::NativeCustomManagerObserverHandle(model);
             this.m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeModelObserverCallback>(this.RaisePropertyChanged, string.Empty));
         }
 

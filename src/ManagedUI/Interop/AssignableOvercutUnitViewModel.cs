@@ -7,9 +7,9 @@ using global::BriraTro.Interop;
 
 namespace ManagedUI.Interop
 {
-	public class AssignableValueViewModel3 : OvercutEditorBase
+	public class AssignableOvercutUnitViewModel : OvercutEditorBase
 	{
-		public unsafe AssignableValueViewModel3(IToolpathLatheThreadOvercut.IEditableOvercutUnit* model) : base(model)
+		public unsafe AssignableOvercutUnitViewModel(IToolpathLatheThreadOvercut.IEditableOvercutUnit* model) : base(model)
 		{
 			AssignValueCommand = new global::ManagedUI.Shared.DelegateCommand(value => OnAssignValueCommand((string)value));
 		}

@@ -3,7 +3,7 @@ using global::NativeLayouts;
 
 namespace ManagedUI.Interop
 {
-	public sealed partial class NativeObserverHandle2 : global::System.IDisposable
+	public sealed partial class NativeParametersObserverHandle : global::System.IDisposable
 	{
 		public unsafe void reset(NativeObserverCallbacks* ptr)
 		{
@@ -33,7 +33,7 @@ namespace ManagedUI.Interop
 
 		private unsafe NativeRecord33* pPtr;
 
-		public unsafe NativeObserverHandle2(void* model)
+		public unsafe NativeParametersObserverHandle(void* model)
 		{
 			this.pPtr = NativeRecords.NewObserverRecord<NativeRecord33>(model);
 		}
