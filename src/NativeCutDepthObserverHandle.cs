@@ -26,11 +26,11 @@ public sealed partial class NativeCutDepthObserverHandle
   }
 
   [HandleProcessCorruptedStateExceptions]
-  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
     // True means an explicit Dispose call; false is the finalizer path, which only releases
     // unmanaged state.
-    if (A_0)
+    if (disposing)
     {
       ___DisposeManaged();
     }

@@ -24,9 +24,9 @@ public sealed partial class NativeMultiStartHandle : global::System.IDisposable
 	}
 
 	[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-	protected void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+	protected void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)
+		if (disposing)
 		{
 			this.DestroyNative();
 		}

@@ -42,9 +42,9 @@ public sealed partial class NativeOvercutModelHandle
   }
 
   [HandleProcessCorruptedStateExceptions]
-  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
-    if (A_0)
+    if (disposing)
     {
       ___DisposeManaged();
     }

@@ -18,11 +18,11 @@ public sealed partial class NativeOvercutObserverHandle
   private void ___DisposeUnManaged() => ___DisposeManaged();
 
   [HandleProcessCorruptedStateExceptions]
-  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
     // True is explicit disposal; false is the finalizer path, which releases only the unmanaged
     // part.
-    if (A_0)
+    if (disposing)
     {
       ___DisposeManaged();
     }

@@ -42,11 +42,11 @@ public sealed partial class NativeOvercutUnitHandle
   }
 
   [HandleProcessCorruptedStateExceptions]
-  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
     // True means explicit disposal; false means the finalizer path, which frees only unmanaged
     // state.
-    if (A_0)
+    if (disposing)
     {
       ___DisposeManaged();
     }

@@ -18,9 +18,9 @@ public sealed partial class NativeOvercutUnitObserverHandle
   private void ___DisposeUnManaged() => ___DisposeManaged();
 
   [HandleProcessCorruptedStateExceptions]
-  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
-    if (A_0)
+    if (disposing)
     {
       ___DisposeManaged();
     }

@@ -68,10 +68,10 @@ namespace BriraTro.Interop
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // Only a true argument marks the instance disposed.
-            if (A_0)
+            if (disposing)
             {
                 if (!m_IsDisposed)
                 {

@@ -134,11 +134,11 @@ namespace BriraTro.Interop
 
         #region Construction and destruction
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
             // Passes the flag straight to the base; this class has no extra state of its own to
             // release.
-            if (A_0)
+            if (disposing)
             {
                 base.Dispose(true);
             }

@@ -57,11 +57,11 @@ namespace BriraTro.Interop
         #pragma warning restore 219
      
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
             // Only a disposing call runs the flag step; a finalizer call goes straight to the
             // base.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
@@ -98,9 +98,9 @@ namespace BriraTro.Interop
         #pragma warning restore 219
      
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
@@ -408,10 +408,10 @@ namespace BriraTro.Interop
 
     #region Construction and destruction
     [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+    protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
         // The flag is set only on a disposing call; the base always receives the same flag value.
-        if (A_0)
+        if (disposing)
         {
             try
             {

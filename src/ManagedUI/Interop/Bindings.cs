@@ -111,9 +111,9 @@ namespace ManagedUI.Interop
         /// raised from native code, so the finally blocks below still release the handles.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
@@ -204,12 +204,12 @@ namespace ManagedUI.Interop
         }
 
         [SpecialName]
-        protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+        protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // With no subscribers the event is simply not raised.
             if (m_PropertyChanged != null)
             {
-                m_PropertyChanged(value0, value1);
+                m_PropertyChanged(sender, e);
             }
         }
 
@@ -246,11 +246,11 @@ namespace ManagedUI.Interop
         }
 
         [SpecialName]
-        protected virtual void raise_ErrorsChanged(object value0, DataErrorsChangedEventArgs value1)
+        protected virtual void raise_ErrorsChanged(object sender, DataErrorsChangedEventArgs e)
         {
             if (m_ErrorsChanged != null)
             {
-                m_ErrorsChanged(value0, value1);
+                m_ErrorsChanged(sender, e);
             }
         }
 
@@ -317,9 +317,9 @@ public sealed partial class EditableStartActionHandle : IDisposable
     }
 
     [HandleProcessCorruptedStateExceptions]
-    protected void Dispose([MarshalAs(UnmanagedType.U1)]bool A_0)
+    protected void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
     {
-        if (A_0)
+        if (disposing)
             DestroyHandle();
         else
             FinalizeHandle();
@@ -365,9 +365,9 @@ namespace ManagedUI.Interop
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected void Dispose([MarshalAs(UnmanagedType.U1)]bool A_0)
+        protected void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
         {
-            if (A_0)
+            if (disposing)
                 DestroyHandle();
             else
                 FinalizeHandle();
@@ -444,11 +444,11 @@ namespace ManagedUI.Interop
         }
 
         [SpecialName]
-        protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+        protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (m_PropertyChanged != null)
             {
-                m_PropertyChanged(value0, value1);
+                m_PropertyChanged(sender, e);
             }
         }
 
@@ -486,11 +486,11 @@ namespace ManagedUI.Interop
         }
 
         [SpecialName]
-        protected virtual void raise_ErrorsChanged(object value0, DataErrorsChangedEventArgs value1)
+        protected virtual void raise_ErrorsChanged(object sender, DataErrorsChangedEventArgs e)
         {
             if (m_ErrorsChanged != null)
             {
-                m_ErrorsChanged(value0, value1);
+                m_ErrorsChanged(sender, e);
             }
         }
 
@@ -523,9 +523,9 @@ namespace ManagedUI.Interop
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
@@ -680,11 +680,11 @@ namespace ManagedUI.Interop
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)]bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
         {
             // The try/return/finally shape makes base.Dispose(true) run on every exit path from
             // the disposing branch.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
@@ -776,9 +776,9 @@ namespace ManagedUI.Interop
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)]bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
@@ -855,9 +855,9 @@ namespace ManagedUI.Interop
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected void Dispose([MarshalAs(UnmanagedType.U1)]bool A_0)
+        protected void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
         {
-            if (A_0)
+            if (disposing)
                 DestroyHandle();
             else
                 FinalizeHandle();
@@ -900,9 +900,9 @@ namespace ManagedUI.Interop
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected void Dispose([MarshalAs(UnmanagedType.U1)]bool A_0)
+        protected void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
         {
-            if (A_0)
+            if (disposing)
                 DestroyHandle();
             else
                 FinalizeHandle();
@@ -979,11 +979,11 @@ namespace ManagedUI.Interop
         }
 
         [SpecialName]
-        protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+        protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (m_PropertyChanged != null)
             {
-                m_PropertyChanged(value0, value1);
+                m_PropertyChanged(sender, e);
             }
         }
 
@@ -1021,11 +1021,11 @@ namespace ManagedUI.Interop
         }
 
         [SpecialName]
-        protected virtual void raise_ErrorsChanged(object value0, DataErrorsChangedEventArgs value1)
+        protected virtual void raise_ErrorsChanged(object sender, DataErrorsChangedEventArgs e)
         {
             if (m_ErrorsChanged != null)
             {
-                m_ErrorsChanged(value0, value1);
+                m_ErrorsChanged(sender, e);
             }
         }
 
@@ -1054,9 +1054,9 @@ namespace ManagedUI.Interop
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
@@ -1208,9 +1208,9 @@ namespace ManagedUI.Interop
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)]bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
@@ -1301,11 +1301,11 @@ namespace ManagedUI.Interop
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)]bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
         {
             // base.Dispose(true) runs from the finally block, so the base cleanup runs on every
             // exit path.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

@@ -45,9 +45,9 @@ namespace ManagedUI.Interop
             }
         }
 
-        protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+        protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            m_PropertyChanged?.Invoke(value0, value1);
+            m_PropertyChanged?.Invoke(sender, e);
         }
 
         public virtual void RaisePropertyChanged(string propertyName)
@@ -81,9 +81,9 @@ namespace ManagedUI.Interop
             }
         }
 
-        protected virtual void raise_ErrorsChanged(object value0, DataErrorsChangedEventArgs value1)
+        protected virtual void raise_ErrorsChanged(object sender, DataErrorsChangedEventArgs e)
         {
-            m_ErrorsChanged?.Invoke(value0, value1);
+            m_ErrorsChanged?.Invoke(sender, e);
         }
 
         public void RaiseErrorsChanged(string propertyName)

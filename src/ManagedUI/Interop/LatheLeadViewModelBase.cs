@@ -53,14 +53,14 @@ namespace ManagedUI.Interop
 		}
 
 		[SpecialName]
-		protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+		protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
 			// The handler is copied to a local first, so a handler removed on another thread after
 			// the null check is still invoked safely once.
 			PropertyChangedEventHandler eventHandler = this.m_PropertyChangedHandler;
 			if (eventHandler != null)
 			{
-				eventHandler.Invoke(value0, value1);
+				eventHandler.Invoke(sender, e);
 			}
 		}
 
@@ -86,12 +86,12 @@ namespace ManagedUI.Interop
 		}
 
 		[SpecialName]
-		protected virtual void raise_ErrorsChanged(object value0, DataErrorsChangedEventArgs value1)
+		protected virtual void raise_ErrorsChanged(object sender, DataErrorsChangedEventArgs e)
 		{
 			EventHandler<DataErrorsChangedEventArgs> eventHandler = this.m_ErrorsChangedHandler;
 			if (eventHandler != null)
 			{
-				eventHandler.Invoke(value0, value1);
+				eventHandler.Invoke(sender, e);
 			}
 		}
 
@@ -184,9 +184,9 @@ namespace ManagedUI.Interop
 		/// even if ReleaseModel throws. A false argument releases nothing here.
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				try
 				{

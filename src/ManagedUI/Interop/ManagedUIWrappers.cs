@@ -75,14 +75,14 @@ namespace ManagedUI.Interop
       }
     }
 
-    protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+    protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
       // The handler is copied to a local first, so an unsubscribe on another thread between the
       // null check and the call cannot cause a null invocation.
       PropertyChangedEventHandler handler = m_PropertyChanged;
       if (handler != null)
       {
-        handler(value0, value1);
+        handler(sender, e);
       }
     }
 
@@ -113,12 +113,12 @@ namespace ManagedUI.Interop
       }
     }
 
-    protected virtual void raise_ErrorsChanged(object value0, DataErrorsChangedEventArgs value1)
+    protected virtual void raise_ErrorsChanged(object sender, DataErrorsChangedEventArgs e)
     {
       EventHandler<DataErrorsChangedEventArgs> handler = m_ErrorsChanged;
       if (handler != null)
       {
-        handler(value0, value1);
+        handler(sender, e);
       }
     }
 
@@ -471,12 +471,12 @@ namespace ManagedUI.Interop
       }
     }
 
-    protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+    protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
       PropertyChangedEventHandler handler = m_PropertyChanged;
       if (handler != null)
       {
-        handler(value0, value1);
+        handler(sender, e);
       }
     }
 
@@ -499,12 +499,12 @@ namespace ManagedUI.Interop
       }
     }
 
-    protected virtual void raise_ErrorsChanged(object value0, DataErrorsChangedEventArgs value1)
+    protected virtual void raise_ErrorsChanged(object sender, DataErrorsChangedEventArgs e)
     {
       EventHandler<DataErrorsChangedEventArgs> handler = m_ErrorsChanged;
       if (handler != null)
       {
-        handler(value0, value1);
+        handler(sender, e);
       }
     }
 

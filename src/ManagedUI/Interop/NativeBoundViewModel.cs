@@ -108,7 +108,7 @@
 			[SpecialName]
 			protected virtual void raise_PropertyChanged (
 				[global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Naming", "CA1720")]
-				object value0, global::System.ComponentModel.PropertyChangedEventArgs value1)
+				object sender, global::System.ComponentModel.PropertyChangedEventArgs e)
 			{
 				// The handler is copied to a local so that an unsubscribe on another thread
 				// between the null check and the call cannot cause a null invocation.
@@ -116,7 +116,7 @@
 
 				if (localHandler != null)
 				{
-					localHandler (value0, value1);
+					localHandler (sender, e);
 				}
 			}
 
@@ -156,13 +156,13 @@
 
 			[global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Design", "CA1062")]
 			[SpecialName]
-			protected virtual void raise_ErrorsChanged (object value0, global::System.ComponentModel.DataErrorsChangedEventArgs value1)
+			protected virtual void raise_ErrorsChanged (object sender, global::System.ComponentModel.DataErrorsChangedEventArgs e)
 			{
 				// Copied to a local for the same race reason as the property-changed handler.
 				EventHandler<global::System.ComponentModel.DataErrorsChangedEventArgs> localErrorsChangedHandler = m_ErrorsChangedHandler;
 				if( null != localErrorsChangedHandler )
 				{
-					localErrorsChangedHandler( value0, value1 );
+					localErrorsChangedHandler( sender, e );
 				}
 			}
 

@@ -16,11 +16,11 @@ namespace ManagedUI.Interop
         /// Copies the handler to a local so a concurrent unsubscribe between the null check and the
         /// call cannot cause a null invoke.
         /// </summary>
-        protected virtual void raise_PropertyChanged(Object value0, PropertyChangedEventArgs value1)
+        protected virtual void raise_PropertyChanged(Object sender, PropertyChangedEventArgs e)
         {
             var eh = PropertyChanged;
             if (null != eh)
-                eh(value0, value1);
+                eh(sender, e);
         }
 
 
@@ -32,11 +32,11 @@ namespace ManagedUI.Interop
 
         public virtual event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;
 
-        protected virtual void raise_ErrorsChanged(Object value0, DataErrorsChangedEventArgs value1)
+        protected virtual void raise_ErrorsChanged(Object sender, DataErrorsChangedEventArgs e)
         {
             var eh = ErrorsChanged;
             if (null != eh)
-                eh(value0, value1);
+                eh(sender, e);
         }
 
 

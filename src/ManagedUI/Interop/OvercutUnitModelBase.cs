@@ -28,13 +28,13 @@ namespace ManagedUI.Interop
 		}
 
 		[global::System.Runtime.CompilerServices.SpecialName]
-		protected virtual void raise_PropertyChanged(object value0, global::System.ComponentModel.PropertyChangedEventArgs value1)
+		protected virtual void raise_PropertyChanged(object sender, global::System.ComponentModel.PropertyChangedEventArgs e)
 		{
 			global::System.ComponentModel.PropertyChangedEventHandler pPropertyChanged = this.m_PropertyChangedHandler;
 			bool flag = pPropertyChanged != null;
 			if (flag)
 			{
-				pPropertyChanged(value0, value1);
+				pPropertyChanged(sender, e);
 			}
 		}
 
@@ -76,13 +76,13 @@ namespace ManagedUI.Interop
 		}
 
 		[global::System.Runtime.CompilerServices.SpecialName]
-		protected virtual void raise_ErrorsChanged(object value0, global::System.ComponentModel.DataErrorsChangedEventArgs value1)
+		protected virtual void raise_ErrorsChanged(object sender, global::System.ComponentModel.DataErrorsChangedEventArgs e)
 		{
 			global::System.EventHandler<global::System.ComponentModel.DataErrorsChangedEventArgs> pErrorsChanged = this.m_ErrorsChangedHandler;
 			bool flag = pErrorsChanged != null;
 			if (flag)
 			{
-				pErrorsChanged(value0, value1);
+				pErrorsChanged(sender, e);
 			}
 		}
 
@@ -128,9 +128,9 @@ namespace ManagedUI.Interop
 		}
 
 		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-		protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				try
 				{

@@ -93,10 +93,10 @@ namespace ManagedUI.Interop
     }
 
     [SpecialName]
-    protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+    protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
       PropertyChangedEventHandler propertyChangedEventHandler = PropertyChangedDelegate;
-      propertyChangedEventHandler?.Invoke(value0, value1);
+      propertyChangedEventHandler?.Invoke(sender, e);
     }
 
     public virtual void RaisePropertyChanged(string propertyName)
@@ -123,10 +123,10 @@ namespace ManagedUI.Interop
     }
 
     [SpecialName]
-    protected virtual void raise_ErrorsChanged(object value0, DataErrorsChangedEventArgs value1)
+    protected virtual void raise_ErrorsChanged(object sender, DataErrorsChangedEventArgs e)
     {
       EventHandler<DataErrorsChangedEventArgs> errorsChangedEventHandler = ErrorsChangedDelegate;
-      errorsChangedEventHandler?.Invoke(value0, value1);
+      errorsChangedEventHandler?.Invoke(sender, e);
     }
 
     public unsafe global::IToolpathLatheThreadOvercut* RawNativeModel
@@ -154,9 +154,9 @@ namespace ManagedUI.Interop
     }
 
     [HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-      if (A_0)
+      if (disposing)
       {
         try
         {

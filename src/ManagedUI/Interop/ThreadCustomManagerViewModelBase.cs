@@ -34,14 +34,14 @@ namespace ManagedUI.Interop
         }
         
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected virtual void raise_PropertyChanged(object value0, global::System.ComponentModel.PropertyChangedEventArgs value1)
+        protected virtual void raise_PropertyChanged(object sender, global::System.ComponentModel.PropertyChangedEventArgs e)
         {
             // Copies the delegate first so a handler removed on another thread between check and
             // call cannot cause a null call.
             System.ComponentModel.PropertyChangedEventHandler evt = m_eventHandlerPropertyChanged;
             if (!(evt == null))
             {
-                evt(value0, value1);
+                evt(sender, e);
             }
         }
         
@@ -71,13 +71,13 @@ namespace ManagedUI.Interop
 
         
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected virtual void raise_ErrorsChanged(object value0, global::System.ComponentModel.DataErrorsChangedEventArgs value1)
+        protected virtual void raise_ErrorsChanged(object sender, global::System.ComponentModel.DataErrorsChangedEventArgs e)
         {
             // Copied before the null check for the same reason as PropertyChanged.
             var evt = m_DataErrorsChangedEventHandler;
             if (!(evt == null))
             {
-                evt(value0, value1);
+                evt(sender, e);
             }
         }
 
@@ -484,11 +484,11 @@ namespace ManagedUI.Interop
         
         #region Construction and destruction
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
             // A finalizer call does nothing here; native handles clean themselves up through their
             // own finalize paths.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

@@ -71,13 +71,13 @@ namespace ManagedUI.Interop
 		}
 		
 		[SpecialName()]
-		protected virtual void raise_PropertyChanged (System.Object value0, System.ComponentModel.PropertyChangedEventArgs value1)
+		protected virtual void raise_PropertyChanged (System.Object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
 			// Copying to a local means that a concurrent remove cannot null the handler between
 			// the check and the call.
 			PropertyChangedEventHandler handler = m_PropertyChangedHandler;
 			if (handler != null) {
-				handler.Invoke (value0, value1);
+				handler.Invoke (sender, e);
 			}
 		}
 		
@@ -102,11 +102,11 @@ namespace ManagedUI.Interop
 		}
 		
 		[SpecialName()]
-		protected virtual void raise_ErrorsChanged (System.Object value0, System.ComponentModel.DataErrorsChangedEventArgs value1)
+		protected virtual void raise_ErrorsChanged (System.Object sender, System.ComponentModel.DataErrorsChangedEventArgs e)
 		{
 			EventHandler<DataErrorsChangedEventArgs> handler = m_ErrorsChangedHandler;
 			if (handler != null) {
-				handler.Invoke (value0, value1);
+				handler.Invoke (sender, e);
 			}
 		}
 		

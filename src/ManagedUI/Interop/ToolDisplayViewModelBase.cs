@@ -88,14 +88,14 @@ namespace ManagedUI.Interop
         /// <summary>INotifyPropertyChanged method.</summary>  
         public virtual event PropertyChangedEventHandler PropertyChanged;
         [global::System.Runtime.CompilerServices.SpecialNameAttribute()]
-        protected virtual void raise_PropertyChanged(object value0, global::System.ComponentModel.PropertyChangedEventArgs value1) {
-            global::System.ComponentModel.PropertyChangedEventHandler value2;
+        protected virtual void raise_PropertyChanged(object sender, global::System.ComponentModel.PropertyChangedEventArgs e) {
+            global::System.ComponentModel.PropertyChangedEventHandler handler;
             // The handler is copied to a local so an unsubscribe between the null check and the
             // call cannot cause a null invocation.
-            value2 = PropertyChanged;
+            handler = PropertyChanged;
 
-            if (null != value2) {
-                value2.Invoke((object)value0, (global::System.ComponentModel.PropertyChangedEventArgs)value1);
+            if (null != handler) {
+                handler.Invoke(sender, e);
             }
         }
         /// <summary>INotifyPropertyChanged.PropertyChanged Accessor.</summary>  
@@ -109,13 +109,13 @@ namespace ManagedUI.Interop
         #region ObserverModel.INotifyErrorInfo Implementation
 
         [global::System.Runtime.CompilerServices.SpecialNameAttribute()]
-        protected virtual void raise_ErrorsChanged(object value0, global::System.ComponentModel.DataErrorsChangedEventArgs value1) {
-            global::System.EventHandler<global::System.ComponentModel.DataErrorsChangedEventArgs> value2;
+        protected virtual void raise_ErrorsChanged(object sender, global::System.ComponentModel.DataErrorsChangedEventArgs e) {
+            global::System.EventHandler<global::System.ComponentModel.DataErrorsChangedEventArgs> handler;
             // The handler is copied to a local for the same reason as in raise_PropertyChanged.
-            value2 = ErrorsChanged;
+            handler = ErrorsChanged;
 
-            if (null != value2) {
-                value2.Invoke((object)value0, (global::System.ComponentModel.DataErrorsChangedEventArgs)value1);
+            if (null != handler) {
+                handler.Invoke(sender, e);
             }
         }
         public virtual event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;

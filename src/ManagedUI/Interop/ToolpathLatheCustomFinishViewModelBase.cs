@@ -112,13 +112,13 @@ namespace ManagedUI.Interop
         }
 
         [SpecialName]
-        protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+        protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Copy to a local first, so a handler removed on another thread between the null check
             // and the call cannot cause a NullReferenceException.
             PropertyChangedEventHandler ev = m_propertyChanged;
             if (ev != null)
-                ev(value0, value1);
+                ev(sender, e);
         }
 
         public virtual void RaisePropertyChanged(string propertyName)
@@ -143,11 +143,11 @@ namespace ManagedUI.Interop
         }
 
         [SpecialName]
-        protected virtual void raise_ErrorsChanged(object value0, DataErrorsChangedEventArgs value1)
+        protected virtual void raise_ErrorsChanged(object sender, DataErrorsChangedEventArgs e)
         {
             EventHandler<DataErrorsChangedEventArgs> ev = m_errorsChanged;
             if (ev != null)
-                ev(value0, value1);
+                ev(sender, e);
         }
 
         public void RaiseErrorsChanged(string propertyName)

@@ -287,11 +287,11 @@ namespace ManagedUI.Interop
         }
 
         [SpecialName]
-        protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+        protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             PropertyChangedEventHandler ev = m_propertyChanged;
             if (ev != null)
-                ev(value0, value1);
+                ev(sender, e);
         }
 
         public virtual void RaisePropertyChanged(string propertyName)
@@ -316,11 +316,11 @@ namespace ManagedUI.Interop
         }
 
         [SpecialName]
-        protected virtual void raise_ErrorsChanged(object value0, DataErrorsChangedEventArgs value1)
+        protected virtual void raise_ErrorsChanged(object sender, DataErrorsChangedEventArgs e)
         {
             EventHandler<DataErrorsChangedEventArgs> ev = m_errorsChanged;
             if (ev != null)
-                ev(value0, value1);
+                ev(sender, e);
         }
 
         public void RaiseErrorsChanged(string propertyName)
@@ -570,11 +570,11 @@ namespace ManagedUI.Interop
         }
 
         [SpecialName]
-        protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+        protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             PropertyChangedEventHandler ev = m_propertyChanged;
             if (ev != null)
-                ev(value0, value1);
+                ev(sender, e);
         }
 
         public virtual void RaisePropertyChanged(string propertyName)
@@ -605,11 +605,11 @@ namespace ManagedUI.Interop
         }
 
         [SpecialName]
-        protected virtual void raise_ErrorsChanged(object value0, DataErrorsChangedEventArgs value1)
+        protected virtual void raise_ErrorsChanged(object sender, DataErrorsChangedEventArgs e)
         {
             EventHandler<DataErrorsChangedEventArgs> ev = m_errorsChanged;
             if (ev != null)
-                ev(value0, value1);
+                ev(sender, e);
         }
 
         public void RaiseErrorsChanged(string propertyName)

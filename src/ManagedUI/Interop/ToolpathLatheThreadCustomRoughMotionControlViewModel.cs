@@ -98,12 +98,12 @@ namespace ManagedUI.Interop
     }
 
     [SpecialName]
-    protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+    protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
       // Copying to a local first means a handler removed on another thread cannot null the field
       // between the check and the call.
       PropertyChangedEventHandler propertyChangedEventHandler = PropertyChangedDelegate;
-      propertyChangedEventHandler?.Invoke(value0, value1);
+      propertyChangedEventHandler?.Invoke(sender, e);
     }
 
     public virtual void RaisePropertyChanged(string propertyName)
@@ -136,10 +136,10 @@ namespace ManagedUI.Interop
     }
 
     [SpecialName]
-    protected virtual void raise_ErrorsChanged(object value0, DataErrorsChangedEventArgs value1)
+    protected virtual void raise_ErrorsChanged(object sender, DataErrorsChangedEventArgs e)
     {
       EventHandler<DataErrorsChangedEventArgs> errorsChangedEventHandler = ErrorsChangedDelegate;
-      errorsChangedEventHandler?.Invoke(value0, value1);
+      errorsChangedEventHandler?.Invoke(sender, e);
     }
 
     public void RaiseErrorsChanged(string propertyName)
@@ -166,9 +166,9 @@ namespace ManagedUI.Interop
     }
 
     [HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-      if (A_0)
+      if (disposing)
       {
         try
         {
@@ -311,9 +311,9 @@ namespace ManagedUI.Interop
     }
 
     [HandleProcessCorruptedStateExceptions]
-    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-      if (A_0)
+      if (disposing)
       {
         try
         {
@@ -393,9 +393,9 @@ namespace ManagedUI.Interop
     }
 
     [HandleProcessCorruptedStateExceptions]
-    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-      if (A_0)
+      if (disposing)
       {
         try
         {
@@ -652,9 +652,9 @@ namespace BriraTro.Interop
     }
 
     [HandleProcessCorruptedStateExceptions]
-    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-      if (A_0)
+      if (disposing)
       {
         // The return still runs base.Dispose(true) in the finally block, so base teardown always
         // happens.
@@ -700,9 +700,9 @@ namespace BriraTro.Interop
       }
 
       [HandleProcessCorruptedStateExceptions]
-      protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+      protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
       {
-        if (A_0)
+        if (disposing)
         {
           try
           {
@@ -747,9 +747,9 @@ namespace BriraTro.Interop
       }
 
       [HandleProcessCorruptedStateExceptions]
-      protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+      protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
       {
-        if (A_0)
+        if (disposing)
         {
           try
           {

@@ -55,10 +55,10 @@ namespace ManagedUI.Interop
             }
         }
 
-        protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+        protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // The null-conditional call makes raising with no subscribers do nothing.
-            m_PropertyChanged?.Invoke(value0, value1);
+            m_PropertyChanged?.Invoke(sender, e);
         }
 
         public virtual void RaisePropertyChanged(string propertyName)
@@ -82,9 +82,9 @@ namespace ManagedUI.Interop
             }
         }
 
-        protected virtual void raise_ErrorsChanged(object value0, DataErrorsChangedEventArgs value1)
+        protected virtual void raise_ErrorsChanged(object sender, DataErrorsChangedEventArgs e)
         {
-            m_ErrorsChanged?.Invoke(value0, value1);
+            m_ErrorsChanged?.Invoke(sender, e);
         }
 
         public unsafe IToolpathLatheThreadCustomShapeParametricTrapezoidal* RawNativeModel

@@ -102,7 +102,7 @@ namespace ManagedUI.Interop
 		[SpecialName]
 		protected virtual void raise_PropertyChanged (
 			[global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Naming", "CA1720")]
-			object value0, global::System.ComponentModel.PropertyChangedEventArgs value1)
+			object sender, global::System.ComponentModel.PropertyChangedEventArgs e)
 		{
 			// The local copy guards against another thread unsubscribing between the check and the
 			// call.
@@ -110,7 +110,7 @@ namespace ManagedUI.Interop
 
 			if (localHandler != null)
 			{
-				localHandler (value0, value1);
+				localHandler (sender, e);
 			}
 		}
 
@@ -155,13 +155,13 @@ namespace ManagedUI.Interop
 
 		[global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Design", "CA1062")]
 		[SpecialName]
-		protected virtual void raise_ErrorsChanged (object value0, global::System.ComponentModel.DataErrorsChangedEventArgs value1)
+		protected virtual void raise_ErrorsChanged (object sender, global::System.ComponentModel.DataErrorsChangedEventArgs e)
 		{
 			// Local copy for the same thread-race reason.
 			EventHandler<global::System.ComponentModel.DataErrorsChangedEventArgs> localErrorsChangedHandler = m_ErrorsChangedHandler;
 			if( null != localErrorsChangedHandler )
 			{
-				localErrorsChangedHandler( value0, value1 );
+				localErrorsChangedHandler( sender, e );
 			}
 		}
 

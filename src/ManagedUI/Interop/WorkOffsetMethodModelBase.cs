@@ -67,11 +67,11 @@ namespace ManagedUI.Interop
 		}
 		
 		[SpecialName()]
-		protected virtual void raise_PropertyChanged (System.Object value0, System.ComponentModel.PropertyChangedEventArgs value1)
+		protected virtual void raise_PropertyChanged (System.Object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
 			PropertyChangedEventHandler handler = m_PropertyChangedHandler;
 			if (handler != null) {
-				handler.Invoke (value0, value1);
+				handler.Invoke (sender, e);
 			}
 		}
 		
@@ -103,11 +103,11 @@ namespace ManagedUI.Interop
 		}
 		
 		[SpecialName()]
-		protected virtual void raise_ErrorsChanged (System.Object value0, System.ComponentModel.DataErrorsChangedEventArgs value1)
+		protected virtual void raise_ErrorsChanged (System.Object sender, System.ComponentModel.DataErrorsChangedEventArgs e)
 		{
 			EventHandler<DataErrorsChangedEventArgs> handler = m_ErrorsChangedHandler;
 			if (handler != null) {
-				handler.Invoke (value0, value1);
+				handler.Invoke (sender, e);
 			}
 		}
 		
