@@ -24,7 +24,7 @@ public sealed partial class NativeCutDepthModelHandle
     IToolpathLatheThreadCustomRoughMotionControl.IEditableCutDepthMethod* result = (IToolpathLatheThreadCustomRoughMotionControl.IEditableCutDepthMethod*)(*(IntPtr*)pPtr).ToPointer();
     // Keeps this wrapper reachable until the slot is read, so a finalizer cannot free pPtr
     // mid-call.
-    GC.KeepAlive((object)this);
+    GC.KeepAlive(this);
     return result;
   }
 
@@ -32,7 +32,7 @@ public sealed partial class NativeCutDepthModelHandle
   public unsafe IToolpathLatheThreadCustomRoughMotionControl.IEditableCutDepthMethod* op_MemberSelection()
   {
     IToolpathLatheThreadCustomRoughMotionControl.IEditableCutDepthMethod* result = (IToolpathLatheThreadCustomRoughMotionControl.IEditableCutDepthMethod*)(*(IntPtr*)pPtr).ToPointer();
-    GC.KeepAlive((object)this);
+    GC.KeepAlive(this);
     return result;
   }
 
@@ -41,7 +41,7 @@ public sealed partial class NativeCutDepthModelHandle
     // Clears the native slot; pointers returned earlier by GetNativeModel must not be used after
     // this.
     NativeMethods.ResetEditableCutDepthMethodPointer(pPtr);
-    GC.KeepAlive((object)this);
+    GC.KeepAlive(this);
   }
 
   [HandleProcessCorruptedStateExceptions]
@@ -62,7 +62,7 @@ public sealed partial class NativeCutDepthModelHandle
   public void Dispose()
   {
     Dispose(true);
-    GC.SuppressFinalize((object)this);
-    GC.KeepAlive((object)this);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
   }
 }

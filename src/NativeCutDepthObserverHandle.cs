@@ -22,7 +22,7 @@ public sealed partial class NativeCutDepthObserverHandle
     // Points the native observer slot at the given managed value; the pointer must stay valid
     // while the observer is attached.
     NativeMethods.AssignCutDepthObserver(pPtr, ptr);
-    GC.KeepAlive((object)this);
+    GC.KeepAlive(this);
   }
 
   [HandleProcessCorruptedStateExceptions]
@@ -43,7 +43,7 @@ public sealed partial class NativeCutDepthObserverHandle
   public void Dispose()
   {
     Dispose(true);
-    GC.SuppressFinalize((object)this);
-    GC.KeepAlive((object)this);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
   }
 }

@@ -22,7 +22,7 @@ public sealed partial class NativeOvercutModelHandle
     // Reads through the pointer slot held in pPtr; the result becomes stale after reset.
     IToolpathLatheThreadOvercut* result = (IToolpathLatheThreadOvercut*)(*(IntPtr*)pPtr).ToPointer();
     // Keeps this handle alive until the native read completes, so the finalizer cannot run early.
-    GC.KeepAlive((object)this);
+    GC.KeepAlive(this);
     return result;
   }
 
@@ -30,7 +30,7 @@ public sealed partial class NativeOvercutModelHandle
   public unsafe IToolpathLatheThreadOvercut* op_MemberSelection()
   {
     IToolpathLatheThreadOvercut* result = (IToolpathLatheThreadOvercut*)(*(IntPtr*)pPtr).ToPointer();
-    GC.KeepAlive((object)this);
+    GC.KeepAlive(this);
     return result;
   }
 
@@ -38,7 +38,7 @@ public sealed partial class NativeOvercutModelHandle
   {
     // Clears the native overcut slot; pointers obtained earlier must not be used afterwards.
     NativeMethods.ResetOvercutPointer(pPtr);
-    GC.KeepAlive((object)this);
+    GC.KeepAlive(this);
   }
 
   [HandleProcessCorruptedStateExceptions]
@@ -57,7 +57,7 @@ public sealed partial class NativeOvercutModelHandle
   public void Dispose()
   {
     Dispose(true);
-    GC.SuppressFinalize((object)this);
-    GC.KeepAlive((object)this);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
   }
 }

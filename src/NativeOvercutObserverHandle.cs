@@ -35,8 +35,8 @@ public sealed partial class NativeOvercutObserverHandle
   public void Dispose()
   {
     Dispose(true);
-    GC.SuppressFinalize((object)this);
-    GC.KeepAlive((object)this);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
   }
 
   public unsafe void reset(ManagedUI.Interop.NativeOvercutValue* ptr)
@@ -44,6 +44,6 @@ public sealed partial class NativeOvercutObserverHandle
     // Attaches the observer to the given value; the caller keeps that pointer valid until it is
     // replaced or disposed.
     NativeMethods.AssignOvercutObserver(pPtr, ptr);
-    GC.KeepAlive((object)this);
+    GC.KeepAlive(this);
   }
 }

@@ -22,7 +22,7 @@ public sealed partial class NativeOvercutUnitHandle
     // Dereferences the slot at pPtr; the returned pointer is invalid once reset clears the slot.
     IToolpathLatheThreadOvercut.IEditableOvercutUnit* result = (IToolpathLatheThreadOvercut.IEditableOvercutUnit*)(*(IntPtr*)pPtr).ToPointer();
     // Keeps this handle alive until the read is done, so finalization cannot free pPtr mid-call.
-    GC.KeepAlive((object)this);
+    GC.KeepAlive(this);
     return result;
   }
 
@@ -30,7 +30,7 @@ public sealed partial class NativeOvercutUnitHandle
   public unsafe IToolpathLatheThreadOvercut.IEditableOvercutUnit* op_MemberSelection()
   {
     IToolpathLatheThreadOvercut.IEditableOvercutUnit* result = (IToolpathLatheThreadOvercut.IEditableOvercutUnit*)(*(IntPtr*)pPtr).ToPointer();
-    GC.KeepAlive((object)this);
+    GC.KeepAlive(this);
     return result;
   }
 
@@ -38,7 +38,7 @@ public sealed partial class NativeOvercutUnitHandle
   {
     // Clears the native unit slot; any pointer taken earlier from GetNativeUnit must be dropped.
     NativeMethods.ResetOvercutUnitPointer(pPtr);
-    GC.KeepAlive((object)this);
+    GC.KeepAlive(this);
   }
 
   [HandleProcessCorruptedStateExceptions]
@@ -59,7 +59,7 @@ public sealed partial class NativeOvercutUnitHandle
   public void Dispose()
   {
     Dispose(true);
-    GC.SuppressFinalize((object)this);
-    GC.KeepAlive((object)this);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
   }
 }

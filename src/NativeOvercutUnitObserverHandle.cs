@@ -33,14 +33,14 @@ public sealed partial class NativeOvercutUnitObserverHandle
   public void Dispose()
   {
     Dispose(true);
-    GC.SuppressFinalize((object)this);
-    GC.KeepAlive((object)this);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
   }
 
   public unsafe void reset(ManagedUI.Interop.NativeOvercutUnitValue* ptr)
   {
     // Attaches the unit observer to the given value, which must outlive the attachment.
     NativeMethods.AssignOvercutUnitObserver(pPtr, ptr);
-    GC.KeepAlive((object)this);
+    GC.KeepAlive(this);
   }
 }

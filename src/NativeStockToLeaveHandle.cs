@@ -44,8 +44,7 @@ public sealed partial class NativeStockToLeaveHandle : IDisposable
   [HandleProcessCorruptedStateExceptions]
   protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
-    bool flag = disposing;
-    if (flag)
+    if (disposing)
     {
       DestroyNative();
     }

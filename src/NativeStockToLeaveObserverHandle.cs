@@ -19,8 +19,7 @@ public sealed partial class NativeStockToLeaveObserverHandle : IDisposable
   [HandleProcessCorruptedStateExceptions]
   protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
-    bool flag = disposing;
-    if (flag)
+    if (disposing)
     {
       DestroyNative();
     }

@@ -56,13 +56,11 @@ namespace BriraTro.Interop
       // Every non-null assignment registers another destroyer. The order is notify first, then
       // dispose the previous command, so bindings never see a disposed command.
       private set {
-        bool flag = value != null;
-        if (flag)
+        if (value != null)
         {
           RegisterCommandDestroyer(command => EnumApplyConditionsToCommand = command);
         }
-        bool flag2 = m_EnumApplyConditionsToCommand != value;
-        if (flag2)
+        if (m_EnumApplyConditionsToCommand != value)
         {
           ICommand previous = m_EnumApplyConditionsToCommand;
           m_EnumApplyConditionsToCommand = value;
@@ -81,15 +79,13 @@ namespace BriraTro.Interop
     {
       get { return m_ApplyConditionsTo; }
       private set {
-        bool flag = value != null;
-        if (flag)
+        if (value != null)
         {
           // Registers a setter for disposal. On disposal it is called with null, which drops and
           // disposes the current child.
           RegisterPassMethodDestroyer(viewModel => ApplyConditionsTo = viewModel);
         }
-        bool flag2 = m_ApplyConditionsTo != value;
-        if (flag2)
+        if (m_ApplyConditionsTo != value)
         {
           EditablePassMethodViewModel previous = m_ApplyConditionsTo;
           m_ApplyConditionsTo = value;
@@ -98,7 +94,7 @@ namespace BriraTro.Interop
           // same instance skips both the notification and the disposal.
           if (previous != null)
           {
-            ((IDisposable)previous).Dispose();
+            previous.Dispose();
           }
         }
         GC.KeepAlive(this);
@@ -109,20 +105,18 @@ namespace BriraTro.Interop
     {
       get { return m_UseNumberOfRoughPasses; }
       private set {
-        bool flag = value != null;
-        if (flag)
+        if (value != null)
         {
           RegisterBoolDestroyer(viewModel => UseNumberOfRoughPasses = viewModel);
         }
-        bool flag2 = m_UseNumberOfRoughPasses != value;
-        if (flag2)
+        if (m_UseNumberOfRoughPasses != value)
         {
           EditableBoolViewModel previous = m_UseNumberOfRoughPasses;
           m_UseNumberOfRoughPasses = value;
           RaisePropertyChanged("UseNumberOfRoughPasses");
           if (previous != null)
           {
-            ((IDisposable)previous).Dispose();
+            previous.Dispose();
           }
         }
         GC.KeepAlive(this);
@@ -133,20 +127,18 @@ namespace BriraTro.Interop
     {
       get { return m_NumberOfRoughPasses; }
       private set {
-        bool flag = value != null;
-        if (flag)
+        if (value != null)
         {
           RegisterIntDestroyer(viewModel => NumberOfRoughPasses = viewModel);
         }
-        bool flag2 = m_NumberOfRoughPasses != value;
-        if (flag2)
+        if (m_NumberOfRoughPasses != value)
         {
           EditableIntViewModel previous = m_NumberOfRoughPasses;
           m_NumberOfRoughPasses = value;
           RaisePropertyChanged("NumberOfRoughPasses");
           if (previous != null)
           {
-            ((IDisposable)previous).Dispose();
+            previous.Dispose();
           }
         }
         GC.KeepAlive(this);
@@ -157,20 +149,18 @@ namespace BriraTro.Interop
     {
       get { return m_IsInspectingEachCutDepth; }
       private set {
-        bool flag = value != null;
-        if (flag)
+        if (value != null)
         {
           RegisterBoolDestroyer(viewModel => IsInspectingEachCutDepth = viewModel);
         }
-        bool flag2 = m_IsInspectingEachCutDepth != value;
-        if (flag2)
+        if (m_IsInspectingEachCutDepth != value)
         {
           EditableBoolViewModel previous = m_IsInspectingEachCutDepth;
           m_IsInspectingEachCutDepth = value;
           RaisePropertyChanged("IsInspectingEachCutDepth");
           if (previous != null)
           {
-            ((IDisposable)previous).Dispose();
+            previous.Dispose();
           }
         }
         GC.KeepAlive(this);
@@ -181,20 +171,18 @@ namespace BriraTro.Interop
     {
       get { return m_UseNumberOfFinishPasses; }
       private set {
-        bool flag = value != null;
-        if (flag)
+        if (value != null)
         {
           RegisterBoolDestroyer(viewModel => UseNumberOfFinishPasses = viewModel);
         }
-        bool flag2 = m_UseNumberOfFinishPasses != value;
-        if (flag2)
+        if (m_UseNumberOfFinishPasses != value)
         {
           EditableBoolViewModel previous = m_UseNumberOfFinishPasses;
           m_UseNumberOfFinishPasses = value;
           RaisePropertyChanged("UseNumberOfFinishPasses");
           if (previous != null)
           {
-            ((IDisposable)previous).Dispose();
+            previous.Dispose();
           }
         }
         GC.KeepAlive(this);
@@ -205,20 +193,18 @@ namespace BriraTro.Interop
     {
       get { return m_NumberOfFinishPasses; }
       private set {
-        bool flag = value != null;
-        if (flag)
+        if (value != null)
         {
           RegisterIntDestroyer(viewModel => NumberOfFinishPasses = viewModel);
         }
-        bool flag2 = m_NumberOfFinishPasses != value;
-        if (flag2)
+        if (m_NumberOfFinishPasses != value)
         {
           EditableIntViewModel previous = m_NumberOfFinishPasses;
           m_NumberOfFinishPasses = value;
           RaisePropertyChanged("NumberOfFinishPasses");
           if (previous != null)
           {
-            ((IDisposable)previous).Dispose();
+            previous.Dispose();
           }
         }
         GC.KeepAlive(this);
@@ -229,20 +215,18 @@ namespace BriraTro.Interop
     {
       get { return m_IsInspectingBetweenRoughAndFinish; }
       private set {
-        bool flag = value != null;
-        if (flag)
+        if (value != null)
         {
           RegisterBoolDestroyer(viewModel => IsInspectingBetweenRoughAndFinish = viewModel);
         }
-        bool flag2 = m_IsInspectingBetweenRoughAndFinish != value;
-        if (flag2)
+        if (m_IsInspectingBetweenRoughAndFinish != value)
         {
           EditableBoolViewModel previous = m_IsInspectingBetweenRoughAndFinish;
           m_IsInspectingBetweenRoughAndFinish = value;
           RaisePropertyChanged("IsInspectingBetweenRoughAndFinish");
           if (previous != null)
           {
-            ((IDisposable)previous).Dispose();
+            previous.Dispose();
           }
         }
         GC.KeepAlive(this);
@@ -253,20 +237,18 @@ namespace BriraTro.Interop
     {
       get { return m_IsInspectingEndOfOperation; }
       private set {
-        bool flag = value != null;
-        if (flag)
+        if (value != null)
         {
           RegisterBoolDestroyer(viewModel => IsInspectingEndOfOperation = viewModel);
         }
-        bool flag2 = m_IsInspectingEndOfOperation != value;
-        if (flag2)
+        if (m_IsInspectingEndOfOperation != value)
         {
           EditableBoolViewModel previous = m_IsInspectingEndOfOperation;
           m_IsInspectingEndOfOperation = value;
           RaisePropertyChanged("IsInspectingEndOfOperation");
           if (previous != null)
           {
-            ((IDisposable)previous).Dispose();
+            previous.Dispose();
           }
         }
         GC.KeepAlive(this);
@@ -293,8 +275,7 @@ namespace BriraTro.Interop
       {
         try
         {
-          bool flag = !m_IsDisposed;
-          if (flag)
+          if (!m_IsDisposed)
           {
             m_IsDisposed = true;
           }
@@ -323,8 +304,7 @@ namespace BriraTro.Interop
         {
           try
           {
-            bool flag = !m_IsDisposed;
-            if (flag)
+            if (!m_IsDisposed)
             {
               m_IsDisposed = true;
             }
@@ -377,22 +357,20 @@ namespace BriraTro.Interop
     {
       get { return m_X; }
       private set {
-        bool flag = value != null;
-        if (flag)
+        if (value != null)
         {
           // Every non-null assignment adds one more entry to the destroyer list, so disposal
           // invokes the setter once per earlier assignment.
           RegisterDoubleDestroyer(viewModel => X = viewModel);
         }
-        bool flag2 = m_X != value;
-        if (flag2)
+        if (m_X != value)
         {
           EditableDoubleViewModel previous = m_X;
           m_X = value;
           RaisePropertyChanged("X");
           if (previous != null)
           {
-            ((IDisposable)previous).Dispose();
+            previous.Dispose();
           }
         }
         GC.KeepAlive(this);
@@ -403,20 +381,18 @@ namespace BriraTro.Interop
     {
       get { return m_Z; }
       private set {
-        bool flag = value != null;
-        if (flag)
+        if (value != null)
         {
           RegisterDoubleDestroyer(viewModel => Z = viewModel);
         }
-        bool flag2 = m_Z != value;
-        if (flag2)
+        if (m_Z != value)
         {
           EditableDoubleViewModel previous = m_Z;
           m_Z = value;
           RaisePropertyChanged("Z");
           if (previous != null)
           {
-            ((IDisposable)previous).Dispose();
+            previous.Dispose();
           }
         }
         GC.KeepAlive(this);
@@ -427,20 +403,18 @@ namespace BriraTro.Interop
     {
       get { return m_IsLocked; }
       private set {
-        bool flag = value != null;
-        if (flag)
+        if (value != null)
         {
           RegisterBoolDestroyer(viewModel => IsLocked = viewModel);
         }
-        bool flag2 = m_IsLocked != value;
-        if (flag2)
+        if (m_IsLocked != value)
         {
           EditableBoolViewModel previous = m_IsLocked;
           m_IsLocked = value;
           RaisePropertyChanged("IsLocked");
           if (previous != null)
           {
-            ((IDisposable)previous).Dispose();
+            previous.Dispose();
           }
         }
         GC.KeepAlive(this);
@@ -454,8 +428,7 @@ namespace BriraTro.Interop
       {
         try
         {
-          bool flag = !m_IsDisposed;
-          if (flag)
+          if (!m_IsDisposed)
           {
             m_IsDisposed = true;
           }

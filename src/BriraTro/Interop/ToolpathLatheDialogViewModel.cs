@@ -44,14 +44,14 @@ namespace BriraTro.Interop
                 global::System.Windows.Input.ICommand oldValue = m_OKCommand;
 
                 // Reference comparison means reassigning the same instance does nothing.
-                if (!(object.ReferenceEquals((object)oldValue, value)))
+                if (!(object.ReferenceEquals(oldValue, value)))
                 {
                     m_OKCommand = value;
 
                     // Notification comes before disposal so bindings drop the old command before
                     // it is disposed.
                     RaisePropertyChanged("OKCommand");
-                    global::System.IDisposable disposableOldValue = (object)oldValue as global::System.IDisposable;
+                    global::System.IDisposable disposableOldValue = oldValue as global::System.IDisposable;
                     if (disposableOldValue != null)
                     {
                         disposableOldValue.Dispose();
@@ -80,12 +80,12 @@ namespace BriraTro.Interop
 
                 global::System.Windows.Input.ICommand oldValue = m_CancelCommand;
 
-                if (!(object.ReferenceEquals((object)oldValue, value)))
+                if (!(object.ReferenceEquals(oldValue, value)))
                 {
                     m_CancelCommand = value;
 
                     RaisePropertyChanged("CancelCommand");
-                    global::System.IDisposable disposableOldValue = (object)oldValue as global::System.IDisposable;
+                    global::System.IDisposable disposableOldValue = oldValue as global::System.IDisposable;
                     if (disposableOldValue != null)
                     {
                         disposableOldValue.Dispose();
@@ -114,12 +114,12 @@ namespace BriraTro.Interop
 
                 global::System.Windows.Input.ICommand oldValue = m_HelpCommand;
 
-                if (!(object.ReferenceEquals((object)oldValue, value)))
+                if (!(object.ReferenceEquals(oldValue, value)))
                 {
                     m_HelpCommand = value;
 
                     RaisePropertyChanged("HelpCommand");
-                    global::System.IDisposable disposableOldValue = (object)oldValue as global::System.IDisposable;
+                    global::System.IDisposable disposableOldValue = oldValue as global::System.IDisposable;
                     if (disposableOldValue != null)
                     {
                         disposableOldValue.Dispose();

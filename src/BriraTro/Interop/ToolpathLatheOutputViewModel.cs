@@ -33,7 +33,7 @@ namespace BriraTro.Interop
       // null and dispose whatever value it holds then.
       private set
       {
-        if ((object)value != null)
+        if (value != null)
           RegisterPropertyDestroyer(newValue => ForceToolChange = newValue);
         EditableBoolViewModel previous = m_ForceToolChange;
         // Assigning the same instance raises nothing and disposes nothing.
@@ -43,8 +43,8 @@ namespace BriraTro.Interop
           // Listeners are told about the new value before the old one is disposed, so bindings
           // drop it first.
           RaisePropertyChanged("ForceToolChange");
-          if ((object)previous != null)
-            ((IDisposable)previous).Dispose();
+          if (previous != null)
+            previous.Dispose();
         }
         GC.KeepAlive(this);
       }
@@ -58,15 +58,15 @@ namespace BriraTro.Interop
       }
       private set
       {
-        if ((object)value != null)
+        if (value != null)
           RegisterPropertyDestroyer(newValue => IsBatchProcessing = newValue);
         EditableBoolViewModel previous = m_IsBatchProcessing;
         if (!ReferenceEquals(previous, value))
         {
           m_IsBatchProcessing = value;
           RaisePropertyChanged("IsBatchProcessing");
-          if ((object)previous != null)
-            ((IDisposable)previous).Dispose();
+          if (previous != null)
+            previous.Dispose();
         }
         GC.KeepAlive(this);
       }

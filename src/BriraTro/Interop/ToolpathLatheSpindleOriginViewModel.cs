@@ -176,7 +176,7 @@ namespace BriraTro.Interop
 					m_PlaneName = value;
 					RaisePropertyChanged ("PlaneName");
 					if (disposable != null)
-						((IDisposable)disposable).Dispose ();
+						disposable.Dispose ();
 				}
 				GC.KeepAlive (this);
 			}
@@ -200,7 +200,7 @@ namespace BriraTro.Interop
 					m_UseD = value;
 					RaisePropertyChanged ("UseD");
 					if (disposable != null)
-						((IDisposable)disposable).Dispose ();
+						disposable.Dispose ();
 				}
 				GC.KeepAlive (this);
 			}
@@ -219,7 +219,7 @@ namespace BriraTro.Interop
 					m_D = value;
 					RaisePropertyChanged ("D");
 					if (disposable != null)
-						((IDisposable)disposable).Dispose ();
+						disposable.Dispose ();
 				}
 				GC.KeepAlive (this);
 			}
@@ -238,7 +238,7 @@ namespace BriraTro.Interop
 					m_Z = value;
 					RaisePropertyChanged ("Z");
 					if (disposable != null)
-						((IDisposable)disposable).Dispose ();
+						disposable.Dispose ();
 				}
 				GC.KeepAlive (this);
 			}
@@ -257,7 +257,7 @@ namespace BriraTro.Interop
 					m_AssignWorkOffsetBy = value;
 					RaisePropertyChanged ("AssignWorkOffsetBy");
 					if (disposable != null)
-						((IDisposable)disposable).Dispose ();
+						disposable.Dispose ();
 				}
 				GC.KeepAlive (this);
 			}
@@ -276,7 +276,7 @@ namespace BriraTro.Interop
 					m_WorkOffset = value;
 					RaisePropertyChanged ("WorkOffset");
 					if (disposable != null)
-						((IDisposable)disposable).Dispose ();
+						disposable.Dispose ();
 				}
 				GC.KeepAlive (this);
 			}
@@ -298,7 +298,7 @@ namespace BriraTro.Interop
 					m_PlaneReferences = value;
 					RaisePropertyChanged ("PlaneReferences");
 					if (disposable != null)
-						((IDisposable)disposable).Dispose ();
+						disposable.Dispose ();
 				}
 				GC.KeepAlive (this);
 			}

@@ -487,7 +487,7 @@ namespace BriraTro.Interop
                     // the call.
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 // Keeps this object alive through the whole swap, as in the command setters.
@@ -525,7 +525,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("ApproachReferencePoint");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -559,7 +559,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("RetractReferencePoint");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -592,7 +592,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("Output");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -627,7 +627,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("OperationComment");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -661,7 +661,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("AxisCombination");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -694,7 +694,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("SpindleOrigin");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -727,7 +727,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("ToolAngle");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -761,7 +761,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("ToolOrientationOnMachine");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -794,7 +794,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("CuttingDirection");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -827,7 +827,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("TurretIndexPosition");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -860,7 +860,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("ToolSelection");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -893,7 +893,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("ToolData");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -928,7 +928,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("Coolant");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -963,7 +963,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("CannedTextCoolant");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1045,7 +1045,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("ShapeType");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1081,7 +1081,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("ShapeCategories");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1141,7 +1141,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("ThreadOrientation");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1175,7 +1175,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("CrossCenterLineCut");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1209,7 +1209,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("ParametricShape");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1242,7 +1242,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("ChainShape");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1275,7 +1275,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("RoughMotionControl");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1308,7 +1308,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("FinishMotionControl");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1341,7 +1341,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("AccelerationClearance");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1374,7 +1374,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("Overcut");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1407,7 +1407,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("ThreadAllowance");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1440,7 +1440,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("ThreadParameters");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1473,7 +1473,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("MultiStart");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1506,7 +1506,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("RetractMotion");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1539,7 +1539,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("ToolCheckPosition");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1572,7 +1572,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("Conditions");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1607,7 +1607,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("ToolInspectionComment");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1640,7 +1640,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("StockClearance");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1673,7 +1673,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("StockUpdate");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1707,7 +1707,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("CannedText");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1740,7 +1740,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("MiscellaneousValuesOptions");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1775,7 +1775,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("MiscellaneousIntegers");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1809,7 +1809,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("MiscellaneousReals");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);
@@ -1842,7 +1842,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("ToolDisplay");
                     if (previous != null)
                     {
-                        ((IDisposable)previous).Dispose();
+                        previous.Dispose();
                     }
                 }
                 GC.KeepAlive(this);

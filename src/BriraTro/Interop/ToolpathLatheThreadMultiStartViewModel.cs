@@ -163,7 +163,7 @@ namespace BriraTro.Interop
             
             // Reference comparison means assigning the same instance again neither raises a change
             // nor disposes it.
-            if (!(object.ReferenceEquals((object)oldValue, value)))
+            if (!(object.ReferenceEquals(oldValue, value)))
             {
                             
                m_EnumBeforeNextStartCommand = value;
@@ -171,7 +171,7 @@ namespace BriraTro.Interop
                // Bindings are told of the new value before the old one is disposed, so they never
                // read a disposed command through this property.
                RaisePropertyChanged("EnumBeforeNextStartCommand");
-               global::System.IDisposable disposableOldValue = (object)oldValue as global::System.IDisposable;
+               global::System.IDisposable disposableOldValue = oldValue as global::System.IDisposable;
                if (disposableOldValue != null)
                {
                    
@@ -204,13 +204,13 @@ namespace BriraTro.Interop
             
             global::System.Windows.Input.ICommand oldValue = m_EnumSetFirstStartAtCommand;
             
-            if (!(object.ReferenceEquals((object)oldValue, value)))
+            if (!(object.ReferenceEquals(oldValue, value)))
             {
                             
                m_EnumSetFirstStartAtCommand = value;
         
                RaisePropertyChanged("EnumSetFirstStartAtCommand");
-               global::System.IDisposable disposableOldValue = (object)oldValue as global::System.IDisposable;
+               global::System.IDisposable disposableOldValue = oldValue as global::System.IDisposable;
                if (disposableOldValue != null)
                {
                    
@@ -233,27 +233,23 @@ namespace BriraTro.Interop
         // runs with null on teardown.
         private set
         {
-            if ((object)value != null)
+            if (value != null)
             {
                 RegisterEditableIntDestroyer(newValue => NumberOfStarts = newValue);
             }
             
             ManagedUI.Interop.EditableIntViewModel oldValue = m_NumberOfStarts;
             
-            if (!(object.ReferenceEquals((object)oldValue, value)))
+            if (!(object.ReferenceEquals(oldValue, value)))
             {
-               // Holds the old editor so it can still be disposed after the field has moved to the
-               // new value.
-               ManagedUI.Interop.EditableIntViewModel oldValue_disposable = oldValue;
-                           
                m_NumberOfStarts = value;
         
                // Raised before the old editor is disposed, so bindings switch away first.
                RaisePropertyChanged("NumberOfStarts");
-               if ((object)oldValue_disposable != null)
+               if (oldValue != null)
                {
                    
-                   ((global::System.IDisposable)oldValue_disposable).Dispose();
+                   oldValue.Dispose();
                }
             }
             
@@ -272,24 +268,22 @@ namespace BriraTro.Interop
         // notice.
         private set
         {
-            if ((object)value != null)
+            if (value != null)
             {
                 RegisterEditableDoubleDestroyer(newValue => Pitch = newValue);
             }
             
             ManagedUI.Interop.EditableDoubleViewModel oldValue = m_Pitch;
             
-            if (!(object.ReferenceEquals((object)oldValue, value)))
+            if (!(object.ReferenceEquals(oldValue, value)))
             {
-               ManagedUI.Interop.EditableDoubleViewModel oldValue_disposable = oldValue;
-                           
                m_Pitch = value;
         
                RaisePropertyChanged("Pitch");
-               if ((object)oldValue_disposable != null)
+               if (oldValue != null)
                {
                    
-                   ((global::System.IDisposable)oldValue_disposable).Dispose();
+                   oldValue.Dispose();
                }
             }
             
@@ -307,24 +301,22 @@ namespace BriraTro.Interop
         // Lead follows the same replace, notify, then dispose order as Pitch.
         private set
         {
-            if ((object)value != null)
+            if (value != null)
             {
                 RegisterEditableDoubleDestroyer(newValue => Lead = newValue);
             }
             
             ManagedUI.Interop.EditableDoubleViewModel oldValue = m_Lead;
             
-            if (!(object.ReferenceEquals((object)oldValue, value)))
+            if (!(object.ReferenceEquals(oldValue, value)))
             {
-               ManagedUI.Interop.EditableDoubleViewModel oldValue_disposable = oldValue;
-                           
                m_Lead = value;
         
                RaisePropertyChanged("Lead");
-               if ((object)oldValue_disposable != null)
+               if (oldValue != null)
                {
                    
-                   ((global::System.IDisposable)oldValue_disposable).Dispose();
+                   oldValue.Dispose();
                }
             }
             
@@ -350,17 +342,15 @@ namespace BriraTro.Interop
             
             global::BriraTro.Interop.ToolpathLatheThreadMultiStartViewModel.EditableStartActionViewModel oldValue = m_BeforeNextStart;
             
-            if (!(object.ReferenceEquals((object)oldValue, value)))
+            if (!(object.ReferenceEquals(oldValue, value)))
             {
-               global::BriraTro.Interop.ToolpathLatheThreadMultiStartViewModel.EditableStartActionViewModel oldValue_disposable = oldValue;
-                           
                m_BeforeNextStart = value;
         
                RaisePropertyChanged("BeforeNextStart");
-               if (oldValue_disposable != null)
+               if (oldValue != null)
                {
                    
-                   ((global::System.IDisposable)oldValue_disposable).Dispose();
+                   oldValue.Dispose();
                }
             }
             
@@ -386,17 +376,15 @@ namespace BriraTro.Interop
             
             global::BriraTro.Interop.ToolpathLatheThreadMultiStartViewModel.EditableStartPointViewModel oldValue = m_SetFirstStartAt;
             
-            if (!(object.ReferenceEquals((object)oldValue, value)))
+            if (!(object.ReferenceEquals(oldValue, value)))
             {
-               global::BriraTro.Interop.ToolpathLatheThreadMultiStartViewModel.EditableStartPointViewModel oldValue_disposable = oldValue;
-                           
                m_SetFirstStartAt = value;
         
                RaisePropertyChanged("SetFirstStartAt");
-               if (oldValue_disposable != null)
+               if (oldValue != null)
                {
                    
-                   ((global::System.IDisposable)oldValue_disposable).Dispose();
+                   oldValue.Dispose();
                }
             }
             

@@ -33,8 +33,7 @@ namespace BriraTro.Interop
 				{
 					try
 					{
-						bool flag = !this.m_IsDisposed;
-						if (flag)
+						if (!this.m_IsDisposed)
 						{
 							this.m_IsDisposed = true;
 						}
@@ -67,20 +66,17 @@ namespace BriraTro.Interop
 			}
 			private set
 			{
-				bool flag = value != null;
-				if (flag)
+				if (value != null)
 				{
 					this.RegisterPropertyDestroyer(new Action<EditableDoubleViewModel>(overcut => this.Overcut = overcut));
 				}
 				EditableDoubleViewModel overcutOld = this.m_Overcut;
-				bool flag2 = overcutOld != value;
-				if (flag2)
+				if (overcutOld != value)
 				{
 					EditableDoubleViewModel obj = overcutOld;
 					this.m_Overcut = value;
 					base.RaisePropertyChanged("Overcut");
-					bool flag3 = obj != null;
-					if (flag3)
+					if (obj != null)
 					{
 						obj.Dispose();
 					}
@@ -97,20 +93,17 @@ namespace BriraTro.Interop
 			}
 			private set
 			{
-				bool flag = value != null;
-				if (flag)
+				if (value != null)
 				{
 					this.RegisterOvercutUnitDestroyer(new Action<ToolpathLatheThreadOvercutViewModel.EditableOvercutUnitViewModel>(unit => this.DefineOvercutBy = unit));
 				}
 				ToolpathLatheThreadOvercutViewModel.EditableOvercutUnitViewModel defineOvercutBy = this.m_DefineOvercutBy;
-				bool flag2 = defineOvercutBy != value;
-				if (flag2)
+				if (defineOvercutBy != value)
 				{
 					ToolpathLatheThreadOvercutViewModel.EditableOvercutUnitViewModel obj = defineOvercutBy;
 					this.m_DefineOvercutBy = value;
 					base.RaisePropertyChanged("DefineOvercutBy");
-					bool flag3 = obj != null;
-					if (flag3)
+					if (obj != null)
 					{
 						obj.Dispose();
 					}
@@ -127,8 +120,7 @@ namespace BriraTro.Interop
 			}
 			private set
 			{
-				bool flag = this.m_OvercutUnits != value;
-				if (flag)
+				if (this.m_OvercutUnits != value)
 				{
 					this.m_OvercutUnits = value;
 					base.RaisePropertyChanged("OvercutUnits");
@@ -146,8 +138,7 @@ namespace BriraTro.Interop
 			[param: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
 			private set
 			{
-				bool flag = this.m_IsMetric != value;
-				if (flag)
+				if (this.m_IsMetric != value)
 				{
 					this.m_IsMetric = value;
 					base.RaisePropertyChanged("IsMetric");
@@ -162,8 +153,7 @@ namespace BriraTro.Interop
 			{
 				try
 				{
-					bool flag = !this.m_IsDisposed;
-					if (flag)
+					if (!this.m_IsDisposed)
 					{
 						this.m_IsDisposed = true;
 					}

@@ -24,20 +24,17 @@ namespace BriraTro.Interop
 			}
 			private set
 			{
-				bool flag = value != null;
-				if (flag)
+				if (value != null)
 				{
 					base.RegisterPropertyDestroyer(new Action<EditableDoubleViewModel>(position => this.StartPosition = position));
 				}
 				EditableDoubleViewModel startPosition = this.m_StartPosition;
-				bool flag2 = startPosition != value;
-				if (flag2)
+				if (startPosition != value)
 				{
 					EditableDoubleViewModel obj = startPosition;
 					this.m_StartPosition = value;
 					base.RaisePropertyChanged("StartPosition");
-					bool flag3 = obj != null;
-					if (flag3)
+					if (obj != null)
 					{
 						obj.Dispose();
 					}
@@ -54,20 +51,17 @@ namespace BriraTro.Interop
 			}
 			private set
 			{
-				bool flag = value != null;
-				if (flag)
+				if (value != null)
 				{
 					base.RegisterPropertyDestroyer(new Action<EditableDoubleViewModel>(position => this.EndPosition = position));
 				}
 				EditableDoubleViewModel endPosition = this.m_EndPosition;
-				bool flag2 = endPosition != value;
-				if (flag2)
+				if (endPosition != value)
 				{
 					EditableDoubleViewModel obj = endPosition;
 					this.m_EndPosition = value;
 					base.RaisePropertyChanged("EndPosition");
-					bool flag3 = obj != null;
-					if (flag3)
+					if (obj != null)
 					{
 						obj.Dispose();
 					}
@@ -85,21 +79,18 @@ namespace BriraTro.Interop
 			}
 			private set
 			{
-				bool flag = value != null;
-				if (flag)
+				if (value != null)
 				{
 					base.RegisterCommandDestroyer(new Action<ICommand>(command => this.SelectStartPositionCommand = command));
 				}
 				ICommand selectStartPositionCommand = this.m_SelectStartPositionCommand;
-				bool flag2 = selectStartPositionCommand != value;
-				if (flag2)
+				if (selectStartPositionCommand != value)
 				{
 					ICommand obj = selectStartPositionCommand;
 					this.m_SelectStartPositionCommand = value;
 					base.RaisePropertyChanged("SelectStartPositionCommand");
 					IDisposable disposable = obj as IDisposable;
-					bool flag3 = disposable != null;
-					if (flag3)
+					if (disposable != null)
 					{
 						disposable.Dispose();
 					}
@@ -117,21 +108,18 @@ namespace BriraTro.Interop
 			}
 			private set
 			{
-				bool flag = value != null;
-				if (flag)
+				if (value != null)
 				{
 					base.RegisterCommandDestroyer(new Action<ICommand>(command => this.SelectEndPositionCommand = command));
 				}
 				ICommand selectEndPositionCommand = this.m_SelectEndPositionCommand;
-				bool flag2 = selectEndPositionCommand != value;
-				if (flag2)
+				if (selectEndPositionCommand != value)
 				{
 					ICommand obj = selectEndPositionCommand;
 					this.m_SelectEndPositionCommand = value;
 					base.RaisePropertyChanged("SelectEndPositionCommand");
 					IDisposable disposable = obj as IDisposable;
-					bool flag3 = disposable != null;
-					if (flag3)
+					if (disposable != null)
 					{
 						disposable.Dispose();
 					}
@@ -147,8 +135,7 @@ namespace BriraTro.Interop
 			{
 				try
 				{
-					bool flag = !this.m_IsDisposed;
-					if (flag)
+					if (!this.m_IsDisposed)
 					{
 						this.m_IsDisposed = true;
 					}

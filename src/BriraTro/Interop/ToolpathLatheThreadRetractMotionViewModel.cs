@@ -88,7 +88,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("RetractUsing");
                     if (oldValue != null)
                     {
-                        ((IDisposable)oldValue).Dispose();
+                        oldValue.Dispose();
                     }
                 }
             }
@@ -116,7 +116,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("FeedRate");
                     if (oldValue != null)
                     {
-                        ((IDisposable)oldValue).Dispose();
+                        oldValue.Dispose();
                     }
                 }
             }
@@ -142,7 +142,7 @@ namespace BriraTro.Interop
                     RaisePropertyChanged("DefineFeedRateBy");
                     if (oldValue != null)
                     {
-                        ((IDisposable)oldValue).Dispose();
+                        oldValue.Dispose();
                     }
                 }
             }

@@ -23,21 +23,18 @@ namespace ManagedUI.Interop
 			}
 			private set
 			{
-				bool flag = value != null;
-				if (flag)
+				if (value != null)
 				{
 					base.RegisterCommandDestroyer(new Action<ICommand>(command => this.AssignValueCommand = command));
 				}
 				ICommand assignValueCommand = this.m_AssignValueCommand;
-				bool flag2 = assignValueCommand != value;
-				if (flag2)
+				if (assignValueCommand != value)
 				{
 					ICommand obj = assignValueCommand;
 					this.m_AssignValueCommand = value;
 					base.RaisePropertyChanged("AssignValueCommand");
 					IDisposable disposable = obj as IDisposable;
-					bool flag3 = disposable != null;
-					if (flag3)
+					if (disposable != null)
 					{
 						disposable.Dispose();
 					}

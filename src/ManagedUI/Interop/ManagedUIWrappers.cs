@@ -22,20 +22,18 @@ namespace ManagedUI.Interop
     private void ReleaseResources()
     {
       Action<ICommand> action = m_CommandDestroyer;
-      bool flag = action != null;
-      if (flag)
+      if (action != null)
       {
         // Passing null runs every combined setter. Each one drops its command, raises
         // PropertyChanged and disposes the old command if it is IDisposable.
-        action((ICommand)null);
+        action(null);
         // Clearing the delegate makes a second call skip the command teardown.
         m_CommandDestroyer = null;
       }
       // The property destroyers are not cleared, so a repeated call runs them again. Each setter
       // is then called with null while its field is already null, so nothing changes.
       List<Delegate>.Enumerator enumerator = m_PropertyDestroyers.GetEnumerator();
-      bool flag2 = enumerator.MoveNext();
-      if (flag2)
+      if (enumerator.MoveNext())
       {
         do
         {
@@ -50,8 +48,7 @@ namespace ManagedUI.Interop
       // This runs after the setters so that child view models are released before the native model
       // they wrap.
       m_spNativeModel.reset();
-      bool flag3 = !m_IsDisposed;
-      if (flag3)
+      if (!m_IsDisposed)
       {
         m_IsDisposed = true;
       }
@@ -177,8 +174,7 @@ namespace ManagedUI.Interop
     [HandleProcessCorruptedStateExceptions]
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-      bool flag = disposing;
-      if (flag)
+      if (disposing)
       {
         try
         {
@@ -188,11 +184,11 @@ namespace ManagedUI.Interop
         {
           try
           {
-            ((IDisposable)m_spModelObserverImpl).Dispose();
+            m_spModelObserverImpl.Dispose();
           }
           finally
           {
-            ((IDisposable)m_spNativeModel).Dispose();
+            m_spNativeModel.Dispose();
           }
         }
       }
@@ -246,13 +242,11 @@ namespace ManagedUI.Interop
       // Every non-null assignment registers another destroyer, so the command is set to null once
       // per earlier assignment when disposal runs.
       private set {
-        bool flag = value != null;
-        if (flag)
+        if (value != null)
         {
           RegisterCommandDestroyer(command => EnterKeyCommand = command);
         }
-        bool flag2 = m_EnterKeyCommand != value;
-        if (flag2)
+        if (m_EnterKeyCommand != value)
         {
           ICommand enterKeyCommand = m_EnterKeyCommand;
           m_EnterKeyCommand = value;
@@ -357,13 +351,11 @@ namespace ManagedUI.Interop
     {
       get { return m_AssignValueCommand; }
       private set {
-        bool flag = value != null;
-        if (flag)
+        if (value != null)
         {
           RegisterCommandDestroyer(command => AssignValueCommand = command);
         }
-        bool flag2 = m_AssignValueCommand != value;
-        if (flag2)
+        if (m_AssignValueCommand != value)
         {
           ICommand assignValueCommand = m_AssignValueCommand;
           m_AssignValueCommand = value;
@@ -431,15 +423,13 @@ namespace ManagedUI.Interop
     private void ReleaseResources()
     {
       Action<ICommand> action = m_CommandDestroyer;
-      bool flag = action != null;
-      if (flag)
+      if (action != null)
       {
-        action((ICommand)null);
+        action(null);
         m_CommandDestroyer = null;
       }
       List<Delegate>.Enumerator enumerator = m_PropertyDestroyers.GetEnumerator();
-      bool flag2 = enumerator.MoveNext();
-      if (flag2)
+      if (enumerator.MoveNext())
       {
         do
         {
@@ -450,8 +440,7 @@ namespace ManagedUI.Interop
         while (enumerator.MoveNext());
       }
       m_spNativeModel.reset();
-      bool flag3 = !m_IsDisposed;
-      if (flag3)
+      if (!m_IsDisposed)
       {
         m_IsDisposed = true;
       }
@@ -545,8 +534,7 @@ namespace ManagedUI.Interop
     [HandleProcessCorruptedStateExceptions]
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-      bool flag = disposing;
-      if (flag)
+      if (disposing)
       {
         try
         {
@@ -556,11 +544,11 @@ namespace ManagedUI.Interop
         {
           try
           {
-            ((IDisposable)m_spModelObserverImpl).Dispose();
+            m_spModelObserverImpl.Dispose();
           }
           finally
           {
-            ((IDisposable)m_spNativeModel).Dispose();
+            m_spNativeModel.Dispose();
           }
         }
       }

@@ -161,11 +161,11 @@ namespace ManagedUI.Interop
                 {
                     try
                     {
-                        ((IDisposable)m_spModelObserverImpl).Dispose();
+                        m_spModelObserverImpl.Dispose();
                     }
                     finally
                     {
-                        ((IDisposable)m_spNativeModel).Dispose();
+                        m_spNativeModel.Dispose();
                     }
                 }
             }

@@ -50,7 +50,7 @@ namespace ManagedUI.Interop
 				// One call reaches every registered setter, because each command property adds its
 				// own setter to this multicast delegate. Each setter stores null and disposes the
 				// command it held before.
-				action((ICommand)null);
+				action(null);
 				// Cleared after the call so a second release does not call setters that were
 				// already run.
 				m_CommandDestroyer = null;
@@ -172,11 +172,11 @@ namespace ManagedUI.Interop
 				{
 					try
 					{
-						((IDisposable)m_spModelObserverImpl).Dispose();
+						m_spModelObserverImpl.Dispose();
 					}
 					finally
 					{
-						((IDisposable)m_spNativeModel).Dispose();
+						m_spNativeModel.Dispose();
 					}
 				}
 			}
@@ -357,7 +357,7 @@ namespace ManagedUI.Interop
 		{
 			// The command parameter must be a member name of ToolAxisControlMethod, matching case
 			// exactly, for example "Automatic". Any other string makes Enum.Parse throw.
-			this.Value = (ToolpathLatheBAxisBasicMotionControlViewModel.ToolAxisControlMethod)Enum.Parse(((object)ToolpathLatheBAxisBasicMotionControlViewModel.ToolAxisControlMethod.Manual).GetType(), value);
+			this.Value = (ToolpathLatheBAxisBasicMotionControlViewModel.ToolAxisControlMethod)Enum.Parse(typeof(ToolpathLatheBAxisBasicMotionControlViewModel.ToolAxisControlMethod), value);
 			GC.KeepAlive(this);
 		}
 

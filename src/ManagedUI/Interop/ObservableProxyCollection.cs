@@ -28,7 +28,7 @@ namespace ManagedUI.Interop
       // released, so no callback can touch an item that is already gone.
       foreach (ToolpathLatheFeedsAndSpeedsViewModel.FeedRateUnitValueViewModel item in this)
         if (item != null)
-          ((IDisposable)item).Dispose();
+          item.Dispose();
       if (!m_IsDisposed)
       {
         Unused();
@@ -55,11 +55,11 @@ namespace ManagedUI.Interop
           // first Dispose throws.
           try
           {
-            ((IDisposable)m_spCollectionObserver).Dispose();
+            m_spCollectionObserver.Dispose();
           }
           finally
           {
-            ((IDisposable)m_spWrapping).Dispose();
+            m_spWrapping.Dispose();
           }
         }
       }

@@ -154,11 +154,11 @@ namespace ManagedUI.Interop
           // is already freed.
           try
           {
-            ((IDisposable)m_spModelObserverImpl).Dispose();
+            m_spModelObserverImpl.Dispose();
           }
           finally
           {
-            ((IDisposable)m_spNativeModel).Dispose();
+            m_spNativeModel.Dispose();
           }
         }
       }

@@ -20,21 +20,18 @@ namespace ManagedUI.Interop
 			}
 			private set
 			{
-				bool flag = value != null;
-				if (flag)
+				if (value != null)
 				{
 					base.RegisterCommandDestroyer(new Action<ICommand>(command => this.EnterKeyCommand = command));
 				}
 				ICommand enterKeyCommand = this.m_EnterKeyCommand;
-				bool flag2 = enterKeyCommand != value;
-				if (flag2)
+				if (enterKeyCommand != value)
 				{
 					ICommand obj = enterKeyCommand;
 					this.m_EnterKeyCommand = value;
 					base.RaisePropertyChanged("EnterKeyCommand");
 					IDisposable disposable = obj as IDisposable;
-					bool flag3 = disposable != null;
-					if (flag3)
+					if (disposable != null)
 					{
 						disposable.Dispose();
 					}

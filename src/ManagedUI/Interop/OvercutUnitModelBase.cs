@@ -31,8 +31,7 @@ namespace ManagedUI.Interop
 		protected virtual void raise_PropertyChanged(object sender, global::System.ComponentModel.PropertyChangedEventArgs e)
 		{
 			global::System.ComponentModel.PropertyChangedEventHandler pPropertyChanged = this.m_PropertyChangedHandler;
-			bool flag = pPropertyChanged != null;
-			if (flag)
+			if (pPropertyChanged != null)
 			{
 				pPropertyChanged(sender, e);
 			}
@@ -79,8 +78,7 @@ namespace ManagedUI.Interop
 		protected virtual void raise_ErrorsChanged(object sender, global::System.ComponentModel.DataErrorsChangedEventArgs e)
 		{
 			global::System.EventHandler<global::System.ComponentModel.DataErrorsChangedEventArgs> pErrorsChanged = this.m_ErrorsChangedHandler;
-			bool flag = pErrorsChanged != null;
-			if (flag)
+			if (pErrorsChanged != null)
 			{
 				pErrorsChanged(sender, e);
 			}
@@ -93,15 +91,13 @@ namespace ManagedUI.Interop
 
 		private void Destroy()
 		{
-			bool flag = this.m_CommandDestroyer != null;
-			if (flag)
+			if (this.m_CommandDestroyer != null)
 			{
 				this.m_CommandDestroyer(null);
 				this.m_CommandDestroyer = null;
 			}
 			List<Delegate>.Enumerator enumerator = this.m_PropertyDestroyers.GetEnumerator();
-			bool flag2 = enumerator.MoveNext();
-			if (flag2)
+			if (enumerator.MoveNext())
 			{
 				do
 				{
@@ -114,8 +110,7 @@ namespace ManagedUI.Interop
 				while (enumerator.MoveNext());
 			}
 			this.m_spNativeModel.reset();
-			bool flag3 = !this.m_IsDisposed;
-			if (flag3)
+			if (!this.m_IsDisposed)
 			{
 				this.m_IsDisposed = true;
 			}
@@ -140,13 +135,13 @@ namespace ManagedUI.Interop
 				{
 					try
 					{
-						((IDisposable)this.m_spModelObserverImpl).Dispose();
+						this.m_spModelObserverImpl.Dispose();
 					}
 					finally
 					{
 						try
 						{
-							((IDisposable)this.m_spNativeModel).Dispose();
+							this.m_spNativeModel.Dispose();
 						}
 						finally
 						{

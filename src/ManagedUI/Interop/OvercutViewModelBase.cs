@@ -51,12 +51,9 @@ namespace ManagedUI.Interop
         do
         {
           Delegate current = enumerator.Current;
-          object[] array = new object[1];
-          object[] array2 = array;
-          array2[0] = null;
           // Invokes each typed setter with null so its property is cleared and the previous view
           // model is disposed.
-          current.DynamicInvoke(array2);
+          current.DynamicInvoke(new object[] { null });
         }
         while (enumerator.MoveNext());
       }
@@ -169,13 +166,13 @@ namespace ManagedUI.Interop
         {
           try
           {
-            ((IDisposable)m_spModelObserverImpl).Dispose();
+            m_spModelObserverImpl.Dispose();
           }
           finally
           {
             try
             {
-              ((IDisposable)m_spNativeModel).Dispose();
+              m_spNativeModel.Dispose();
             }
             finally
             {

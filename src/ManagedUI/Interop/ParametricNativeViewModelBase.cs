@@ -37,13 +37,13 @@ namespace ManagedUI.Interop
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                m_PropertyChanged = (PropertyChangedEventHandler) Delegate.Combine(m_PropertyChanged, (Delegate) value);
+                m_PropertyChanged = (PropertyChangedEventHandler) Delegate.Combine(m_PropertyChanged, value);
                 GC.KeepAlive(this);
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                m_PropertyChanged = (PropertyChangedEventHandler) Delegate.Remove(m_PropertyChanged, (Delegate) value);
+                m_PropertyChanged = (PropertyChangedEventHandler) Delegate.Remove(m_PropertyChanged, value);
                 GC.KeepAlive(this);
             }
         }
@@ -63,13 +63,13 @@ namespace ManagedUI.Interop
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                m_ErrorsChanged = (EventHandler<DataErrorsChangedEventArgs>) Delegate.Combine(m_ErrorsChanged, (Delegate) value);
+                m_ErrorsChanged = (EventHandler<DataErrorsChangedEventArgs>) Delegate.Combine(m_ErrorsChanged, value);
                 GC.KeepAlive(this);
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                m_ErrorsChanged = (EventHandler<DataErrorsChangedEventArgs>) Delegate.Remove(m_ErrorsChanged, (Delegate) value);
+                m_ErrorsChanged = (EventHandler<DataErrorsChangedEventArgs>) Delegate.Remove(m_ErrorsChanged, value);
                 GC.KeepAlive(this);
             }
         }

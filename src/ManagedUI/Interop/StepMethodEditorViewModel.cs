@@ -45,11 +45,9 @@ namespace ManagedUI.Interop
 
         void OnAssignValueCommand(string value)
         {
-            // Reads the member only to get the enum's Type for Enum.Parse.
-            var typeRef = BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.StepMethod.Number;
             // Enum.Parse throws on null or an unknown name. It also accepts numeric strings,
             // including values that are not defined members.
-            Value = (BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.StepMethod)Enum.Parse(typeRef.GetType(), value);
+            Value = (BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.StepMethod)Enum.Parse(typeof(BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.StepMethod), value);
             GC.KeepAlive(this);
         }
 

@@ -151,10 +151,10 @@ namespace ManagedUI.Interop
 				}
 				finally {
 					try {
-						((IDisposable)m_spModelObserverImpl).Dispose ();
+						m_spModelObserverImpl.Dispose ();
 					}
 					finally {
-						((IDisposable)m_spNativeModel).Dispose ();
+						m_spNativeModel.Dispose ();
 					}
 				}
 			}

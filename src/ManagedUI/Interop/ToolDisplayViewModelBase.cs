@@ -63,11 +63,11 @@ namespace ManagedUI.Interop
                     // first.
                     try
                     {
-                        ((IDisposable)m_spModelObserverImpl).Dispose();
+                        m_spModelObserverImpl.Dispose();
                     }
                     finally
                     {
-                        ((IDisposable)m_spNativeModel).Dispose();
+                        m_spNativeModel.Dispose();
                     }
                 }
             }

@@ -324,7 +324,7 @@ namespace BriraTro.Interop
             {
                 // The cast to object forces a reference null check, so any overloaded == on the
                 // child type is not used.
-                if ((object)value != null)
+                if (value != null)
                 {
                     RegisterDoubleSetter(newValue => Step = newValue);
                 }
@@ -333,7 +333,7 @@ namespace BriraTro.Interop
                 {
                     m_Step = value;
                     RaisePropertyChanged("Step");
-                    if ((object)destroyer != null)
+                    if (destroyer != null)
                     {
                         destroyer.Dispose();
                     }
@@ -347,7 +347,7 @@ namespace BriraTro.Interop
             get { return m_NumberOfDepthCuts; }
             private set
             {
-                if ((object)value != null)
+                if (value != null)
                 {
                     RegisterIntSetter(newValue => NumberOfDepthCuts = newValue);
                 }
@@ -356,7 +356,7 @@ namespace BriraTro.Interop
                 {
                     m_NumberOfDepthCuts = value;
                     RaisePropertyChanged("NumberOfDepthCuts");
-                    if ((object)destroyer != null)
+                    if (destroyer != null)
                     {
                         destroyer.Dispose();
                     }
@@ -370,7 +370,7 @@ namespace BriraTro.Interop
             get { return m_CutDepth; }
             private set
             {
-                if ((object)value != null)
+                if (value != null)
                 {
                     RegisterDoubleSetter(newValue => CutDepth = newValue);
                 }
@@ -379,7 +379,7 @@ namespace BriraTro.Interop
                 {
                     m_CutDepth = value;
                     RaisePropertyChanged("CutDepth");
-                    if ((object)destroyer != null)
+                    if (destroyer != null)
                     {
                         destroyer.Dispose();
                     }

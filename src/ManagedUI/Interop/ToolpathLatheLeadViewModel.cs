@@ -33,7 +33,7 @@ public sealed partial class NativeFeedRateUnitHandle : IDisposable
         IToolpathLatheLead.IEditableFeedRateUnit * pRet = *(IToolpathLatheLead.IEditableFeedRateUnit * *) (long *) this.pPtr;
         // KeepAlive stops the handle from being collected, and its finalizer from freeing pPtr,
         // while the native pointer is still being read.
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
         return pRet;
     }
     
@@ -45,7 +45,7 @@ public sealed partial class NativeFeedRateUnitHandle : IDisposable
     public unsafe IToolpathLatheLead.IEditableFeedRateUnit * op_MemberSelection()
     {
         IToolpathLatheLead.IEditableFeedRateUnit * pRet = *(IToolpathLatheLead.IEditableFeedRateUnit * *) (long *) this.pPtr;
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
         return pRet;
     }
     
@@ -54,7 +54,7 @@ public sealed partial class NativeFeedRateUnitHandle : IDisposable
         // Releases the native object held by the record; after this the pointer returned by
         // GetNativeModel must not be used.
         NativeModule.ResetFeedRateUnit(this.pPtr);
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
     }
     
     /// <summary>
@@ -79,8 +79,8 @@ public sealed partial class NativeFeedRateUnitHandle : IDisposable
         this.Dispose(true);
         // Once native destruction has run, finalization is suppressed so the native object is not
         // released a second time.
-        GC.SuppressFinalize((object) this);
-        GC.KeepAlive((object) this);
+        GC.SuppressFinalize(this);
+        GC.KeepAlive(this);
     }
 }
 
@@ -104,7 +104,7 @@ public sealed partial class NativeModelObserverHandle : IDisposable
     public unsafe void reset(ManagedUI.Interop.NativeModelObserver * ptr)
     {
         NativeModule.ResetModelObserver(this.pPtr, ptr);
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
     }
     
     [HandleProcessCorruptedStateExceptions]
@@ -123,8 +123,8 @@ public sealed partial class NativeModelObserverHandle : IDisposable
     public void Dispose()
     {
         this.Dispose(true);
-        GC.SuppressFinalize((object) this);
-        GC.KeepAlive((object) this);
+        GC.SuppressFinalize(this);
+        GC.KeepAlive(this);
     }
 }
 
@@ -149,7 +149,7 @@ public sealed partial class NativeBAxisManagerHandle : IDisposable
     public unsafe IToolpathLatheBAxisManager* @get()
     {
         IToolpathLatheBAxisManager* pRet = *(IToolpathLatheBAxisManager* *) (long *) this.pPtr;
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
         return pRet;
     }
     
@@ -157,14 +157,14 @@ public sealed partial class NativeBAxisManagerHandle : IDisposable
     public unsafe IToolpathLatheBAxisManager* op_MemberSelection()
     {
         IToolpathLatheBAxisManager* pRet = *(IToolpathLatheBAxisManager* *) (long *) this.pPtr;
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
         return pRet;
     }
     
     public unsafe void reset()
     {
         NativeModule.ResetBAxisManager(this.pPtr);
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
     }
     
     [HandleProcessCorruptedStateExceptions]
@@ -183,8 +183,8 @@ public sealed partial class NativeBAxisManagerHandle : IDisposable
     public void Dispose()
     {
         this.Dispose(true);
-        GC.SuppressFinalize((object) this);
-        GC.KeepAlive((object) this);
+        GC.SuppressFinalize(this);
+        GC.KeepAlive(this);
     }
 }
 
@@ -209,7 +209,7 @@ public sealed partial class NativeBAxisObserverHandle : IDisposable
     public unsafe void reset(ManagedUI.Interop.NativeBAxisObserver * ptr)
     {
         NativeModule.ResetBAxisObserver(this.pPtr, ptr);
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
     }
     
     [HandleProcessCorruptedStateExceptions]
@@ -228,8 +228,8 @@ public sealed partial class NativeBAxisObserverHandle : IDisposable
     public void Dispose()
     {
         this.Dispose(true);
-        GC.SuppressFinalize((object) this);
-        GC.KeepAlive((object) this);
+        GC.SuppressFinalize(this);
+        GC.KeepAlive(this);
     }
 }
 
@@ -276,7 +276,7 @@ namespace ManagedUI.Interop
                 // Passing null through the combined destroyer runs each registered setter, and
                 // each private setter disposes its previous command if that command is
                 // IDisposable.
-                commandDestroyer((ICommand) null);
+                commandDestroyer(null);
                 // The destroyer is cleared so a second call does not detach or dispose the
                 // commands again.
                 this.m_CommandDestroyer = null;
@@ -291,7 +291,7 @@ namespace ManagedUI.Interop
                 {
                     Delegate destroyer = enumerator.Current;
                     object[] args = new object[1];
-                    args[0] = (object) null;
+                    args[0] = null;
                     // Setting each child property to null disposes the old child through its
                     // setter. The list is never cleared here, so a second run just sets null
                     // again, which does nothing because the reference is already equal.
@@ -318,14 +318,14 @@ namespace ManagedUI.Interop
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                this.m_PropertyChangedHandler = (PropertyChangedEventHandler) (object) Delegate.Combine((Delegate) this.m_PropertyChangedHandler, (Delegate) value);
-                GC.KeepAlive((object) this);
+                this.m_PropertyChangedHandler = (PropertyChangedEventHandler) Delegate.Combine(this.m_PropertyChangedHandler, value);
+                GC.KeepAlive(this);
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                this.m_PropertyChangedHandler = (PropertyChangedEventHandler) (object) Delegate.Remove((Delegate) this.m_PropertyChangedHandler, (Delegate) value);
-                GC.KeepAlive((object) this);
+                this.m_PropertyChangedHandler = (PropertyChangedEventHandler) Delegate.Remove(this.m_PropertyChangedHandler, value);
+                GC.KeepAlive(this);
             }
         }
         
@@ -357,14 +357,14 @@ namespace ManagedUI.Interop
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                this.m_ErrorsChangedHandler = (EventHandler<DataErrorsChangedEventArgs>) (object) Delegate.Combine((Delegate) this.m_ErrorsChangedHandler, (Delegate) value);
-                GC.KeepAlive((object) this);
+                this.m_ErrorsChangedHandler = (EventHandler<DataErrorsChangedEventArgs>) Delegate.Combine(this.m_ErrorsChangedHandler, value);
+                GC.KeepAlive(this);
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                this.m_ErrorsChangedHandler = (EventHandler<DataErrorsChangedEventArgs>) (object) Delegate.Remove((Delegate) this.m_ErrorsChangedHandler, (Delegate) value);
-                GC.KeepAlive((object) this);
+                this.m_ErrorsChangedHandler = (EventHandler<DataErrorsChangedEventArgs>) Delegate.Remove(this.m_ErrorsChangedHandler, value);
+                GC.KeepAlive(this);
             }
         }
         
@@ -392,7 +392,7 @@ namespace ManagedUI.Interop
             get
             {
                 IToolpathLatheLead.IEditableFeedRateUnit * pRet = m_spNativeModel.GetNativeModel();
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
                 return pRet;
             }
         }
@@ -402,8 +402,8 @@ namespace ManagedUI.Interop
             // Setters are combined rather than replaced, so every command property that was ever
             // given a non-null value is nulled on teardown. The same setter may be added again
             // each time a non-null value is assigned, which only leads to repeated null sets.
-            this.m_CommandDestroyer = (Action<ICommand>) (object) Delegate.Combine((Delegate) m_CommandDestroyer, (Delegate) setter);
-            GC.KeepAlive((object) this);
+            this.m_CommandDestroyer = (Action<ICommand>) Delegate.Combine(m_CommandDestroyer, setter);
+            GC.KeepAlive(this);
         }
         
         /// <summary>
@@ -426,11 +426,11 @@ namespace ManagedUI.Interop
                 {
                     try
                     {
-                        ((IDisposable) (m_spModelObserverImpl)).Dispose();
+                        m_spModelObserverImpl.Dispose();
                     }
                     finally
                     {
-                        ((IDisposable) (m_spNativeModel)).Dispose();
+                        m_spNativeModel.Dispose();
                     }
                 }
             }
@@ -439,8 +439,8 @@ namespace ManagedUI.Interop
         public void Dispose()
         {
             this.Dispose(true);
-            GC.SuppressFinalize((object) this);
-            GC.KeepAlive((object) this);
+            GC.SuppressFinalize(this);
+            GC.KeepAlive(this);
         }
     }
     
@@ -476,7 +476,7 @@ namespace ManagedUI.Interop
                 ICommand current = m_EnterKeyCommand;
                 // Reference comparison means that assigning the same instance again raises no
                 // change notification and does not dispose the instance still in use.
-                if (!ReferenceEquals(current, (object) value))
+                if (!ReferenceEquals(current, value))
                 {
                     ICommand previous = current;
                     this.m_EnterKeyCommand = value;
@@ -491,7 +491,7 @@ namespace ManagedUI.Interop
                         disposable.Dispose();
                     }
                 }
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
             }
         }
         
@@ -591,7 +591,7 @@ namespace ManagedUI.Interop
                 }
                 IDisposable disposable;
                 ICommand current = m_AssignValueCommand;
-                if (!ReferenceEquals(current, (object) value))
+                if (!ReferenceEquals(current, value))
                 {
                     ICommand previous = current;
                     this.m_AssignValueCommand = value;
@@ -602,7 +602,7 @@ namespace ManagedUI.Interop
                         disposable.Dispose();
                     }
                 }
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
             }
         }
         
@@ -616,8 +616,8 @@ namespace ManagedUI.Interop
         /// </summary>
         private void OnAssignValueCommand(string value)
         {
-            this.Value = (global::BriraTro.Interop.Toolpath.ToolpathLatheLeadViewModel.FeedRateUnit) Enum.Parse(((object) global::BriraTro.Interop.Toolpath.ToolpathLatheLeadViewModel.FeedRateUnit.UnitsPerRevolution).GetType(), value);
-            GC.KeepAlive((object) this);
+            this.Value = (global::BriraTro.Interop.Toolpath.ToolpathLatheLeadViewModel.FeedRateUnit) Enum.Parse(typeof(global::BriraTro.Interop.Toolpath.ToolpathLatheLeadViewModel.FeedRateUnit), value);
+            GC.KeepAlive(this);
         }
         
         [HandleProcessCorruptedStateExceptions]
@@ -704,7 +704,7 @@ namespace BriraTro.Interop.Toolpath
                 }
                 ManagedUI.Interop.EditableBoolViewModel oldValue;
                 ManagedUI.Interop.EditableBoolViewModel current = m_VectorIsEnabled;
-                if (!ReferenceEquals(current, (object) value))
+                if (!ReferenceEquals(current, value))
                 {
                     oldValue = current;
                     this.m_VectorIsEnabled = value;
@@ -713,10 +713,10 @@ namespace BriraTro.Interop.Toolpath
                     // new instance before the old one releases its native model.
                     if (oldValue != null)
                     {
-                        ((IDisposable) (oldValue)).Dispose();
+                        oldValue.Dispose();
                     }
                 }
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
             }
         }
         
@@ -734,17 +734,17 @@ namespace BriraTro.Interop.Toolpath
                 }
                 ManagedUI.Interop.EditableDoubleViewModel oldValue;
                 ManagedUI.Interop.EditableDoubleViewModel current = m_LeadDirectionAngle;
-                if (!ReferenceEquals(current, (object) value))
+                if (!ReferenceEquals(current, value))
                 {
                     oldValue = current;
                     this.m_LeadDirectionAngle = value;
                     this.RaisePropertyChanged("LeadDirectionAngle");
                     if (oldValue != null)
                     {
-                        ((IDisposable) (oldValue)).Dispose();
+                        oldValue.Dispose();
                     }
                 }
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
             }
         }
         
@@ -762,17 +762,17 @@ namespace BriraTro.Interop.Toolpath
                 }
                 ManagedUI.Interop.EditableDoubleViewModel oldValue;
                 ManagedUI.Interop.EditableDoubleViewModel current = m_LeadLength;
-                if (!ReferenceEquals(current, (object) value))
+                if (!ReferenceEquals(current, value))
                 {
                     oldValue = current;
                     this.m_LeadLength = value;
                     this.RaisePropertyChanged("LeadLength");
                     if (oldValue != null)
                     {
-                        ((IDisposable) (oldValue)).Dispose();
+                        oldValue.Dispose();
                     }
                 }
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
             }
         }
         
@@ -790,17 +790,17 @@ namespace BriraTro.Interop.Toolpath
                 }
                 ManagedUI.Interop.EditableDoubleViewModel oldValue;
                 ManagedUI.Interop.EditableDoubleViewModel current = m_LeadAngleResolution;
-                if (!ReferenceEquals(current, (object) value))
+                if (!ReferenceEquals(current, value))
                 {
                     oldValue = current;
                     this.m_LeadAngleResolution = value;
                     this.RaisePropertyChanged("LeadAngleResolution");
                     if (oldValue != null)
                     {
-                        ((IDisposable) (oldValue)).Dispose();
+                        oldValue.Dispose();
                     }
                 }
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
             }
         }
         
@@ -818,17 +818,17 @@ namespace BriraTro.Interop.Toolpath
                 }
                 global::BriraTro.Interop.Toolpath.ToolpathLatheLeadViewModel.EditableFeedRateTypeViewModel oldValue;
                 global::BriraTro.Interop.Toolpath.ToolpathLatheLeadViewModel.EditableFeedRateTypeViewModel current = m_LeadFeedRateType;
-                if (!ReferenceEquals(current, (object) value))
+                if (!ReferenceEquals(current, value))
                 {
                     oldValue = current;
                     this.m_LeadFeedRateType = value;
                     this.RaisePropertyChanged("LeadFeedRateType");
                     if (oldValue != null)
                     {
-                        ((IDisposable) (oldValue)).Dispose();
+                        oldValue.Dispose();
                     }
                 }
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
             }
         }
         
@@ -846,17 +846,17 @@ namespace BriraTro.Interop.Toolpath
                 }
                 ManagedUI.Interop.EditableDoubleViewModel oldValue;
                 ManagedUI.Interop.EditableDoubleViewModel current = m_UserDefinedFeedRate;
-                if (!ReferenceEquals(current, (object) value))
+                if (!ReferenceEquals(current, value))
                 {
                     oldValue = current;
                     this.m_UserDefinedFeedRate = value;
                     this.RaisePropertyChanged("UserDefinedFeedRate");
                     if (oldValue != null)
                     {
-                        ((IDisposable) (oldValue)).Dispose();
+                        oldValue.Dispose();
                     }
                 }
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
             }
         }
         
@@ -874,17 +874,17 @@ namespace BriraTro.Interop.Toolpath
                 }
                 global::BriraTro.Interop.Toolpath.ToolpathLatheLeadViewModel.EditableFeedRateUnitViewModel oldValue;
                 global::BriraTro.Interop.Toolpath.ToolpathLatheLeadViewModel.EditableFeedRateUnitViewModel current = m_UserDefinedFeedRateCalculationType;
-                if (!ReferenceEquals(current, (object) value))
+                if (!ReferenceEquals(current, value))
                 {
                     oldValue = current;
                     this.m_UserDefinedFeedRateCalculationType = value;
                     this.RaisePropertyChanged("UserDefinedFeedRateCalculationType");
                     if (oldValue != null)
                     {
-                        ((IDisposable) (oldValue)).Dispose();
+                        oldValue.Dispose();
                     }
                 }
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
             }
         }
         
@@ -902,17 +902,17 @@ namespace BriraTro.Interop.Toolpath
                 }
                 ManagedUI.Interop.EditableBoolViewModel oldValue;
                 ManagedUI.Interop.EditableBoolViewModel current = m_ExtendOrShortenContourIsEnabled;
-                if (!ReferenceEquals(current, (object) value))
+                if (!ReferenceEquals(current, value))
                 {
                     oldValue = current;
                     this.m_ExtendOrShortenContourIsEnabled = value;
                     this.RaisePropertyChanged("ExtendOrShortenContourIsEnabled");
                     if (oldValue != null)
                     {
-                        ((IDisposable) (oldValue)).Dispose();
+                        oldValue.Dispose();
                     }
                 }
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
             }
         }
         
@@ -930,17 +930,17 @@ namespace BriraTro.Interop.Toolpath
                 }
                 global::BriraTro.Interop.Toolpath.ToolpathLatheLeadViewModel.EditableContourModificationTypeViewModel oldValue;
                 global::BriraTro.Interop.Toolpath.ToolpathLatheLeadViewModel.EditableContourModificationTypeViewModel current = m_LeadContourModificationType;
-                if (!ReferenceEquals(current, (object) value))
+                if (!ReferenceEquals(current, value))
                 {
                     oldValue = current;
                     this.m_LeadContourModificationType = value;
                     this.RaisePropertyChanged("LeadContourModificationType");
                     if (oldValue != null)
                     {
-                        ((IDisposable) (oldValue)).Dispose();
+                        oldValue.Dispose();
                     }
                 }
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
             }
         }
         
@@ -958,17 +958,17 @@ namespace BriraTro.Interop.Toolpath
                 }
                 ManagedUI.Interop.EditableDoubleViewModel oldValue;
                 ManagedUI.Interop.EditableDoubleViewModel current = m_ExtendOrShortenContourDistance;
-                if (!ReferenceEquals(current, (object) value))
+                if (!ReferenceEquals(current, value))
                 {
                     oldValue = current;
                     this.m_ExtendOrShortenContourDistance = value;
                     this.RaisePropertyChanged("ExtendOrShortenContourDistance");
                     if (oldValue != null)
                     {
-                        ((IDisposable) (oldValue)).Dispose();
+                        oldValue.Dispose();
                     }
                 }
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
             }
         }
         

@@ -32,7 +32,7 @@ public sealed partial class StockClearanceNativeHandle : IDisposable
         IToolpathLatheStockClearance* nativeModel = *(IToolpathLatheStockClearance**)this.pPtr;
         // The pointer belongs to this handle, so the handle must stay reachable until the read
         // completes or a finalizer could free the slot underneath.
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
         return nativeModel;
     }
 
@@ -40,14 +40,14 @@ public sealed partial class StockClearanceNativeHandle : IDisposable
     public unsafe IToolpathLatheStockClearance* op_MemberSelection()
     {
         IToolpathLatheStockClearance* nativeModel = *(IToolpathLatheStockClearance**)this.pPtr;
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
         return nativeModel;
     }
 
     public unsafe void reset() {
     // Clears the native model held by the slot. The handle itself stays allocated until Dispose.
     NativeModule.ResetStockClearanceModel(this.pPtr);
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 
     [HandleProcessCorruptedStateExceptions]
@@ -64,8 +64,8 @@ public sealed partial class StockClearanceNativeHandle : IDisposable
     public void Dispose() {
     this.Dispose(true);
     // Native memory is already released, so finalization would only release it twice.
-    GC.SuppressFinalize((object) this);
-    GC.KeepAlive((object) this);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
   }
 }
 
@@ -89,7 +89,7 @@ public sealed partial class StockClearanceObserverHandle : IDisposable
     public unsafe void reset(NativeStockClearanceListener* ptr)
     {
         NativeModule.ResetStockClearanceObserver(this.pPtr, ptr);
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
     }
 
     [HandleProcessCorruptedStateExceptions]
@@ -103,8 +103,8 @@ public sealed partial class StockClearanceObserverHandle : IDisposable
 
     public void Dispose() {
     this.Dispose(true);
-    GC.SuppressFinalize((object) this);
-    GC.KeepAlive((object) this);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
   }
 }
 
@@ -150,7 +150,7 @@ namespace ManagedUI.Interop
             {
                 // Calling with null makes each command setter dispose its current command and
                 // notify that it is now null.
-                commandDestroyer((ICommand) null);
+                commandDestroyer(null);
                 this.m_CommandDestroyer = (Action<ICommand>) null;
             }
             // The list is not changed while it is enumerated. A setter that registered during this
@@ -162,7 +162,7 @@ namespace ManagedUI.Interop
                 {
                     enumerator.Current.DynamicInvoke(new object[1]
                     {
-                        (object) null
+                        null
                     });
                 }
                 while (enumerator.MoveNext());
@@ -195,7 +195,7 @@ namespace ManagedUI.Interop
             handler(sender, args);
         }
 
-        public virtual void RaisePropertyChanged(string propertyName) => this.raise_PropertyChanged((object) this, new PropertyChangedEventArgs(propertyName));
+        public virtual void RaisePropertyChanged(string propertyName) => this.raise_PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 
         [method: MethodImpl(MethodImplOptions.Synchronized)]
         public virtual event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;
@@ -209,7 +209,7 @@ namespace ManagedUI.Interop
             handler(sender, args);
         }
 
-        public void RaiseErrorsChanged(string propertyName) => this.raise_ErrorsChanged((object) this, new DataErrorsChangedEventArgs(propertyName));
+        public void RaiseErrorsChanged(string propertyName) => this.raise_ErrorsChanged(this, new DataErrorsChangedEventArgs(propertyName));
 
         /// <summary>
         /// Returns a raw pointer that becomes invalid once the owning handle is disposed. Callers
@@ -220,15 +220,15 @@ namespace ManagedUI.Interop
             get
             {
                 global::IToolpathLatheStockClearance* nativeModel = this.m_spNativeModel.GetNativeModel();
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
                 return nativeModel;
             }
         }
 
         protected void RegisterPropertyDestroyer(Action<EditableDoubleViewModel> setter)
         {
-            this.m_PropertyDestroyers.Add((Delegate) setter);
-            GC.KeepAlive((object) this);
+            this.m_PropertyDestroyers.Add(setter);
+            GC.KeepAlive(this);
         }
 
         [HandleProcessCorruptedStateExceptions]
@@ -266,8 +266,8 @@ namespace ManagedUI.Interop
         public void Dispose()
         {
             this.Dispose(true);
-            GC.SuppressFinalize((object) this);
-            GC.KeepAlive((object) this);
+            GC.SuppressFinalize(this);
+            GC.KeepAlive(this);
         }
     }
 }
@@ -301,7 +301,7 @@ namespace BriraTro.Interop
                 if (value != null)
                     this.RegisterPropertyDestroyer(v => this.StockClearance = v);
                 EditableDoubleViewModel stockClearance = this.m_StockClearance;
-                if (!object.ReferenceEquals((object) stockClearance, (object) value))
+                if (!object.ReferenceEquals(stockClearance, value))
                 {
                     IDisposable disposable = stockClearance;
                     this.m_StockClearance = value;
@@ -310,7 +310,7 @@ namespace BriraTro.Interop
                     // before the old value dies.
                     disposable?.Dispose();
                 }
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
             }
         }
 
@@ -361,7 +361,7 @@ public sealed partial class ThreadAccelerationNativeHandle : IDisposable
     public unsafe IToolpathLatheThreadAccelerationClearance* GetNativeModel()
     {
         IToolpathLatheThreadAccelerationClearance* nativeModel = *(IToolpathLatheThreadAccelerationClearance**)this.pPtr;
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
         return nativeModel;
     }
 
@@ -369,13 +369,13 @@ public sealed partial class ThreadAccelerationNativeHandle : IDisposable
     public unsafe IToolpathLatheThreadAccelerationClearance* op_MemberSelection()
     {
         IToolpathLatheThreadAccelerationClearance* nativeModel = *(IToolpathLatheThreadAccelerationClearance**)this.pPtr;
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
         return nativeModel;
     }
 
     public unsafe void reset() {
     NativeModule.ResetThreadAccelerationModel(this.pPtr);
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 
     [HandleProcessCorruptedStateExceptions]
@@ -389,8 +389,8 @@ public sealed partial class ThreadAccelerationNativeHandle : IDisposable
 
     public void Dispose() {
     this.Dispose(true);
-    GC.SuppressFinalize((object) this);
-    GC.KeepAlive((object) this);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
   }
 }
 
@@ -413,7 +413,7 @@ public sealed partial class ThreadAccelerationObserverHandle : IDisposable
     public unsafe void reset(NativeThreadAccelerationListener* ptr)
     {
         NativeModule.ResetThreadAccelerationObserver(this.pPtr, ptr);
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
     }
 
     [HandleProcessCorruptedStateExceptions]
@@ -427,8 +427,8 @@ public sealed partial class ThreadAccelerationObserverHandle : IDisposable
 
     public void Dispose() {
     this.Dispose(true);
-    GC.SuppressFinalize((object) this);
-    GC.KeepAlive((object) this);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
   }
 }
 
@@ -464,7 +464,7 @@ namespace ManagedUI.Interop
             Action<ICommand> commandDestroyer = this.m_CommandDestroyer;
             if (commandDestroyer != null)
             {
-                commandDestroyer((ICommand) null);
+                commandDestroyer(null);
                 this.m_CommandDestroyer = (Action<ICommand>) null;
             }
             List<Delegate>.Enumerator enumerator = this.m_PropertyDestroyers.GetEnumerator();
@@ -474,7 +474,7 @@ namespace ManagedUI.Interop
                 {
                     enumerator.Current.DynamicInvoke(new object[1]
                     {
-                        (object) null
+                        null
                     });
                 }
                 while (enumerator.MoveNext());
@@ -499,7 +499,7 @@ namespace ManagedUI.Interop
             handler(sender, args);
         }
 
-        public virtual void RaisePropertyChanged(string propertyName) => this.raise_PropertyChanged((object) this, new PropertyChangedEventArgs(propertyName));
+        public virtual void RaisePropertyChanged(string propertyName) => this.raise_PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 
         [method: MethodImpl(MethodImplOptions.Synchronized)]
         public virtual event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;
@@ -513,14 +513,14 @@ namespace ManagedUI.Interop
             handler(sender, args);
         }
 
-        public void RaiseErrorsChanged(string propertyName) => this.raise_ErrorsChanged((object) this, new DataErrorsChangedEventArgs(propertyName));
+        public void RaiseErrorsChanged(string propertyName) => this.raise_ErrorsChanged(this, new DataErrorsChangedEventArgs(propertyName));
 
         public unsafe global::IToolpathLatheThreadAccelerationClearance* RawNativeModel
         {
             get
             {
                 global::IToolpathLatheThreadAccelerationClearance* nativeModel = this.m_spNativeModel.GetNativeModel();
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
                 return nativeModel;
             }
         }
@@ -531,28 +531,28 @@ namespace ManagedUI.Interop
         /// </summary>
         protected void RegisterClearanceMethodDestroyer(Action<BriraTro.Interop.ToolpathLatheThreadAccelerationClearanceViewModel.EditableClearanceMethodViewModel> setter)
         {
-            this.m_PropertyDestroyers.Add((Delegate) setter);
-            GC.KeepAlive((object) this);
+            this.m_PropertyDestroyers.Add(setter);
+            GC.KeepAlive(this);
         }
 
         protected void RegisterDoubleDestroyer(Action<EditableDoubleViewModel> setter)
         {
-            this.m_PropertyDestroyers.Add((Delegate) setter);
-            GC.KeepAlive((object) this);
+            this.m_PropertyDestroyers.Add(setter);
+            GC.KeepAlive(this);
         }
 
         protected void RegisterClearanceUnitDestroyer(Action<BriraTro.Interop.ToolpathLatheThreadAccelerationClearanceViewModel.EditableClearanceUnitViewModel> setter)
         {
-            this.m_PropertyDestroyers.Add((Delegate) setter);
-            GC.KeepAlive((object) this);
+            this.m_PropertyDestroyers.Add(setter);
+            GC.KeepAlive(this);
         }
 
         protected void RegisterCommandDestroyer(Action<ICommand> setter)
         {
             // Delegate.Combine appends, so setters run in registration order and duplicates run
             // once per registration.
-            this.m_CommandDestroyer = (Action<ICommand>) Delegate.Combine((Delegate) this.m_CommandDestroyer, (Delegate) setter);
-            GC.KeepAlive((object) this);
+            this.m_CommandDestroyer = (Action<ICommand>) Delegate.Combine(this.m_CommandDestroyer, setter);
+            GC.KeepAlive(this);
         }
 
         [HandleProcessCorruptedStateExceptions]
@@ -584,8 +584,8 @@ namespace ManagedUI.Interop
         public void Dispose()
         {
             this.Dispose(true);
-            GC.SuppressFinalize((object) this);
-            GC.KeepAlive((object) this);
+            GC.SuppressFinalize(this);
+            GC.KeepAlive(this);
         }
     }
 }
@@ -610,7 +610,7 @@ public sealed partial class EditableClearanceMethodHandle : IDisposable
     public unsafe IToolpathLatheThreadAccelerationClearance.IEditableClearanceMethod* GetNativeModel()
     {
         IToolpathLatheThreadAccelerationClearance.IEditableClearanceMethod* nativeModel = *(IToolpathLatheThreadAccelerationClearance.IEditableClearanceMethod**)this.pPtr;
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
         return nativeModel;
     }
 
@@ -618,14 +618,14 @@ public sealed partial class EditableClearanceMethodHandle : IDisposable
     public unsafe IToolpathLatheThreadAccelerationClearance.IEditableClearanceMethod* op_MemberSelection()
     {
         IToolpathLatheThreadAccelerationClearance.IEditableClearanceMethod* nativeModel = *(IToolpathLatheThreadAccelerationClearance.IEditableClearanceMethod**)this.pPtr;
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
         return nativeModel;
     }
 
     public unsafe void reset() {
     // Clears the native clearance method and keeps the handle usable for disposal.
     NativeModule.ResetClearanceMethodModel(this.pPtr);
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 
     [HandleProcessCorruptedStateExceptions]
@@ -640,7 +640,7 @@ public sealed partial class EditableClearanceMethodHandle : IDisposable
 
     public void Dispose() {
     this.Dispose(true);
-    GC.SuppressFinalize((object) this);
-    GC.KeepAlive((object) this);
+    GC.SuppressFinalize(this);
+    GC.KeepAlive(this);
   }
 }

@@ -54,12 +54,9 @@ namespace ManagedUI.Interop
         do
         {
           Delegate current = enumerator.Current;
-          object[] array = new object[1];
-          object[] array2 = array;
-          array2[0] = null;
           // Each destroyer is a typed Action, so DynamicInvoke with a single null argument sets
           // the matching property to null and disposes its previous view model.
-          current.DynamicInvoke(array2);
+          current.DynamicInvoke(new object[] { null });
         }
         while (enumerator.MoveNext());
       }
@@ -181,13 +178,13 @@ namespace ManagedUI.Interop
         {
           try
           {
-            ((IDisposable)m_spModelObserverImpl).Dispose();
+            m_spModelObserverImpl.Dispose();
           }
           finally
           {
             try
             {
-              ((IDisposable)m_spNativeModel).Dispose();
+              m_spNativeModel.Dispose();
             }
             finally
             {
@@ -388,7 +385,7 @@ namespace ManagedUI.Interop
     {
       // Parses the enum's name or numeric text, for example "Depth" gives Depth (1). Unknown text
       // makes Enum.Parse throw, and null throws ArgumentNullException.
-      Value = (BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod)Enum.Parse(((object)(BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod) BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod.Number).GetType(), value);
+      Value = (BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod)Enum.Parse(typeof(BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod), value);
       GC.KeepAlive(this);
     }
 

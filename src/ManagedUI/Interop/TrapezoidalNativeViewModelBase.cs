@@ -42,7 +42,7 @@ namespace ManagedUI.Interop
             {
                 // Delegate.Combine builds a new invocation list, so a raise that is already
                 // running keeps the list it started with.
-                m_PropertyChanged = (PropertyChangedEventHandler) Delegate.Combine(m_PropertyChanged, (Delegate) value);
+                m_PropertyChanged = (PropertyChangedEventHandler) Delegate.Combine(m_PropertyChanged, value);
                 // KeepAlive keeps this object reachable until the field write is done, so a
                 // finalizer cannot run during the accessor.
                 GC.KeepAlive(this);
@@ -50,7 +50,7 @@ namespace ManagedUI.Interop
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                m_PropertyChanged = (PropertyChangedEventHandler) Delegate.Remove(m_PropertyChanged, (Delegate) value);
+                m_PropertyChanged = (PropertyChangedEventHandler) Delegate.Remove(m_PropertyChanged, value);
                 GC.KeepAlive(this);
             }
         }
@@ -71,13 +71,13 @@ namespace ManagedUI.Interop
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                m_ErrorsChanged = (EventHandler<DataErrorsChangedEventArgs>) Delegate.Combine(m_ErrorsChanged, (Delegate) value);
+                m_ErrorsChanged = (EventHandler<DataErrorsChangedEventArgs>) Delegate.Combine(m_ErrorsChanged, value);
                 GC.KeepAlive(this);
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                m_ErrorsChanged = (EventHandler<DataErrorsChangedEventArgs>) Delegate.Remove(m_ErrorsChanged, (Delegate) value);
+                m_ErrorsChanged = (EventHandler<DataErrorsChangedEventArgs>) Delegate.Remove(m_ErrorsChanged, value);
                 GC.KeepAlive(this);
             }
         }

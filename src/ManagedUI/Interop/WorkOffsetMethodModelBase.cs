@@ -151,10 +151,10 @@ namespace ManagedUI.Interop
 					// Nested finally blocks guarantee that the model handle is disposed even if
 					// disposing the observer throws.
 					try {
-						((IDisposable)m_spModelObserverImpl).Dispose ();
+						m_spModelObserverImpl.Dispose ();
 					}
 					finally {
-						((IDisposable)m_spNativeModel).Dispose ();
+						m_spNativeModel.Dispose ();
 					}
 				}
 			}

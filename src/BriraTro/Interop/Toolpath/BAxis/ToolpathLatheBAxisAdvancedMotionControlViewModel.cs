@@ -92,7 +92,7 @@ namespace BriraTro.Interop.Toolpath.BAxis
                     this.RaisePropertyChanged("CutTolerance");
                     if (model != null)
                     {
-                        ((IDisposable)model).Dispose();
+                        model.Dispose();
                     }
                 }
             }
@@ -117,7 +117,7 @@ namespace BriraTro.Interop.Toolpath.BAxis
                     this.RaisePropertyChanged("MaxDistanceBetweenPoints");
                     if (model != null)
                     {
-                        ((IDisposable)model).Dispose();
+                        model.Dispose();
                     }
                 }
             }
@@ -142,7 +142,7 @@ namespace BriraTro.Interop.Toolpath.BAxis
                     this.RaisePropertyChanged("MaxAngleStep");
                     if (model != null)
                     {
-                        ((IDisposable)model).Dispose();
+                        model.Dispose();
                     }
                 }
             }
@@ -167,7 +167,7 @@ namespace BriraTro.Interop.Toolpath.BAxis
                     this.RaisePropertyChanged("HolderClearance");
                     if (model != null)
                     {
-                        ((IDisposable)model).Dispose();
+                        model.Dispose();
                     }
                 }
             }
@@ -192,7 +192,7 @@ namespace BriraTro.Interop.Toolpath.BAxis
                     this.RaisePropertyChanged("UserDefinedMaxInsertDepth");
                     if (model != null)
                     {
-                        ((IDisposable)model).Dispose();
+                        model.Dispose();
                     }
                 }
             }
@@ -223,7 +223,7 @@ namespace BriraTro.Interop.Toolpath.BAxis
                     this.RaisePropertyChanged("MaximumInsertDepthType");
                     if (model != null)
                     {
-                        ((IDisposable)model).Dispose();
+                        model.Dispose();
                     }
                 }
             }

@@ -145,12 +145,11 @@ namespace BriraTro.Interop.Toolpath.BAxis
 				ToolpathLatheToolAngleViewModel toolpathLatheToolAngleViewModel = m_ToolAngle;
 				// Reference comparison: assigning the same instance again neither raises a
 				// notification nor disposes it.
-				if ((object)toolpathLatheToolAngleViewModel != value)
+				if (toolpathLatheToolAngleViewModel != value)
 				{
-					toolpathLatheToolAngleViewModel = m_ToolAngle;
 					m_ToolAngle = value;
 					RaisePropertyChanged("ToolAngle");
-					((IDisposable)toolpathLatheToolAngleViewModel)?.Dispose();
+					toolpathLatheToolAngleViewModel?.Dispose();
 				}
 				GC.KeepAlive(this);
 			}
@@ -169,12 +168,11 @@ namespace BriraTro.Interop.Toolpath.BAxis
 					RegisterEditableDoubleDestroyer(editableDouble => MinToolAngle = editableDouble);
 				}
 				EditableDoubleViewModel editableDoubleViewModel = m_MinToolAngle;
-				if ((object)editableDoubleViewModel != value)
+				if (editableDoubleViewModel != value)
 				{
-					editableDoubleViewModel = m_MinToolAngle;
 					m_MinToolAngle = value;
 					RaisePropertyChanged("MinToolAngle");
-					((IDisposable)editableDoubleViewModel)?.Dispose();
+					editableDoubleViewModel?.Dispose();
 				}
 				GC.KeepAlive(this);
 			}
@@ -193,12 +191,11 @@ namespace BriraTro.Interop.Toolpath.BAxis
 					RegisterEditableDoubleDestroyer(editableDouble => MaxToolAngle = editableDouble);
 				}
 				EditableDoubleViewModel editableDoubleViewModel = m_MaxToolAngle;
-				if ((object)editableDoubleViewModel != value)
+				if (editableDoubleViewModel != value)
 				{
-					editableDoubleViewModel = m_MaxToolAngle;
 					m_MaxToolAngle = value;
 					RaisePropertyChanged("MaxToolAngle");
-					((IDisposable)editableDoubleViewModel)?.Dispose();
+					editableDoubleViewModel?.Dispose();
 				}
 				GC.KeepAlive(this);
 			}
@@ -217,12 +214,11 @@ namespace BriraTro.Interop.Toolpath.BAxis
 					RegisterEditableDoubleDestroyer(editableDouble => ToolOffsetAngle = editableDouble);
 				}
 				EditableDoubleViewModel editableDoubleViewModel = m_ToolOffsetAngle;
-				if ((object)editableDoubleViewModel != value)
+				if (editableDoubleViewModel != value)
 				{
-					editableDoubleViewModel = m_ToolOffsetAngle;
 					m_ToolOffsetAngle = value;
 					RaisePropertyChanged("ToolOffsetAngle");
-					((IDisposable)editableDoubleViewModel)?.Dispose();
+					editableDoubleViewModel?.Dispose();
 				}
 				GC.KeepAlive(this);
 			}
@@ -244,12 +240,11 @@ namespace BriraTro.Interop.Toolpath.BAxis
 					RegisterToolAxisControlMethodDestroyer(method => DefineToolAxisControlBy = method);
 				}
 				EditableToolAxisControlMethodViewModel editableToolAxisControlMethodViewModel = m_DefineToolAxisControlBy;
-				if ((object)editableToolAxisControlMethodViewModel != value)
+				if (editableToolAxisControlMethodViewModel != value)
 				{
-					editableToolAxisControlMethodViewModel = m_DefineToolAxisControlBy;
 					m_DefineToolAxisControlBy = value;
 					RaisePropertyChanged("DefineToolAxisControlBy");
-					((IDisposable)editableToolAxisControlMethodViewModel)?.Dispose();
+					editableToolAxisControlMethodViewModel?.Dispose();
 				}
 				GC.KeepAlive(this);
 			}
@@ -268,12 +263,11 @@ namespace BriraTro.Interop.Toolpath.BAxis
 					RegisterEntityReferenceDestroyer(references => ToolAxisControlEntityReferences = references);
 				}
 				EntityReferenceViewModelCollection entityReferenceViewModelCollection = m_ToolAxisControlEntityReferences;
-				if ((object)entityReferenceViewModelCollection != value)
+				if (entityReferenceViewModelCollection != value)
 				{
-					entityReferenceViewModelCollection = m_ToolAxisControlEntityReferences;
 					m_ToolAxisControlEntityReferences = value;
 					RaisePropertyChanged("ToolAxisControlEntityReferences");
-					((IDisposable)entityReferenceViewModelCollection)?.Dispose();
+					entityReferenceViewModelCollection?.Dispose();
 				}
 				GC.KeepAlive(this);
 			}

@@ -229,7 +229,7 @@ namespace CrtImplementationDetails {
                 Monitor.Enter(lockObject, ref mustrelease);
                 // Prepares the handler ahead of time so it does not need to be compiled later,
                 // while the domain is unloading.
-                RuntimeHelpers.PrepareDelegate((Delegate)handler);
+                RuntimeHelpers.PrepareDelegate(handler);
                 // The handlers form a stack, so enumeration runs them newest first, which is the
                 // reverse of the order they were added.
                 Push(handler);
