@@ -67,12 +67,11 @@ namespace BriraTro.Interop
                 // again or disposed.
                 if (!ReferenceEquals(current, value))
                 {
-                    var rest = current;
                     m_SetSetReferencePointInCommand = value;
                     // Listeners are told about the new command before the old one is disposed, so
                     // a binding never reads a disposed command through this property.
                     RaisePropertyChanged("SetSetReferencePointInCommand");
-                    (rest as IDisposable)?.Dispose();
+                    (current as IDisposable)?.Dispose();
                 }
                 // Keeps this object reachable until the setter returns, so a finalizer cannot
                 // release native state while the swap is in progress.
@@ -91,10 +90,9 @@ namespace BriraTro.Interop
                 var current = m_SelectFromMachineCommand;
                 if (!ReferenceEquals(current, value))
                 {
-                    var rest = current;
                     m_SelectFromMachineCommand = value;
                     RaisePropertyChanged("SelectFromMachineCommand");
-                    (rest as IDisposable)?.Dispose();
+                    (current as IDisposable)?.Dispose();
                 }
                 GC.KeepAlive(this);
             }
@@ -111,10 +109,9 @@ namespace BriraTro.Interop
                 var current = m_SelectFromScreenCommand;
                 if (!ReferenceEquals(current, value))
                 {
-                    var rest = current;
                     m_SelectFromScreenCommand = value;
                     RaisePropertyChanged("SelectFromScreenCommand");
-                    (rest as IDisposable)?.Dispose();
+                    (current as IDisposable)?.Dispose();
                 }
                 GC.KeepAlive(this);
             }
@@ -131,10 +128,9 @@ namespace BriraTro.Interop
                 var current = m_SetPositionPointByCommand;
                 if (!ReferenceEquals(current, value))
                 {
-                    var rest = current;
                     m_SetPositionPointByCommand = value;
                     RaisePropertyChanged("SetPositionPointByCommand");
-                    (rest as IDisposable)?.Dispose();
+                    (current as IDisposable)?.Dispose();
                 }
                 GC.KeepAlive(this);
             }
@@ -151,10 +147,9 @@ namespace BriraTro.Interop
                 var current = m_CopyToCommand;
                 if (!ReferenceEquals(current, value))
                 {
-                    var rest = current;
                     m_CopyToCommand = value;
                     RaisePropertyChanged("CopyToCommand");
-                    (rest as IDisposable)?.Dispose();
+                    (current as IDisposable)?.Dispose();
                 }
                 GC.KeepAlive(this);
             }
@@ -172,13 +167,9 @@ namespace BriraTro.Interop
                 var current = m_Diameter;
                 if (!ReferenceEquals(current, value))
                 {
-                    // EditableDoubleViewModel converts implicitly to IDisposable here, so the old
-                    // value is always disposed after replacement and nothing is tested at run
-                    // time.
-                    IDisposable rest = current;
                     m_Diameter = value;
                     RaisePropertyChanged("Diameter");
-                    rest?.Dispose();
+                    current?.Dispose();
                 }
                 GC.KeepAlive(this);
             }
@@ -194,10 +185,9 @@ namespace BriraTro.Interop
                 var current = m_ZPosition;
                 if (!ReferenceEquals(current, value))
                 {
-                    IDisposable rest = current;
                     m_ZPosition = value;
                     RaisePropertyChanged("ZPosition");
-                    rest?.Dispose();
+                    current?.Dispose();
                 }
                 GC.KeepAlive(this);
             }

@@ -63,22 +63,20 @@ namespace BriraTro.Interop
                 {
                     // Registered on each non-null assignment; on disposal the base sets this
                     // property to null, which disposes the current value.
-                    this.RegisterPropertyDestroyer(nix => LeftAngle = nix);
+                    this.RegisterPropertyDestroyer(viewModel => LeftAngle = viewModel);
                 }
-                EditableDoubleViewModel s = m_LeftAngle;
-                EditableDoubleViewModel w = value;
+                EditableDoubleViewModel previous = m_LeftAngle;
                 // Same reference means no change: no event and no dispose, so a value is never
                 // disposed while still held.
-                if (s != w)
+                if (previous != value)
                 {
-                    EditableDoubleViewModel disposable = s;
                     m_LeftAngle = value;
                     // Notify first, then dispose the replaced value, so listeners never see a
                     // disposed current value.
                     RaisePropertyChanged("LeftAngle");
-                    if (disposable != null)
+                    if (previous != null)
                     {
-                        disposable.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -91,18 +89,16 @@ namespace BriraTro.Interop
             {
                 if (value != null)
                 {
-                    this.RegisterPropertyDestroyer(nix => RightAngle = nix);
+                    this.RegisterPropertyDestroyer(viewModel => RightAngle = viewModel);
                 }
-                EditableDoubleViewModel s = m_RightAngle;
-                EditableDoubleViewModel w = value;
-                if (s != w)
+                EditableDoubleViewModel previous = m_RightAngle;
+                if (previous != value)
                 {
-                    EditableDoubleViewModel disposable = s;
                     m_RightAngle = value;
                     RaisePropertyChanged("RightAngle");
-                    if (disposable != null)
+                    if (previous != null)
                     {
-                        disposable.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -115,18 +111,16 @@ namespace BriraTro.Interop
             {
                 if (value != null)
                 {
-                    this.RegisterPropertyDestroyer(nix => LeftTopRadius = nix);
+                    this.RegisterPropertyDestroyer(viewModel => LeftTopRadius = viewModel);
                 }
-                EditableDoubleViewModel s = m_LeftTopRadius;
-                EditableDoubleViewModel w = value;
-                if (s != w)
+                EditableDoubleViewModel previous = m_LeftTopRadius;
+                if (previous != value)
                 {
-                    EditableDoubleViewModel disposable = s;
                     m_LeftTopRadius = value;
                     RaisePropertyChanged("LeftTopRadius");
-                    if (disposable != null)
+                    if (previous != null)
                     {
-                        disposable.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -139,18 +133,16 @@ namespace BriraTro.Interop
             {
                 if (value != null)
                 {
-                    this.RegisterPropertyDestroyer(nix => RightTopRadius = nix);
+                    this.RegisterPropertyDestroyer(viewModel => RightTopRadius = viewModel);
                 }
-                EditableDoubleViewModel s = m_RightTopRadius;
-                EditableDoubleViewModel w = value;
-                if (s != w)
+                EditableDoubleViewModel previous = m_RightTopRadius;
+                if (previous != value)
                 {
-                    EditableDoubleViewModel disposable = s;
                     m_RightTopRadius = value;
                     RaisePropertyChanged("RightTopRadius");
-                    if (disposable != null)
+                    if (previous != null)
                     {
-                        disposable.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -163,18 +155,16 @@ namespace BriraTro.Interop
             {
                 if (value != null)
                 {
-                    this.RegisterPropertyDestroyer(nix => LeftBottomRadius = nix);
+                    this.RegisterPropertyDestroyer(viewModel => LeftBottomRadius = viewModel);
                 }
-                EditableDoubleViewModel s = m_LeftBottomRadius;
-                EditableDoubleViewModel w = value;
-                if (s != w)
+                EditableDoubleViewModel previous = m_LeftBottomRadius;
+                if (previous != value)
                 {
-                    EditableDoubleViewModel disposable = s;
                     m_LeftBottomRadius = value;
                     RaisePropertyChanged("LeftBottomRadius");
-                    if (disposable != null)
+                    if (previous != null)
                     {
-                        disposable.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -187,18 +177,16 @@ namespace BriraTro.Interop
             {
                 if (value != null)
                 {
-                    this.RegisterPropertyDestroyer(nix => RightBottomRadius = nix);
+                    this.RegisterPropertyDestroyer(viewModel => RightBottomRadius = viewModel);
                 }
-                EditableDoubleViewModel s = m_RightBottomRadius;
-                EditableDoubleViewModel w = value;
-                if (s != w)
+                EditableDoubleViewModel previous = m_RightBottomRadius;
+                if (previous != value)
                 {
-                    EditableDoubleViewModel disposable = s;
                     m_RightBottomRadius = value;
                     RaisePropertyChanged("RightBottomRadius");
-                    if (disposable != null)
+                    if (previous != null)
                     {
-                        disposable.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -211,18 +199,16 @@ namespace BriraTro.Interop
             {
                 if (value != null)
                 {
-                    this.RegisterPropertyDestroyer(nix => DepthOfThread = nix);
+                    this.RegisterPropertyDestroyer(viewModel => DepthOfThread = viewModel);
                 }
-                EditableDoubleViewModel s = m_DepthOfThread;
-                EditableDoubleViewModel w = value;
-                if (s != w)
+                EditableDoubleViewModel previous = m_DepthOfThread;
+                if (previous != value)
                 {
-                    EditableDoubleViewModel disposable = s;
                     m_DepthOfThread = value;
                     RaisePropertyChanged("DepthOfThread");
-                    if (disposable != null)
+                    if (previous != null)
                     {
-                        disposable.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -235,18 +221,16 @@ namespace BriraTro.Interop
             {
                 if (value != null)
                 {
-                    this.RegisterPropertyDestroyer(nix => BottomWidth = nix);
+                    this.RegisterPropertyDestroyer(viewModel => BottomWidth = viewModel);
                 }
-                EditableDoubleViewModel s = m_BottomWidth;
-                EditableDoubleViewModel w = value;
-                if (s != w)
+                EditableDoubleViewModel previous = m_BottomWidth;
+                if (previous != value)
                 {
-                    EditableDoubleViewModel disposable = s;
                     m_BottomWidth = value;
                     RaisePropertyChanged("BottomWidth");
-                    if (disposable != null)
+                    if (previous != null)
                     {
-                        disposable.Dispose();
+                        previous.Dispose();
                     }
                 }
             }

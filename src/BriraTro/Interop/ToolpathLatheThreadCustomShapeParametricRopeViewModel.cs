@@ -58,22 +58,20 @@ namespace BriraTro.Interop
                     // Every non-null assignment adds another destroyer, so assigning twice
                     // registers twice; disposal then sets the property to null more than once,
                     // which is harmless because the second call finds no change.
-                    this.RegisterPropertyDestroyer(nix => TopRadius = nix);
+                    this.RegisterPropertyDestroyer(viewModel => TopRadius = viewModel);
                 }
-                EditableDoubleViewModel s = m_TopRadius;
-                EditableDoubleViewModel w = value;
+                EditableDoubleViewModel previous = m_TopRadius;
                 // Reference comparison: assigning the same instance again raises no notification
                 // and does not dispose it.
-                if (s != w)
+                if (previous != value)
                 {
-                    EditableDoubleViewModel disposable = s;
                     m_TopRadius = value;
                     // Bindings are told about the new value before the old one is disposed, so
                     // nothing reads a disposed value through the property.
                     RaisePropertyChanged("TopRadius");
-                    if (disposable != null)
+                    if (previous != null)
                     {
-                        disposable.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -86,18 +84,16 @@ namespace BriraTro.Interop
             {
                 if (value != null)
                 {
-                    this.RegisterPropertyDestroyer(nix => BottomRadius = nix);
+                    this.RegisterPropertyDestroyer(viewModel => BottomRadius = viewModel);
                 }
-                EditableDoubleViewModel s = m_BottomRadius;
-                EditableDoubleViewModel w = value;
-                if (s != w)
+                EditableDoubleViewModel previous = m_BottomRadius;
+                if (previous != value)
                 {
-                    EditableDoubleViewModel disposable = s;
                     m_BottomRadius = value;
                     RaisePropertyChanged("BottomRadius");
-                    if (disposable != null)
+                    if (previous != null)
                     {
-                        disposable.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -110,18 +106,16 @@ namespace BriraTro.Interop
             {
                 if (value != null)
                 {
-                    this.RegisterPropertyDestroyer(nix => DepthOfThread = nix);
+                    this.RegisterPropertyDestroyer(viewModel => DepthOfThread = viewModel);
                 }
-                EditableDoubleViewModel s = m_DepthOfThread;
-                EditableDoubleViewModel w = value;
-                if (s != w)
+                EditableDoubleViewModel previous = m_DepthOfThread;
+                if (previous != value)
                 {
-                    EditableDoubleViewModel disposable = s;
                     m_DepthOfThread = value;
                     RaisePropertyChanged("DepthOfThread");
-                    if (disposable != null)
+                    if (previous != null)
                     {
-                        disposable.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -134,18 +128,16 @@ namespace BriraTro.Interop
             {
                 if (value != null)
                 {
-                    this.RegisterPropertyDestroyer(nix => FlatTopWidth = nix);
+                    this.RegisterPropertyDestroyer(viewModel => FlatTopWidth = viewModel);
                 }
-                EditableDoubleViewModel s = m_FlatTopWidth;
-                EditableDoubleViewModel w = value;
-                if (s != w)
+                EditableDoubleViewModel previous = m_FlatTopWidth;
+                if (previous != value)
                 {
-                    EditableDoubleViewModel disposable = s;
                     m_FlatTopWidth = value;
                     RaisePropertyChanged("FlatTopWidth");
-                    if (disposable != null)
+                    if (previous != null)
                     {
-                        disposable.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -158,18 +150,16 @@ namespace BriraTro.Interop
             {
                 if (value != null)
                 {
-                    this.RegisterPropertyDestroyer(nix => FlatBottomWidth = nix);
+                    this.RegisterPropertyDestroyer(viewModel => FlatBottomWidth = viewModel);
                 }
-                EditableDoubleViewModel s = m_FlatBottomWidth;
-                EditableDoubleViewModel w = value;
-                if (s != w)
+                EditableDoubleViewModel previous = m_FlatBottomWidth;
+                if (previous != value)
                 {
-                    EditableDoubleViewModel disposable = s;
                     m_FlatBottomWidth = value;
                     RaisePropertyChanged("FlatBottomWidth");
-                    if (disposable != null)
+                    if (previous != null)
                     {
-                        disposable.Dispose();
+                        previous.Dispose();
                     }
                 }
             }

@@ -55,22 +55,20 @@ namespace BriraTro
                     {
                         // Each non-null assignment adds a destroyer; disposal nulls this property,
                         // disposing the held value.
-                        this.RegisterPropertyDestroyer(nix => Width = nix);
+                        this.RegisterPropertyDestroyer(viewModel => Width = viewModel);
                     }
-                    EditableDoubleViewModel s = m_Width;
-                    EditableDoubleViewModel w = value;
+                    EditableDoubleViewModel previous = m_Width;
                     // Reference equality: reassigning the same instance neither notifies nor
                     // disposes.
-                    if (s != w)
+                    if (previous != value)
                     {
-                        EditableDoubleViewModel disposable = s;
                         m_Width = value;
                         // Raised before disposing the old value so bindings switch away from it
                         // first.
                         RaisePropertyChanged("Width");
-                        if (disposable != null)
+                        if (previous != null)
                         {
-                            disposable.Dispose();
+                            previous.Dispose();
                         }
                     }
                 }
@@ -83,18 +81,16 @@ namespace BriraTro
                 {
                     if (value != null)
                     {
-                        this.RegisterPropertyDestroyer(nix => Height = nix);
+                        this.RegisterPropertyDestroyer(viewModel => Height = viewModel);
                     }
-                    EditableDoubleViewModel s = m_Height;
-                    EditableDoubleViewModel w = value;
-                    if (s != w)
+                    EditableDoubleViewModel previous = m_Height;
+                    if (previous != value)
                     {
-                        EditableDoubleViewModel disposable = s;
                         m_Height = value;
                         RaisePropertyChanged("Height");
-                        if (disposable != null)
+                        if (previous != null)
                         {
-                            disposable.Dispose();
+                            previous.Dispose();
                         }
                     }
                 }

@@ -101,22 +101,22 @@ namespace BriraTro.Interop
 			// every property, affect which coordinates are editable; other names just pass through.
 			if (list.Contains(propertyName))
 			{
-				EditableDoubleViewModel obj = m_D;
-				bool num;
+				EditableDoubleViewModel d = m_D;
+				bool isEnabledD;
 				// D is editable only for a user-defined position whose axis is Both or D. For
 				// example, UserDefined with Z disables D.
 				if (InspectToolAt == Position.UserDefined && DefineCoordinateIn != CoordinateAxis.Z)
 				{
-					num = true;
+					isEnabledD = true;
 				}
 				else
 				{
-					num = false;
+					isEnabledD = false;
 				}
 				// This assumes m_D and m_Z are already set when these two properties change; a
 				// null here throws.
-				obj.IsEnabled = num;
-				EditableDoubleViewModel obj2 = m_Z;
+				d.IsEnabled = isEnabledD;
+				EditableDoubleViewModel z = m_Z;
 				bool isEnabled;
 				// Z mirrors D: editable only for a user-defined position whose axis is Both or Z.
 				// Home disables both.
@@ -128,7 +128,7 @@ namespace BriraTro.Interop
 				{
 					isEnabled = false;
 				}
-				obj2.IsEnabled = isEnabled;
+				z.IsEnabled = isEnabled;
 			}
 			GC.KeepAlive(this);
 		}
@@ -148,15 +148,14 @@ namespace BriraTro.Interop
 					// so dispose nulls this command too.
 					RegisterCommandDestroyer(command => EnumInspectToolAtCommand = command);
 				}
-				ICommand val = m_EnumInspectToolAtCommand;
-				if (val != value)
+				ICommand previous = m_EnumInspectToolAtCommand;
+				if (previous != value)
 				{
-					ICommand val2 = val;
 					m_EnumInspectToolAtCommand = value;
 					// Raising this name also runs the override above, which ignores it because it
 					// is not in the list.
 					RaisePropertyChanged("EnumInspectToolAtCommand");
-					IDisposable disposable = val2 as IDisposable;
+					IDisposable disposable = previous as IDisposable;
 					if (disposable != null)
 					{
 						disposable.Dispose();
@@ -179,13 +178,12 @@ namespace BriraTro.Interop
 				{
 					RegisterCommandDestroyer(command => EnumDefineCoordinateInCommand = command);
 				}
-				ICommand val = m_EnumDefineCoordinateInCommand;
-				if (val != value)
+				ICommand previous = m_EnumDefineCoordinateInCommand;
+				if (previous != value)
 				{
-					ICommand val2 = val;
 					m_EnumDefineCoordinateInCommand = value;
 					RaisePropertyChanged("EnumDefineCoordinateInCommand");
-					IDisposable disposable = val2 as IDisposable;
+					IDisposable disposable = previous as IDisposable;
 					if (disposable != null)
 					{
 						disposable.Dispose();
@@ -208,13 +206,12 @@ namespace BriraTro.Interop
 				{
 					RegisterCommandDestroyer(command => EnumPositionCoordinateByCommand = command);
 				}
-				ICommand val = m_EnumPositionCoordinateByCommand;
-				if (val != value)
+				ICommand previous = m_EnumPositionCoordinateByCommand;
+				if (previous != value)
 				{
-					ICommand val2 = val;
 					m_EnumPositionCoordinateByCommand = value;
 					RaisePropertyChanged("EnumPositionCoordinateByCommand");
-					IDisposable disposable = val2 as IDisposable;
+					IDisposable disposable = previous as IDisposable;
 					if (disposable != null)
 					{
 						disposable.Dispose();
@@ -237,13 +234,12 @@ namespace BriraTro.Interop
 				{
 					RegisterCommandDestroyer(command => SelectToolCheckPositionCommand = command);
 				}
-				ICommand val = m_SelectToolCheckPositionCommand;
-				if (val != value)
+				ICommand previous = m_SelectToolCheckPositionCommand;
+				if (previous != value)
 				{
-					ICommand val2 = val;
 					m_SelectToolCheckPositionCommand = value;
 					RaisePropertyChanged("SelectToolCheckPositionCommand");
-					IDisposable disposable = val2 as IDisposable;
+					IDisposable disposable = previous as IDisposable;
 					if (disposable != null)
 					{
 						disposable.Dispose();
@@ -267,16 +263,14 @@ namespace BriraTro.Interop
 					// null on dispose.
 					RegisterBoolPropertyDestroyer(viewModel => IsUsingReferencePoints = viewModel);
 				}
-				EditableBoolViewModel val = m_IsUsingReferencePoints;
-				if (val != value)
+				EditableBoolViewModel previous = m_IsUsingReferencePoints;
+				if (previous != value)
 				{
-					EditableBoolViewModel val2 = val;
 					m_IsUsingReferencePoints = value;
 					RaisePropertyChanged("IsUsingReferencePoints");
-					if (val2 != null)
+					if (previous != null)
 					{
-						global::System.IDisposable val3 = val2;
-						val3.Dispose();
+						previous.Dispose();
 					}
 				}
 				GC.KeepAlive(this);
@@ -297,16 +291,14 @@ namespace BriraTro.Interop
 					// editor.
 					RegisterDoublePropertyDestroyer(viewModel => D = viewModel);
 				}
-				EditableDoubleViewModel val = m_D;
-				if (val != value)
+				EditableDoubleViewModel previous = m_D;
+				if (previous != value)
 				{
-					EditableDoubleViewModel val2 = val;
 					m_D = value;
 					RaisePropertyChanged("D");
-					if (val2 != null)
+					if (previous != null)
 					{
-						global::System.IDisposable val3 = val2;
-						val3.Dispose();
+						previous.Dispose();
 					}
 				}
 				GC.KeepAlive(this);
@@ -325,16 +317,14 @@ namespace BriraTro.Interop
 				{
 					RegisterDoublePropertyDestroyer(viewModel => Z = viewModel);
 				}
-				EditableDoubleViewModel val = m_Z;
-				if (val != value)
+				EditableDoubleViewModel previous = m_Z;
+				if (previous != value)
 				{
-					EditableDoubleViewModel val2 = val;
 					m_Z = value;
 					RaisePropertyChanged("Z");
-					if (val2 != null)
+					if (previous != null)
 					{
-						global::System.IDisposable val3 = val2;
-						val3.Dispose();
+						previous.Dispose();
 					}
 				}
 				GC.KeepAlive(this);

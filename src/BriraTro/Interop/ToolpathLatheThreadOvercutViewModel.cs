@@ -73,12 +73,11 @@ namespace BriraTro.Interop
 				EditableDoubleViewModel overcutOld = this.m_Overcut;
 				if (overcutOld != value)
 				{
-					EditableDoubleViewModel obj = overcutOld;
 					this.m_Overcut = value;
 					base.RaisePropertyChanged("Overcut");
-					if (obj != null)
+					if (overcutOld != null)
 					{
-						obj.Dispose();
+						overcutOld.Dispose();
 					}
 				}
 				GC.KeepAlive(this);
@@ -100,12 +99,11 @@ namespace BriraTro.Interop
 				ToolpathLatheThreadOvercutViewModel.EditableOvercutUnitViewModel defineOvercutBy = this.m_DefineOvercutBy;
 				if (defineOvercutBy != value)
 				{
-					ToolpathLatheThreadOvercutViewModel.EditableOvercutUnitViewModel obj = defineOvercutBy;
 					this.m_DefineOvercutBy = value;
 					base.RaisePropertyChanged("DefineOvercutBy");
-					if (obj != null)
+					if (defineOvercutBy != null)
 					{
-						obj.Dispose();
+						defineOvercutBy.Dispose();
 					}
 				}
 				GC.KeepAlive(this);

@@ -31,12 +31,11 @@ namespace BriraTro.Interop
 				EditableDoubleViewModel startPosition = this.m_StartPosition;
 				if (startPosition != value)
 				{
-					EditableDoubleViewModel obj = startPosition;
 					this.m_StartPosition = value;
 					base.RaisePropertyChanged("StartPosition");
-					if (obj != null)
+					if (startPosition != null)
 					{
-						obj.Dispose();
+						startPosition.Dispose();
 					}
 				}
 				GC.KeepAlive(this);
@@ -58,12 +57,11 @@ namespace BriraTro.Interop
 				EditableDoubleViewModel endPosition = this.m_EndPosition;
 				if (endPosition != value)
 				{
-					EditableDoubleViewModel obj = endPosition;
 					this.m_EndPosition = value;
 					base.RaisePropertyChanged("EndPosition");
-					if (obj != null)
+					if (endPosition != null)
 					{
-						obj.Dispose();
+						endPosition.Dispose();
 					}
 				}
 				GC.KeepAlive(this);
@@ -86,10 +84,9 @@ namespace BriraTro.Interop
 				ICommand selectStartPositionCommand = this.m_SelectStartPositionCommand;
 				if (selectStartPositionCommand != value)
 				{
-					ICommand obj = selectStartPositionCommand;
 					this.m_SelectStartPositionCommand = value;
 					base.RaisePropertyChanged("SelectStartPositionCommand");
-					IDisposable disposable = obj as IDisposable;
+					IDisposable disposable = selectStartPositionCommand as IDisposable;
 					if (disposable != null)
 					{
 						disposable.Dispose();
@@ -115,10 +112,9 @@ namespace BriraTro.Interop
 				ICommand selectEndPositionCommand = this.m_SelectEndPositionCommand;
 				if (selectEndPositionCommand != value)
 				{
-					ICommand obj = selectEndPositionCommand;
 					this.m_SelectEndPositionCommand = value;
 					base.RaisePropertyChanged("SelectEndPositionCommand");
-					IDisposable disposable = obj as IDisposable;
+					IDisposable disposable = selectEndPositionCommand as IDisposable;
 					if (disposable != null)
 					{
 						disposable.Dispose();

@@ -74,13 +74,12 @@ namespace BriraTro.Interop
 				}
 				// The old command is disposed only after the new one is stored and the change
 				// raised, so bindings never see a disposed command.
-				ICommand val = m_EnumGenerateDisplayByCommand;
-				if (val != value)
+				ICommand previous = m_EnumGenerateDisplayByCommand;
+				if (previous != value)
 				{
-					ICommand val2 = val;
 					m_EnumGenerateDisplayByCommand = value;
 					RaisePropertyChanged("EnumGenerateDisplayByCommand");
-					IDisposable disposable = val2 as IDisposable;
+					IDisposable disposable = previous as IDisposable;
 					if (disposable != null)
 					{
 						disposable.Dispose();
@@ -105,13 +104,12 @@ namespace BriraTro.Interop
 				{
 					RegisterCommandDestroyer(command => EnumDisplayToolByCommand = command);
 				}
-				ICommand val = m_EnumDisplayToolByCommand;
-				if (val != value)
+				ICommand previous = m_EnumDisplayToolByCommand;
+				if (previous != value)
 				{
-					ICommand val2 = val;
 					m_EnumDisplayToolByCommand = value;
 					RaisePropertyChanged("EnumDisplayToolByCommand");
-					IDisposable disposable = val2 as IDisposable;
+					IDisposable disposable = previous as IDisposable;
 					if (disposable != null)
 					{
 						disposable.Dispose();
@@ -135,18 +133,16 @@ namespace BriraTro.Interop
 					// null, which disposes the current value.
 					RegisterPropertyDestroyer(viewModel => Delay = viewModel);
 				}
-				EditableDoubleViewModel val = m_Delay;
-				if (val != value)
+				EditableDoubleViewModel previous = m_Delay;
+				if (previous != value)
 				{
-					EditableDoubleViewModel val2 = val;
 					m_Delay = value;
 					RaisePropertyChanged("Delay");
 					// A null old value means nothing was set before, so there is nothing to
 					// dispose.
-					if (val2 != null)
+					if (previous != null)
 					{
-						IDisposable val3 = val2;
-						val3.Dispose();
+						previous.Dispose();
 					}
 				}
 				GC.KeepAlive(this);
@@ -165,16 +161,14 @@ namespace BriraTro.Interop
 				{
 					RegisterPropertyDestroyer(viewModel => StepSize = viewModel);
 				}
-				EditableDoubleViewModel val = m_StepSize;
-				if (val != value)
+				EditableDoubleViewModel previous = m_StepSize;
+				if (previous != value)
 				{
-					EditableDoubleViewModel val2 = val;
 					m_StepSize = value;
 					RaisePropertyChanged("StepSize");
-					if (val2 != null)
+					if (previous != null)
 					{
-						IDisposable val3 = val2;
-						val3.Dispose();
+						previous.Dispose();
 					}
 				}
 				GC.KeepAlive(this);

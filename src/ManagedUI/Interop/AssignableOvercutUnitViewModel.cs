@@ -30,10 +30,9 @@ namespace ManagedUI.Interop
 				ICommand assignValueCommand = this.m_AssignValueCommand;
 				if (assignValueCommand != value)
 				{
-					ICommand obj = assignValueCommand;
 					this.m_AssignValueCommand = value;
 					base.RaisePropertyChanged("AssignValueCommand");
-					IDisposable disposable = obj as IDisposable;
+					IDisposable disposable = assignValueCommand as IDisposable;
 					if (disposable != null)
 					{
 						disposable.Dispose();

@@ -217,15 +217,14 @@ namespace ManagedUI.Interop
 				{
 					RegisterCommandDestroyer(command => EnterKeyCommand = command);
 				}
-				ICommand v = m_EnterKeyCommand;
-				if (v != value)
+				ICommand previous = m_EnterKeyCommand;
+				if (previous != value)
 				{
-					ICommand o = v;
 					m_EnterKeyCommand = value;
 					// The change is announced before the old command is disposed, so bindings move
 					// to the new command while the old one is still alive.
 					RaisePropertyChanged("EnterKeyCommand");
-					IDisposable disposable = o as IDisposable;
+					IDisposable disposable = previous as IDisposable;
 					if (disposable != null)
 					{
 						disposable.Dispose();
@@ -335,13 +334,12 @@ namespace ManagedUI.Interop
 				{
 					RegisterCommandDestroyer(command => AssignValueCommand = command);
 				}
-				ICommand v = m_AssignValueCommand;
-				if (v != value)
+				ICommand previous = m_AssignValueCommand;
+				if (previous != value)
 				{
-					ICommand o = v;
 					m_AssignValueCommand = value;
 					RaisePropertyChanged("AssignValueCommand");
-					IDisposable disposable = o as IDisposable;
+					IDisposable disposable = previous as IDisposable;
 					if (disposable != null)
 					{
 						disposable.Dispose();

@@ -27,10 +27,9 @@ namespace ManagedUI.Interop
 				ICommand enterKeyCommand = this.m_EnterKeyCommand;
 				if (enterKeyCommand != value)
 				{
-					ICommand obj = enterKeyCommand;
 					this.m_EnterKeyCommand = value;
 					base.RaisePropertyChanged("EnterKeyCommand");
-					IDisposable disposable = obj as IDisposable;
+					IDisposable disposable = enterKeyCommand as IDisposable;
 					if (disposable != null)
 					{
 						disposable.Dispose();

@@ -101,8 +101,8 @@ namespace ManagedUI.Interop
 			{
 				do
 				{
-					Delegate @delegate = enumerator.Current;
-					@delegate.DynamicInvoke(new object[]
+					Delegate propertyDestroyer = enumerator.Current;
+					propertyDestroyer.DynamicInvoke(new object[]
 					{
 						null
 					});

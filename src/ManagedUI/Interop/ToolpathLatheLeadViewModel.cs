@@ -478,14 +478,13 @@ namespace ManagedUI.Interop
                 // change notification and does not dispose the instance still in use.
                 if (!ReferenceEquals(current, value))
                 {
-                    ICommand previous = current;
                     this.m_EnterKeyCommand = value;
                     // Listeners are told about the change before the previous command is disposed,
                     // so a handler never sees a disposed command as the current one.
                     this.RaisePropertyChanged("EnterKeyCommand");
                     // A replaced command is disposed only if it implements IDisposable; other
                     // commands are just dropped.
-                    disposable = previous as IDisposable;
+                    disposable = current as IDisposable;
                     if (disposable != null)
                     {
                         disposable.Dispose();
@@ -593,10 +592,9 @@ namespace ManagedUI.Interop
                 ICommand current = m_AssignValueCommand;
                 if (!ReferenceEquals(current, value))
                 {
-                    ICommand previous = current;
                     this.m_AssignValueCommand = value;
                     this.RaisePropertyChanged("AssignValueCommand");
-                    disposable = previous as IDisposable;
+                    disposable = current as IDisposable;
                     if (disposable != null)
                     {
                         disposable.Dispose();

@@ -303,12 +303,11 @@ namespace BriraTro.Interop
                 EditableDoubleViewModel stockClearance = this.m_StockClearance;
                 if (!object.ReferenceEquals(stockClearance, value))
                 {
-                    IDisposable disposable = stockClearance;
                     this.m_StockClearance = value;
                     this.RaisePropertyChanged("StockClearance");
                     // Disposal follows the change notification so bound controls switch away
                     // before the old value dies.
-                    disposable?.Dispose();
+                    stockClearance?.Dispose();
                 }
                 GC.KeepAlive(this);
             }

@@ -239,10 +239,9 @@ namespace ManagedUI.Interop
         // let go of it while it is still valid.
         if (enterKeyCommand != value)
         {
-          ICommand val = enterKeyCommand;
           m_EnterKeyCommand = value;
           RaisePropertyChanged("EnterKeyCommand");
-          if (val is IDisposable disposable)
+          if (enterKeyCommand is IDisposable disposable)
           {
             disposable.Dispose();
           }
@@ -363,10 +362,9 @@ namespace ManagedUI.Interop
         ICommand assignValueCommand = m_AssignValueCommand;
         if (assignValueCommand != value)
         {
-          ICommand val = assignValueCommand;
           m_AssignValueCommand = value;
           RaisePropertyChanged("AssignValueCommand");
-          if (val is IDisposable disposable)
+          if (assignValueCommand is IDisposable disposable)
           {
             disposable.Dispose();
           }
@@ -478,10 +476,9 @@ namespace BriraTro.Interop
         ICommand enumCalculateStepByCommand = m_EnumCalculateStepByCommand;
         if (enumCalculateStepByCommand != value)
         {
-          ICommand val = enumCalculateStepByCommand;
           m_EnumCalculateStepByCommand = value;
           RaisePropertyChanged("EnumCalculateStepByCommand");
-          if (val is IDisposable disposable)
+          if (enumCalculateStepByCommand is IDisposable disposable)
           {
             disposable.Dispose();
           }
@@ -507,10 +504,9 @@ namespace BriraTro.Interop
         ICommand enumCalculateCutDepthByCommand = m_EnumCalculateCutDepthByCommand;
         if (enumCalculateCutDepthByCommand != value)
         {
-          ICommand val = enumCalculateCutDepthByCommand;
           m_EnumCalculateCutDepthByCommand = value;
           RaisePropertyChanged("EnumCalculateCutDepthByCommand");
-          if (val is IDisposable disposable)
+          if (enumCalculateCutDepthByCommand is IDisposable disposable)
           {
             disposable.Dispose();
           }
@@ -537,12 +533,11 @@ namespace BriraTro.Interop
         EditableStepMethodViewModel calculateStepBy = m_CalculateStepBy;
         if (calculateStepBy != value)
         {
-          EditableStepMethodViewModel editableStepMethodViewModel = calculateStepBy;
           m_CalculateStepBy = value;
           RaisePropertyChanged("CalculateStepBy");
           // The old child view model is disposed after subscribers hear of the change, never
           // before.
-          editableStepMethodViewModel?.Dispose();
+          calculateStepBy?.Dispose();
         }
         GC.KeepAlive(this);
       }
@@ -564,10 +559,9 @@ namespace BriraTro.Interop
         ManagedUI.Interop.EditableIntViewModel numberOfSteps = m_NumberOfSteps;
         if (numberOfSteps != value)
         {
-          ManagedUI.Interop.EditableIntViewModel editableIntViewModel = numberOfSteps;
           m_NumberOfSteps = value;
           RaisePropertyChanged("NumberOfSteps");
-          editableIntViewModel?.Dispose();
+          numberOfSteps?.Dispose();
         }
         GC.KeepAlive(this);
       }
@@ -589,10 +583,9 @@ namespace BriraTro.Interop
         ManagedUI.Interop.EditableDoubleViewModel percentOfToolWidth = m_PercentOfToolWidth;
         if (percentOfToolWidth != value)
         {
-          ManagedUI.Interop.EditableDoubleViewModel editableDoubleViewModel = percentOfToolWidth;
           m_PercentOfToolWidth = value;
           RaisePropertyChanged("PercentOfToolWidth");
-          editableDoubleViewModel?.Dispose();
+          percentOfToolWidth?.Dispose();
         }
         GC.KeepAlive(this);
       }
@@ -614,10 +607,9 @@ namespace BriraTro.Interop
         EditableCutDepthMethodViewModel calculateCutDepthBy = m_CalculateCutDepthBy;
         if (calculateCutDepthBy != value)
         {
-          EditableCutDepthMethodViewModel editableCutDepthMethodViewModel = calculateCutDepthBy;
           m_CalculateCutDepthBy = value;
           RaisePropertyChanged("CalculateCutDepthBy");
-          editableCutDepthMethodViewModel?.Dispose();
+          calculateCutDepthBy?.Dispose();
         }
         GC.KeepAlive(this);
       }
@@ -639,10 +631,9 @@ namespace BriraTro.Interop
         ManagedUI.Interop.EditableDoubleViewModel maxFirstPassStepdown = m_MaxFirstPassStepdown;
         if (maxFirstPassStepdown != value)
         {
-          ManagedUI.Interop.EditableDoubleViewModel editableDoubleViewModel = maxFirstPassStepdown;
           m_MaxFirstPassStepdown = value;
           RaisePropertyChanged("MaxFirstPassStepdown");
-          editableDoubleViewModel?.Dispose();
+          maxFirstPassStepdown?.Dispose();
         }
         GC.KeepAlive(this);
       }

@@ -79,20 +79,20 @@ namespace BriraTro.Interop.Toolpath.BAxis
                 // and each entry later clears the field.
                 if (value != null)
                 {
-                    base.RegisterEditableDoubleDestroyer(new Action<EditableDoubleViewModel>(v => this.CutTolerance = v));
+                    base.RegisterEditableDoubleDestroyer(new Action<EditableDoubleViewModel>(viewModel => this.CutTolerance = viewModel));
                 }
-                EditableDoubleViewModel model = this.m_CutTolerance;
+                EditableDoubleViewModel previous = this.m_CutTolerance;
                 // Assigning the same instance again does nothing, so a shared child is never
                 // disposed while it is still in use.
-                if (!object.ReferenceEquals(model, value))
+                if (!object.ReferenceEquals(previous, value))
                 {
                     this.m_CutTolerance = value;
                     // The change is raised before the old child is disposed. Bindings switch to
                     // the new value first and never read an object that is already disposed.
                     this.RaisePropertyChanged("CutTolerance");
-                    if (model != null)
+                    if (previous != null)
                     {
-                        model.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -108,16 +108,16 @@ namespace BriraTro.Interop.Toolpath.BAxis
             {
                 if (value != null)
                 {
-                    base.RegisterEditableDoubleDestroyer(new Action<EditableDoubleViewModel>(v => this.MaxDistanceBetweenPoints = v));
+                    base.RegisterEditableDoubleDestroyer(new Action<EditableDoubleViewModel>(viewModel => this.MaxDistanceBetweenPoints = viewModel));
                 }
-                EditableDoubleViewModel model = this.m_MaxDistanceBetweenPoints;
-                if (!object.ReferenceEquals(model, value))
+                EditableDoubleViewModel previous = this.m_MaxDistanceBetweenPoints;
+                if (!object.ReferenceEquals(previous, value))
                 {
                     this.m_MaxDistanceBetweenPoints = value;
                     this.RaisePropertyChanged("MaxDistanceBetweenPoints");
-                    if (model != null)
+                    if (previous != null)
                     {
-                        model.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -133,16 +133,16 @@ namespace BriraTro.Interop.Toolpath.BAxis
             {
                 if (value != null)
                 {
-                    base.RegisterEditableDoubleDestroyer(new Action<EditableDoubleViewModel>(v => this.MaxAngleStep = v));
+                    base.RegisterEditableDoubleDestroyer(new Action<EditableDoubleViewModel>(viewModel => this.MaxAngleStep = viewModel));
                 }
-                EditableDoubleViewModel model = this.m_MaxAngleStep;
-                if (!object.ReferenceEquals(model, value))
+                EditableDoubleViewModel previous = this.m_MaxAngleStep;
+                if (!object.ReferenceEquals(previous, value))
                 {
                     this.m_MaxAngleStep = value;
                     this.RaisePropertyChanged("MaxAngleStep");
-                    if (model != null)
+                    if (previous != null)
                     {
-                        model.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -158,16 +158,16 @@ namespace BriraTro.Interop.Toolpath.BAxis
             {
                 if (value != null)
                 {
-                    base.RegisterEditableDoubleDestroyer(new Action<EditableDoubleViewModel>(v => this.HolderClearance = v));
+                    base.RegisterEditableDoubleDestroyer(new Action<EditableDoubleViewModel>(viewModel => this.HolderClearance = viewModel));
                 }
-                EditableDoubleViewModel model = this.m_HolderClearance;
-                if (!object.ReferenceEquals(model, value))
+                EditableDoubleViewModel previous = this.m_HolderClearance;
+                if (!object.ReferenceEquals(previous, value))
                 {
                     this.m_HolderClearance = value;
                     this.RaisePropertyChanged("HolderClearance");
-                    if (model != null)
+                    if (previous != null)
                     {
-                        model.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -183,16 +183,16 @@ namespace BriraTro.Interop.Toolpath.BAxis
             {
                 if (value != null)
                 {
-                    base.RegisterEditableDoubleDestroyer(new Action<EditableDoubleViewModel>(v => this.UserDefinedMaxInsertDepth = v));
+                    base.RegisterEditableDoubleDestroyer(new Action<EditableDoubleViewModel>(viewModel => this.UserDefinedMaxInsertDepth = viewModel));
                 }
-                EditableDoubleViewModel model = this.m_UserDefinedMaxInsertDepth;
-                if (!object.ReferenceEquals(model, value))
+                EditableDoubleViewModel previous = this.m_UserDefinedMaxInsertDepth;
+                if (!object.ReferenceEquals(previous, value))
                 {
                     this.m_UserDefinedMaxInsertDepth = value;
                     this.RaisePropertyChanged("UserDefinedMaxInsertDepth");
-                    if (model != null)
+                    if (previous != null)
                     {
-                        model.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -214,16 +214,16 @@ namespace BriraTro.Interop.Toolpath.BAxis
                 {
                     // This setter goes to a separate register method so the cleanup list can hold
                     // a destroyer typed to this child.
-                    base.RegisterMaxInsertDepthTypeDestroyer(new Action<ToolpathLatheBAxisAdvancedMotionControlViewModel.EditableMaxInsertDepthTypeViewModel>(v => this.MaximumInsertDepthType = v));
+                    base.RegisterMaxInsertDepthTypeDestroyer(new Action<ToolpathLatheBAxisAdvancedMotionControlViewModel.EditableMaxInsertDepthTypeViewModel>(viewModel => this.MaximumInsertDepthType = viewModel));
                 }
-                ToolpathLatheBAxisAdvancedMotionControlViewModel.EditableMaxInsertDepthTypeViewModel model = this.m_MaximumInsertDepthType;
-                if (!object.ReferenceEquals(model, value))
+                ToolpathLatheBAxisAdvancedMotionControlViewModel.EditableMaxInsertDepthTypeViewModel previous = this.m_MaximumInsertDepthType;
+                if (!object.ReferenceEquals(previous, value))
                 {
                     this.m_MaximumInsertDepthType = value;
                     this.RaisePropertyChanged("MaximumInsertDepthType");
-                    if (model != null)
+                    if (previous != null)
                     {
-                        model.Dispose();
+                        previous.Dispose();
                     }
                 }
             }
@@ -242,18 +242,17 @@ namespace BriraTro.Interop.Toolpath.BAxis
                 {
                     // Command setters are combined into one multicast delegate. One call with null
                     // clears every command property registered on this object.
-                    base.RegisterCommandDestroyer(new Action<ICommand>(v => this.ManualEditInsertDepthCommand = v));
+                    base.RegisterCommandDestroyer(new Action<ICommand>(command => this.ManualEditInsertDepthCommand = command));
                 }
-                ICommand objA = this.m_ManualEditInsertDepthCommand;
-                if (!object.ReferenceEquals(objA, value))
+                ICommand previous = this.m_ManualEditInsertDepthCommand;
+                if (!object.ReferenceEquals(previous, value))
                 {
                     IDisposable disposable;
-                    ICommand command2 = objA;
                     this.m_ManualEditInsertDepthCommand = value;
                     this.RaisePropertyChanged("ManualEditInsertDepthCommand");
                     // The old command is disposed only if it implements IDisposable; plain
                     // ICommand objects are just dropped.
-                    if ((disposable = command2 as IDisposable) != null)
+                    if ((disposable = previous as IDisposable) != null)
                     {
                         disposable.Dispose();
                     }
@@ -272,16 +271,15 @@ namespace BriraTro.Interop.Toolpath.BAxis
             {
                 if (value != null)
                 {
-                    base.RegisterCommandDestroyer(new Action<ICommand>(v => this.PreviewInsertDepthCommand = v));
+                    base.RegisterCommandDestroyer(new Action<ICommand>(command => this.PreviewInsertDepthCommand = command));
                 }
-                ICommand objA = this.m_PreviewInsertDepthCommand;
-                if (!object.ReferenceEquals(objA, value))
+                ICommand previous = this.m_PreviewInsertDepthCommand;
+                if (!object.ReferenceEquals(previous, value))
                 {
                     IDisposable disposable;
-                    ICommand command2 = objA;
                     this.m_PreviewInsertDepthCommand = value;
                     this.RaisePropertyChanged("PreviewInsertDepthCommand");
-                    if ((disposable = command2 as IDisposable) != null)
+                    if ((disposable = previous as IDisposable) != null)
                     {
                         disposable.Dispose();
                     }

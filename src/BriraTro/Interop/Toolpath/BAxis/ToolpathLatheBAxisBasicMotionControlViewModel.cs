@@ -396,13 +396,12 @@ namespace BriraTro.Interop.Toolpath.BAxis
 				{
 					RegisterCommandDestroyer(command => EditAxisControlVectorCommand = command);
 				}
-				ICommand v = m_EditAxisControlVectorCommand;
-				if (v != value)
+				ICommand previous = m_EditAxisControlVectorCommand;
+				if (previous != value)
 				{
-					ICommand o = v;
 					m_EditAxisControlVectorCommand = value;
 					RaisePropertyChanged("EditAxisControlVectorCommand");
-					IDisposable disposable = o as IDisposable;
+					IDisposable disposable = previous as IDisposable;
 					if (disposable != null)
 					{
 						disposable.Dispose();
@@ -425,13 +424,12 @@ namespace BriraTro.Interop.Toolpath.BAxis
 				{
 					RegisterCommandDestroyer(command => ModifySelectionCommand = command);
 				}
-				ICommand v = m_ModifySelectionCommand;
-				if (v != value)
+				ICommand previous = m_ModifySelectionCommand;
+				if (previous != value)
 				{
-					ICommand o = v;
 					m_ModifySelectionCommand = value;
 					RaisePropertyChanged("ModifySelectionCommand");
-					IDisposable disposable = o as IDisposable;
+					IDisposable disposable = previous as IDisposable;
 					if (disposable != null)
 					{
 						disposable.Dispose();
@@ -454,13 +452,12 @@ namespace BriraTro.Interop.Toolpath.BAxis
 				{
 					RegisterCommandDestroyer(command => ReselectAllCommand = command);
 				}
-				ICommand v = m_ReselectAllCommand;
-				if (v != value)
+				ICommand previous = m_ReselectAllCommand;
+				if (previous != value)
 				{
-					ICommand o = v;
 					m_ReselectAllCommand = value;
 					RaisePropertyChanged("ReselectAllCommand");
-					IDisposable disposable = o as IDisposable;
+					IDisposable disposable = previous as IDisposable;
 					if (disposable != null)
 					{
 						disposable.Dispose();
