@@ -1974,7 +1974,7 @@ namespace BriraTro.Interop
         {
             // Requires ShapeCategories to be non-null. An empty collection disables the command,
             // because a preset needs a category to go into.
-            bool canDo = m_ShapeCategories.Count > 0 ? true : false;
+            bool canDo = m_ShapeCategories.Count > 0;
 
             // Keeps this object alive until the count has been read.
             GC.KeepAlive(this);

@@ -53,10 +53,10 @@ namespace BriraTro.Interop
         /// reference.
         /// </summary>
         [DisplayName("EnumOrientThreadAt")]
-        public ICommand EnumOrientThreadAtCommand { get { return m_EnumOrientThreadAtCommand; } [MethodImpl(MethodImplOptions.NoInlining)] private set { if (null != value) RegisterCommandDestroyer(command => EnumOrientThreadAtCommand = command); IDisposable swap; ICommand o = m_EnumOrientThreadAtCommand; if (!Object.ReferenceEquals(o, value)) { m_EnumOrientThreadAtCommand = value; RaisePropertyChanged("EnumOrientThreadAtCommand"); swap = o as IDisposable; if (null != swap) swap.Dispose(); } GC.KeepAlive(this); } }
+        public ICommand EnumOrientThreadAtCommand { get { return m_EnumOrientThreadAtCommand; } [MethodImpl(MethodImplOptions.NoInlining)] private set { if (null != value) RegisterCommandDestroyer(command => EnumOrientThreadAtCommand = command); IDisposable swap; ICommand previous = m_EnumOrientThreadAtCommand; if (!Object.ReferenceEquals(previous, value)) { m_EnumOrientThreadAtCommand = value; RaisePropertyChanged("EnumOrientThreadAtCommand"); swap = previous as IDisposable; if (null != swap) swap.Dispose(); } GC.KeepAlive(this); } }
 
         /// <summary> Provides read only access to an individually instantiated editable value class for the thread orientation property.  </summary>  
-        public EditableThreadLocationViewModel OrientThreadAt { get { return m_OrientThreadAt; } private set { if (null != value) RegisterPropertyDestroyer(new Action<EditableThreadLocationViewModel>(viewModel => OrientThreadAt = viewModel)); EditableThreadLocationViewModel swap; var o = m_OrientThreadAt; if (!Object.ReferenceEquals(o, value)) { swap = o; m_OrientThreadAt = value; RaisePropertyChanged("OrientThreadAt"); if (null != swap) swap.Dispose(); } GC.KeepAlive(this); } }
+        public EditableThreadLocationViewModel OrientThreadAt { get { return m_OrientThreadAt; } private set { if (null != value) RegisterPropertyDestroyer(new Action<EditableThreadLocationViewModel>(viewModel => OrientThreadAt = viewModel)); var previous = m_OrientThreadAt; if (!Object.ReferenceEquals(previous, value)) { m_OrientThreadAt = value; RaisePropertyChanged("OrientThreadAt"); if (null != previous) previous.Dispose(); } GC.KeepAlive(this); } }
 
         /// <summary> Editable value of the thread location. </summary>  
         public class EditableThreadLocationViewModel : ManagedUI.Interop.AssignableThreadLocationViewModel

@@ -18,7 +18,7 @@ namespace ManagedUI.Interop
         #region Members
         /// <summary> Command declaration, implementation and accessor. </summary>  
         [DisplayName("AssignValue")]
-        public global::System.Windows.Input.ICommand AssignValueCommand { get { return m_AssignValueCommand; } [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] private set { if (null != value) RegisterCommandDestroyer(command => AssignValueCommand = command); global::System.IDisposable swap; global::System.Windows.Input.ICommand o = m_AssignValueCommand; if (!global::System.Object.ReferenceEquals(o, value)) { m_AssignValueCommand = value; RaisePropertyChanged("AssignValueCommand"); swap = o as global::System.IDisposable; if (null != swap) swap.Dispose(); } global::System.GC.KeepAlive(this); } }
+        public global::System.Windows.Input.ICommand AssignValueCommand { get { return m_AssignValueCommand; } [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] private set { if (null != value) RegisterCommandDestroyer(command => AssignValueCommand = command); global::System.IDisposable swap; global::System.Windows.Input.ICommand previous = m_AssignValueCommand; if (!global::System.Object.ReferenceEquals(previous, value)) { m_AssignValueCommand = value; RaisePropertyChanged("AssignValueCommand"); swap = previous as global::System.IDisposable; if (null != swap) swap.Dispose(); } global::System.GC.KeepAlive(this); } }
 		private global::System.Windows.Input.ICommand m_AssignValueCommand;
         #endregion
 

@@ -87,9 +87,9 @@ namespace ManagedUI.Interop
         {
             get
             {
-                IToolpathLatheThreadCustomShapeParametric* pTrap = this.m_spNativeModel.GetModel();
+                IToolpathLatheThreadCustomShapeParametric* pParametric = this.m_spNativeModel.GetModel();
                 GC.KeepAlive(this);
-                return pTrap;
+                return pParametric;
             }
         }
 

@@ -45,7 +45,7 @@ namespace ManagedUI.Interop
         #region Members
         /// <summary> Command declaration, implementation and accessor. </summary>  
         [DisplayName("EnterKey")]
-        public global::System.Windows.Input.ICommand EnterKeyCommand { get { return m_EnterKeyCommand; } [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] private set { if (null != value) RegisterCommandDestroyer(command => EnterKeyCommand = command); global::System.IDisposable swap; global::System.Windows.Input.ICommand o = m_EnterKeyCommand; if (!global::System.Object.ReferenceEquals(o, value)) { m_EnterKeyCommand = value; RaisePropertyChanged("EnterKeyCommand"); swap = o as global::System.IDisposable; if (null != swap) swap.Dispose(); } global::System.GC.KeepAlive(this); } }
+        public global::System.Windows.Input.ICommand EnterKeyCommand { get { return m_EnterKeyCommand; } [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] private set { if (null != value) RegisterCommandDestroyer(command => EnterKeyCommand = command); global::System.IDisposable swap; global::System.Windows.Input.ICommand previous = m_EnterKeyCommand; if (!global::System.Object.ReferenceEquals(previous, value)) { m_EnterKeyCommand = value; RaisePropertyChanged("EnterKeyCommand"); swap = previous as global::System.IDisposable; if (null != swap) swap.Dispose(); } global::System.GC.KeepAlive(this); } }
 		/// <summary>
 		/// A replaced command is disposed by the setter if it implements IDisposable, and the view
 		/// model raises a change notification only when the reference changes.

@@ -30,7 +30,7 @@ public sealed partial class NativeFeedRateUnitHandle : IDisposable
     {
         // The raw record starts with the native interface pointer, so reading its first
         // pointer-sized field gives the model. This relies on the layout of RawRecord49.
-        IToolpathLatheLead.IEditableFeedRateUnit * pRet = *(IToolpathLatheLead.IEditableFeedRateUnit * *) (long *) this.pPtr;
+        IToolpathLatheLead.IEditableFeedRateUnit * pRet = *(IToolpathLatheLead.IEditableFeedRateUnit * *) this.pPtr;
         // KeepAlive stops the handle from being collected, and its finalizer from freeing pPtr,
         // while the native pointer is still being read.
         GC.KeepAlive(this);
@@ -44,7 +44,7 @@ public sealed partial class NativeFeedRateUnitHandle : IDisposable
     [SpecialName]
     public unsafe IToolpathLatheLead.IEditableFeedRateUnit * op_MemberSelection()
     {
-        IToolpathLatheLead.IEditableFeedRateUnit * pRet = *(IToolpathLatheLead.IEditableFeedRateUnit * *) (long *) this.pPtr;
+        IToolpathLatheLead.IEditableFeedRateUnit * pRet = *(IToolpathLatheLead.IEditableFeedRateUnit * *) this.pPtr;
         GC.KeepAlive(this);
         return pRet;
     }
@@ -148,7 +148,7 @@ public sealed partial class NativeBAxisManagerHandle : IDisposable
     /// </summary>
     public unsafe IToolpathLatheBAxisManager* @get()
     {
-        IToolpathLatheBAxisManager* pRet = *(IToolpathLatheBAxisManager* *) (long *) this.pPtr;
+        IToolpathLatheBAxisManager* pRet = *(IToolpathLatheBAxisManager* *) this.pPtr;
         GC.KeepAlive(this);
         return pRet;
     }
@@ -156,7 +156,7 @@ public sealed partial class NativeBAxisManagerHandle : IDisposable
     [SpecialName]
     public unsafe IToolpathLatheBAxisManager* op_MemberSelection()
     {
-        IToolpathLatheBAxisManager* pRet = *(IToolpathLatheBAxisManager* *) (long *) this.pPtr;
+        IToolpathLatheBAxisManager* pRet = *(IToolpathLatheBAxisManager* *) this.pPtr;
         GC.KeepAlive(this);
         return pRet;
     }

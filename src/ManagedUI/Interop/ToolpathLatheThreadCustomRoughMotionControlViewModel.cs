@@ -208,7 +208,7 @@ namespace ManagedUI.Interop
 
     private ICommand m_EnterKeyCommand;
 
-    private BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod roa;
+    private BriraTro.Interop.ToolpathLatheThreadCustomRoughMotionControlViewModel.CutDepthMethod m_Value;
 
     private void InitializeIEditableCutDepthMethodComponent()
     {
@@ -258,11 +258,11 @@ namespace ManagedUI.Interop
     {
       get
       {
-        return roa;
+        return m_Value;
       }
       set
       {
-        roa = value;
+        m_Value = value;
       }
     }
 
