@@ -33,11 +33,11 @@ public unsafe class NativeEditableModelHandle<T> : IDisposable where T : unmanag
     }
 }
 
-public unsafe class NativeModelObserver : IDisposable
+public unsafe class NativeEditableObserverHandle : IDisposable
 {
     private ObserverRecord* pPtr;
 
-    public NativeModelObserver(void* model)
+    public NativeEditableObserverHandle(void* model)
     {
         pPtr = NativeRecords.NewObserverRecord<ObserverRecord>(model);
     }
@@ -65,7 +65,7 @@ public sealed unsafe class AdvancedNativeModelHandle : NativeEditableModelHandle
     public AdvancedNativeModelHandle(IToolpathLatheBAxisAdvancedMotionControl.IEditableMaxInsertDepthType* model) : base(model) { }
 }
 
-public sealed unsafe class AdvancedModelObserverHandle : NativeModelObserver
+public sealed unsafe class AdvancedModelObserverHandle : NativeEditableObserverHandle
 {
     public AdvancedModelObserverHandle(void* model) : base(model) { }
 }
@@ -75,7 +75,7 @@ public sealed unsafe class NativePassMethodHandle : NativeEditableModelHandle<IT
     public NativePassMethodHandle(IToolpathLatheThreadCustomConditions.IEditablePassMethod* model) : base(model) { }
 }
 
-public sealed unsafe class NativePassObserverHandle : NativeModelObserver
+public sealed unsafe class NativePassObserverHandle : NativeEditableObserverHandle
 {
     public NativePassObserverHandle(void* model) : base(model) { }
 }

@@ -336,11 +336,11 @@ public sealed partial class EditableStartActionHandle : IDisposable
 namespace ManagedUI.Interop
 {
 
-    public sealed partial class ModelObserverHandle : IDisposable
+    public sealed partial class StartActionObserverHandle : IDisposable
     {
         unsafe private global::NativeLayouts.NativeRecord26* pPtr;
 
-        public unsafe ModelObserverHandle(void* model)
+        public unsafe StartActionObserverHandle(void* model)
         {
             pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord26>(model);
         }
@@ -359,7 +359,7 @@ namespace ManagedUI.Interop
             GC.KeepAlive(this);
         }
 
-        ~ModelObserverHandle()
+        ~StartActionObserverHandle()
         {
             Dispose(false);
         }
@@ -399,7 +399,7 @@ namespace ManagedUI.Interop
     {
         protected readonly EditableStartActionHandle m_spNativeModel;
 
-        private readonly ModelObserverHandle m_spModelObserverImpl;
+        private readonly StartActionObserverHandle m_spModelObserverImpl;
 
         private bool m_IsDisposed;
         private Action<ICommand> m_CommandDestroyer;
@@ -409,7 +409,7 @@ namespace ManagedUI.Interop
         {
             m_spNativeModel = new EditableStartActionHandle(model);
             m_PropertyDestroyers = new List<Delegate>();
-            m_spModelObserverImpl = new ModelObserverHandle(model);
+            m_spModelObserverImpl = new StartActionObserverHandle(model);
             m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeStartActionData>(RaisePropertyChanged, "Value"));
         }
 

@@ -21,7 +21,7 @@ namespace ManagedUI.Interop
         private PropertyChangedEventHandler m_PropertyChangedHandler;
         private EventHandler<DataErrorsChangedEventArgs> m_ErrorsChangedHandler;
         protected readonly NativeEditableModelHandle<TModel> m_spNativeModel;
-        private readonly global::NativeModelObserver m_spModelObserverImpl;
+        private readonly global::NativeEditableObserverHandle m_spModelObserverImpl;
         private bool m_IsDisposed;
         private Action<ICommand> m_CommandDestroyer;
         private readonly List<Delegate> m_PropertyDestroyers = new List<Delegate>();
@@ -29,7 +29,7 @@ namespace ManagedUI.Interop
         protected NativeBackedViewModelBase(TModel* model, string changedProperty)
         {
             m_spNativeModel = new NativeEditableModelHandle<TModel>(model);
-            m_spModelObserverImpl = new global::NativeModelObserver(model);
+            m_spModelObserverImpl = new global::NativeEditableObserverHandle(model);
             m_spModelObserverImpl.reset(NativeRecords.CreateObserver<NativeModelObserver>(RaisePropertyChanged, changedProperty));
         }
 

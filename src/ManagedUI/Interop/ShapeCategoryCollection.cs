@@ -13,7 +13,7 @@ namespace ManagedUI.Interop
         private bool m_IsDisposed = false;
         private readonly ObservableCollection<ToolpathLatheThreadCustomShapeParametricCategoryViewModel> m_Items;
         private readonly NativeEditableModelHandle<IToolpathLatheThreadCustomShapeParametricCategoryCollection> m_spWrapping;
-        private readonly global::NativeModelObserver m_spCollectionObserver;
+        private readonly global::NativeEditableObserverHandle m_spCollectionObserver;
 
         public ShapeCategoryCollection(NativeShapeCategoryCollection* collection)
             : this(new ObservableCollection<ToolpathLatheThreadCustomShapeParametricCategoryViewModel>(), (IToolpathLatheThreadCustomShapeParametricCategoryCollection*)collection)
@@ -25,7 +25,7 @@ namespace ManagedUI.Interop
         {
             m_Items = items;
             m_spWrapping = new NativeEditableModelHandle<IToolpathLatheThreadCustomShapeParametricCategoryCollection>(collection);
-            m_spCollectionObserver = new global::NativeModelObserver(collection);
+            m_spCollectionObserver = new global::NativeEditableObserverHandle(collection);
             m_spCollectionObserver.reset(NativeRecords.CreateObserver<NativeModelObserver>(name => Refresh(), string.Empty));
             Refresh();
         }

@@ -11,7 +11,7 @@ namespace ManagedUI.Interop
 		private PropertyChangedEventHandler m_PropertyChangedHandler;
 		private EventHandler<DataErrorsChangedEventArgs> m_ErrorsChangedHandler;
 		protected readonly global::NativeWorkOffsetModel m_spNativeModel;
-		private readonly global::NativeModelObserver m_spModelObserverImpl;
+		private readonly global::NativeEditableObserverHandle m_spModelObserverImpl;
 		private bool m_IsDisposed;
 		private Action<System.Windows.Input.ICommand> m_CommandDestroyer;
 		private readonly List<Delegate> m_PropertyDestroyers;
@@ -20,7 +20,7 @@ namespace ManagedUI.Interop
 		{
 			m_spNativeModel = new global::NativeWorkOffsetModel (model);
 			m_PropertyDestroyers = new List<Delegate> ();
-			m_spModelObserverImpl = new global::NativeModelObserver (model);
+			m_spModelObserverImpl = new global::NativeEditableObserverHandle (model);
 			m_spModelObserverImpl.reset (NativeRecords.CreateObserver<NativeModelObserver> (RaisePropertyChanged, "Value"));
 		}
 
