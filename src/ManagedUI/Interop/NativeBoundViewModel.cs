@@ -185,9 +185,9 @@
 				// Dispose, because onDestroy resets the handle.
 				get 
 				{
-					global::IToolpathLatheBAxisGeometryChain * temp__acessor = m_spNativeModel.GetChain ();
+					global::IToolpathLatheBAxisGeometryChain * nativeModel = m_spNativeModel.GetChain ();
 					GC.KeepAlive( this );
-					return temp__acessor;
+					return nativeModel;
 				}
 			}
 

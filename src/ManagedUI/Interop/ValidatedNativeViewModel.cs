@@ -187,9 +187,9 @@ namespace ManagedUI.Interop
 			get 
 			{
 				// The returned pointer becomes invalid once onDestroy has reset the handle.
-				global::IToolpathLatheBAxisGeometryChain.IEditableCompensationDirection * temp__acessor = m_spNativeModel.GetNativeModel ();
+				global::IToolpathLatheBAxisGeometryChain.IEditableCompensationDirection * nativeModel = m_spNativeModel.GetNativeModel ();
 				GC.KeepAlive( this );
-				return temp__acessor;
+				return nativeModel;
 			}
 		}
 

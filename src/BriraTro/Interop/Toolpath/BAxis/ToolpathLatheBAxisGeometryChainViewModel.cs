@@ -107,8 +107,7 @@
 			{
 				get
 				{
-					global::MCCoreBase.Interop.Chaining.ChainReferenceViewModelCollection temp__accessor = m_ChainReferences;
-					return temp__accessor;
+					return m_ChainReferences;
 				}
 				private set
 				{
@@ -143,8 +142,7 @@
 			{
 				get
 				{
-					ToolpathLatheBAxisGeometryChainViewModel.EditableCompensationDirectionViewModel temp__accessor = m_CompensateChainsTo;
-					return temp__accessor;
+					return m_CompensateChainsTo;
 				}
 				private set
 				{
@@ -176,8 +174,7 @@
 			{
 				get
 				{
-					global::ManagedUI.Interop.EditableStringViewModel temp__accessor = m_SelectedChainName;
-					return temp__accessor;
+					return m_SelectedChainName;
 				}
 				private set
 				{
