@@ -13,9 +13,9 @@ public sealed partial class NativeCutDepthModelHandle
     pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord66>(model);
   }
 
-  private unsafe void ___DisposeManaged() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+  private unsafe void DisposeManaged() => pPtr = NativeRecords.FreeModelRecord(pPtr);
 
-  private void ___DisposeUnManaged() => ___DisposeManaged();
+  private void DisposeUnmanaged() => DisposeManaged();
 
   public unsafe IToolpathLatheThreadCustomRoughMotionControl.IEditableCutDepthMethod* GetNativeModel()
   {
@@ -51,11 +51,11 @@ public sealed partial class NativeCutDepthModelHandle
     // unmanaged state.
     if (disposing)
     {
-      ___DisposeManaged();
+      DisposeManaged();
     }
     else
     {
-      ___DisposeUnManaged();
+      DisposeUnmanaged();
     }
   }
 

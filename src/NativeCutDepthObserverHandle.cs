@@ -13,9 +13,9 @@ public sealed partial class NativeCutDepthObserverHandle
     pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord14>(model);
   }
 
-  private unsafe void ___DisposeManaged() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+  private unsafe void DisposeManaged() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
 
-  private void ___DisposeUnManaged() => ___DisposeManaged();
+  private void DisposeUnmanaged() => DisposeManaged();
 
   public unsafe void reset(ManagedUI.Interop.NativeCutDepthValue* ptr)
   {
@@ -32,11 +32,11 @@ public sealed partial class NativeCutDepthObserverHandle
     // unmanaged state.
     if (disposing)
     {
-      ___DisposeManaged();
+      DisposeManaged();
     }
     else
     {
-      ___DisposeUnManaged();
+      DisposeUnmanaged();
     }
   }
 

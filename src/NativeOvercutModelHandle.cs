@@ -13,9 +13,9 @@ public sealed partial class NativeOvercutModelHandle
     pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord84>(model);
   }
 
-  private unsafe void ___DisposeManaged() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+  private unsafe void DisposeManaged() => pPtr = NativeRecords.FreeModelRecord(pPtr);
 
-  private void ___DisposeUnManaged() => ___DisposeManaged();
+  private void DisposeUnmanaged() => DisposeManaged();
 
   public unsafe IToolpathLatheThreadOvercut* GetNativeModel()
   {
@@ -46,11 +46,11 @@ public sealed partial class NativeOvercutModelHandle
   {
     if (disposing)
     {
-      ___DisposeManaged();
+      DisposeManaged();
     }
     else
     {
-      ___DisposeUnManaged();
+      DisposeUnmanaged();
     }
   }
 

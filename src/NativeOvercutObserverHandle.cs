@@ -13,9 +13,9 @@ public sealed partial class NativeOvercutObserverHandle
     pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord32>(model);
   }
 
-  private unsafe void ___DisposeManaged() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+  private unsafe void DisposeManaged() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
 
-  private void ___DisposeUnManaged() => ___DisposeManaged();
+  private void DisposeUnmanaged() => DisposeManaged();
 
   [HandleProcessCorruptedStateExceptions]
   protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -24,11 +24,11 @@ public sealed partial class NativeOvercutObserverHandle
     // part.
     if (disposing)
     {
-      ___DisposeManaged();
+      DisposeManaged();
     }
     else
     {
-      ___DisposeUnManaged();
+      DisposeUnmanaged();
     }
   }
 

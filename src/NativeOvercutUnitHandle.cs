@@ -13,9 +13,9 @@ public sealed partial class NativeOvercutUnitHandle
     pPtr = NativeRecords.NewModelRecord<NativeLayouts.RawRecord83>(model);
   }
 
-  private unsafe void ___DisposeManaged() => pPtr = NativeRecords.FreeModelRecord(pPtr);
+  private unsafe void DisposeManaged() => pPtr = NativeRecords.FreeModelRecord(pPtr);
 
-  private void ___DisposeUnManaged() => ___DisposeManaged();
+  private void DisposeUnmanaged() => DisposeManaged();
 
   public unsafe IToolpathLatheThreadOvercut.IEditableOvercutUnit* GetNativeUnit()
   {
@@ -48,11 +48,11 @@ public sealed partial class NativeOvercutUnitHandle
     // state.
     if (disposing)
     {
-      ___DisposeManaged();
+      DisposeManaged();
     }
     else
     {
-      ___DisposeUnManaged();
+      DisposeUnmanaged();
     }
   }
 

@@ -13,20 +13,20 @@ public sealed partial class NativeOvercutUnitObserverHandle
     pPtr = NativeRecords.NewObserverRecord<NativeLayouts.NativeRecord31>(model);
   }
 
-  private unsafe void ___DisposeManaged() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
+  private unsafe void DisposeManaged() => pPtr = NativeRecords.FreeObserverRecord(pPtr);
 
-  private void ___DisposeUnManaged() => ___DisposeManaged();
+  private void DisposeUnmanaged() => DisposeManaged();
 
   [HandleProcessCorruptedStateExceptions]
   protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
     if (disposing)
     {
-      ___DisposeManaged();
+      DisposeManaged();
     }
     else
     {
-      ___DisposeUnManaged();
+      DisposeUnmanaged();
     }
   }
 
